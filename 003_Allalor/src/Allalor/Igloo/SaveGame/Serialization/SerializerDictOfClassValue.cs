@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Allalor.Igloo.SaveGame.Serialization {
+	public sealed class SerializerDictOfClassValue<T, K, V> : Serialization
+	where T : class, IDictionary<K, V>, new()
+	where K : class, ISerializable<K>, new()
+	{
+		public SerializerDictOfClassValue() { }
+
+		public static T Read(BinaryReader aBinReader, out T aDictionary) {
+			try {
+				Serialization.ReadTypeTable(aBinReader, out TypeVersionItem[] aTypeVersionTable);
+
+				aDictionary = new T();
+				IDictionary<K, V> aCollection = aDictionary as IDictionary<K, V>;
+				aCollection.Clear();
+				SerializerValue<int>.Read(aBinReader, out int aNumOfItems);
+
+				for (int i = 0; i < aNumOfItems; i++) {
+					SerializerValue<int>.Read(aBinReader, out int aKeyIndexValue);
+					K aKey = (aKeyIndexValue != -1) ? SerializerClass<K>.ReadData(aBinReader, aTypeVersionTable[aKeyIndexValue].Version, aTypeVersionTable[aKeyIndexValue].Type, out K aKeyData) : null;
+					SerializerValue<V>.Read(aBinReader, out V aVal);
+					aCollection.Add(aKey, aVal);
+				}
+			} catch (Exception aException) {
+				throw new SerializationException("Error reading collection data: " + aException.Message, aException);
+			}
+			return aDictionary;
+		}
+	}
+}

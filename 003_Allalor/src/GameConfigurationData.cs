@@ -1,0 +1,11 @@
+using System;
+using Allalor.Igloo.PoolManager;
+using UnityEngine;
+
+[Serializable]
+public abstract class GameConfigurationData
+{
+    protected GameConfigurationData()
+    {
+    }
+}
