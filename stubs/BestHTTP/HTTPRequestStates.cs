@@ -1,0 +1,15 @@
+// Stand-in for BestHTTP: HTTPRequestStates.
+namespace BestHTTP
+{
+    public enum HTTPRequestStates
+    {
+        Initial,
+        Queued,
+        Processing,
+        Finished,
+        Error,
+        Aborted,
+        ConnectionTimedOut,
+        TimedOut,
+    }
+}
