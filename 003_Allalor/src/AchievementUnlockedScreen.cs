@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using com.garrarel.systemtools;
 using PelbeVo.DesignPattern;
-using DG.Tweening;
 using UnityEngine.Networking;
 using com.garrarel.luckystopsmanager;
 

@@ -1,4 +1,3 @@
-using com.ootii.Messages;
 using allalor.carcassonne;
 using allalor.carcassonne.Multiplayer;
 using allalor.carcassonne.soloplayer;

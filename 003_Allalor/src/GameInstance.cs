@@ -7,7 +7,6 @@ using UnityEngine;
 
 using Eppy;
 using NodeEditorFramework;
-using JsonFx.Json;
 using com.zenmerix.util;
 using com.zenmerix.async;
 

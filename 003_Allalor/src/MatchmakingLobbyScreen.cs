@@ -4,7 +4,6 @@ using UnityEngine;
 using com.zenmerix;
 using com.zenmerix.emgetest;
 using com.zenmerix.widget;
-using DG.Tweening;
 using TMPro;
 using System;
 using Multiplayer;
