@@ -79,6 +79,7 @@ namespace UnityEngine
             QuitRequested = true;
         }
 
+        internal static bool HasLogListeners { get { return logMessageReceived != null || logMessageReceivedThreaded != null; } }
         internal static void RaiseQuitting() { quitting?.Invoke(); }
         internal static void RaiseFocus(bool focus) { focusChanged?.Invoke(focus); }
         internal static void RaiseLowMemory() { lowMemory?.Invoke(); }

@@ -19,7 +19,7 @@ namespace UnityEngine
             Application.RaiseLog(message, stackTrace ?? "", type);
         }
         private static string Text(object message) { return message == null ? "Null" : message.ToString(); }
-        private static string Trace() { return new StackTrace(2, false).ToString(); }
+        private static string Trace() { return Application.HasLogListeners ? new StackTrace(2, false).ToString() : ""; }
 
         public static void Log(object message) { Write(LogType.Log, Text(message), Trace()); }
         public static void Log(object message, Object context) { Write(LogType.Log, Text(message), Trace()); }
