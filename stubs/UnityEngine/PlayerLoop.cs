@@ -108,10 +108,20 @@ namespace UnityEngine.Internal
             return o;
         }
 
+        // An object of a prefab or other asset: outside every scene and never awake; Instantiate makes live copies.
+        public static GameObject NewAssetObject(string name, bool rectTransform)
+        {
+            GameObject go = new GameObject(name, rectTransform ? new RectTransform() : new Transform(), true);
+            GameObject.s_All.Remove(go);
+            go.m_IsAsset = true;
+            go.m_Scene = default(SceneManagement.Scene);
+            return go;
+        }
+
         // Awake (once) and OnEnable of a component whose object is active.
         internal static void Awaken(Component c)
         {
-            if (!(c is MonoBehaviour mb) || mb.m_Destroyed) return;
+            if (!(c is MonoBehaviour mb) || mb.m_Destroyed || mb.transform.root.gameObject.m_IsAsset) return;
             if (!mb.m_Awoken)
             {
                 mb.m_Awoken = true;
