@@ -726,7 +726,8 @@ namespace allalor.common.caching
 			/// <param name="searchFor">Search for.</param>
 			public List<TCachedObjectType> Get(TSecondaryKeyType searchFor) {
 				if (Object.Equals(this.EqualityComparer, EqualityComparer<TSecondaryKeyType>.Default)) {
-					return this.GetContainer(searchFor).ToList();
+					List<TCachedObjectType> container;
+					return this.cache.TryGetValue(searchFor, out container) ? container.ToList() : new List<TCachedObjectType>();
 				} else {
 					var retVal = new List<TCachedObjectType>();
 
