@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Allalor.Firebird.Dispatch;
+using UnityEngine;
+using Xunit;
+
+public class DispatchTests
+{
+    private sealed class Listener : IDispatchListener
+    {
+        public readonly List<string> Received;
+        public Listener(List<string> aReceived) { Received = aReceived; }
+        public void OnCommandReceived(Dispatch aCommand) { Received.Add(aCommand.DispatchType + " " + (int)aCommand.DispatchId + " " + aCommand.Parameter); }
+        public void OnReportReceived(Dispatch aReport) { Received.Add(aReport.DispatchType + " " + (int)aReport.DispatchId + " " + aReport.Parameter); }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static void RegisterUnreferenced(Dispatcher aDispatcher, List<string> aReceived)
+    {
+        aDispatcher.Register(new Listener(aReceived));
+    }
+
+    [Fact]
+    public void DispatcherBroadcastsToRegisteredListenersAndSkipsCollectedOnes()
+    {
+        // DispatchManager (an AbstractManager) is not in the build yet; this is what its CreateDispatcher does.
+        Dispatcher dispatcher = GameObjectUtil.CreateStatic("test").AddComponent<Dispatcher>();
+        dispatcher.SetName("test");
+        dispatcher.SetMaximumStackAllowed(16);
+
+        var kept = new Listener(new List<string>());
+        var lost = new List<string>();
+        dispatcher.Register(kept);
+        dispatcher.Register((ICommandDispatchListener)kept);
+        RegisterUnreferenced(dispatcher, lost);
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+
+        dispatcher.BroadcastCommand((EDispatchId)3, "go");
+        dispatcher.BroadcastReport((EDispatchId)4);
+        dispatcher.Unregister((IReportDispatchListener)kept);
+        dispatcher.BroadcastReport((EDispatchId)5, 1, 2);
+        dispatcher.BroadcastCommand((EDispatchId)6, 1, 2);
+
+        Assert.Equal(new[] { "COMMAND 3 go", "REPORT 4 ", "COMMAND 6 System.Object[]" }, kept.Received);
+        Assert.Empty(lost);
+        GC.KeepAlive(kept);
+    }
+}
