@@ -1,0 +1,110 @@
+// Stand-in for the engine's Material, Shader and MaterialPropertyBlock: named properties kept, nothing drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Shader : Object
+    {
+        private static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
+        private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
+
+        // Any shader name resolves: the stand-in has no shader files to miss.
+        public static Shader Find(string name)
+        {
+            if (!s_Shaders.TryGetValue(name, out Shader s))
+            {
+                s = new Shader { name = name };
+                s_Shaders[name] = s;
+            }
+            return s;
+        }
+
+        public static int PropertyToID(string name)
+        {
+            lock (s_Ids)
+            {
+                if (!s_Ids.TryGetValue(name, out int id))
+                {
+                    id = s_Ids.Count + 1;
+                    s_Ids[name] = id;
+                }
+                return id;
+            }
+        }
+    }
+
+    // The property store shared by Material and MaterialPropertyBlock.
+    public class MaterialProperties
+    {
+        internal readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
+
+        internal T Get<T>(int id, T fallback) { return m_Values.TryGetValue(id, out object v) && v is T t ? t : fallback; }
+        internal void Put(int id, object value) { m_Values[id] = value; }
+
+        public bool HasProperty(string name) { return m_Values.ContainsKey(Shader.PropertyToID(name)); }
+        public void SetColor(string name, Color value) { Put(Shader.PropertyToID(name), value); }
+        public void SetColor(int nameID, Color value) { Put(nameID, value); }
+        public Color GetColor(string name) { return Get(Shader.PropertyToID(name), Color.clear); }
+        public Color GetColor(int nameID) { return Get(nameID, Color.clear); }
+        public void SetFloat(string name, float value) { Put(Shader.PropertyToID(name), value); }
+        public void SetFloat(int nameID, float value) { Put(nameID, value); }
+        public float GetFloat(string name) { return Get(Shader.PropertyToID(name), 0f); }
+        public float GetFloat(int nameID) { return Get(nameID, 0f); }
+        public void SetTexture(string name, Texture value) { Put(Shader.PropertyToID(name), value); }
+        public void SetTexture(int nameID, Texture value) { Put(nameID, value); }
+        public Texture GetTexture(string name) { return Get<Texture>(Shader.PropertyToID(name), null); }
+        public Texture GetTexture(int nameID) { return Get<Texture>(nameID, null); }
+    }
+
+    public sealed class MaterialPropertyBlock
+    {
+        internal readonly MaterialProperties m_Properties = new MaterialProperties();
+
+        public bool isEmpty { get { return m_Properties.m_Values.Count == 0; } }
+        public void Clear() { m_Properties.m_Values.Clear(); }
+        public void SetColor(string name, Color value) { m_Properties.SetColor(name, value); }
+        public void SetColor(int nameID, Color value) { m_Properties.SetColor(nameID, value); }
+        public Color GetColor(string name) { return m_Properties.GetColor(name); }
+        public void SetFloat(string name, float value) { m_Properties.SetFloat(name, value); }
+        public void SetFloat(int nameID, float value) { m_Properties.SetFloat(nameID, value); }
+        public float GetFloat(string name) { return m_Properties.GetFloat(name); }
+        public void SetTexture(string name, Texture value) { m_Properties.SetTexture(name, value); }
+    }
+
+    public class Material : Object
+    {
+        private readonly MaterialProperties m_Properties = new MaterialProperties();
+        [SerializeField] private Shader m_Shader;
+
+        public Material(Shader shader)
+        {
+            m_Shader = shader;
+        }
+
+        public Material(Material source)
+        {
+            m_Shader = source.m_Shader;
+            foreach (KeyValuePair<int, object> p in source.m_Properties.m_Values)
+            {
+                m_Properties.m_Values[p.Key] = p.Value;
+            }
+            name = source.name;
+        }
+
+        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+        public bool HasProperty(string name) { return m_Properties.HasProperty(name); }
+        public void SetColor(string name, Color value) { m_Properties.SetColor(name, value); }
+        public void SetColor(int nameID, Color value) { m_Properties.SetColor(nameID, value); }
+        public Color GetColor(string name) { return m_Properties.GetColor(name); }
+        public Color GetColor(int nameID) { return m_Properties.GetColor(nameID); }
+        public void SetFloat(string name, float value) { m_Properties.SetFloat(name, value); }
+        public void SetFloat(int nameID, float value) { m_Properties.SetFloat(nameID, value); }
+        public float GetFloat(string name) { return m_Properties.GetFloat(name); }
+        public float GetFloat(int nameID) { return m_Properties.GetFloat(nameID); }
+        public void SetTexture(string name, Texture value) { m_Properties.SetTexture(name, value); }
+        public Texture GetTexture(string name) { return m_Properties.GetTexture(name); }
+    }
+}
