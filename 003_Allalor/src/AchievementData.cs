@@ -4,6 +4,7 @@
  */
 using UnityEngine;
 using RentaBex.Common.Plugin.Network;
+using Boardgame.Achievement;
 
 [System.Serializable]
 public class AchievementData

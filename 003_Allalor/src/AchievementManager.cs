@@ -7,6 +7,7 @@ using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Network;
 using allalor.screenmanager;
 using LorvaTor.TutorialModule;
+using Boardgame.Achievement;
 
 public class AchievementManager : MonoSingleton<AchievementManager> {
 	public AchievementData[] m_Data;
@@ -387,7 +388,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
     }
 
     private void PlayWithExtension() {
-        if (MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.Expansion1)) {
+        if (MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.River)) {
             ValidateAchievement(AchievementList.JUST_AROUND_THE_RIVER_BEND);
         }
     }

@@ -6,6 +6,7 @@ using PelbeVo.DesignPattern;
 using UnityEngine.Networking;
 using Random = UnityEngine.Random;
 using UnityEngine.EventSystems;
+using Boardgame.Achievement;
 
 public class AchievementScreen : BaseScreen
 {
@@ -24,7 +25,7 @@ public class AchievementScreen : BaseScreen
 	protected override void Awake()
 	{
 		base.Awake();
-		for (int i = 0; i < (int)AchievementCategoryType.COUNT; ++i)
+		for (int i = 0; i < (int)AchievementCategoryType.LAST; ++i)
 		{
 			if (i == (int)AchievementCategoryType.INNS_CATHEDRALS && !MonoSingleton<CarcaStoreDataManager>.Instance.GetStoreItem(EGameVersion.InnsAndCathedrals).VisibleOnStore)
 			{

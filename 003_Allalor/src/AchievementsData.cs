@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 
 using Allalor.Igloo.SaveGame.Serialization;
+using Boardgame.Achievement;
 
 public class AchievementsData : ISerializable<AchievementsData>
 {
@@ -102,55 +103,55 @@ public class AchievementsData : ISerializable<AchievementsData>
     {
         switch (aAchievement)
         {
-            case AchievementList.AHigherCalling:
+            case AchievementList.A_HIGHER_CALLING:
                 return m_AHigherCalling;
-            case AchievementList.BedAndBreakfast:
+            case AchievementList.BED_AND_BREAKFAST:
                 return m_BedAndBreakfast;
-            case AchievementList.ChurchSndState:
+            case AchievementList.CHURCH_AND_STATE:
                 return m_ChurchSndState;
-            case AchievementList.FarmerFrenzy:
+            case AchievementList.FARMER_FRENZY:
                 return m_FarmerFrenzy;
-            case AchievementList.HatchingAPlot:
+            case AchievementList.HATCHING_A_PLOT:
                 return m_HatchingAPlot;
-            case AchievementList.HearYeHearYe:
+            case AchievementList.HEAR_YE_HEAR_YE:
                 return m_HearYeHearYe;
-            case AchievementList.HostileTakeover:
+            case AchievementList.HOSTILE_TAKEOVER:
                 return m_HostileTakeover;
-            case AchievementList.JustAroundTheRiverBend:
+            case AchievementList.JUST_AROUND_THE_RIVER_BEND:
                 return m_JustAroundTheRiverBend;
-            case AchievementList.KnightInShiningArmor:
+            case AchievementList.KNIGHT_IN_SHINING_ARMOR:
                 return m_KnightInShiningArmor;
-            case AchievementList.LoyalSubject:
+            case AchievementList.LOYAL_SUBJECT:
                 return m_LoyalSubject;
-            case AchievementList.MakingConnections:
+            case AchievementList.MAKING_CONNECTIONS:
                 return m_MakingConnections;
-            case AchievementList.Metropolis:
+            case AchievementList.METROPOLIS:
                 return m_Metropolis;
-            case AchievementList.NobleOfTheCourt:
+            case AchievementList.NOBLE_OF_THE_COURT:
                 return m_NobleOfTheCourt;
-            case AchievementList.Pious:
+            case AchievementList.PIOUS:
                 return m_Pious;
-            case AchievementList.RoyalRumble:
+            case AchievementList.ROYAL_RUMBLE:
                 return m_RoyalRumble;
-            case AchievementList.ShieldsUp:
+            case AchievementList.SHIELDS_UP:
                 return m_ShieldsUp;
-            case AchievementList.SizeMatters:
+            case AchievementList.SIZE_MATTERS:
                 return m_SizeMatters;
-            case AchievementList.SmellTheRoses:
+            case AchievementList.SMELL_THE_ROSES:
                 return m_SmellTheRoses;
-            case AchievementList.TheLongandWindingRoad:
+            case AchievementList.THE_LONG_AND_WINDING_ROAD:
                 return m_TheLongandWindingRoad;
-            case AchievementList.TheVillageMeeple:
+            case AchievementList.THE_VILLAGE_MEEPLE:
                 return m_TheVillageMeeple;
-            case AchievementList.TileProdigy:
+            case AchievementList.TILE_PRODIGY:
                 return m_TileProdigy;
-            case AchievementList.UnderConstruction:
+            case AchievementList.UNDER_CONSTRUCTION:
                 return m_UnderConstruction;
-            case AchievementList.WelcomeWagon:
+            case AchievementList.WELCOME_WAGON:
                 return m_WelcomeWagon;
-            case AchievementList.WellMet:
+            case AchievementList.WELL_MET:
                 return m_WellMet;
-            case AchievementList.YouAreAWhizArd:
+            case AchievementList.YOU_ARE_A_WHIZ_ARD:
                 return m_YouAreAWhizArd;
         }
 
@@ -164,55 +165,55 @@ public class AchievementsData : ISerializable<AchievementsData>
 	{
 		switch (aAchievement)
 		{
-			case AchievementList.AHigherCalling:
+			case AchievementList.A_HIGHER_CALLING:
 				return m_AHigherCalling++;
-			case AchievementList.BedAndBreakfast:
+			case AchievementList.BED_AND_BREAKFAST:
 				return m_BedAndBreakfast++;
-			case AchievementList.ChurchSndState:
+			case AchievementList.CHURCH_AND_STATE:
 				return m_ChurchSndState++;
-			case AchievementList.FarmerFrenzy:
+			case AchievementList.FARMER_FRENZY:
 				return m_FarmerFrenzy++;
-			case AchievementList.HatchingAPlot:
+			case AchievementList.HATCHING_A_PLOT:
 				return m_HatchingAPlot++;
-			case AchievementList.HearYeHearYe:
+			case AchievementList.HEAR_YE_HEAR_YE:
 				return m_HearYeHearYe++;
-			case AchievementList.HostileTakeover:
+			case AchievementList.HOSTILE_TAKEOVER:
 				return m_HostileTakeover++;
-			case AchievementList.JustAroundTheRiverBend:
+			case AchievementList.JUST_AROUND_THE_RIVER_BEND:
 				return m_JustAroundTheRiverBend++;
-			case AchievementList.KnightInShiningArmor:
+			case AchievementList.KNIGHT_IN_SHINING_ARMOR:
 				return m_KnightInShiningArmor++;
-			case AchievementList.LoyalSubject:
+			case AchievementList.LOYAL_SUBJECT:
 				return m_LoyalSubject++;
-			case AchievementList.MakingConnections:
+			case AchievementList.MAKING_CONNECTIONS:
 				return m_MakingConnections++;
-			case AchievementList.Metropolis:
+			case AchievementList.METROPOLIS:
 				return m_Metropolis++;
-			case AchievementList.Pious:
+			case AchievementList.PIOUS:
 				return m_Pious++;
-			case AchievementList.RoyalRumble:
+			case AchievementList.ROYAL_RUMBLE:
 				return m_RoyalRumble++;
-			case AchievementList.ShieldsUp:
+			case AchievementList.SHIELDS_UP:
 				return m_ShieldsUp++;
-			case AchievementList.SizeMatters:
+			case AchievementList.SIZE_MATTERS:
 				return m_SizeMatters++;
-			case AchievementList.SmellTheRoses:
+			case AchievementList.SMELL_THE_ROSES:
 				return m_SmellTheRoses++;
-			case AchievementList.TheLongandWindingRoad:
+			case AchievementList.THE_LONG_AND_WINDING_ROAD:
 				return m_TheLongandWindingRoad++;
-			case AchievementList.TileProdigy:
+			case AchievementList.TILE_PRODIGY:
 				return m_TileProdigy++;
-			case AchievementList.TheVillageMeeple:
+			case AchievementList.THE_VILLAGE_MEEPLE:
 				return m_TheVillageMeeple++;
-			case AchievementList.UnderConstruction:
+			case AchievementList.UNDER_CONSTRUCTION:
 				return m_UnderConstruction++;
-			case AchievementList.WelcomeWagon:
+			case AchievementList.WELCOME_WAGON:
 				return m_WelcomeWagon++;
-			case AchievementList.WellMet:
+			case AchievementList.WELL_MET:
 				return m_WellMet++;
-			case AchievementList.YouAreAWhizArd:
+			case AchievementList.YOU_ARE_A_WHIZ_ARD:
 				return m_YouAreAWhizArd++;
-			case AchievementList.NobleOfTheCourt:
+			case AchievementList.NOBLE_OF_THE_COURT:
 				return m_NobleOfTheCourt++;
 
 		}
@@ -224,55 +225,55 @@ public class AchievementsData : ISerializable<AchievementsData>
 	{
 		switch (aAchievement)
 		{
-			case AchievementList.AHigherCalling:
+			case AchievementList.A_HIGHER_CALLING:
 				return m_AHigherCalling = aValue;
-			case AchievementList.BedAndBreakfast:
+			case AchievementList.BED_AND_BREAKFAST:
 				return m_BedAndBreakfast = aValue;
-			case AchievementList.ChurchSndState:
+			case AchievementList.CHURCH_AND_STATE:
 				return m_ChurchSndState = aValue;
-			case AchievementList.FarmerFrenzy:
+			case AchievementList.FARMER_FRENZY:
 				return m_FarmerFrenzy = aValue;
-			case AchievementList.HatchingAPlot:
+			case AchievementList.HATCHING_A_PLOT:
 				return m_HatchingAPlot = aValue;
-			case AchievementList.HearYeHearYe:
+			case AchievementList.HEAR_YE_HEAR_YE:
 				return m_HearYeHearYe = aValue;
-			case AchievementList.HostileTakeover:
+			case AchievementList.HOSTILE_TAKEOVER:
 				return m_HostileTakeover = aValue;
-			case AchievementList.JustAroundTheRiverBend:
+			case AchievementList.JUST_AROUND_THE_RIVER_BEND:
 				return m_JustAroundTheRiverBend = aValue;
-			case AchievementList.KnightInShiningArmor:
+			case AchievementList.KNIGHT_IN_SHINING_ARMOR:
 				return m_KnightInShiningArmor = aValue;
-			case AchievementList.LoyalSubject:
+			case AchievementList.LOYAL_SUBJECT:
 				return m_LoyalSubject = aValue;
-			case AchievementList.MakingConnections:
+			case AchievementList.MAKING_CONNECTIONS:
 				return m_MakingConnections = aValue;
-			case AchievementList.Metropolis:
+			case AchievementList.METROPOLIS:
 				return m_Metropolis = aValue;
-			case AchievementList.Pious:
+			case AchievementList.PIOUS:
 				return m_Pious = aValue;
-			case AchievementList.RoyalRumble:
+			case AchievementList.ROYAL_RUMBLE:
 				return m_RoyalRumble = aValue;
-			case AchievementList.ShieldsUp:
+			case AchievementList.SHIELDS_UP:
 				return m_ShieldsUp = aValue;
-			case AchievementList.SizeMatters:
+			case AchievementList.SIZE_MATTERS:
 				return m_SizeMatters = aValue;
-			case AchievementList.SmellTheRoses:
+			case AchievementList.SMELL_THE_ROSES:
 				return m_SmellTheRoses = aValue;
-			case AchievementList.TheLongandWindingRoad:
+			case AchievementList.THE_LONG_AND_WINDING_ROAD:
 				return m_TheLongandWindingRoad = aValue;
-			case AchievementList.TheVillageMeeple:
+			case AchievementList.THE_VILLAGE_MEEPLE:
 				return m_TheVillageMeeple = aValue;
-			case AchievementList.TileProdigy:
+			case AchievementList.TILE_PRODIGY:
 				return m_TileProdigy = aValue;
-			case AchievementList.UnderConstruction:
+			case AchievementList.UNDER_CONSTRUCTION:
 				return m_UnderConstruction = aValue;
-			case AchievementList.WelcomeWagon:
+			case AchievementList.WELCOME_WAGON:
 				return m_WelcomeWagon = aValue;
-			case AchievementList.WellMet:
+			case AchievementList.WELL_MET:
 				return m_WellMet = aValue;
-			case AchievementList.YouAreAWhizArd:
+			case AchievementList.YOU_ARE_A_WHIZ_ARD:
 				return m_YouAreAWhizArd = aValue;
-			case AchievementList.NobleOfTheCourt:
+			case AchievementList.NOBLE_OF_THE_COURT:
 				return m_NobleOfTheCourt = aValue;
 		}
 

@@ -192,7 +192,7 @@ public class Board : MonoBehaviour
 			Debug.Log(Time.frameCount + MonoSingleton<GameManager>.Instance.GetGameID() + " DEBUG Board::Initialize");
 		}
 		BoardState = new BoardState(false);
-		if (MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_Quality == EGraphicsQuality.High)
+		if (MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_Quality == (int)EGraphicsQuality.High)
 		{
 			if (m_NextTileParent_HighQ != null)
 			{
@@ -221,7 +221,7 @@ public class Board : MonoBehaviour
 		}
 		SetStartingAndEndTile();
 		TotalGameTiles = m_TileContainer.Length;
-		if (MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_Quality == EGraphicsQuality.High)
+		if (MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_Quality == (int)EGraphicsQuality.High)
 		{
 			m_Clouds = UnityEngine.Object.Instantiate(CloudPrefab);
 		}
@@ -1769,7 +1769,7 @@ public class Board : MonoBehaviour
 		int index = -1;
 		for (int i = 0; i < aTileList.Count; i++)
 		{
-			if (aTileList[i].m_TileData.GameVersion == EGameVersion.Basic && aTileList[i].m_TileData.IsStartingTile)
+			if (aTileList[i].m_TileData.GameVersion == EGameVersion.Classic && aTileList[i].m_TileData.IsStartingTile)
 			{
 				index = i;
 				flag = true;

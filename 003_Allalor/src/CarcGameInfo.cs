@@ -88,7 +88,7 @@ public class CarcGameInfo : GameInfo
 		if(GameVersions != null)
 		{
 			GameVersions.ClearAllFlags();
-			GameVersions.AddFlag((int)EGameVersion.BASE);
+			GameVersions.AddFlag((int)EGameVersion.Classic);
 		}
 
 		if(GameOptions != null)

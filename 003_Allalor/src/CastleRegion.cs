@@ -4,7 +4,7 @@ using UnityEngine.Assertions;
 using UnityEngine.Rendering;
 using System.Linq;
 
-public class CastleRegion : MergeableRegion
+public partial class CastleRegion : MergeableRegion
 {
     private int _NumberOfShields;
     private int _NumberOfCathedrals;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Allalor.Igloo.CheatManager;
+using Boardgame.Achievement;
 
 public class Cheats_Achievements
 {

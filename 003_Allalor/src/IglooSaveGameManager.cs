@@ -6,6 +6,7 @@ using Allalor.Igloo.SaveGame.Security;
 using System.IO;
 using System.Collections;
 using RentaBex.Common.Plugin.Network;
+using Boardgame.Achievement;
 
 public class IglooSaveGameManager : MonoSingleton<IglooSaveGameManager> 
 {

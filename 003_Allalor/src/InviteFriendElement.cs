@@ -38,7 +38,7 @@ public class InviteFriendElement : MonoBehaviour
     m_Player = MonoSingleton<GameManager>.Instance.GameInfo.GetFriend(aPlayer.w_w_w_id);
     m_Avatar.gameObject.AddComponent<PlayerAvatarLoader>().Init(m_Player.WWWPlayerID, m_Avatar);
     m_Available = MonoSingleton<GameManager>.Instance.GameInfo.GetPlayerWithWWWId(aPlayer.w_w_w_id) == null;
-    m_OnlineDot.color = m_Player.Presence == ENordadexPresence.Offline ? MonoSingleton<GameManager>.Instance.m_DotOfflineColor :
+    m_OnlineDot.color = m_Player.Presence == EPlayerPresence.Absent ? MonoSingleton<GameManager>.Instance.m_DotOfflineColor :
                                                                         MonoSingleton<GameManager>.Instance.m_DotOnlineColor;
 
     UpdateAnim();

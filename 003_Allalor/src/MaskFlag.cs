@@ -4,7 +4,7 @@ using System;
 /// Mask flag.
 /// </summary>
 [Serializable]
-public class MaskFlag
+public partial class MaskFlag
 {
     /// <summary>
     /// The flag value. Used bitmask to define flags in workd and verification.

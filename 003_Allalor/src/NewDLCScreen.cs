@@ -132,7 +132,7 @@ public class NewDLCScreen : BaseScreen
     {
         OnSecureClick(() =>
         {
-            if (m_ExpansionSelected == EGameVersion.Basis || m_ExpansionSelected == EGameVersion.InnsAndCathedrals)
+            if (m_ExpansionSelected == EGameVersion.Classic || m_ExpansionSelected == EGameVersion.InnsAndCathedrals)
             {
                 GenericPopup.Show(ELocalizationSections.UI_HUD.CARC_UI_GENERIC_TUTORIAL_POPUP_DESC.ToString(),
                 ELocalizationSection.UI_HUD,
@@ -144,7 +144,7 @@ public class NewDLCScreen : BaseScreen
                     if (result == GenericPopup.EPopupResult.Yes)
                     {
                         AmplitudeManager.Instance.ScreenDisplay(AmplitudeContext.menu, AmplitudeScreen.TutorialConfirmationPopup, EScreen.QuickTutorial, AmplitudeNavAction.yes);
-                        if (m_ExpansionSelected == EGameVersion.Basis)
+                        if (m_ExpansionSelected == EGameVersion.Classic)
                             GameManager.Instance.LoadTuto();
                         else
                             GameManager.Instance.LoadLHTuto();

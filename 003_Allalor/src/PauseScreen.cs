@@ -51,9 +51,9 @@ public class PauseScreen: allalor.screenmanager.BaseScreen
     {
         if (allalor.screenmanager.ScreenManager.Instance != null)
         {
-            if (allalor.screenmanager.ScreenManager.Instance.ScreenExist(allalor.screenmanager.EScreen.RulesScreen))
+            if (allalor.screenmanager.ScreenManager.Instance.ScreenExist(EScreen.RulesScreen))
             {
-                allalor.screenmanager.ScreenManager.Instance.RemoveScreen(allalor.screenmanager.EScreen.RulesScreen);
+                allalor.screenmanager.ScreenManager.Instance.RemoveScreen(EScreen.RulesScreen);
             }
 
             // reset because pause screen destroy could remove a leave online/hotseat room popup
@@ -147,7 +147,7 @@ public class PauseScreen: allalor.screenmanager.BaseScreen
                     TutorialManager.Instance.Quit();
                 }
 
-                MonoSingleton<GameManager>.Instance.QuitGame(allalor.screenmanager.EScreen.MainMenuScreen);
+                MonoSingleton<GameManager>.Instance.QuitGame(EScreen.MainMenuScreen);
                 MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.RemoveScreen(this);
             }
             else
@@ -191,7 +191,7 @@ public class PauseScreen: allalor.screenmanager.BaseScreen
 
                     MonoSingleton<NordadexManager>.Instance.VelsavikManager.QuitLobbyOrGame();
 
-                    MonoSingleton<GameManager>.Instance.QuitGame(allalor.screenmanager.EScreen.MainMenuScreen);
+                    MonoSingleton<GameManager>.Instance.QuitGame(EScreen.MainMenuScreen);
                     MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.RemoveScreen(this);
                     MonoSingleton<IglooSaveGameManager>.Instance.CurrentSaveGame = null;
                 }
@@ -213,7 +213,7 @@ public class PauseScreen: allalor.screenmanager.BaseScreen
         ruleScreenInfos.m_JustCloseScreen = true;
         ruleScreenInfos.m_CallbackClose = EnableScreenCameras;
         ruleScreenInfos.m_PopupMode = true;
-        MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(allalor.screenmanager.EScreen.RulesScreen, allalor.screenmanager.EScreen.InGame, ruleScreenInfos);
+        MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.RulesScreen, EScreen.InGame, ruleScreenInfos);
         DisableScreenCameras();
     }
     #endregion

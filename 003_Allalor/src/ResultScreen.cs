@@ -80,7 +80,7 @@ public class ResultScreen : BaseScreen
                 break;
             }
 
-            if ((ResultScreenHeaders[i].RegionType == ERegion.Garden && !GameManager.Instance.GameInfo.GameVersions.HasFlag(GameInfo.EGameVersion.Cathedral))
+            if ((ResultScreenHeaders[i].RegionType == ERegion.Garden && !GameManager.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.InnsAndCathedrals))
                 || (ResultScreenHeaders[i].RegionType == ERegion.Field && !GameManager.Instance.GameInfo.IsOptionEnabled(EGameOption.Fields)))
             {
                 continue;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class RoadRegion : MergeableRegion
+public partial class RoadRegion : MergeableRegion
 {
     #region Class Attributes
 

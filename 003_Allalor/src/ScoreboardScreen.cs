@@ -63,7 +63,7 @@ public class ScoreboardScreen : BaseScreen
         this.m_ResultStatsColumnList = new ResultStatsColumn[m_ScoreboardStatsColomnInfo.Length];
         for (int a = 0; a < m_ScoreboardStatsColomnInfo.Length; ++a)
         {
-            if (m_ScoreboardStatsColomnInfo[a].m_ScroreType == EScoreType.Garden && !MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.River2))
+            if (m_ScoreboardStatsColomnInfo[a].m_ScroreType == EScoreType.Garden && !MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.InnsAndCathedrals))
             {
                 continue;
             }
@@ -112,7 +112,7 @@ public class ScoreboardScreen : BaseScreen
         {
             m_Data[EScoreType.Road][i].text = "0";
             m_Data[EScoreType.Abbey][i].text = "0";
-            if (MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.River2))
+            if (MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.InnsAndCathedrals))
             {
                 m_Data[EScoreType.Garden][i].text = "0";
             }
@@ -170,7 +170,7 @@ public class ScoreboardScreen : BaseScreen
             object[] data = new object[] { i, aScoreSystem, carcPlayer };
             StartCoroutine(DelayCallCoroutine(Roads, data, delay++));
             StartCoroutine(DelayCallCoroutine(Abbey, data, delay++));
-            if (MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.River2))
+            if (MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.InnsAndCathedrals))
             {
                 StartCoroutine(DelayCallCoroutine(Gardens, data, delay++));
             }

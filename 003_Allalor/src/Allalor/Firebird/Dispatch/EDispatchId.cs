@@ -1,0 +1,6 @@
+namespace Allalor.Firebird.Dispatch
+{
+    public enum EDispatchId
+    {
+    }
+}

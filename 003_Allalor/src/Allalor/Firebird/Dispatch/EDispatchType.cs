@@ -1,0 +1,8 @@
+namespace Allalor.Firebird.Dispatch
+{
+    public enum EDispatchType
+    {
+        COMMAND,
+        REPORT
+    }
+}

@@ -1,0 +1,7 @@
+namespace allalor.screenmanager
+{
+    public enum EScreenResponse
+    {
+        Cancel
+    }
+}

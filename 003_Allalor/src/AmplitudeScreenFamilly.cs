@@ -1,0 +1,4 @@
+public enum AmplitudeScreenFamilly
+{
+    cross_promo
+}

@@ -1,0 +1,5 @@
+public enum AmplitudeShopEntryPoint
+{
+    shop_button,
+    purchasable_item
+}

@@ -1,0 +1,4 @@
+public enum CAM_PRIORITY
+{
+    LOW
+}

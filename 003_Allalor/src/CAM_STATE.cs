@@ -1,0 +1,6 @@
+public enum CAM_STATE
+{
+    IDLE,
+    MOVETO,
+    FOLLOWTARGET
+}

@@ -1,0 +1,7 @@
+public partial class CastleRegion
+{
+    public enum EAttributes
+    {
+        CathedralMask = ETileSectionType.Cathedral
+    }
+}

@@ -1,0 +1,8 @@
+public enum EAmbientSounds
+{
+    Birds,
+    Church,
+    Peasants,
+    River,
+    Roads
+}

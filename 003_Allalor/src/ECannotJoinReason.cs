@@ -1,0 +1,9 @@
+public enum ECannotJoinReason
+{
+    None,
+    NotConnected,
+    NotEnoughKarma,
+    NotEnoughRank,
+    GameFull,
+    NotEnoughGamePlayed
+}

@@ -1,0 +1,6 @@
+public enum ECreditType
+{
+    Title,
+    SubTitle,
+    Name
+}

@@ -1,0 +1,4 @@
+public enum EGameVersionFlags
+{
+    Inns_Cathedrals = EGameVersion.InnsAndCathedrals
+}

@@ -1,0 +1,8 @@
+public enum EIAP_Android_Mobile
+{
+    Abbot,
+    River,
+    InnsAndCathedrals,
+    TradersAndBuilders,
+    PrincessNDrangon
+}

@@ -1,0 +1,5 @@
+public enum EInternetError
+{
+    OK,
+    NoInternet
+}

@@ -1,0 +1,9 @@
+public enum EMeepleSlotType
+{
+    None,
+    Castle,
+    Road,
+    Field,
+    Abbey,
+    Garden
+}

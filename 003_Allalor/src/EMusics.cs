@@ -1,0 +1,8 @@
+public enum EMusics
+{
+    Game,
+    Main,
+    Begin,
+    Feature,
+    Win
+}

@@ -1,0 +1,6 @@
+public enum EOption
+{
+    Fields = EGameOption.Fields,
+    DeadTiles = EGameOption.DeadTile,
+    TileList = EGameOption.TileRemainingList
+}

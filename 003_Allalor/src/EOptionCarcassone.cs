@@ -1,0 +1,6 @@
+public enum EOptionCarcassone
+{
+    RealFarmer = EGameOption.Fields,
+    ExplicitDeadTile = EGameOption.DeadTile,
+    TileList = EGameOption.TileRemainingList
+}

@@ -1,0 +1,6 @@
+public enum EPlayerClockTimeFormat
+{
+    None,
+    TwoHighestDivisible,
+    HighestDivisibleMaxIsDays
+}

@@ -1,0 +1,8 @@
+public enum EPlayerPresence
+{
+    InGame,
+    Present,
+    Absent,
+    IN_GAME = InGame,
+    ABSENT = Absent
+}

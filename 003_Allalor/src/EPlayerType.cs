@@ -1,0 +1,6 @@
+public enum EPlayerType
+{
+    Human,
+    AI,
+    Tutorial
+}

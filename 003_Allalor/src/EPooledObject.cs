@@ -1,0 +1,23 @@
+public enum EPooledObject
+{
+    EMeepleFollower,
+    EMeepleAbbot,
+    EMeepleBigFollower,
+    EMeepleSlot,
+    EMeepleTakeBack,
+    ESelectionTile,
+    EDeadTile,
+    ETileGlow,
+    ETileLeftHud,
+    ERegionScore,
+    ECastleTower,
+    EPlayerType,
+    EChatEntry,
+    ELeaderboardElement,
+    ECreditTitle,
+    ECreditSubTitle,
+    ECreditName,
+    ERuleTitleElement,
+    ERuleTextElement,
+    ERuleImageElement
+}

@@ -1,0 +1,21 @@
+public enum ESFXs
+{
+    ChatOpen,
+    Click,
+    CompleteCity,
+    CompleteCloister,
+    CompleteRoad,
+    Error,
+    Eye,
+    LowClock,
+    MeeplePlaced,
+    OptionsOpen,
+    PlayerTurn,
+    PointsScored,
+    TilePlaced,
+    Transition,
+    Validation,
+    GameBegins,
+    FeatureCompleted,
+    ResultScreenWinner
+}

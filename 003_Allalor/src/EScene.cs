@@ -1,0 +1,9 @@
+public enum EScene
+{
+    InitialScene,
+    MenuScene,
+    GameScene,
+    TutoScene,
+    LHTutoScene,
+    MeepleSlotViewerScene
+}

@@ -1,0 +1,5 @@
+public enum ETextEntryType
+{
+    Title,
+    Text
+}

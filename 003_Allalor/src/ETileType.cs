@@ -1,0 +1,4 @@
+public enum ETileType
+{
+    Classic_CastleEdgeRoadStraight
+}

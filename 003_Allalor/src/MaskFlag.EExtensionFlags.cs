@@ -1,0 +1,7 @@
+public partial class MaskFlag
+{
+    public enum EExtensionFlags
+    {
+        Base = EGameVersion.Classic
+    }
+}

@@ -1,0 +1,35 @@
+namespace NodeEditorFramework.Standard
+{
+    public enum EAIActionNodeType
+    {
+        None,
+        SetMeepleThreshold,
+        ScoreAttackOpponentFeature,
+        ScoreBlockOpponentFeature,
+        IncreaseScoreWithOtherTile,
+        IncrementScorePerClosedOwnedFeature,
+        DeadTileToSelfAdjustmentNode,
+        IncrementScoreByValue,
+        IncrementScoreForAddedTileToRegion,
+        SetScore,
+        SplitRegionOwnershipGained,
+        GivePointToGainEmptyToFeature,
+        IncreaseScoreCreateCityOwnField,
+        IncreaseScoreCloseCityOwnField,
+        IncreaseScoreCloseRegionEdge,
+        MultiplyScoreByAggressiveness,
+        TakeRegionOwnershipPointsGain,
+        AdjustScoreForRegion,
+        CloseSharedRegion,
+        CloseToOwnedRegion,
+        CloseToOpponentRegion,
+        ReduceOpponentFromIncRegionScore,
+        PointsToOpponentsNode,
+        GiveBasicPointsWonOrLost,
+        CreateNewOneTileRegionPoints,
+        AbbeyAdjustmentNode,
+        GardenAdjustmentNode,
+        CathedralNode,
+        InnsNode
+    }
+}

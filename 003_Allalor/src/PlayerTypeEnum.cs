@@ -1,0 +1,4 @@
+public enum PlayerTypeEnum
+{
+    AiEasy = ECreatePlayerType.AIEasy
+}

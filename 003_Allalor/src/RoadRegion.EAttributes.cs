@@ -1,0 +1,7 @@
+public partial class RoadRegion
+{
+    public enum EAttributes
+    {
+        InnMask = ETileSectionType.Inn
+    }
+}
