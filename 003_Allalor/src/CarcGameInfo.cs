@@ -368,7 +368,7 @@ public class CarcGameInfo : GameInfo
 	public void AddExpansion(EGameVersion aExpansion)
 	{
 		//if player did not buy the pack and is not in the tuto
-		if(!RentaBex.NordadexTrace.IglooSaveGameManager.Instance.DataIAPStore.IsBuy(aExpansion) &&
+		if(!IglooSaveGameManager.Instance.DataIAPStore.IsBuy(aExpansion) &&
 			LHTutorialManager.Instance == null)
 		{
 			return;

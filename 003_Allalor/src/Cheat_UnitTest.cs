@@ -6,7 +6,7 @@ public class Cheat_UnitTest
 	[Cheat("Unit Test", "Display Unit Test Window")]
 	public static void DisplayUnitTest()
 	{
-		MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.UnitTest);
+		MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.UnitTestScreen);
 		MonoSingleton<CheatManager>.Instance.HideCheats();
 	}
 

@@ -344,6 +344,27 @@ public class CustomEvent
 		}
 	}
 
+	public void RemoveListener<T1, T2, T3, T4>(Action<T1, T2, T3, T4> aFunction)
+	{
+		for (int i = 0; i < mListeners.Count; i++)
+		{
+			Listener4<T1, T2, T3, T4> listener = mListeners[i] as Listener4<T1, T2, T3, T4>;
+			if (listener != null && listener.mCallback == aFunction)
+			{
+				mDeletedListener.Add(listener);
+				break;
+			}
+		}
+		if (!mInsideDispatch && mDeletedListener.Count > 0)
+		{
+			foreach (BaseListener deletedListener in mDeletedListener)
+			{
+				mListeners.Remove(deletedListener);
+			}
+			mDeletedListener.Clear();
+		}
+	}
+
 	public void PrintListeners()
 	{
 		for (int i = 0; i < mListeners.Count; i++)

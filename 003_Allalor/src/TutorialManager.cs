@@ -69,7 +69,7 @@ public class TutorialManager : MonoBehaviour
 	[SerializeField] private GameObject		  m_TutoTileHand;
 	[SerializeField] private GameObject		  m_TutoMeepleHand;
 
-	private StateMachine						m_TutorialStateMachine;
+	private StateMachineGame						m_TutorialStateMachine;
 
    private int                              mCurrentTutorialStep;
    private ETutorialStep                    mTutorialStep;
@@ -94,34 +94,34 @@ public class TutorialManager : MonoBehaviour
    }
    private void CreateTutorialStateMachine()
    {
-      m_TutorialStateMachine = new StateMachine();
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_INTRO, StateMachine.TypeActionState.OnEnter, OnStepIntro);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACE_FIRST_TILE, StateMachine.TypeActionState.OnEnter, OnStepPlaceFisrtTile);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TILEPLACEMENT_WAIT, StateMachine.TypeActionState.OnEnter, OnStepPlaceFirstTileWait);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TILEPLACEMENT, StateMachine.TypeActionState.OnEnter, OnStepRotateFirstTile);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TILEPLACEMENT, StateMachine.TypeActionState.OnExit, OnStepTilePlacementExit);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACEMEEPLE, StateMachine.TypeActionState.OnEnter, OnStepPlaceMeeple);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACEMEEPLEDONE, StateMachine.TypeActionState.OnEnter, OnStepConfirmMeeplePlaceDone);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_BOT_START1, StateMachine.TypeActionState.OnEnter, OnStepBotStart);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_BOT_PLACETILE1, StateMachine.TypeActionState.OnEnter, OnStepBotPlaceTile);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_BOT_MEEPLEBACK, StateMachine.TypeActionState.OnEnter, OnGotMeepleBack);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_SHOW_MEEPLECOUNTER, StateMachine.TypeActionState.OnEnter, OnShowCaseMeepleCounter);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_SHOWSCORE, StateMachine.TypeActionState.OnEnter, OnShowScore);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACETILE2, StateMachine.TypeActionState.OnEnter, OnStepPlaceTile2);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_CONFIRMTILE2, StateMachine.TypeActionState.OnEnter, OnStepConfirmTile2);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACEMEEPLE2, StateMachine.TypeActionState.OnEnter, OnStepPlaceMeeple2);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TUTOBOT_LASTTILE2, StateMachine.TypeActionState.OnEnter, OnStepTutoLastTile2);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TUTOBOT_LASTTILE3, StateMachine.TypeActionState.OnEnter, OnStepTutoLastTile3);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_MONASTERY_TILE, StateMachine.TypeActionState.OnEnter, OnStepMonasteryTile);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_MONASTERY_ROTATE, StateMachine.TypeActionState.OnEnter, OnStepMonasteryRotation);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_MONASTERY_MEEPLE, StateMachine.TypeActionState.OnEnter, OnStepMonasteryMeeple);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_DONE, StateMachine.TypeActionState.OnEnter, OnStepDone);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_DONE2, StateMachine.TypeActionState.OnEnter, OnStepDone2);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAIT_RESULT_ROAD_CLICK, StateMachine.TypeActionState.OnEnter, OnStepScoreIncompleteRoad);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAIT_RESULT_CITY_CLICK, StateMachine.TypeActionState.OnEnter, OnStepScoreIncompleteCity);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAIT_RESULT_MONASTERY_CLICK, StateMachine.TypeActionState.OnEnter, OnStepScoreIncompleteMonastery);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAITENDGAME, StateMachine.TypeActionState.OnEnter, OnWaitForEndGame);
-      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_CONTEXTUAL_TUTORIAL, StateMachine.TypeActionState.OnEnter, OnContextualTutorial);
+      m_TutorialStateMachine = new StateMachineGame();
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_INTRO, StateMachineGame.TypeActionState.OnEnter, OnStepIntro);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACE_FIRST_TILE, StateMachineGame.TypeActionState.OnEnter, OnStepPlaceFisrtTile);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TILEPLACEMENT_WAIT, StateMachineGame.TypeActionState.OnEnter, OnStepPlaceFirstTileWait);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TILEPLACEMENT, StateMachineGame.TypeActionState.OnEnter, OnStepRotateFirstTile);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TILEPLACEMENT, StateMachineGame.TypeActionState.OnExit, OnStepTilePlacementExit);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACEMEEPLE, StateMachineGame.TypeActionState.OnEnter, OnStepPlaceMeeple);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACEMEEPLEDONE, StateMachineGame.TypeActionState.OnEnter, OnStepConfirmMeeplePlaceDone);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_BOT_START1, StateMachineGame.TypeActionState.OnEnter, OnStepBotStart);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_BOT_PLACETILE1, StateMachineGame.TypeActionState.OnEnter, OnStepBotPlaceTile);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_BOT_MEEPLEBACK, StateMachineGame.TypeActionState.OnEnter, OnGotMeepleBack);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_SHOW_MEEPLECOUNTER, StateMachineGame.TypeActionState.OnEnter, OnShowCaseMeepleCounter);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_SHOWSCORE, StateMachineGame.TypeActionState.OnEnter, OnShowScore);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACETILE2, StateMachineGame.TypeActionState.OnEnter, OnStepPlaceTile2);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_CONFIRMTILE2, StateMachineGame.TypeActionState.OnEnter, OnStepConfirmTile2);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_PLACEMEEPLE2, StateMachineGame.TypeActionState.OnEnter, OnStepPlaceMeeple2);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TUTOBOT_LASTTILE2, StateMachineGame.TypeActionState.OnEnter, OnStepTutoLastTile2);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_TUTOBOT_LASTTILE3, StateMachineGame.TypeActionState.OnEnter, OnStepTutoLastTile3);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_MONASTERY_TILE, StateMachineGame.TypeActionState.OnEnter, OnStepMonasteryTile);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_MONASTERY_ROTATE, StateMachineGame.TypeActionState.OnEnter, OnStepMonasteryRotation);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_MONASTERY_MEEPLE, StateMachineGame.TypeActionState.OnEnter, OnStepMonasteryMeeple);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_DONE, StateMachineGame.TypeActionState.OnEnter, OnStepDone);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_DONE2, StateMachineGame.TypeActionState.OnEnter, OnStepDone2);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAIT_RESULT_ROAD_CLICK, StateMachineGame.TypeActionState.OnEnter, OnStepScoreIncompleteRoad);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAIT_RESULT_CITY_CLICK, StateMachineGame.TypeActionState.OnEnter, OnStepScoreIncompleteCity);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAIT_RESULT_MONASTERY_CLICK, StateMachineGame.TypeActionState.OnEnter, OnStepScoreIncompleteMonastery);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_WAITENDGAME, StateMachineGame.TypeActionState.OnEnter, OnWaitForEndGame);
+      m_TutorialStateMachine.AddState((Enum)ETutorialStep.STEP_CONTEXTUAL_TUTORIAL, StateMachineGame.TypeActionState.OnEnter, OnContextualTutorial);
    }
 
    public bool CanOpenPauseMenu()

@@ -236,6 +236,14 @@ namespace allalor.screenmanager
         }
 
         /// <summary>
+        /// Shows the screen and close current; the shown screen can come back to this one.
+        /// </summary>
+        protected void ShowScreenAndCloseCurrent(EScreen aScreen)
+        {
+            this.ShowScreenAndCloseCurrent(aScreen, true);
+        }
+
+        /// <summary>
         /// Shows the screen and close current by giving the back screen.
         /// </summary>
         /// <param name="aScreen">A screen.</param>

@@ -242,6 +242,14 @@ namespace allalor.screenmanager
         }
 
         /// <summary>
+        /// Attaches a screen by identifier, with no screen to come back to.
+        /// </summary>
+        public BaseScreen AttachScreen(EScreen aReferenceIdentifier)
+        {
+            return this.AttachScreen(aReferenceIdentifier, EScreen.None);
+        }
+
+        /// <summary>
         /// Attaches the  screen with specific layer identifier
         /// </summary>
         /// <param name="aScreen"></param>

@@ -2,15 +2,13 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using TorsaNix.User;
 using RentaBex.WelviNor.Plugin.Domain.GameState;
-using TorsaNix.Nut.Configuration;
 
 using RentaBex.WelviNor.Plugin.Domain;
-using RentaBex.WelviNor.Internationalization;
+using allalor.screenmanager;
 
 
-public class InitialApplicationManager : MonoSingleton<InitialApplicationManager>
+public class ApplicationManager : MonoSingleton<ApplicationManager>
 {
 
     #region Singleton-Like Service Methods
@@ -36,9 +34,24 @@ public class InitialApplicationManager : MonoSingleton<InitialApplicationManager
     /// </summary>
     public bool IsReady { get; private set; }
 
+    /// <summary>
+    /// True from the start until the first menu is shown; screens skip boot-only work after it.
+    /// </summary>
+    public bool IsAppBoot { get; private set; }
+
+    /// <summary>
+    /// True once the managers (the localization module among them) are loaded.
+    /// </summary>
+    public bool IsLocalizationReady { get; private set; }
+
     #endregion
 
     #region Enumerators & Static Variables
+
+    /// <summary>
+    /// Whether the game writes its debug logs; taken from the configuration at start.
+    /// </summary>
+    public static bool useDebugLog = false;
 
     /// <summary>
     /// Version of the application.
@@ -54,6 +67,11 @@ public class InitialApplicationManager : MonoSingleton<InitialApplicationManager
     #endregion
 
     #region Editor Fields
+
+    /// <summary>
+    /// The project-wide settings asset.
+    /// </summary>
+    public ApplicationConfiguration Configuration;
 
     /// <summary>
     /// REFERENCES.
@@ -102,6 +120,8 @@ public class InitialApplicationManager : MonoSingleton<InitialApplicationManager
 
     protected override void Init()
     {
+        IsAppBoot = true;
+        useDebugLog = Configuration != null && Configuration.UseDebugLog;
         StartCoroutine(InitializeGameCoroutine());
     }
 
@@ -121,8 +141,27 @@ public class InitialApplicationManager : MonoSingleton<InitialApplicationManager
         Initialize3RdParty();
 
         yield return LoadManagersCoroutine();
+        IsLocalizationReady = true;
 
         yield return CompleteCreation();
+
+        yield return LaunchFirstScreenCoroutine();
+    }
+
+    /// <summary>
+    /// Loads the menu scene and shows the main menu, as the game does when it quits a match;
+    /// the boot ends once the menu has started.
+    /// </summary>
+    private IEnumerator LaunchFirstScreenCoroutine()
+    {
+        yield return StartCoroutine(MonoSingleton<GameSceneManager>.Instance.ChangeSceneWithoutTransitionAsync(EScene.MenuScene));
+
+        MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.BackGround);
+        MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.FriendListScreen);
+        MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.MainMenuScreen);
+
+        yield return WaitFrame(2);
+        IsAppBoot = false;
     }
 
     private IEnumerator CompleteCreation()
@@ -222,6 +261,31 @@ public class InitialApplicationManager : MonoSingleton<InitialApplicationManager
         {
             StartCoroutine(DelayCallCoroutine(aMethod, aDelayInSeconds));
         }
+    }
+
+    /// <summary>
+    /// Wait for a given number of frames before calling aMethod.
+    /// </summary>
+    public void DelayCallFrame(Action aMethod, int aFrameCount)
+    {
+        StartCoroutine(DelayCallFrameCoroutine(aMethod, aFrameCount));
+    }
+
+    /// <summary>
+    /// Yieldable wait of a given number of frames.
+    /// </summary>
+    public IEnumerator WaitFrame(int aFrameCount)
+    {
+        for (int i = 0; i < aFrameCount; i++)
+        {
+            yield return null;
+        }
+    }
+
+    private IEnumerator DelayCallFrameCoroutine(Action aMethod, int aFrameCount)
+    {
+        yield return WaitFrame(aFrameCount);
+        aMethod();
     }
 
     private static IEnumerator DelayCallByOneFrameCoroutine(Action aMethod)

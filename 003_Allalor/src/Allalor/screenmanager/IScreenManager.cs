@@ -1,0 +1,9 @@
+namespace allalor.screenmanager
+{
+    /// <summary>
+    /// Marks the manager that attaches and removes screens.
+    /// </summary>
+    public interface IScreenManager
+    {
+    }
+}
