@@ -12,7 +12,7 @@ public class AIPossibleAction
 
     private float m_Score;
 
-    public AIPossibleAction(int aTileKey, BoardPosition aPosition, ETileEdge aRotation, MeepleSlot aMeepleSlot, MeepleData aMeepleData)
+    public AIPossibleAction(int aTileKey, BoardPosition aPosition, ETileEdge aRotation, MeepleSlot aMeepleSlot = null, MeepleData aMeepleData = null)
     {
         Position = aPosition;
         Rotation = aRotation;

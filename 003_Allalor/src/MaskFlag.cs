@@ -13,6 +13,21 @@ public class MaskFlag
     public int FlagValue;
 
     /// <summary>
+    /// Game version bits that bring extra meeples: the abbot, the big follower, builder and pig.
+    /// </summary>
+    public const int Abbot = (int)EGameVersion.Abbot;
+    public const int BigFollower = (int)EGameVersion.InnsAndCathedrals;
+    public const int BuilderPig = (int)EGameVersion.TradersAndBuilders;
+
+    /// <summary>
+    /// Check if Has the flag of this enum value
+    /// </summary>
+    public bool HasFlag(Enum aFlag)
+    {
+        return HasFlag(Convert.ToInt32(aFlag));
+    }
+
+    /// <summary>
     /// Adds flag to flag value
     /// </summary>
     /// <param name="aFlag">The flag to add</param>

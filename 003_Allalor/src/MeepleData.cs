@@ -28,7 +28,7 @@ public class MeepleData
 
     public EPooledObject m_MeeplePoolObject;
 
-    public MeepleData(CarcPlayer aOwner, EMeepleType aMeepleType, Meeple aMeepleObj)
+    public MeepleData(CarcPlayer aOwner, EMeepleType aMeepleType, Meeple aMeepleObj = null)
     {
         MeepleType = aMeepleType;
 
