@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using JsonFx.Json;
 using NodeEditorFramework;
 using NodeEditorFramework.Utilities;
 using UnityEngine;

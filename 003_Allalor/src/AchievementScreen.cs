@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using allalor.screenmanager;
 using com.garrarel.systemtools;
-using PelbeVo.DesignPattern;
 using UnityEngine.Networking;
 using Random = UnityEngine.Random;
 using UnityEngine.EventSystems;

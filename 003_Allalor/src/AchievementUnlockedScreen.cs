@@ -3,10 +3,7 @@ using allalor.screenmanager;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using com.garrarel.systemtools;
-using PelbeVo.DesignPattern;
-using DG.Tweening;
 using UnityEngine.Networking;
-using com.garrarel.luckystopsmanager;
 
 public class AchievementUnlockedScreen : WinnerScreen
 {

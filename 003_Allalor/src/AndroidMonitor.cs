@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using allalor.igloo;
 
 
 public class AndroidMonitor : MonoBehaviour {

@@ -1,8 +1,4 @@
-using com.ootii.Messages;
 using allalor.carcassonne;
-using allalor.carcassonne.Multiplayer;
-using allalor.carcassonne.soloplayer;
-using Allalor.Igloo.Tween;
 using ProtoBuf;
 using System;
 using System.Collections;

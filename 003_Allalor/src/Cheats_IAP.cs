@@ -1,5 +1,3 @@
-using TorsaNix.InApp;
-using TorsaNix.InApp.InAppCheater;
 using Allalor.Igloo.CheatManager;
 using UnityEngine;
 

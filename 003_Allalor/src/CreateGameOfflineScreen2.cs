@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using allalor.screenmanager;
-using Stores.MonoDatas;
 
 public class CreateGameOfflineScreen2 : CreateGameScreen2
 {

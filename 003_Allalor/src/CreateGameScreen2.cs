@@ -1,7 +1,4 @@
-using allalor.coremanager;
-using allalor.audio.managers;
 using allalor.screenmanager;
-using allalor.service;
 using System;
 using System.Collections.Generic;
 using TMPro;

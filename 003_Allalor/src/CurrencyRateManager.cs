@@ -7,7 +7,6 @@ using System.Text;
 using UnityEngine;
 
 #if USE_NEW_JSON
-using JsonFx.Json;
 #else
 using System.Collections.Generic;
 #endif

@@ -1,5 +1,3 @@
-using Carcassonne;
-using Carcassonne.CarcLogger;
 using Eppy;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,17 +1,9 @@
 using UnityEngine;
 using System;
-using PickleMachine;
 using System.Collections.Generic;
-using TorsaNix.Msp.Utils;
-using Zenject;
-using RentaBex.WelviNor.Allalor.Igloo.UI;
-using RentaBex.Foundation;
 using RentaBex.Common;
-using RentaBex.Common.Api.CommonData.Services;
 using Eppy;
-using DG.Tweening;
 using Allalor.Igloo.PoolManager;
-using LorvaTor.ToastModule.CloudToast;
 using Allalor.Igloo.CheatManager;
 using LorvaTor.TutorialModule;
 

@@ -3,12 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Allalor.BinarySerializer.Stream;
-using Allalor.BinarySerializer;
 using com.zenmerix.@async;
-using Allalor.Tracer;
-using Allalor.Setting;
-using Stores;
 using com.zenmerix.util;
 
 public class GameInfo : System.IDisposable

@@ -7,20 +7,15 @@ using UnityEngine;
 
 using Eppy;
 using NodeEditorFramework;
-using JsonFx.Json;
 using com.zenmerix.util;
 using com.zenmerix.async;
 
-using allalor.sound.extensions;
 using allalor.carcassonne.input;
 
 using com.nordadex.allalor.standard.achievements;
 
 using LorvaTor.TutorialModule;
-using LorvaTor.ServerDTO;
 
-using com.allalor.sharedanalytics;
-using LorvaTor.Analytics;
 using allalor.screenmanager;
 
 public class GameInstance : MonoBehaviour

@@ -10,7 +10,6 @@ using UnityEngine.Assertions;
 using RentaBex.Common.Plugin.Serialization;
 using com.zenmerix.async;
 using com.zenmerix;
-using Com.Allalor.Igloo.PoolManager;
 
 public class HUDScreen : BaseScreen 
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using UnityEngine;
-using Stores;
 using LorvaTor.TutorialModule;
 
 public class LHTutorialGameInstance : GameInstance

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TorsaNixUtils;
 using RentaBex.Common.Plugin.Network;
 using JetBrains.Annotations;
 using TMPro;

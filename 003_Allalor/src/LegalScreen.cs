@@ -1,4 +1,3 @@
-using _00_Scripts.External.Amplitude;
 using System.Collections.Generic;
 using UnityEngine;
 using allalor.screenmanager;

@@ -1,4 +1,3 @@
-using _00_Scripts.External.Amplitude;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;

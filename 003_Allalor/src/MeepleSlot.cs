@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Stores;
 using UnityEngine;
 
 public class MeepleSlot : MonoBehaviour

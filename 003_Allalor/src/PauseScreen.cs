@@ -1,4 +1,3 @@
-using LorvaTor.GenericEvent;
 using LorvaTor.TutorialModule;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using TorsaNix.Foundation;
-using JsonFx.Json;
 using allalor.screenmanager;
 using TMPro;
 using UnityEngine;

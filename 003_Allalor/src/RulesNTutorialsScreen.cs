@@ -1,5 +1,4 @@
 using System.Linq;
-using cc.allalor.cstore;
 using allalor.screenmanager;
 using UnityEngine;
 using UnityEngine.UI;

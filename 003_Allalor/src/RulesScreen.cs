@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using allalor.screenmanager;
-using allalor.tracking;
 using UnityEngine;
 using UnityEngine.UI;
-using Logic.Tools;
-using Mode.Game;
 using TMPro;
 
 public class RulesScreen : BaseScreen

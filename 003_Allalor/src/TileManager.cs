@@ -5,7 +5,6 @@ using System.Diagnostics;
 using UnityEngine;
 using RentaBex.Common.Plugin.Utils.Extensions;
 using RentaBex.Common.Plugin.Utils.Singletons;
-using LorvaTor.MapModule;
 using LorvaTor.TutorialModule;
 
 public class TileManager : MonoSingleton<TileManager>

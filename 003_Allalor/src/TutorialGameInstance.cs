@@ -1,5 +1,4 @@
 using System.Collections;
-using Allalor.Igloo.Tools;
 using System.Linq;
 
 public class TutorialGameInstance : GameInstance

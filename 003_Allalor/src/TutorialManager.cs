@@ -6,7 +6,6 @@ using System;
 using allalor.carcassonne;
 using allalor.carcassonne.input;
 using allalor.screenmanager;
-using allalor.carcassonne.environment;
 using UnityEngine.UI;
 
 public class TutorialManager : MonoBehaviour

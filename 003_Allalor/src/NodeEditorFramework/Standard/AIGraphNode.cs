@@ -1,4 +1,3 @@
-using Fenviria.AI;
 
 using UnityEngine;
 using NodeEditorFramework;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using NodeEditorFramework;
-using Fenviria.AI;
 
 namespace NodeEditorFramework.Standard
 {

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.Networking;
-using JsonFx.Json;
 using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Manager.Coroutine;
 using RentaBex.Common.Plugin.Network;

@@ -9,7 +9,6 @@ using UnityEngine.UI;
 
 using com.zenmerix;
 
-using JsonFx.Json;
 
 using RentaBex.Common.Plugin.Utils;
 using RentaBex.Common.Plugin.Domain.Data;
