@@ -90,7 +90,7 @@ public class GameListScreen : BaseScreen
 			for(int i = 0; i < m_GameList.Count; i++)
 			{
 				GameListGame lGame = m_GameList[i];
-				if(MonoSingleton<NordadexManager>.Instance.VelsavikManager.CanJoin(lGame.GameDetail) != JoinableReason.Joinable)
+				if(MonoSingleton<NordadexManager>.Instance.VelsavikManager.CanJoin(lGame.GameDetail) != ECannotJoinReason.None)
 				{
 					continue;
 				}

@@ -5,7 +5,7 @@
  */
 using System;
 using UnityEngine;
-using RentaBex.Common.Plugin.Network.RestAPI;
+using static RentaBex.Common.Plugin.Network.RestAPI;
 
 [Serializable]
 public class LeaderboardConfiguration

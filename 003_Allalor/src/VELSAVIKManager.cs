@@ -2933,7 +2933,7 @@ public class VELSAVIKManager : IDisposable
             case ErrorCode.BAD_REQUEST:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnBadRequest, new object[]{aRequest});
                 break;
-            case ErrorCode.BOT_TURN:
+            case ErrorCode.CURRENT_PLAYER_IS_BOT:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnCurrentPlayerIsBot, new object[]{aRequest});
                 break;
             case ErrorCode.DUPLICATE_SESSION:
@@ -2942,7 +2942,7 @@ public class VELSAVIKManager : IDisposable
             case ErrorCode.INVITATION_DENIED:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnInvitationDenied, new object[]{aRequest});
                 break;
-            case ErrorCode.MAINTENANCE:
+            case ErrorCode.MAINTENANCE_MODE:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnMaintenanceMode, new object[]{aRequest});
                 break;
             case ErrorCode.NOT_YOUR_INVITATION:

@@ -65,7 +65,7 @@ namespace RentaBex.CrossPromo.Plugin.UI
             this._popup.Zoom(this);
         }
 
-		protected override void OnDisable()
+		protected void OnDisable()
         {
             // With the flag cleared, the container survives being hidden and can be enabled again.
             if (this.CanDestroyAfterClosing)

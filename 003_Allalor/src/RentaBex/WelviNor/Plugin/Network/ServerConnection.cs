@@ -20,6 +20,7 @@ using RentaBex.WelviNor.Plugin.Domain;
 using RentaBex.WelviNor.Plugin.Domain.GameState;
 using RentaBex.WelviNor.Plugin.Domain.Message;
 using Debug = UnityEngine.Debug;
+using Timer = System.Timers.Timer;
 
 namespace RentaBex.WelviNor.Plugin.Network
 {
