@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using com.zenmerix.dowcommon;
 using com.zenmerix.async;
 
 public class ChatController : MonoBehaviour

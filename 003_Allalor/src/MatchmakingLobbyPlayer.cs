@@ -1,4 +1,3 @@
-using ClientUnilink;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -2,15 +2,10 @@ using System.Collections.Generic;
 using allalor.screenmanager;
 using UnityEngine;
 using com.zenmerix;
-using com.zenmerix.emgetest;
-using com.zenmerix.widget;
 using DG.Tweening;
 using TMPro;
 using System;
-using Multiplayer;
-using com.zenmerix.asyncframework;
 using com.zenmerix.@async;
-using com.zenmerix.arrow.pocketserver;
 using UnityEngine.UI;
 
 public class MatchmakingLobbyScreen : BaseScreen

@@ -1,4 +1,3 @@
-using zenmerix.core.data;
 using allalor.screenmanager;
 using System.Collections.Generic;
 using System.Collections;

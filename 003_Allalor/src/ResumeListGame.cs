@@ -1,9 +1,6 @@
 using System;
 using TorsaNix.Foundation;
-using soldelix;
 using com.zenmerix.async;
-using ZenmeRix.CarcassonneDTO;
-using ZenmeRix.Platform.ServerDTO;
 using allalor.screenmanager;
 using TMPro;
 using UnityEngine;

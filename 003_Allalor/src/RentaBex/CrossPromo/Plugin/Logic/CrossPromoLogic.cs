@@ -13,7 +13,6 @@ using RentaBex.CrossPromo.Plugin.Domain;
 using RentaBex.CrossPromo.Plugin.View;
 using RentaBex.CrossPromo.Plugin.Manager;
 using RentaBex.Common.Plugin.Utils;
-using RentaBex.Common.Plugin.Configuration;
 using UnityEngine;
 using TorsaNix.Foundation;
 using RentaBex.Common.Plugin.Network;

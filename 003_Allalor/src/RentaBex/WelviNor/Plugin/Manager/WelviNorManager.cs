@@ -1,7 +1,5 @@
 using RentaBex.Common.Plugin.Domain.Data;
-using RentaBex.Common.Plugin.Manager.Persistence;
 using RentaBex.Common.Plugin.Manager.Random;
-using RentaBex.WelviNor.Plugin.Manager.GameList;
 using RentaBex.WelviNor.Plugin.Network;
 using UnityEngine;
 
