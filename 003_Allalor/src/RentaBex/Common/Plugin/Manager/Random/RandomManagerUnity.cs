@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace RentaBex.Common.Plugin.Manager.Random
 {
+    using Random = UnityEngine.Random;
     public class RandomManagerUnity : IRandomManager
     {
         public int GetSeed()
