@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ArabicSupport;
 using RentaBex.Common;
 using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Domain.Data;
