@@ -8,7 +8,6 @@ using System;
 using System.ComponentModel;
 using RentaBex.CrossPromo.Plugin.Utils;
 using TorsaNix.Foundation;
-using TorsaNix.UserDeviceKit;
 using UnityEngine;
 using UnityEngine.UI;
 
