@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using allalor.screenmanager;
 using UnityEngine;
 using com.zenmerix;
-using DG.Tweening;
 using TMPro;
 using System;
 using com.zenmerix.@async;
