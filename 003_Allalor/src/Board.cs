@@ -1,7 +1,4 @@
 using allalor.carcassonne;
-using allalor.carcassonne.Multiplayer;
-using allalor.carcassonne.soloplayer;
-using Allalor.Igloo.Tween;
 using ProtoBuf;
 using System;
 using System.Collections;
