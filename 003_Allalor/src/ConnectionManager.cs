@@ -92,7 +92,7 @@ public class ConnectionManager : MonoSingleton<ConnectionManager>
 
     private EInternetError Result
     {
-        get { return Connected ? EInternetError.OK : EInternetError.NoConnection; }
+        get { return Connected ? EInternetError.OK : EInternetError.NoInternet; }
     }
 
     /// <summary>
