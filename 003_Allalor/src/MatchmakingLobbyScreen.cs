@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using allalor.screenmanager;
 using UnityEngine;
 using com.zenmerix;
-using com.zenmerix.emgetest;
-using com.zenmerix.widget;
 using TMPro;
 using System;
-using com.zenmerix.asyncframework;
 using com.zenmerix.@async;
-using com.zenmerix.arrow.pocketserver;
 using UnityEngine.UI;
 
 public class MatchmakingLobbyScreen : BaseScreen
