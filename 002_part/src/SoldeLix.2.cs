@@ -14,7 +14,7 @@ public sealed partial class SoldeLix : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Applies a protocol-buffer reader to a sub-entity
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
+    protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source)
     {
         // Each key selects one cast and one Read overload, and C# picks that overload at compile
         // time from the cast's static type, so a key and the type on its line must stay paired. If

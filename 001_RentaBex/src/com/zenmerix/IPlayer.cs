@@ -1,0 +1,7 @@
+namespace com.zenmerix
+{
+  [global::ProtoBuf.ProtoContract(Name=@"IPlayer")]
+  public interface IPlayer
+  {
+  }
+}

@@ -1,0 +1,19 @@
+namespace com.zenmerix.async
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"GameForfeitedRequest")]
+  public class GameForfeitedRequest : global::ProtoBuf.IExtensible
+  {
+    public GameForfeitedRequest() {}
+    private long _game_id;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"game_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(default(long))]
+    public long game_id { get { return _game_id; } set { _game_id = value; } }
+    private int _player_id;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"player_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(default(int))]
+    public int player_id { get { return _player_id; } set { _player_id = value; } }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

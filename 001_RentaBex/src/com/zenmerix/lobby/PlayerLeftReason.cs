@@ -1,0 +1,8 @@
+namespace com.zenmerix.lobby
+{
+  [global::ProtoBuf.ProtoContract(Name=@"PlayerLeftReason")]
+  public enum PlayerLeftReason
+  {
+
+  }
+}
