@@ -7,17 +7,14 @@ namespace com.zenmerix
     [global::ProtoBuf.ProtoContract(Name=@"Status")]
     public enum Status
     {
-
     }
     [global::ProtoBuf.ProtoContract(Name=@"Type")]
     public enum Type
     {
-
     }
     [global::ProtoBuf.ProtoContract(Name=@"Unicity")]
     public enum Unicity
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -7,7 +7,6 @@ namespace com.zenmerix
     [global::ProtoBuf.ProtoContract(Name=@"RankingUpdateCondition")]
     public enum RankingUpdateCondition
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

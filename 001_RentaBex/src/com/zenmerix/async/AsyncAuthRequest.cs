@@ -31,7 +31,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"ResponseStatus")]
     public enum ResponseStatus
     {
-
     }
     [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"UserAgent")]
     public class UserAgent : global::ProtoBuf.IExtensible

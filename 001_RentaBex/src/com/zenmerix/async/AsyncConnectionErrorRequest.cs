@@ -11,7 +11,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"ConnectionError")]
     public enum ConnectionError
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -27,12 +27,10 @@ namespace com.zenmerix.async
       [global::ProtoBuf.ProtoContract(Name=@"Function")]
       public enum Function
       {
-
       }
       [global::ProtoBuf.ProtoContract(Name=@"Type")]
       public enum Type
       {
-
       }
       private global::ProtoBuf.IExtension extensionObject;
       global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -7,12 +7,10 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"Action")]
     public enum Action
     {
-
     }
     [global::ProtoBuf.ProtoContract(Name=@"Kind")]
     public enum Kind
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -79,7 +79,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"Observers")]
     public enum Observers
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

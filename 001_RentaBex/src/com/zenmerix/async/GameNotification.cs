@@ -7,7 +7,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"Event")]
     public enum Event
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

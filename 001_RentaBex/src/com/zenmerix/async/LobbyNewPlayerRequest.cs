@@ -15,7 +15,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"Reason")]
     public enum Reason
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

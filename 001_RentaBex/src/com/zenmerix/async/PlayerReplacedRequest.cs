@@ -23,7 +23,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"ReplacementReason")]
     public enum ReplacementReason
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

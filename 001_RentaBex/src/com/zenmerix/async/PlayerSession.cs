@@ -7,7 +7,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"CustLvl1Prefetch")]
     public enum CustLvl1Prefetch
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

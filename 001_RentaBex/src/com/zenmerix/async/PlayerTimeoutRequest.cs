@@ -18,7 +18,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"PlayerStatus")]
     public enum PlayerStatus
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

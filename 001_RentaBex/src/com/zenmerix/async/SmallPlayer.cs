@@ -31,7 +31,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"Status")]
     public enum Status
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

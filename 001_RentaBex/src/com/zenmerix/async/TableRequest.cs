@@ -15,7 +15,6 @@ namespace com.zenmerix.async
     [global::ProtoBuf.ProtoContract(Name=@"Type")]
     public enum Type
     {
-
     }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

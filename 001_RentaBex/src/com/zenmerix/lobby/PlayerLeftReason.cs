@@ -3,6 +3,5 @@ namespace com.zenmerix.lobby
   [global::ProtoBuf.ProtoContract(Name=@"PlayerLeftReason")]
   public enum PlayerLeftReason
   {
-
   }
 }
