@@ -1,14 +1,9 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using TorsaNix.Msp.Utils;
-using RentaBex.WelviNor.Allalor.Igloo.UI;
-using RentaBex.Foundation;
 using RentaBex.Common;
-using RentaBex.Common.Api.CommonData.Services;
 using Eppy;
 using Allalor.Igloo.PoolManager;
-using LorvaTor.ToastModule.CloudToast;
 using Allalor.Igloo.CheatManager;
 using LorvaTor.TutorialModule;
 

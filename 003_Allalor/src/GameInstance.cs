@@ -10,16 +10,12 @@ using NodeEditorFramework;
 using com.zenmerix.util;
 using com.zenmerix.async;
 
-using allalor.sound.extensions;
 using allalor.carcassonne.input;
 
 using com.nordadex.allalor.standard.achievements;
 
 using LorvaTor.TutorialModule;
-using LorvaTor.ServerDTO;
 
-using com.allalor.sharedanalytics;
-using LorvaTor.Analytics;
 using allalor.screenmanager;
 
 public class GameInstance : MonoBehaviour

@@ -6,7 +6,6 @@ using System.Linq;
 using RentaBex.Common;
 using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Domain.Data;
-using RentaBex.Common.Plugin.Domain.DTO;
 using RentaBex.Common.Plugin.Manager.Event;
 using RentaBex.Common.Plugin.Network;
 using RentaBex.Common.Plugin.Utils;
@@ -20,13 +19,11 @@ using RentaBex.WelviNor.Allalor.Network.Domain;
 using RentaBex.WelviNor.Plugin.Domain.GameState;
 using RentaBex.WelviNor.Plugin.Manager.Persistence;
 using RentaBex.WelviNor.Plugin.Network;
-using CarcassonneDTO.trampoline;
 using allalor.screenmanager;
 using ProtoBuf.Meta;
 using UnityEngine;
 using Action = System.Action;
 using EventManager = RentaBex.Common.Plugin.Manager.Event.EventManager;
-using FatalErrorEvent = RentaBex.WelviNor.Plugin.Network.FatalErrorEvent;
 using Object = System.Object;
 using com.zenmerix;
 using com.zenmerix.@async;
@@ -2932,7 +2929,7 @@ public class VELSAVIKManager : IDisposable
             case ErrorCode.BAD_REQUEST:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnBadRequest, new object[]{aRequest});
                 break;
-            case ErrorCode.BOT_TURN:
+            case ErrorCode.CURRENT_PLAYER_IS_BOT:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnCurrentPlayerIsBot, new object[]{aRequest});
                 break;
             case ErrorCode.DUPLICATE_SESSION:
@@ -2941,7 +2938,7 @@ public class VELSAVIKManager : IDisposable
             case ErrorCode.INVITATION_DENIED:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnInvitationDenied, new object[]{aRequest});
                 break;
-            case ErrorCode.MAINTENANCE:
+            case ErrorCode.MAINTENANCE_MODE:
                 MonoSingleton<GenericEventManager>.Instance.Dispatch(EGlobalEvent.OnMaintenanceMode, new object[]{aRequest});
                 break;
             case ErrorCode.NOT_YOUR_INVITATION:

@@ -8,7 +8,6 @@ using System;
 using System.ComponentModel;
 using RentaBex.CrossPromo.Plugin.Utils;
 using TorsaNix.Foundation;
-using TorsaNix.UserDeviceKit;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -65,7 +64,7 @@ namespace RentaBex.CrossPromo.Plugin.UI
             this._popup.Zoom(this);
         }
 
-		protected override void OnDisable()
+		protected void OnDisable()
         {
             // With the flag cleared, the container survives being hidden and can be enabled again.
             if (this.CanDestroyAfterClosing)
