@@ -2,10 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using allalor.screenmanager;
 using com.garrarel.systemtools;
-using PelbeVo.DesignPattern;
 using UnityEngine.Networking;
 using Random = UnityEngine.Random;
 using UnityEngine.EventSystems;
+using Boardgame.Achievement;
 
 public class AchievementScreen : BaseScreen
 {
@@ -24,7 +24,7 @@ public class AchievementScreen : BaseScreen
 	protected override void Awake()
 	{
 		base.Awake();
-		for (int i = 0; i < (int)AchievementCategoryType.COUNT; ++i)
+		for (int i = 0; i < (int)AchievementCategoryType.LAST; ++i)
 		{
 			if (i == (int)AchievementCategoryType.INNS_CATHEDRALS && !MonoSingleton<CarcaStoreDataManager>.Instance.GetStoreItem(EGameVersion.InnsAndCathedrals).VisibleOnStore)
 			{
