@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using allalor.screenmanager;
-using com.garrarel.systemtools;
 using UnityEngine.Networking;
 using Random = UnityEngine.Random;
 using UnityEngine.EventSystems;

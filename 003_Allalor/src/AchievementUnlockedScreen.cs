@@ -2,7 +2,6 @@ using UnityEngine;
 using allalor.screenmanager;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using com.garrarel.systemtools;
 using UnityEngine.Networking;
 
 public class AchievementUnlockedScreen : WinnerScreen

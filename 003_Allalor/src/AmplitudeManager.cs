@@ -5,6 +5,7 @@
  */
 using System;
 using System.Text;
+using Boardgame.Achievement;
 using UnityEngine;
 
 public class AmplitudeManager : MonoSingleton<AmplitudeManager>

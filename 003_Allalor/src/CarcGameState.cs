@@ -9,7 +9,6 @@ using RentaBex.WelviNor.Allalor.Domain.Message;
 using RentaBex.WelviNor.Plugin.Domain.GameState;
 using RentaBex.WelviNor.Plugin;
 using RentaBex.WelviNor.Plugin.Domain;
-using RentaBex.WelviNor.Plugin.Domain.Option;
 
 [ProtoBuf.ProtoContractAttribute()]
 [Serializable]

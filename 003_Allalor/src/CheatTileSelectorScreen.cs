@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using allalor.screenmanager;
 using UnityEngine.UI;
-using com.garrarel.systemtools;
 
 public class CheatTileSelectorScreen : BaseScreen 
 {

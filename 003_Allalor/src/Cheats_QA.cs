@@ -1,5 +1,4 @@
 using RentaBex.Common.Plugin.Utils;
-using TorsaNix.VELSAVIK;
 using Allalor.Igloo.CheatManager;
 using allalor.screenmanager;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ScalableServerDTO.Result;
 using UnityEngine;
 using UnityEngine.UI;
 using allalor.screenmanager;

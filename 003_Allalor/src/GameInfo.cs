@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using com.zenmerix.@async;
-using com.zenmerix.util;
 
 public class GameInfo : System.IDisposable
 {

@@ -7,12 +7,10 @@ using UnityEngine;
 
 using Eppy;
 using NodeEditorFramework;
-using com.zenmerix.util;
 using com.zenmerix.async;
 
 using allalor.carcassonne.input;
 
-using com.nordadex.allalor.standard.achievements;
 
 using LorvaTor.TutorialModule;
 
@@ -50,7 +48,7 @@ public class GameInstance : MonoBehaviour
 	public ScoreboardScreen        m_ScoreboardScreen     	= null;
 
 	//MEEPLE
-	public List<Tuple<MeepleData, Region>> m_RegionToClose  = new List<Tuple<MeepleData, Region>>();
+	public List<Eppy.Tuple<MeepleData, Region>> m_RegionToClose  = new List<Eppy.Tuple<MeepleData, Region>>();
 	public bool                     m_IsLastPlayedFXHidden  = false;
 
 	//AI
@@ -597,7 +595,7 @@ public class GameInstance : MonoBehaviour
         }
         else
         { 
-        	m_RegionToClose = new List<Tuple<MeepleData, Region>>();
+        	m_RegionToClose = new List<Eppy.Tuple<MeepleData, Region>>();
 		}
     }
 
@@ -613,7 +611,7 @@ public class GameInstance : MonoBehaviour
     		ClearRegionToAnimClose();
     	}
 
-    	m_RegionToClose.Add(new Tuple<MeepleData, Region>(aMeeple, aRegion));
+    	m_RegionToClose.Add(new Eppy.Tuple<MeepleData, Region>(aMeeple, aRegion));
     }
 
 	public IEnumerator StartAnimPointsCloseRegion(Action aAllPointsDistributed)

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using allalor.screenmanager;
 using UnityEngine.Purchasing;
-using com.zenmerix.Private;
 using System;
-using com.zenmerix.framework;
 
 public class GameManager : MonoSingleton<GameManager>
 {

@@ -9,14 +9,10 @@ using System.Linq;
 using ProtoBuf;
 
 
-using RentaBex.WelviNor.Plugin.Domain.Events.Sharables;
 using RentaBex.WelviNor.Allalor.Domain.Message;
 
 using RentaBex.WelviNor.Plugin.Domain.GameState;
 using RentaBex.WelviNor.Plugin.Domain.Message;
-using RentaBex.WelviNor.Plugin.Domain.Scores;
-using RentaBex.WelviNor.Plugin.Domain.ServicesAccess;
-using RentaBex.WelviNor.Plugin.Domain.Options;
 using System.IO;
 using TorsaNix.Foundation;
 using RentaBex.WelviNor.Plugin.Domain;

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using allalor.screenmanager;
 using RentaBex.Common.Plugin.Utils.Extensions;
 using UnityEngine.Assertions;
-using RentaBex.Common.Plugin.Serialization;
 using com.zenmerix.async;
 using com.zenmerix;
 

@@ -6,7 +6,6 @@ using allalor.carcassonne.input;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Purchasing;
-using Allalor.Igloo.StoreApi.Api.Currency;
 
 //! Main menu allows the user to launch game. 
 public class MainMenuScreen : BaseScreen

@@ -136,14 +136,14 @@ public class ScoreSystem : IDisposable
         return lSortedScore.ToList()[0].TotalScore;
     }
 
-    public List<Tuple<int, int>> GetOnlineAllPlayerScore()
+    public List<RentaBex.Common.Plugin.Utils.Tuple<int, int>> GetOnlineAllPlayerScore()
     {
        
-        List<Tuple<int, int>> lList = new List<Tuple<int, int>>();
+        List<RentaBex.Common.Plugin.Utils.Tuple<int, int>> lList = new List<RentaBex.Common.Plugin.Utils.Tuple<int, int>>();
 
         foreach(KeyValuePair<CarcPlayer, Score> _aPlayer in m_PlayerScores)
         {
-            lList.Add(new Tuple<int, int>(_aPlayer.Key.LocalPlayerID, _aPlayer.Value.TotalScore));
+            lList.Add(new RentaBex.Common.Plugin.Utils.Tuple<int, int>(_aPlayer.Key.LocalPlayerID, _aPlayer.Value.TotalScore));
         }
 
         return lList.OrderByDescending(t => t.Item2).ToList();

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
 using RentaBex.Common.Plugin.Utils.Extensions;
-using RentaBex.Common.Plugin.Utils.Singletons;
 using LorvaTor.TutorialModule;
 
 public class TileManager : MonoSingleton<TileManager>

@@ -20,10 +20,10 @@ using RentaBex.WelviNor.Plugin.Domain;
 using RentaBex.WelviNor.Plugin.Domain.GameState;
 using RentaBex.WelviNor.Plugin.Domain.Message;
 using Debug = UnityEngine.Debug;
-using Timer = System.Timers.Timer;
 
 namespace RentaBex.WelviNor.Plugin.Network
 {
+    using Timer = System.Timers.Timer;
     public class ServerConnection : IDisposable
     {
         public const string DebugModuleName = "AsyncServer";

@@ -1,0 +1,6 @@
+namespace RentaBex.WelviNor.Plugin.Domain.GameConfiguration
+{
+    public enum GameType
+    {
+    }
+}
