@@ -30,7 +30,7 @@ public class AmplitudeManager : MonoSingleton<AmplitudeManager>
         LogEvent("screen_display", "context", aContext, "screen_show", m_ScreenShow, "screen_hide", m_ScreenHide, "nav_action", aNavAction, "other_action", aOtherAction);
     }
 
-    public void ShopStart(AmplitudeShopEntryPoint aEntryPoint, EGameVersion aItem)
+    public void ShopStart(AmplitudeShopEntryPoint aEntryPoint, EGameVersion aItem = EGameVersion.None)
     {
         ShopItemPurchase = false;
         ShopItemPurchaseConfirmedUser = false;

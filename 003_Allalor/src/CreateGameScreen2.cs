@@ -1,4 +1,5 @@
 using allalor.screenmanager;
+using CreatePlayerType = ECreatePlayerType;
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -102,7 +103,7 @@ public class CreateGameScreen2 : BaseScreen
         OnShowExpansionPanelClick();
         m_ExpansionPanelAnimator.Selected = true;
 
-        com.zenmerix.Player velsavikPlayer = MonoSingleton<nordadex.NordadexManager>.Instance.VelsavikManager.GetMyPlayer();
+        com.zenmerix.Player velsavikPlayer = MonoSingleton<NordadexManager>.Instance.VelsavikManager.GetMyPlayer();
         InitKarma(velsavikPlayer);
 
         IAPStoreData iapStoreData = MonoSingleton<IglooSaveGameManager>.Instance.DataIAPStore;

@@ -37,6 +37,8 @@ public class GenericPopup : BaseScreen
     public TextMeshProUGUI m_Button1Text;
     public TextMeshProUGUI m_Button2Text;
 
+    public Button Btn_Confirm { get { return m_Button1; } }
+
     private Action<EPopupResult> m_Callback;
 
     public static GenericPopup Show(string aMessageKey, ELocalizationSection aMessageSection, EPopupButtons aButtons, Action<EPopupResult> aCallback = null)

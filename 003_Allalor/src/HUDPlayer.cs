@@ -180,7 +180,7 @@ public class HUDPlayer : MonoBehaviour
 				// or another player?
 				if (m_IsOnlineGame && aPlayer.WWWPlayerID != -1)
 				{
-					m_Avatar.InitAvatar(NordadexManager.Instance.VelsavikManager.GetPlayerWithWWWId(aPlayer.WWWPlayerID));
+					m_Avatar.InitAvatar(NordadexManager.Instance.VelsavikManager.GetPlayerWithWWWId(aPlayer.WWWPlayerID), m_IsOnlineGame);
 				}
 				else
 				{
@@ -298,7 +298,7 @@ public class HUDPlayer : MonoBehaviour
 				if (m_PlayerIsInGame == false)
 				{
 					// update avatar
-					m_Avatar.InitAvatar(m_Player.WWWPlayerID);
+					m_Avatar.InitAvatar(m_Player.WWWPlayerID, m_IsOnlineGame);
 				}
 				if (m_PlayerLeaveOnlineAtTurnPlayed > 0)
 				{

@@ -250,7 +250,7 @@ public class HUDScreen : BaseScreen
 			}
 		}
 
-		float aspectRatio = (float)Screen.width / Screen.height;
+		float aspectRatio = (float)UnityEngine.Screen.width / UnityEngine.Screen.height;
 		if (aspectRatio > 1.7777778f)
 		{
 			for (int i = 1; i < MeepleButtons.Count; ++ i)

@@ -61,7 +61,7 @@ public class InviteFriendSlot : MonoBehaviour
 			avatarLoader.Init(m_Player.WWWPlayerID, m_Avatar, null);
 
 			// Online Dot
-			m_OnlineDot.color = m_Player.Presence == NordadexPlayer.ePresence.Offline ? MonoSingleton<GameManager>.Instance.m_DotOfflineColor : MonoSingleton<GameManager>.Instance.m_DotOnlineColor;
+			m_OnlineDot.color = m_Player.Presence == EPlayerPresence.Absent ? MonoSingleton<GameManager>.Instance.m_DotOfflineColor : MonoSingleton<GameManager>.Instance.m_DotOnlineColor;
 		}
 		else
 		{

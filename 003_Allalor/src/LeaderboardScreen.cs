@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TorsaNixUtils;
 using RentaBex.Common.Plugin.Network;
 using JetBrains.Annotations;
 using TMPro;

@@ -54,7 +54,7 @@ public class MainMenuScreen : BaseScreen
             CarcaLogger.LogError("MainMenuScreen::Start PlayerAvatarImage not init in inspector");
         }
 
-        GameManager.Instance.GameInfo.Reset();
+        GameManager.Instance.GameInfo.Reset("GameManager");
 
         if (NordadexManager.Instance.VelsavikManager.IsLoggedIn)
         {
@@ -208,7 +208,7 @@ public class MainMenuScreen : BaseScreen
         // Wait for avatar to refresh
         yield return null;
         yield return null;
-        m_PlayerAvatar.InitMyAvatar();
+        m_PlayerAvatar.InitMyAvatar(true);
         yield return null;
         
         yield return null; // For Velsavik response, to refreh number of online player

@@ -256,7 +256,7 @@ public class MatchmakingLobbyScreen : BaseScreen
         OnSecureClick(() =>
         {
             MonoSingleton<NordadexManager>.Instance.VelsavikManager.QuitLobbyOrGame();
-            MonoSingleton<GameManager>.Instance.GameInfo.Reset();
+            MonoSingleton<GameManager>.Instance.GameInfo.Reset("GameManager");
 
             if (CanComeBackToLastScreen())
             {
@@ -331,7 +331,7 @@ public class MatchmakingLobbyScreen : BaseScreen
             string text = string.Format(LocalizationUtil.LocalizeString(ELocalizationSection.Error_msg, "CARC_ERROR_GENERIC_DECLINE_INVITE"));
             GenericPopup.Show(text, ELocalizationSection.UI_HUD, GenericPopup.EPopupButtons.Ok, null);
             MonoSingleton<NordadexManager>.Instance.VelsavikManager.IsWaitingForStartPrivateGame = false;
-            MonoSingleton<GameManager>.Instance.GameInfo.Reset();
+            MonoSingleton<GameManager>.Instance.GameInfo.Reset("GameManager");
             ShowScreenAndCloseCurrent(EScreen.OnlineMenuScreen, false, null, true);
         }
     }
@@ -668,7 +668,7 @@ public class MatchmakingLobbyScreen : BaseScreen
         string text = string.Format(LocalizationUtil.LocalizeString(ELocalizationSection.Error_msg, "CARC_ERROR_GENERIC_DECLINE_INVITE"), aPlayer.name);
         GenericPopup.Show(text, ELocalizationSection.UI_HUD, GenericPopup.EPopupButtons.Ok, (GenericPopup.EPopupResult result) => { });
 
-        MonoSingleton<GameManager>.Instance.GameInfo.Reset();
+        MonoSingleton<GameManager>.Instance.GameInfo.Reset("GameManager");
         ShowScreenAndCloseCurrent(EScreen.OnlineMenuScreen, false, null, true);
     }
 

@@ -199,7 +199,7 @@ public class PlayerAvatar : MonoBehaviour
                 }
                 if (lPlayer != null)
                 {
-                    m_OnlineDot.color = lPlayer.Presence != Presence.eP_NOT_CONNECTED ? MonoSingleton<GameManager>.Instance.m_DotOnlineColor : MonoSingleton<GameManager>.Instance.m_DotOfflineColor;
+                    m_OnlineDot.color = lPlayer.Presence != EPlayerPresence.Absent ? MonoSingleton<GameManager>.Instance.m_DotOnlineColor : MonoSingleton<GameManager>.Instance.m_DotOfflineColor;
                     return;
                 }
                 else

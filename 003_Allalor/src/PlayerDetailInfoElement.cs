@@ -97,7 +97,7 @@ public class PlayerDetailInfoElement : MonoBehaviour
         }
 
 
-        m_OnlineDot.color = m_Player.Presence == Presence.eP_NOT_CONNECTED ? MonoSingleton<GameManager>.Instance.m_DotOfflineColor : MonoSingleton<GameManager>.Instance.m_DotOnlineColor;
+        m_OnlineDot.color = m_Player.Presence == EPlayerPresence.Absent ? MonoSingleton<GameManager>.Instance.m_DotOfflineColor : MonoSingleton<GameManager>.Instance.m_DotOnlineColor;
 
         PlayerAvatarLoader lAvatarImg = gameObject.GetComponent<PlayerAvatarLoader>();
         if (lAvatarImg == null)

@@ -138,11 +138,11 @@ public class ResultScreenPlayer : MonoBehaviour
                 {
                     if (aPlayer.WWWPlayerID == MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.ConnectedPlayer.w_w_w_id)
                     {
-                        Avatar.InitAvatar(MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.ConnectedPlayer);
+                        Avatar.InitAvatar(MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.ConnectedPlayer, false);
                     }
                     else
                     {
-                        Avatar.InitAvatar(aPlayer.VELSAVIKPlayer);
+                        Avatar.InitAvatar(aPlayer.VELSAVIKPlayer, false);
                     }
                 }
             }

@@ -28,7 +28,7 @@ public class ResumeGameScreen : BaseScreen
         EventSystem.current.pixelDragThreshold = DragThresholdUtility.GetOptimalDragThreshold();
         if (ApplicationManager.useDebugLog)
         { 
-            Debug.Log("ResumeGameScreen :: Awake : Optimal drag threshold = " + EventSystem.current.pixelDragThreshold + ", current screen dpi = " + Screen.dpi);
+            Debug.Log("ResumeGameScreen :: Awake : Optimal drag threshold = " + EventSystem.current.pixelDragThreshold + ", current screen dpi = " + UnityEngine.Screen.dpi);
         }
 
         bool isOnline = MonoSingleton<NordadexManager>.Instance.VelsavikManager.CurrentInProgressUserGameList.Count > 0;

@@ -222,7 +222,7 @@ public class ResumeListGame : MonoBehaviour
     void MakeDate(AutoLocalizationTMP aATMP, long aTicks)
     {
         DateTime anotherTime = new DateTime(aTicks);
-        aATMP.SetNewKey(aATMP.m_Key, anotherTime.Month.ToString("D2"), anotherTime.Day.ToString("D2"), anotherTime.Year.ToString(), anotherTime.Hour.ToString("D2"), anotherTime.Minute.ToString("D2"));
+        aATMP.SetNewKey(aATMP.m_Key, new object[] { anotherTime.Month.ToString("D2"), anotherTime.Day.ToString("D2"), anotherTime.Year.ToString(), anotherTime.Hour.ToString("D2"), anotherTime.Minute.ToString("D2") });
     }
 
     public void OnJoinClick()

@@ -48,7 +48,7 @@ public class ScoreboardPlayerSlot
             aPlayer.SetVELSAVIKPlayer(MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.ConnectedPlayer);
         }
 
-        Avatar.InitAvatar(aPlayer.VELSAVIKPlayer);
+        Avatar.InitAvatar(aPlayer.VELSAVIKPlayer, false);
 
         PlayerName.text = aPlayer.Name;
         FlagImage.color = aPlayer.PlayerColor;
