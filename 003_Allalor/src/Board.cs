@@ -813,7 +813,7 @@ public class Board : MonoBehaviour
 	public void UpdateMeepleSlotObj(CarcPlayer aPlayer, EMeepleType aMeepleType)
 	{
 		bool flag = aPlayer.HasMeepleTypeAvailable(MonoSingleton<GameManager>.Instance.Game.HUD.SelectedType);
-		bool flag2 = aPlayer.Agent.m_CurMeeple != null && aPlayer.Agent.m_CurMeeple.MeepleObject != null;
+		bool flag2 = ((CarcAgent)aPlayer.Agent).m_CurMeeple != null && ((CarcAgent)aPlayer.Agent).m_CurMeeple.MeepleObject != null;
 		for (int i = 0; i < m_MeepleSlotObjs.Count; i++)
 		{
 			MeepleSlotObj component = m_MeepleSlotObjs[i].GetComponent<MeepleSlotObj>();
@@ -890,7 +890,7 @@ public class Board : MonoBehaviour
 					MeepleSlotObj component = @object.GetComponent<MeepleSlotObj>();
 					component.ShowMesh();
 					component.MeepleMask = freeMeepleSlot[i].MeepleType;
-					component.SetColor(aAgent.Player.PlayerColor);
+					component.SetColor(((CarcPlayer)aAgent.Player).PlayerColor);
 					component.mIsAMeepleTakeBack = true;
 					@object.transform.SetParent(freeMeepleSlot[i].transform);
 					@object.transform.localPosition = Vector3.zero;

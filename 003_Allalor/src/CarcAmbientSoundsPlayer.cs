@@ -32,7 +32,7 @@ public class CarcAmbientSoundsPlayer : AmbientSoundsPlayer
     /// </summary>
     private void PlayRiverSound()
     {
-        if(MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(GameVersion.River))
+        if(MonoSingleton<GameManager>.Instance.GameInfo.GameVersions.HasFlag(EGameVersion.River))
         {
             if (m_playingRiverSound)
             {

@@ -400,9 +400,9 @@ public class GameManager : MonoSingleton<GameManager>
 
         if (aGameStatus != null)
         {
-            if (aGameStatus.status == com.zenmerix.async.GameStatus.FINISHED ||
-               aGameStatus.status == com.zenmerix.async.GameStatus.ABANDONED ||
-                    aGameStatus.status == com.zenmerix.async.GameStatus.CREATED)
+            if (aGameStatus.status == com.zenmerix.async.GameStatus.OVER ||
+               aGameStatus.status == com.zenmerix.async.GameStatus.ABORTED ||
+                    aGameStatus.status == com.zenmerix.async.GameStatus.NOT_STARTED)
             {
 
                 if (ApplicationManager.useDebugLog)
@@ -617,9 +617,9 @@ public class GameManager : MonoSingleton<GameManager>
             return;
         }
 
-        if (aGameStatus.status == com.zenmerix.async.GameStatus.FINISHED ||
-           aGameStatus.status == com.zenmerix.async.GameStatus.ABANDONED ||
-                aGameStatus.status == com.zenmerix.async.GameStatus.CREATED)
+        if (aGameStatus.status == com.zenmerix.async.GameStatus.OVER ||
+           aGameStatus.status == com.zenmerix.async.GameStatus.ABORTED ||
+                aGameStatus.status == com.zenmerix.async.GameStatus.NOT_STARTED)
         {
             Debug.LogWarning("VELSAVIKManager :: OnReceiveAUserGameEventForPrivate WARNING! Cannot load this game because the current status is: " + aGameStatus.status.ToString());
             List<EScreen> aScreenToKillArray = new List<EScreen>() { EScreen.GenericPopup };
@@ -669,7 +669,7 @@ public class GameManager : MonoSingleton<GameManager>
                     aPlayer.Agent = new HumanAgent();
                 }
 
-                MonoSingleton<GameManager>.Instance.GameInfo.AddPlayer(aPlayer);
+                MonoSingleton<GameManager>.Instance.GameInfo.AddPlayer(aPlayer, -1);
             }
             MonoSingleton<NordadexManager>.Instance.VelsavikManager.ServerConnection.SwitchedToGameRequest(aGameStatus.game_id);
 
@@ -1430,7 +1430,7 @@ public class GameManager : MonoSingleton<GameManager>
             Debug.Log(Time.frameCount + MonoSingleton<GameManager>.Instance.GetGameID() + " GameManager::OnNotYourTurn " + aRequest.code);
         }
 
-        if (aRequest.code != com.zenmerix.async.ErrorCode.INVALID_ACTION_NOT_THE_CURRENT_PLAYER)
+        if (aRequest.code != com.zenmerix.async.ErrorCode.NOT_YOUR_TURN)
         {
             return;
         }
@@ -1445,7 +1445,7 @@ public class GameManager : MonoSingleton<GameManager>
             Debug.Log(Time.frameCount + MonoSingleton<GameManager>.Instance.GetGameID() + " GameManager::OnWrongState " + aRequest.code);
         }
 
-        if (aRequest.code != com.zenmerix.async.ErrorCode.INVALID_ACTION_IN_CURRENT_STATE)
+        if (aRequest.code != com.zenmerix.async.ErrorCode.WRONG_STATE)
         {
             return;
         }

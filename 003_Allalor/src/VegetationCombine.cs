@@ -10,6 +10,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public class VegetationCombine : MonoBehaviour
 {

@@ -10,7 +10,7 @@ namespace UnityEngine
         public Matrix4x4 transform;
     }
 
-    public sealed class Mesh : Object
+    public sealed partial class Mesh : Object
     {
         private Vector3[] m_Vertices = new Vector3[0];
         private int[] m_Triangles = new int[0];

@@ -1015,7 +1015,7 @@ namespace NodeEditorFramework.Standard
                     }
                     else
                     {
-                        minimumPoints = AICanvasProxy.NewlyOwnedRegions[i].GetRegionScore() * AICanvas.GetChanceToCloseRegion(AICanvasProxy.NewlyOwnedRegions[i], AICanvasProxy, AICanvasProxy.AIAgent.AILevel);
+                        minimumPoints = AICanvasProxy.NewlyOwnedRegions[i].GetRegionScore(false) * AICanvas.GetChanceToCloseRegion(AICanvasProxy.NewlyOwnedRegions[i], AICanvasProxy, AICanvasProxy.AIAgent.AILevel);
                     }
 
                     ownershipPoints += minimumPoints * m;
@@ -1023,7 +1023,7 @@ namespace NodeEditorFramework.Standard
 
                 if (AICanvasProxy.Board.CurrentTileData.m_Name != "p_tile_innscath_09" && AICanvasProxy.AIPlayer.HasMeepleTypeAvailable(EMeepleType.BigFollower) && AICanvasProxy.CurrentAction.MeepleData != null && AICanvasProxy.CurrentAction.MeepleSlot.AcceptMeepleType(EMeepleType.BigFollower) && AICanvasProxy.NewlyOwnedRegions[i] is MergeableRegion)
                 {
-                    if (AICanvasProxy.NewlyOwnedRegions[i].GetRegionScore() > AICanvasProxy.BigMeepleMaxScore)
+                    if (AICanvasProxy.NewlyOwnedRegions[i].GetRegionScore(false) > AICanvasProxy.BigMeepleMaxScore)
                     {
                         if (AICanvasProxy.CurrentAction.MeepleData.MeepleSlot.GUID == AICanvasProxy.NewlyOwnedRegions[i].GUID)
                             AICanvasProxy.CurrentAction.MeepleData.MeepleType = EMeepleType.BigFollower;
