@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// List helpers of the game: shuffles, swap, adding without duplicates, and a list of the non-null results of a selector.
+/// List helpers of the game: shuffles, swap, and a list of the non-null results of a selector.
 /// </summary>
 public static class ListShuffleExtension
 {
@@ -34,28 +34,6 @@ public static class ListShuffleExtension
         T temp = aList[aIndexA];
         aList[aIndexA] = aList[aIndexB];
         aList[aIndexB] = temp;
-    }
-
-    /// <summary>
-    /// Adds the item unless the list already holds it.
-    /// </summary>
-    public static void AddUnique<T>(this IList<T> aList, T aItem)
-    {
-        if (!aList.Contains(aItem))
-        {
-            aList.Add(aItem);
-        }
-    }
-
-    /// <summary>
-    /// Adds each item that the list does not hold yet.
-    /// </summary>
-    public static void AddRangeUnique<T>(this IList<T> aList, IEnumerable<T> aItems)
-    {
-        foreach (T item in aItems)
-        {
-            aList.AddUnique(item);
-        }
     }
 
     /// <summary>
