@@ -52,7 +52,7 @@ namespace WebApi
                         default:
                             throw new ApiError(400, "unsupported_grant_type", "Unsupported grant type", "API400");
                     }
-                    return Results.Json(new { access_token = token.Access, refresh_token = token.Refresh, expires_in = lifetime, scope = token.Scope, token_type = "bearer" });
+                    return Results.Json(new { access_token = token.Access, refresh_token = token.Refresh, expires_in = lifetime, scope = token.Scope });
                 }
             });
 
