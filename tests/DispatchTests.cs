@@ -24,10 +24,7 @@ public class DispatchTests
     [Fact]
     public void DispatcherBroadcastsToRegisteredListenersAndSkipsCollectedOnes()
     {
-        // DispatchManager (an AbstractManager) is not in the build yet; this is what its CreateDispatcher does.
-        Dispatcher dispatcher = GameObjectUtil.CreateStatic("test").AddComponent<Dispatcher>();
-        dispatcher.SetName("test");
-        dispatcher.SetMaximumStackAllowed(16);
+        Dispatcher dispatcher = new GameObject("DispatchManager").AddComponent<DispatchManager>().CreateDispatcher("test");
 
         var kept = new Listener(new List<string>());
         var lost = new List<string>();
