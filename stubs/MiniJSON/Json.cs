@@ -22,7 +22,7 @@ namespace MiniJSON
             {
                 using (JsonDocument document = JsonDocument.Parse(json))
                 {
-                    return ToObject(document.RootElement);
+                    return ToObject(document.RootElement, true);
                 }
             }
             catch (JsonException)
@@ -43,7 +43,8 @@ namespace MiniJSON
             }
         }
 
-        private static object ToObject(JsonElement element)
+        // Shared with the BestHTTP JSON stand-in, which reads every number as a double.
+        internal static object ToObject(JsonElement element, bool longIntegers)
         {
             switch (element.ValueKind)
             {
@@ -51,20 +52,20 @@ namespace MiniJSON
                     Dictionary<string, object> table = new Dictionary<string, object>();
                     foreach (JsonProperty property in element.EnumerateObject())
                     {
-                        table[property.Name] = ToObject(property.Value);
+                        table[property.Name] = ToObject(property.Value, longIntegers);
                     }
                     return table;
                 case JsonValueKind.Array:
                     List<object> list = new List<object>();
                     foreach (JsonElement item in element.EnumerateArray())
                     {
-                        list.Add(ToObject(item));
+                        list.Add(ToObject(item, longIntegers));
                     }
                     return list;
                 case JsonValueKind.String: return element.GetString();
                 case JsonValueKind.Number:
                     long integer;
-                    return element.TryGetInt64(out integer) ? (object)integer : element.GetDouble();
+                    return longIntegers && element.TryGetInt64(out integer) ? (object)integer : element.GetDouble();
                 case JsonValueKind.True: return true;
                 case JsonValueKind.False: return false;
                 default: return null;

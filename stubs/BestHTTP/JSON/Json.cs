@@ -1,5 +1,4 @@
 // Stand-in for BestHTTP: JSON.Json, decoding to Dictionary<string, object>, List<object>, string, double, bool and null (parsing handed on to System.Text.Json).
-using System.Collections.Generic;
 using System.Text.Json;
 
 namespace BestHTTP.JSON
@@ -12,7 +11,7 @@ namespace BestHTTP.JSON
             {
                 using (JsonDocument document = JsonDocument.Parse(json ?? string.Empty))
                 {
-                    object result = ToObject(document.RootElement);
+                    object result = MiniJSON.Json.ToObject(document.RootElement, false);
                     success = true;
                     return result;
                 }
@@ -21,32 +20,6 @@ namespace BestHTTP.JSON
             {
                 success = false;
                 return null;
-            }
-        }
-
-        private static object ToObject(JsonElement element)
-        {
-            switch (element.ValueKind)
-            {
-                case JsonValueKind.Object:
-                    Dictionary<string, object> table = new Dictionary<string, object>();
-                    foreach (JsonProperty property in element.EnumerateObject())
-                    {
-                        table[property.Name] = ToObject(property.Value);
-                    }
-                    return table;
-                case JsonValueKind.Array:
-                    List<object> list = new List<object>();
-                    foreach (JsonElement item in element.EnumerateArray())
-                    {
-                        list.Add(ToObject(item));
-                    }
-                    return list;
-                case JsonValueKind.String: return element.GetString();
-                case JsonValueKind.Number: return element.GetDouble();
-                case JsonValueKind.True: return true;
-                case JsonValueKind.False: return false;
-                default: return null;
             }
         }
     }
