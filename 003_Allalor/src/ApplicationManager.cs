@@ -145,21 +145,10 @@ public class ApplicationManager : MonoSingleton<ApplicationManager>
 
         yield return CompleteCreation();
 
-        yield return LaunchFirstScreenCoroutine();
-    }
-
-    /// <summary>
-    /// Loads the menu scene and shows the main menu, as the game does when it quits a match;
-    /// the boot ends once the menu has started.
-    /// </summary>
-    private IEnumerator LaunchFirstScreenCoroutine()
-    {
+        // The menu, as GameManager.QuitGameCoroutine returns to it; the boot ends once the menu has started.
         yield return StartCoroutine(MonoSingleton<GameSceneManager>.Instance.ChangeSceneWithoutTransitionAsync(EScene.MenuScene));
-
-        MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.BackGround);
         MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.FriendListScreen);
         MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.MainMenuScreen);
-
         yield return WaitFrame(2);
         IsAppBoot = false;
     }

@@ -43,6 +43,8 @@ namespace UnityEngine
         public static void SetDataFolder(string folder) { s_DataFolder = Path.GetFullPath(folder); Directory.CreateDirectory(s_DataFolder); }
         // Set by the host once Quit was asked.
         public static bool QuitRequested { get; private set; }
+        // The host's hook: a new start of the player after a quit.
+        public static void Restart() { QuitRequested = false; }
 
         public static string persistentDataPath { get { return s_DataFolder.Replace('\\', '/'); } }
         public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "Allalor").Replace('\\', '/'); } }

@@ -96,7 +96,7 @@ namespace UnityEngine.Internal
             return copy;
         }
 
-        private static object New(Type t)
+        internal static object New(Type t)
         {
             return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(t, true)
@@ -124,7 +124,7 @@ namespace UnityEngine.Internal
             return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericTypeDefinition && t.Namespace != "System.Collections.Generic";
         }
 
-        private static IEnumerable<FieldInfo> Fields(Type t)
+        internal static IEnumerable<FieldInfo> Fields(Type t)
         {
             for (; t != null && t != typeof(object); t = t.BaseType)
             {
