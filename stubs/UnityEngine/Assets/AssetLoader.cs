@@ -108,6 +108,7 @@ namespace UnityEngine.Internal
             if (s_Types == null)
             {
                 s_Types = new Dictionary<string, Type>();
+                try { Assembly.Load("Assembly-CSharp"); } catch (IOException) { }
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name == "Assembly-CSharp" ? 0 : a == typeof(Object).Assembly ? 1 : 2))
                 {
                     Type[] types;
