@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class BootTests : IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+        private readonly GameHost m_Host;
+
+        public BootTests()
+        {
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(2f);
+            return r;
+        }
+
+        [Fact]
+        public void BootShowsTheMainMenu()
+        {
+            Assert.True(ApplicationManager.Instance.IsReady);
+            Assert.False(ApplicationManager.Instance.IsAppBoot);
+            Assert.NotEmpty(Directory.GetFiles(m_Data, "*", SearchOption.AllDirectories));
+            string screens = GameHost.Screens();
+            Assert.Contains("MainMenu(Clone)/Options", screens);
+            Assert.Contains("MainMenu(Clone)/Resume (not interactable)", screens);
+        }
+
+        [Fact]
+        public void MenuToOptionsAndBack()
+        {
+            Assert.Equal("", Do("click MainMenu(Clone)/Options"));
+            Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
+            Do("key Escape");
+            Assert.Contains("MainMenu(Clone)/Options", GameHost.Screens());
+            Assert.DoesNotContain("Options(Clone)", GameHost.Screens());
+        }
+
+        [Fact]
+        public void MenuQuitEndsTheProgram()
+        {
+            Do("key Escape");
+            Assert.Equal("", Do("click GenericPopup(Clone)/Button1"));
+            Assert.True(m_Host.Quitting);
+        }
+    }
+}
