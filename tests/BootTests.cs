@@ -59,5 +59,31 @@ namespace Tests
             Assert.Equal("", Do("click GenericPopup(Clone)/Button1"));
             Assert.True(m_Host.Quitting);
         }
+
+        [Fact]
+        public void SettingsAreAppliedAndKeptAfterARestart()
+        {
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/Settings");
+            Do("click Settings(Clone)/Languages/Language1");
+            Do("click Settings(Clone)/Quality");
+            GameHost.FindByPath("Settings(Clone)/Music").GetComponent<UnityEngine.UI.Slider>().value = 0.5f;
+            m_Host.RunFor(1f);
+            Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
+            Assert.Contains("QUALITY_LOW", GameHost.Screens());
+            Do("click Settings(Clone)/Back");
+            Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
+            SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);
+            Assert.True(music < 0f);
+            m_Host.Shutdown();
+            GameHost host = new GameHost(m_Data);
+            host.Start();
+            host.RunFor(5f);
+            SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float kept);
+            Assert.Equal(music, kept);
+            Assert.Equal(1, IglooSaveGameManager.Instance.DataSettings.m_Language);
+            Assert.Equal(0, IglooSaveGameManager.Instance.DataSettings.m_Quality);
+            Assert.Equal(0, UnityEngine.QualitySettings.GetQualityLevel());
+        }
     }
 }

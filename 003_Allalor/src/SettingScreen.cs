@@ -82,6 +82,7 @@ public class SettingScreen : BaseScreen
 		m_Notification = MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_Notification;
 		m_FullInGameAnimation = MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_FullInGameAnim;
 		m_MeepleBounce = MonoSingleton<IglooSaveGameManager>.Instance.DataSettings.m_MeepleBounce;
+		m_Quality = QualitySettings.GetQualityLevel();
 		OnSelectLanguage(m_Language);
 		SetVolume(m_MusicSlider, Mathf.RoundToInt(m_MusicVolume * 100f), aMusic: true);
 		SetVolume(m_SFXSlider, Mathf.RoundToInt(m_SFXVolume * 100f), aMusic: false);
