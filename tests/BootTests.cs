@@ -47,6 +47,14 @@ namespace Tests
         {
             Assert.Equal("", Do("click MainMenu(Clone)/Options"));
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
+            Do("click Options(Clone)/Rules");
+            Assert.Contains("Rules(Clone)/Back", GameHost.Screens());
+            Do("key Escape");
+            Do("click Options(Clone)/Legal");
+            Do("click Legal(Clone)/Back");
+            Do("click Options(Clone)/Legal");
+            Do("click Legal(Clone)/Back");
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(GameHost.Screens(), "Options\\(Clone\\)/Back"));
             Do("key Escape");
             Assert.Contains("MainMenu(Clone)/Options", GameHost.Screens());
             Assert.DoesNotContain("Options(Clone)", GameHost.Screens());
