@@ -1626,8 +1626,8 @@ public class Board : MonoBehaviour
 				m_TileContainer[m_CurTileIndex].gameObject.SetActive(false);
 				SetCurrentTilePos(new BoardPosition(9999, 9999), ETileEdge.Top);
 				ShowNextTile();
+				return GetNextTileAvailableConnections();
 			}
-			return GetNextTileAvailableConnections();
 		}
 		return list;
 	}

@@ -15,7 +15,7 @@ public class BoardPosition
 
     public override bool Equals(object aPos)
     {
-        if (aPos == null)
+        if (!(aPos is BoardPosition))
         {
             return false;
         }

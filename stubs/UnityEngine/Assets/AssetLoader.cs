@@ -180,7 +180,8 @@ namespace UnityEngine.Internal
         }
 
         // {"ref": "Child/Path", "type": "Button"}: an object of the same prefab ("" is its root);
-        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"type": "Sprite", ...}: an object of its own.
+        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"prefab": {"name", "components", "children"}}: a prefab
+        // written in place (a GameObject tree as in a prefab file); {"type": "Sprite", ...}: an object of its own.
         private static Object Reference(JToken v, Type t, GameObject root)
         {
             JObject o = (JObject)v;
@@ -199,6 +200,12 @@ namespace UnityEngine.Internal
                 if (asset == null) throw new InvalidDataException("No asset " + o["asset"]);
                 go = asset as GameObject;
                 if (go == null) return asset;
+            }
+            else if (o["prefab"] != null)
+            {
+                JObject tree = (JObject)o["prefab"];
+                go = Tree(tree, null);
+                Components(go, tree, new List<(Component, JObject)>()).ForEach(c => Fill(c.Item1, c.Item2, go));
             }
             else
             {
