@@ -388,7 +388,7 @@ public class AIAgent : CarcAgent
                 aCanvas.m_RatioNowLater = UnityEngine.Random.Range(aCanvas.RatioNowLaterMediumMin, aCanvas.RatioNowLaterMediumMax);
                 break;
             case EAILevel.Hard:
-                aCanvas.m_RatioNowLater = UnityEngine.Random.Range(aCanvas.RatioNowLaterEasyMin, aCanvas.RatioNowLaterHardMax);
+                aCanvas.m_RatioNowLater = UnityEngine.Random.Range(aCanvas.RatioNowLaterHardMin, aCanvas.RatioNowLaterHardMax);
                 break;
         }
     }
