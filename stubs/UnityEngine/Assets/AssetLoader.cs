@@ -19,6 +19,7 @@ namespace UnityEngine.Internal
 
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         private static Dictionary<string, Type> s_Types;
+        private static Dictionary<string, Object> s_SubAssets = new Dictionary<string, Object>();
         private static bool s_Hooked;
 
         // Reads the assets under root from now on, forgetting the ones already read.
@@ -64,7 +65,11 @@ namespace UnityEngine.Internal
                 {
                     asset = (Object)Cloner.New(FindType((string)json["type"]));
                     s_Cache[key] = asset;
+                    Dictionary<string, Object> outer = s_SubAssets;
+                    s_SubAssets = json.Descendants().OfType<JObject>().Where(o => o["fileID"] != null && o["type"] != null)
+                        .ToDictionary(o => (string)o["fileID"], o => (Object)Cloner.New(FindType((string)o["type"])));
                     Fill(asset, json, null);
+                    s_SubAssets = outer;
                 }
                 else
                 {
@@ -180,7 +185,8 @@ namespace UnityEngine.Internal
         }
 
         // {"ref": "Child/Path", "type": "Button"}: an object of the same prefab ("" is its root);
-        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"type": "Sprite", ...}: an object of its own.
+        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"type": "Sprite", ...}: an object of its own;
+        // in a ScriptableObject's file, {"type": "NodeOutput", "fileID": "3", ...} is a sub-asset that {"fileID": "3"} refers to.
         private static Object Reference(JToken v, Type t, GameObject root)
         {
             JObject o = (JObject)v;
@@ -202,9 +208,10 @@ namespace UnityEngine.Internal
             }
             else
             {
-                Object made = (Object)Cloner.New(want);
+                Object made = o["fileID"] != null ? s_SubAssets[(string)o["fileID"]] : (Object)Cloner.New(want);
+                if (o["fileID"] != null && o["type"] == null) return made;
                 made.name = (string)o["name"] ?? want.Name;
-                Fill(made, new JObject(o.Properties().Where(p => p.Name != "name")), root);
+                Fill(made, new JObject(o.Properties().Where(p => p.Name != "name" && p.Name != "fileID")), root);
                 return made;
             }
             if (want == typeof(GameObject) || want == typeof(Object)) return go;
