@@ -84,6 +84,7 @@ namespace UnityEngine.Internal
             if (parent != null) go.transform.SetParent(parent, false);
             if (json["tag"] != null) go.tag = (string)json["tag"];
             if (json["layer"] != null) go.layer = (int)json["layer"];
+            if (json["position"] is JArray p) go.transform.localPosition = new Vector3((float)p[0], (float)p[1], (float)p[2]);
             foreach (JObject child in (json["children"] as JArray ?? new JArray()).Cast<JObject>()) Tree(child, go.transform);
             if (json["active"] != null && !(bool)json["active"]) go.SetActive(false);
             return go;
