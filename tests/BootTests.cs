@@ -58,6 +58,10 @@ namespace Tests
             Do("key Escape");
             Assert.Contains("MainMenu(Clone)/Options", GameHost.Screens());
             Assert.DoesNotContain("Options(Clone)", GameHost.Screens());
+            Do("click MainMenu(Clone)/Profile");
+            Assert.Contains("POPUP_NO_CONNECTION", GameHost.Screens());
+            Do("key Escape");
+            Assert.DoesNotContain("GenericPopup", GameHost.Screens());
         }
 
         [Fact]
@@ -90,6 +94,7 @@ namespace Tests
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float kept);
             Assert.Equal(music, kept);
             Assert.Equal(1, IglooSaveGameManager.Instance.DataSettings.m_Language);
+            Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
             Assert.Equal(0, IglooSaveGameManager.Instance.DataSettings.m_Quality);
             Assert.Equal(0, UnityEngine.QualitySettings.GetQualityLevel());
         }

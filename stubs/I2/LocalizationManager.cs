@@ -13,7 +13,9 @@ namespace I2.Loc
         private static readonly List<LanguageSource> s_sources = new List<LanguageSource>();
         private static string s_currentLanguage = string.Empty;
         private static string s_currentLanguageCode = string.Empty;
-        private static bool s_initialized;
+        private static int s_initializedAt = -1;
+        // The chosen language is remembered across starts, in the player's data folder.
+        private static string Store { get { return System.IO.Path.Combine(Application.persistentDataPath ?? "", "I2Language"); } }
 
         public static List<LanguageSource> Sources
         {
@@ -141,17 +143,20 @@ namespace I2.Loc
 
         private static void InitializeIfNeeded()
         {
-            if (!s_initialized)
+            if (s_initializedAt != Application.Starts)
             {
-                s_initialized = true;
+                s_initializedAt = Application.Starts;
+                s_sources.Clear();
+                s_currentLanguage = s_currentLanguageCode = string.Empty;
                 UpdateSources();
             }
         }
 
-        // The system's language when a source has it, else the first language of the first source.
+        // The remembered language, else the system's language when a source has it, else the first language of the first source.
         private static void SelectStartupLanguage()
         {
-            LanguageData language = FindLanguage(Application.systemLanguage.ToString());
+            LanguageData language = System.IO.File.Exists(Store) ? FindLanguage(System.IO.File.ReadAllText(Store)) : null;
+            language = language ?? FindLanguage(Application.systemLanguage.ToString());
             if (language == null && s_sources.Count > 0 && s_sources[0].mLanguages.Count > 0)
             {
                 language = s_sources[0].mLanguages[0];
@@ -179,6 +184,7 @@ namespace I2.Loc
         {
             s_currentLanguage = language.Name;
             s_currentLanguageCode = language.Code;
+            if (System.IO.Directory.Exists(Application.persistentDataPath)) System.IO.File.WriteAllText(Store, language.Name);
             LocalizeAll();
         }
     }

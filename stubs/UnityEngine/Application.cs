@@ -44,7 +44,9 @@ namespace UnityEngine
         // Set by the host once Quit was asked.
         public static bool QuitRequested { get; private set; }
         // The host's hook: a new start of the player after a quit.
-        public static void Restart() { QuitRequested = false; }
+        public static void Restart() { QuitRequested = false; Starts++; }
+        // How many times the player was started in this process (libraries keep their state per start).
+        internal static int Starts { get; private set; }
 
         public static string persistentDataPath { get { return s_DataFolder.Replace('\\', '/'); } }
         public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "Allalor").Replace('\\', '/'); } }
