@@ -208,11 +208,6 @@ public class GameFlow
 
 		int aNextStep = m_SM.CurrentState + 1;
 
-		if (aNextStep == (int)GAMEFLOW_STATE.PLACEMEEPLE || aNextStep == (int)GAMEFLOW_STATE.GIVEPOINT)
-		{
-			return;
-		}
-
 		if (ApplicationManager.useDebugLog)
 		{
 			Debug.Log(Time.frameCount + MonoSingleton<GameManager>.Instance.GetGameID() + " DEBUG GameFlow::StepDone next " + ((GAMEFLOW_STATE)aNextStep).ToString());

@@ -222,7 +222,7 @@ return Events.Last() == aEvent;
             Debug.Log(Time.frameCount + GameManager.Instance.GetGameID() + " " + "ONLINE GameState::StartExecution Executing:" + m_IsExecuting + " - QueueBlocked:" + m_IsEventQueueBlockedForRiver);
         }
 
-        if (m_IsExecuting || m_IsEventQueueBlockedForRiver)
+        if (m_IsExecuting || m_IsEventQueueBlockedForRiver || !m_GameStarted)
         {
             return;
         }

@@ -50,7 +50,8 @@ namespace UnityEngine
         public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "Allalor").Replace('\\', '/'); } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\').Replace('\\', '/'); } }
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        // The desktop player the game ships for (its camera reads keys and the wheel there).
+        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static bool isMobilePlatform { get { return false; } }
         public static bool isConsolePlatform { get { return false; } }
         public static bool isEditor { get { return false; } }
