@@ -76,6 +76,9 @@ namespace UnityEngine
         private readonly MaterialProperties m_Properties = new MaterialProperties();
         [SerializeField] private Shader m_Shader;
 
+        // A material read from an asset: no shader named.
+        private Material() { }
+
         public Material(Shader shader)
         {
             m_Shader = shader;
