@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class LocalGameTests : IDisposable
+    {
+        private const string Slots = "CreateLocalGame(Clone)/Players/CreateGamePlayer(Clone)#";
+        private const string AIs = "CreateGameTypeOfPlayer(Clone)/AIPanel/AIs/TypeOfPlayerSlot(Clone)#";
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "local-" + Guid.NewGuid().ToString("N"));
+        private readonly GameHost m_Host;
+
+        public LocalGameTests()
+        {
+            m_Host = new GameHost(m_Data, 1f / 30f);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private void Do(string command)
+        {
+            Assert.Equal("", m_Host.Command(command));
+            m_Host.RunFor(1f);
+        }
+
+        private bool RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0f; t < seconds; t += m_Host.Step)
+            {
+                if (done()) return true;
+                m_Host.Frame();
+            }
+            return done();
+        }
+
+        private static GameInstance Game { get { return GameManager.Instance.Game; } }
+
+        // The menu's local game with the default human and easy AI, plus the AIs picked (0 easy, 1 medium, 2 hard) in the next slots.
+        private void NewGame(params int[] aiLevels)
+        {
+            Do("click MainMenu(Clone)/Local");
+            for (int i = 0; i < aiLevels.Length; i++)
+            {
+                Do("click " + Slots + (i + 2));
+                Do("click " + AIs + aiLevels[i]);
+            }
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted && Game.GameFlow != null, 30f));
+        }
+
+        private void Tap(Vector3 world)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(world);
+            Assert.Equal("", m_Host.Command(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x, p.y)));
+            m_Host.RunFor(0.5f);
+        }
+
+        [Fact]
+        public void CreateLocalGameWithEachAILevelAndTheBaseSet()
+        {
+            Do("click MainMenu(Clone)/Local");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#1/Activation");
+            Assert.False(IglooSaveGameManager.Instance.DataIAPStore.IsBuy(EGameVersion.River));
+            Assert.False(GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.River));
+            Do("click " + Slots + "2");
+            Do("click " + AIs + "1");
+            Do("click " + Slots + "3");
+            Do("click " + AIs + "2");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.Equal(new[] { ECreatePlayerType.Human, ECreatePlayerType.AIEasy, ECreatePlayerType.AIMedium, ECreatePlayerType.AIHard },
+                GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => p.CreatedPlayerType).OrderBy(t => t));
+            Assert.Equal(72, Game.Board.TotalGameTiles);
+            Assert.Contains("HUD(Clone)/Pause", GameHost.Screens());
+        }
+
+        [Fact]
+        public void HumanTurnPlacesARotatedTileAndAFollower()
+        {
+            NewGame();
+            CarcPlayer me = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().First(p => p.CreatedPlayerType == ECreatePlayerType.Human);
+            Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer == me && Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && Game.Board.CurrentTile != null && Game.Board.CurrentTile.gameObject.activeInHierarchy, 60f));
+            Tap(new Vector3(20f, 0f, 20f));
+            Assert.Equal(GAMEFLOW_STATE.PLACETILE, Game.GameFlow.GetGameState());
+            SelectionSquare square = UnityEngine.Object.FindObjectsOfType<SelectionSquare>().First(s => s.gameObject.activeInHierarchy);
+            Tap(square.transform.position);
+            Assert.Equal(GAMEFLOW_STATE.ROTATETILE, Game.GameFlow.GetGameState());
+            Tile tile = Game.Board.CurrentTile;
+            ETileEdge before = tile.m_TileData.Rotation;
+            Tap(tile.transform.position);
+            Assert.True(GameHost.Targets().Contains("TileRotation") ? tile.m_TileData.Rotation != before : tile.m_TileData.Rotation == before);
+            Do("click HUD(Clone)/Confirm");
+            if (Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACEMEEPLE)
+            {
+                MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().First(s => s.gameObject.activeInHierarchy);
+                Tap(slot.transform.position);
+                Assert.Equal(6, me.MeeplesLeft[EMeepleType.Follower]);
+                Do("click HUD(Clone)/Confirm");
+            }
+            Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer != me, 30f));
+            Assert.Equal(tile.m_TileData.m_Key, Game.Board.TileGrid.Values.Last().m_Key);
+        }
+    }
+}
