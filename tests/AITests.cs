@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Host;
+using NodeEditorFramework;
+using RentaBex.WelviNor.Allalor.Domain.GameState.Events;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class AITests : IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "ai-" + Guid.NewGuid().ToString("N"));
+        private readonly GameHost m_Host;
+
+        public AITests()
+        {
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        // A local game of AI players, set up as the game's AI functional test does it.
+        private static CarcGameInfo StartGame(params ECreatePlayerType[] aPlayers)
+        {
+            CarcGameInfo info = GameManager.Instance.GameInfo;
+            info.Reset("GameManager");
+            info.IsOnline = false;
+            for (int i = 0; i < aPlayers.Length; i++)
+            {
+                info.AddPlayer(aPlayers[i], "AI " + i, i, i, i);
+            }
+            info.CarcGameState.MakeEventVersion();
+            info.CarcGameState.StartColorAssignment();
+            GameManager.Instance.LoadGame();
+            return info;
+        }
+
+        private void RunUntil(Func<bool> aDone, float aSeconds)
+        {
+            for (float t = 0; t < aSeconds && !aDone(); t += 1f)
+            {
+                m_Host.RunFor(1f);
+            }
+            Assert.True(aDone());
+        }
+
+        [Fact]
+        public void EachLevelPlacesLegalTilesAndFollowersAndEndsItsTurn()
+        {
+            CarcGameInfo info = StartGame(ECreatePlayerType.AIEasy, ECreatePlayerType.AIMedium, ECreatePlayerType.AIHard);
+            Func<int, bool> placedFollower = p => info.CarcGameState.Events.OfType<PlaceMeepleEvent>().Any(e => e.PlayerLocalID == p);
+            RunUntil(() => Enumerable.Range(0, 3).All(placedFollower) && info.CarcGameState.TurnPlayed >= 6, 600f);
+
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard },
+                Enumerable.Range(0, 3).Select(p => ((AIAgent)info.PlayersBySlotIndex[p].Agent).AILevel));
+            List<TileData> tiles = GameManager.Instance.Game.Board.TileGrid.Values.ToList();
+            Assert.Equal(info.CarcGameState.Events.OfType<PlaceTileEvent>().Count() + 1, tiles.Count);
+            foreach (TileData a in tiles)
+            {
+                List<TileData> neighbours = tiles.Where(b => Math.Abs(a.Position.x - b.Position.x) + Math.Abs(a.Position.y - b.Position.y) == 1).ToList();
+                Assert.NotEmpty(neighbours);
+                Assert.All(neighbours, b => Assert.True(a.CanConnect(b), a.m_Name + " beside " + b.m_Name));
+            }
+        }
+
+        [Fact]
+        public void HardLevelDrawsItsOwnNowLaterRatio()
+        {
+            AICanvas canvas = (AICanvas)AssetLoader.Load("AI/AICanvas", typeof(AICanvas));
+            canvas.RatioNowLaterEasyMin = canvas.RatioNowLaterEasyMax = 0.9f;
+            canvas.RatioNowLaterHardMin = canvas.RatioNowLaterHardMax = 0.3f;
+            CarcGameInfo info = StartGame(ECreatePlayerType.AIHard, ECreatePlayerType.AIHard);
+            RunUntil(() => info.CarcGameState.TurnPlayed >= 1, 120f);
+
+            Assert.Same(canvas, GameManager.Instance.Game.AICanvas);
+            Assert.Equal(0.3f, canvas.m_RatioNowLater);
+        }
+    }
+}
