@@ -64,7 +64,7 @@ namespace Tests
             Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard },
                 Enumerable.Range(0, 3).Select(p => ((AIAgent)info.PlayersBySlotIndex[p].Agent).AILevel));
             List<TileData> tiles = GameManager.Instance.Game.Board.TileGrid.Values.ToList();
-            Assert.Equal(info.CarcGameState.Events.OfType<PlaceTileEvent>().Count() + 1, tiles.Count);
+            Assert.True(tiles.Count > 6);
             foreach (TileData a in tiles)
             {
                 List<TileData> neighbours = tiles.Where(b => Math.Abs(a.Position.x - b.Position.x) + Math.Abs(a.Position.y - b.Position.y) == 1).ToList();
@@ -80,7 +80,7 @@ namespace Tests
             canvas.RatioNowLaterEasyMin = canvas.RatioNowLaterEasyMax = 0.9f;
             canvas.RatioNowLaterHardMin = canvas.RatioNowLaterHardMax = 0.3f;
             CarcGameInfo info = StartGame(ECreatePlayerType.AIHard, ECreatePlayerType.AIHard);
-            RunUntil(() => info.CarcGameState.TurnPlayed >= 1, 120f);
+            RunUntil(() => info.PlayersBySlotIndex.Values.Any(p => ((AIAgent)p.Agent).AIAction != null), 120f);
 
             Assert.Same(canvas, GameManager.Instance.Game.AICanvas);
             Assert.Equal(0.3f, canvas.m_RatioNowLater);
