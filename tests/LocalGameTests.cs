@@ -111,5 +111,16 @@ namespace Tests
             Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer != me, 30f));
             Assert.Equal(tile.m_TileData.m_Key, Game.Board.TileGrid.Values.Last().m_Key);
         }
+
+        [Fact]
+        public void PauseThenLeaveOffersTheSavedGame()
+        {
+            NewGame();
+            Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer != null && GameManager.Instance.GameInfo.CurrentPlayer.CreatedPlayerType == ECreatePlayerType.Human && Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE, 60f));
+            Do("click HUD(Clone)/Pause");
+            Do("click PauseScreen(Clone)/Leave");
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
+        }
     }
 }
