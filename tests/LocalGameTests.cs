@@ -122,5 +122,49 @@ namespace Tests
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
         }
+
+        // One human turn by taps: the first place marked for the tile, a follower on the first free slot when asked, confirmed.
+        private void PlayTurnByTaps(bool follower)
+        {
+            Tap(UnityEngine.Object.FindObjectsOfType<SelectionSquare>().First(s => s.gameObject.activeInHierarchy).transform.position);
+            Do("click HUD(Clone)/Confirm");
+            if (Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
+            MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled);
+            if (follower && slot != null) Tap(slot.transform.position);
+            Do("click HUD(Clone)/Confirm");
+        }
+
+        [Fact]
+        public void GameOfTwoHumansScoresAndEndsOnTheResultScreens()
+        {
+            Do("click MainMenu(Clone)/Local");
+            Do("click " + Slots + "1");
+            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            CarcPlayer[] players = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().ToArray();
+            int turns = 0;
+            bool returned = false;
+            int[] left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
+            while (!Game.EndGameSequenceStarted && turns < 200)
+            {
+                returned |= players.Where((p, i) => p.MeeplesLeft[EMeepleType.Follower] > left[i]).Any();
+                left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
+                if (!RunUntil(() => Game.EndGameSequenceStarted || Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && UnityEngine.Object.FindObjectsOfType<SelectionSquare>().Any(s => s.gameObject.activeInHierarchy), 30f)) break;
+                if (Game.EndGameSequenceStarted) break;
+                PlayTurnByTaps(turns % 3 == 0);
+                turns++;
+            }
+            Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
+            Assert.True(returned);
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("VictoryScreen(Clone)") || GameHost.Screens().Contains("TieScreen(Clone)"), 600f));
+            var winners = Game.ScoreSystem.GetWinners();
+            if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
+            else Assert.Contains("TieScreen(Clone)", GameHost.Screens());
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 120f));
+            Do("click ScoreboardScreen(Clone)/MainMenu");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Local"), 30f));
+        }
     }
 }

@@ -933,7 +933,7 @@ public class HUDScreen : BaseScreen
 
 			if (Tile.HasSectionOfType(ETileSectionType.CastleShield, aTileToPlace.m_TileData))
 			{
-				OrientTowardsCam tcc = aTileToPlace.GetComponentInChildren<OrientTowardsCam>();
+				OrientTowardsCam tcc = aTileToPlace.GetComponentInChildren<OrientTowardsCam>(true);
 				tcc.mainCam = mCamera;
 				tcc.ForceUpdateNextFrame();
 			}
