@@ -158,7 +158,7 @@ namespace Tests
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
             Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
             Assert.True(returned);
-            Assert.True(RunUntil(() => GameHost.Screens().Contains("VictoryScreen(Clone)") || GameHost.Screens().Contains("TieScreen(Clone)"), 600f));
+            Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
             var winners = Game.ScoreSystem.GetWinners();
             if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
             else Assert.Contains("TieScreen(Clone)", GameHost.Screens());
