@@ -112,15 +112,48 @@ namespace Tests
             Assert.Equal(tile.m_TileData.m_Key, Game.Board.TileGrid.Values.Last().m_Key);
         }
 
-        [Fact]
-        public void PauseThenLeaveOffersTheSavedGame()
+        // The menu's local game with a second human in place of the default AI.
+        private void NewGameOfTwoHumans()
         {
-            NewGame();
-            Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer != null && GameManager.Instance.GameInfo.CurrentPlayer.CreatedPlayerType == ECreatePlayerType.Human && Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE, 60f));
+            Do("click MainMenu(Clone)/Local");
+            Do("click " + Slots + "1");
+            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+        }
+
+        private bool WaitForTileTurn(float seconds)
+        {
+            return RunUntil(() => Game.EndGameSequenceStarted || Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && UnityEngine.Object.FindObjectsOfType<SelectionSquare>().Any(s => s.gameObject.activeInHierarchy), seconds);
+        }
+
+        private string[] Followers()
+        {
+            return GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().Select(p => p.Name + ":" + p.MeeplesLeft[EMeepleType.Follower]).OrderBy(x => x).ToArray();
+        }
+
+        [Fact]
+        public void PauseLeaveAndResumeTheSavedGame()
+        {
+            NewGameOfTwoHumans();
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(WaitForTileTurn(30f));
+                PlayTurnByTaps(true);
+            }
+            Assert.True(WaitForTileTurn(30f));
+            string[] board = Game.Board.TileGrid.Select(p => p.Key + ":" + p.Value.m_Key + ":" + p.Value.Rotation).OrderBy(x => x).ToArray();
+            string[] followers = Followers();
             Do("click HUD(Clone)/Pause");
             Do("click PauseScreen(Clone)/Leave");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
+            Do("click MainMenu(Clone)/Resume");
+            Do("click ResumeGame(Clone)/List/ResumeListGame(Clone)/Play");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted && !GameManager.Instance.GameInfo.GameState.IsLoading, 60f));
+            Assert.True(WaitForTileTurn(30f));
+            Assert.Equal(board, Game.Board.TileGrid.Select(p => p.Key + ":" + p.Value.m_Key + ":" + p.Value.Rotation).OrderBy(x => x).ToArray());
+            Assert.Equal(followers, Followers());
         }
 
         // One human turn by taps: the first place marked for the tile, a follower on the first free slot when asked, confirmed.
@@ -137,11 +170,7 @@ namespace Tests
         [Fact]
         public void GameOfTwoHumansScoresAndEndsOnTheResultScreens()
         {
-            Do("click MainMenu(Clone)/Local");
-            Do("click " + Slots + "1");
-            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
-            Do("click CreateLocalGame(Clone)/Go");
-            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            NewGameOfTwoHumans();
             CarcPlayer[] players = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().ToArray();
             int turns = 0;
             bool returned = false;
@@ -150,7 +179,7 @@ namespace Tests
             {
                 returned |= players.Where((p, i) => p.MeeplesLeft[EMeepleType.Follower] > left[i]).Any();
                 left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
-                if (!RunUntil(() => Game.EndGameSequenceStarted || Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && UnityEngine.Object.FindObjectsOfType<SelectionSquare>().Any(s => s.gameObject.activeInHierarchy), 30f)) break;
+                if (!WaitForTileTurn(30f)) break;
                 if (Game.EndGameSequenceStarted) break;
                 PlayTurnByTaps(turns % 3 == 0);
                 turns++;
