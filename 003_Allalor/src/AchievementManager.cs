@@ -557,26 +557,26 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
 
     public void RemoveAchievement(AchievementList aAchievement) {
         MonoSingleton<GenericEventManager>.Instance.AddListener<string>(EGlobalEvent.OnAchievementRemovedSuccess, OnAchievementRemovedSuccess);
-        MonoSingleton<GenericEventManager>.Instance.AddListener<string>(EGlobalEvent.OnAchievementUnlockFail, OnAchievementRemovedFail);
+        MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnAchievementUnlockFail, OnAchievementRemovedFail);
         MonoSingleton<NordadexManager>.Instance.VelsavikManager.RestAPI_RemovecAward(aAchievement.ToString());
     }
 
     private void OnAchievementRemovedSuccess(string aAward)
     {
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnAchievementRemovedSuccess, OnAchievementRemovedSuccess);
-        MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnAchievementUnlockFail, OnAchievementRemovedFail);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnAchievementUnlockFail, OnAchievementRemovedFail);
 
         ResetData(GetAchievementListId(aAward));
     }
 
-    private void OnAchievementRemovedFail(string aAward)
+    private void OnAchievementRemovedFail()
     {
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnAchievementRemovedSuccess, OnAchievementRemovedSuccess);
-        MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnAchievementUnlockFail, OnAchievementRemovedFail);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnAchievementUnlockFail, OnAchievementRemovedFail);
     }
 
     private AchievementList GetAchievementListId(string aAward) {
-        var maxCount = 26;
+        var maxCount = (int)AchievementList.LAST;
         for (int i = 0; i < maxCount; ++i)
         {
             if (((AchievementList)i).ToString() == aAward)

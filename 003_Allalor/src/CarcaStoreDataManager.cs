@@ -145,7 +145,7 @@ public class CarcaStoreDataManager : MonoSingleton<CarcaStoreDataManager>
 
     public StoreItem_Steam GetItemSteam(EGameVersion aItem)
     {
-        return (StoreItem_Steam)GetStoreItem(aItem);
+        return SteamStoreItems.Find(s => s.Item == aItem);
     }
 
     public string GetPriceCurrencyCode()

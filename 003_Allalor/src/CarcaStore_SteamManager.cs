@@ -221,7 +221,7 @@ public class CarcaStore_SteamManager : MonoSingleton<CarcaStore_SteamManager>
     ///// <param name="aItem">A application identifier.</param>
     public bool IsDlcInstalled(EGameVersion aItem)
     {
-        AppId_t appId = new AppId_t((uint)((StoreItem_Steam)MonoSingleton<CarcaStoreDataManager>.Instance.GetStoreItem(aItem)).Steam_AppID);
+        AppId_t appId = new AppId_t((uint)MonoSingleton<CarcaStoreDataManager>.Instance.GetItemSteam(aItem).Steam_AppID);
         if (appId.m_AppId != 0)
             return SteamApps.BIsDlcInstalled(appId);
 
@@ -235,7 +235,7 @@ public class CarcaStore_SteamManager : MonoSingleton<CarcaStore_SteamManager>
     ///// <param name="aItem">A application identifier.</param>
     public bool IsSubscribedApp(EGameVersion aItem)
     {
-        AppId_t appId = new AppId_t((uint)((StoreItem_Steam)MonoSingleton<CarcaStoreDataManager>.Instance.GetStoreItem(aItem)).Steam_AppID);
+        AppId_t appId = new AppId_t((uint)MonoSingleton<CarcaStoreDataManager>.Instance.GetItemSteam(aItem).Steam_AppID);
         if (appId.m_AppId != 0)
             return SteamApps.BIsSubscribedApp(appId);
 

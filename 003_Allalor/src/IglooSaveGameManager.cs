@@ -636,7 +636,7 @@ public class IglooSaveGameManager : MonoSingleton<IglooSaveGameManager>
 	{
         m_AchievementsData.SetAchievementGoal(aAward, aValue);
 		
-		m_AchievementsStorageFile.Reset();
+		m_AchievementsStorageFile.Save();
 	}
     #endregion
 

@@ -50,7 +50,8 @@ namespace Allalor.Igloo.SaveGame
 
 		/// <summary>
 		/// Reads the file and hands it to the load callback. A missing, damaged or undecryptable file
-		/// is logged as an error and gives false.
+		/// is logged as an error and gives false; a damaged or undecryptable one is then reset to the
+		/// defaults by the reset callback.
 		/// </summary>
 		public bool Load()
 		{
@@ -72,6 +73,8 @@ namespace Allalor.Igloo.SaveGame
 			catch (Exception e)
 			{
 				Debug.LogError("StorageFile: can't load " + m_FullPath + ": " + e.GetType().Name + ": " + e.Message);
+				if (Exists())
+					Reset();
 				return false;
 			}
 		}
