@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class InfrastructureTests : IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "infra-" + Guid.NewGuid().ToString("N"));
+        private GameHost m_Host;
+
+        public InfrastructureTests()
+        {
+            Boot();
+        }
+
+        private void Boot()
+        {
+            m_Host?.Shutdown();
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(2f);
+            return r;
+        }
+
+        private static IglooSaveGameManager Saves { get { return IglooSaveGameManager.Instance; } }
+
+        [Fact]
+        public void SaveFilesSurviveARestartAndADamagedFileIsReset()
+        {
+            Saves.SaveSettings(0.25f, 0.5f);
+            Saves.DataLogin.m_Login = "player";
+            Saves.SaveLoginStorageFile();
+            Saves.SaveOfflinePlayerName("Ada");
+            Saves.SetAchievementData(Boardgame.Achievement.AchievementList.PIOUS, 1);
+            Saves.SetAchievementData(Boardgame.Achievement.AchievementList.METROPOLIS, 2);
+            Saves.DataIAPStore.m_USD_CurrencyRate = 1.5f;
+            Saves.SaveIAPStore();
+            Saves.SaveLocalGamePrefs(2, new System.Collections.Generic.List<int> { 0, 1 });
+            Assert.Equal(6, Directory.GetFiles(Path.Combine(m_Data, "Default"), "carcassonne*.data").Length - 1);
+            Assert.Equal(-1, File.ReadAllBytes(Path.Combine(m_Data, "Default", "carcassonneProfile.data")).AsSpan().IndexOf("Ada"u8));
+
+            Boot();
+            Assert.Equal(0.25f, Saves.DataSettings.m_MusicVolume);
+            Assert.Equal("player", Saves.DataLogin.m_Login);
+            Assert.Equal("Ada", Saves.DataProfile.m_OfflinePlayerName);
+            Assert.Equal(1, Saves.DataAchievements.GetAchievementGoal(Boardgame.Achievement.AchievementList.PIOUS));
+            Assert.Equal(2, Saves.DataAchievements.GetAchievementGoal(Boardgame.Achievement.AchievementList.METROPOLIS));
+            Assert.Equal(1.5f, Saves.DataIAPStore.m_USD_CurrencyRate);
+            Assert.Equal(new[] { 0, 1 }, Saves.DataGamePrefs.m_AILevel);
+
+            string settings = Path.Combine(m_Data, "Default", "carcassonneSettings.data");
+            byte[] bytes = File.ReadAllBytes(settings);
+            bytes[bytes.Length - 1] ^= 0xFF;
+            File.WriteAllBytes(settings, bytes);
+            Boot();
+            Assert.Equal(1f, Saves.DataSettings.m_MusicVolume);
+            Assert.Equal("player", Saves.DataLogin.m_Login);
+            Boot();
+            Assert.Equal(1f, Saves.DataSettings.m_MusicVolume);
+        }
+
+        [Fact]
+        public void SavedGamesAreListedKeptAndDeleted()
+        {
+            Saves.CreateSaveGame(2, "first");
+            string first = Saves.CurrentSaveGame;
+            Saves.SaveGame(first, "Version(0)\nPickColor(0,1)");
+            Saves.CreateSaveGame(3, "second");
+            string second = Saves.CurrentSaveGame;
+            Assert.NotEqual(first, second);
+
+            Boot();
+            Assert.Equal(2, Saves.LocalSaveGameCount);
+            Assert.Equal("Version(0)\nPickColor(0,1)", Saves.GetSaveGameStructInfo(first).m_Data.m_GameData);
+            Assert.Equal(3, Saves.GetSaveGameStructInfo(second).m_Data.m_PlayerCount);
+            Saves.DeleteSaveGame(first);
+            Assert.False(File.Exists(Path.Combine(m_Data, "Default", "SaveGame", first)));
+
+            Boot();
+            Assert.Equal(new[] { second }, Saves.SaveGameList.Keys.ToArray());
+        }
+
+        [Fact]
+        public void GameConfigurationRoundTripsThroughByteConverter()
+        {
+            CarcGameInfo info = GameManager.Instance.GameInfo;
+            info.GameVersions.AddFlag((int)EGameVersion.River);
+            var config = new com.zenmerix.async.GameConfiguration { data = ByteConverter.ObjectToByteArray(info.GetGameData()) };
+            var stream = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(stream, config);
+            stream.Position = 0;
+            var read = (CarcGameConfigurationData)info.ExtractGameData(ProtoBuf.Serializer.Deserialize<com.zenmerix.async.GameConfiguration>(stream));
+            Assert.Equal(info.GameVersions.FlagValue, read.GameVersions);
+            Assert.NotEqual(0, read.GameVersions);
+        }
+    }
+}
