@@ -109,5 +109,30 @@ namespace Tests
             Assert.Equal(info.GameVersions.FlagValue, read.GameVersions);
             Assert.NotEqual(0, read.GameVersions);
         }
+
+        [Fact]
+        public void MenuAndGameSoundsReachTheAudioToolkitAndVolumesTheMixer()
+        {
+            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
+            m_Host.Command("click MainMenu(Clone)/Options");
+            Assert.True(AudioController.IsPlaying(ESFXs.Click.GetKey()));
+            m_Host.RunFor(2f);
+            Assert.False(AudioController.IsPlaying(ESFXs.Click.GetKey()));
+            Do("click Options(Clone)/Settings");
+            GameHost.FindByPath("Settings(Clone)/SFX").GetComponent<UnityEngine.UI.Slider>().value = 0.1f;
+            m_Host.RunFor(1f);
+            SoundManager.Instance.m_AudioMixer.GetFloat("SFXVolume", out float sfx);
+            Assert.Equal(-20f, sfx, 3);
+
+            SoundManager.Instance.PlayAmbienceSound(EAmbientSounds.River);
+            SoundManager.Instance.PlaySound(ESFXs.GameBegins);
+            Assert.True(AudioController.IsPlaying(EAmbientSounds.River.GetKey()));
+            Assert.True(AudioController.IsPlaying(ESFXs.GameBegins.GetKey()));
+            SoundManager.Instance.StopMusic(1.5f);
+            m_Host.RunFor(1f);
+            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
+            m_Host.RunFor(1f);
+            Assert.False(AudioController.IsPlaying(EMusics.Main.GetKey()));
+        }
     }
 }
