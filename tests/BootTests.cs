@@ -78,7 +78,7 @@ namespace Tests
             GameHost.FindByPath("Settings(Clone)/Music").GetComponent<UnityEngine.UI.Slider>().value = 0.5f;
             m_Host.RunFor(1f);
             Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
-            Assert.Contains("QUALITY_LOW", GameHost.Screens());
+            Assert.Contains("\"Basse\"", GameHost.Screens());
             Do("click Settings(Clone)/Back");
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);

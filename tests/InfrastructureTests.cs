@@ -134,5 +134,34 @@ namespace Tests
             m_Host.RunFor(1f);
             Assert.False(AudioController.IsPlaying(EMusics.Main.GetKey()));
         }
+
+        [Fact]
+        public void MenuTextsComeFromTheTermsAndFollowTheLanguage()
+        {
+            Assert.Contains("\"Local game\"", GameHost.Screens());
+            Do("click MainMenu(Clone)/Options");
+            Assert.Contains("\"Settings\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
+            Assert.Contains("\"Options\"  (Options(Clone)/Title)", GameHost.Screens());
+            Do("click Options(Clone)/Settings");
+            Do("click Settings(Clone)/Languages/Language1");
+            Assert.Contains("\"Haute\"", GameHost.Screens());
+            Do("click Settings(Clone)/Back");
+            Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
+            Assert.Contains("\"Assistance\"  (Options(Clone)/Support/Label)", GameHost.Screens());
+            Assert.Equal("NO_SUCH_KEY", LocalizationUtil.LocalizeString(ELocalizationSection.UI_HUD, "NO_SUCH_KEY"));
+            var driver = allalor.localization.driver.LocalizationDriver.Instance;
+            bool loaded = false;
+            driver.LoadSection("Legal_Credits", ok => loaded = ok);
+            Assert.True(loaded);
+            Assert.Equal("Privacy policy 12", driver.GetString(ELocalizationSections.Legal_Credits.CARC_LEGAL_PRIVACY_POLICY_12));
+
+            TMPro.TextMeshProUGUI label = GameHost.FindByPath("Options(Clone)/Rules/Label").GetComponent<TMPro.TextMeshProUGUI>();
+            UnityEngine.Object font = label.font;
+            LorvaTor.Localization.LocalizationInterface.Language = "German";
+            Assert.Equal("Regeln", label.text);
+            Assert.NotSame(font, label.font);
+            LorvaTor.Localization.LocalizationInterface.Language = "English";
+            Assert.Same(font, label.font);
+        }
     }
 }
