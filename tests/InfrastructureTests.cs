@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using Boardgame.Achievement;
 using Host;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -162,6 +164,39 @@ namespace Tests
             Assert.NotSame(font, label.font);
             LorvaTor.Localization.LocalizationInterface.Language = "English";
             Assert.Same(font, label.font);
+        }
+
+        [Fact]
+        public void AchievementCountersRiseUnlockNotifyAndAreListed()
+        {
+            var me = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, "Ada") };
+            var other = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.AIEasy, 1, 0, "Bot") };
+            AchievementManager.Instance.CompleteRoad(other, 9, false);
+            AchievementManager.Instance.CompleteCastle(me, 3, new System.Collections.Generic.List<MeepleData>(), 0, 0);
+            AchievementManager.Instance.CompleteCastle(me, 4, new System.Collections.Generic.List<MeepleData>(), 0, 0);
+            Assert.Equal(2, Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION));
+            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
+            AchievementManager.Instance.CompleteRoad(me, 7, true);
+            m_Host.RunFor(1f);
+            Assert.Contains("\"The Long and Winding Road\"  (AchievementNotification(Clone)/Name)", GameHost.Screens());
+            Assert.Equal(0, Saves.DataAchievements.GetAchievementGoal(AchievementList.BED_AND_BREAKFAST));
+            m_Host.RunFor(7f);
+            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
+
+            Boot();
+            Assert.Equal(1, Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
+            allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.Achievement);
+            m_Host.RunFor(1f);
+            Transform content = GameHost.FindByPath("Achievement(Clone)/Content").transform;
+            Assert.Equal(25, content.childCount);
+            Assert.Equal(21, Enumerable.Range(0, 25).Count(i => content.GetChild(i).gameObject.activeSelf));
+            Assert.Contains("\"0/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            content.GetChild((int)AchievementList.UNDER_CONSTRUCTION).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Contains("\"2/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            Assert.Contains("\"Complete 10 cities.\"", GameHost.Screens());
+            Do("click Achievement(Clone)/Tabs/InnsAndCathedrals");
+            Assert.True(content.GetChild((int)AchievementList.PIOUS).gameObject.activeSelf);
+            Assert.False(content.GetChild((int)AchievementList.METROPOLIS).gameObject.activeSelf);
         }
     }
 }
