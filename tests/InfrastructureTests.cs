@@ -198,5 +198,34 @@ namespace Tests
             Assert.True(content.GetChild((int)AchievementList.PIOUS).gameObject.activeSelf);
             Assert.False(content.GetChild((int)AchievementList.METROPOLIS).gameObject.activeSelf);
         }
+
+        [Fact]
+        public void ShopListsItemsAndAnUnpaidPurchaseLeavesTheItemLocked()
+        {
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 9933);
+            try { server.Start(); } catch (System.Net.Sockets.SocketException) { server = null; } // a game server already answers there
+            try
+            {
+                m_Host.RunFor(11f);
+                for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
+                Do("click MainMenu(Clone)/Shop");
+                string shop = GameHost.Screens();
+                foreach (string name in new[] { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" })
+                    Assert.Contains("\"" + name + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)/Title)", shop);
+                Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", shop);
+                Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
+                for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+                Assert.Contains("\"Abbot: the purchase did not go through.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
+                Do("click GenericPopup(Clone)/Button1");
+                Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                Assert.DoesNotContain("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
+                Assert.False(CarcaStore_SteamManager.Instance.IsDlcInstalled(EGameVersion.Abbot));
+                Assert.False(SteamManager.Initialized);
+            }
+            finally
+            {
+                server?.Stop();
+            }
+        }
     }
 }

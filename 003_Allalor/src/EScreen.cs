@@ -118,7 +118,7 @@ public enum EScreen
     Settings = SettingScreen,
     SettingsMenu,
     ShopScreen,
-    ShopWindow,
+    ShopWindow = ShopScreen,
     Start,
     StartPopUpHandler,
     TieScreen,

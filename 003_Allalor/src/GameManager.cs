@@ -1284,7 +1284,7 @@ public class GameManager : MonoSingleton<GameManager>
         {
             MonoSingleton<AmplitudeManager>.Instance.ShopItemPurchaseConfirmedFirstParty = false;
 
-            string storeItemTitle = MonoSingleton<CarcaStoreDataManager>.Instance.GetItemMobile(aNewContent).TitleKey;
+            string storeItemTitle = LocalizationUtil.LocalizeString(ELocalizationSection.UI_HUD, MonoSingleton<CarcaStoreDataManager>.Instance.GetItemMobile(aNewContent).TitleKey);
             string downloadErrorExplanation = LocalizationUtil.LocalizeString(ELocalizationSection.Error_msg, "CARC_ERROR_MAIN_MENU_POPUP_CANNOT_DOWNLOAD_DLC");
             string localizedPopupMessage = storeItemTitle + downloadErrorExplanation;
 
