@@ -78,24 +78,35 @@ namespace Tests
         }
 
         [Fact]
-        public void SavedGamesAreListedKeptAndDeleted()
+        public void SavedGamesAreListedResumedAndDeletedFromTheResumeScreen()
         {
+            const string game = "Version(0)\nPickColor(0,1)\nPickColor(1,0)\nStartGame(0,1,2,{},{0|1},{0|1},{1|2},{0|1},{Ada|Bot})\nNextPlayer(0,1)";
             Saves.CreateSaveGame(2, "first");
             string first = Saves.CurrentSaveGame;
-            Saves.SaveGame(first, "Version(0)\nPickColor(0,1)");
+            Saves.SaveGame(first, game);
             Saves.CreateSaveGame(3, "second");
-            string second = Saves.CurrentSaveGame;
-            Assert.NotEqual(first, second);
+            Saves.SaveGame(Saves.CurrentSaveGame, game);
+            Assert.Equal(Path.Combine(m_Data, "Default", "SaveGame", first), Directory.GetFiles(Path.Combine(m_Data, "Default", "SaveGame")).OrderBy(f => f).First());
 
             Boot();
             Assert.Equal(2, Saves.LocalSaveGameCount);
-            Assert.Equal("Version(0)\nPickColor(0,1)", Saves.GetSaveGameStructInfo(first).m_Data.m_GameData);
-            Assert.Equal(3, Saves.GetSaveGameStructInfo(second).m_Data.m_PlayerCount);
-            Saves.DeleteSaveGame(first);
+            Do("click MainMenu(Clone)/Resume");
+            string screens = GameHost.Screens();
+
+            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
+            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Delete");
+            Assert.Contains("\"Delete this saved game?\"", GameHost.Screens());
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.DoesNotContain("\"first\"", GameHost.Screens());
             Assert.False(File.Exists(Path.Combine(m_Data, "Default", "SaveGame", first)));
 
             Boot();
-            Assert.Equal(new[] { second }, Saves.SaveGameList.Keys.ToArray());
+            Assert.Equal(1, Saves.LocalSaveGameCount);
+            Do("click MainMenu(Clone)/Resume");
+            m_Host.Command("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
+            Assert.True(GameManager.Instance.IsLoadingGame);
+            Assert.Equal("second", GameManager.Instance.CurrentLocalGameInfo.m_Data.m_GameName);
         }
 
         [Fact]
