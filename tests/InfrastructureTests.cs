@@ -213,8 +213,9 @@ namespace Tests
         [Fact]
         public void ShopListsItemsAndAnUnpaidPurchaseLeavesTheItemLocked()
         {
-            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 9933);
-            try { server.Start(); } catch (System.Net.Sockets.SocketException) { server = null; } // a game server already answers there
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0); // the game server's port: the connection check only connects
+            server.Start();
+            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
             try
             {
                 m_Host.RunFor(11f);
@@ -235,7 +236,7 @@ namespace Tests
             }
             finally
             {
-                server?.Stop();
+                server.Stop();
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization: LocalizationManager, the current language and term lookup over the loaded LanguageSources.
+// Stand-in for I2 Localization: LocalizationManager, the current language (kept in the player's preferences, a file in the data folder, across starts) and term lookup over the loaded LanguageSources.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,6 +14,9 @@ namespace I2.Loc
         private static string s_currentLanguage = string.Empty;
         private static string s_currentLanguageCode = string.Empty;
         private static bool s_initialized;
+        private static string s_dataPath;
+
+        private static string Store => System.IO.Path.Combine(Application.persistentDataPath ?? "", "I2 Language");
 
         public static List<LanguageSource> Sources
         {
@@ -124,6 +127,7 @@ namespace I2.Loc
 
         internal static void AddSource(LanguageSource source)
         {
+            StartIfNeeded();
             if (!s_sources.Contains(source))
             {
                 s_sources.Add(source);
@@ -139,8 +143,21 @@ namespace I2.Loc
             s_sources.Remove(source);
         }
 
+        // Another data folder is another start of the player: nothing loaded, no language chosen yet.
+        private static void StartIfNeeded()
+        {
+            if (s_dataPath != Application.persistentDataPath)
+            {
+                s_dataPath = Application.persistentDataPath;
+                s_sources.Clear();
+                s_currentLanguage = s_currentLanguageCode = string.Empty;
+                s_initialized = false;
+            }
+        }
+
         private static void InitializeIfNeeded()
         {
+            StartIfNeeded();
             if (!s_initialized)
             {
                 s_initialized = true;
@@ -148,10 +165,11 @@ namespace I2.Loc
             }
         }
 
-        // The system's language when a source has it, else the first language of the first source.
+        // The language chosen last time, else the system's language when a source has it, else the first language of the first source.
         private static void SelectStartupLanguage()
         {
-            LanguageData language = FindLanguage(Application.systemLanguage.ToString());
+            LanguageData language = System.IO.File.Exists(Store) ? FindLanguage(System.IO.File.ReadAllText(Store)) : null;
+            language = language ?? FindLanguage(Application.systemLanguage.ToString());
             if (language == null && s_sources.Count > 0 && s_sources[0].mLanguages.Count > 0)
             {
                 language = s_sources[0].mLanguages[0];
@@ -179,6 +197,10 @@ namespace I2.Loc
         {
             s_currentLanguage = language.Name;
             s_currentLanguageCode = language.Code;
+            if (Application.persistentDataPath != null && System.IO.Directory.Exists(Application.persistentDataPath))
+            {
+                System.IO.File.WriteAllText(Store, language.Name);
+            }
             LocalizeAll();
         }
     }
