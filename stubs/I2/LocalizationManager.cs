@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization: LocalizationManager, the current language (kept in the player's preferences, a file in the data folder, across starts) and term lookup over the loaded LanguageSources.
+// Stand-in for I2 Localization: LocalizationManager, the current language and term lookup over the loaded LanguageSources.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,10 +13,9 @@ namespace I2.Loc
         private static readonly List<LanguageSource> s_sources = new List<LanguageSource>();
         private static string s_currentLanguage = string.Empty;
         private static string s_currentLanguageCode = string.Empty;
-        private static bool s_initialized;
-        private static string s_dataPath;
-
-        private static string Store => System.IO.Path.Combine(Application.persistentDataPath ?? "", "I2 Language");
+        private static int s_initializedAt = -1;
+        // The chosen language is remembered across starts, in the player's data folder.
+        private static string Store { get { return System.IO.Path.Combine(Application.persistentDataPath ?? "", "I2Language"); } }
 
         public static List<LanguageSource> Sources
         {
@@ -127,7 +126,6 @@ namespace I2.Loc
 
         internal static void AddSource(LanguageSource source)
         {
-            StartIfNeeded();
             if (!s_sources.Contains(source))
             {
                 s_sources.Add(source);
@@ -143,29 +141,18 @@ namespace I2.Loc
             s_sources.Remove(source);
         }
 
-        // Another data folder is another start of the player: nothing loaded, no language chosen yet.
-        private static void StartIfNeeded()
-        {
-            if (s_dataPath != Application.persistentDataPath)
-            {
-                s_dataPath = Application.persistentDataPath;
-                s_sources.Clear();
-                s_currentLanguage = s_currentLanguageCode = string.Empty;
-                s_initialized = false;
-            }
-        }
-
         private static void InitializeIfNeeded()
         {
-            StartIfNeeded();
-            if (!s_initialized)
+            if (s_initializedAt != Application.Starts)
             {
-                s_initialized = true;
+                s_initializedAt = Application.Starts;
+                s_sources.Clear();
+                s_currentLanguage = s_currentLanguageCode = string.Empty;
                 UpdateSources();
             }
         }
 
-        // The language chosen last time, else the system's language when a source has it, else the first language of the first source.
+        // The remembered language, else the system's language when a source has it, else the first language of the first source.
         private static void SelectStartupLanguage()
         {
             LanguageData language = System.IO.File.Exists(Store) ? FindLanguage(System.IO.File.ReadAllText(Store)) : null;
@@ -197,10 +184,7 @@ namespace I2.Loc
         {
             s_currentLanguage = language.Name;
             s_currentLanguageCode = language.Code;
-            if (Application.persistentDataPath != null && System.IO.Directory.Exists(Application.persistentDataPath))
-            {
-                System.IO.File.WriteAllText(Store, language.Name);
-            }
+            if (System.IO.Directory.Exists(Application.persistentDataPath)) System.IO.File.WriteAllText(Store, language.Name);
             LocalizeAll();
         }
     }
