@@ -59,7 +59,7 @@ namespace Tests
             Assert.Contains("MainMenu(Clone)/Options", GameHost.Screens());
             Assert.DoesNotContain("Options(Clone)", GameHost.Screens());
             Do("click MainMenu(Clone)/Profile");
-            Assert.Contains("POPUP_NO_CONNECTION", GameHost.Screens());
+            Assert.Contains("No connection to the server.", GameHost.Screens());
             Do("key Escape");
             Assert.DoesNotContain("GenericPopup", GameHost.Screens());
         }
