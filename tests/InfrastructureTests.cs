@@ -1,0 +1,243 @@
+using System;
+using System.IO;
+using System.Linq;
+using Boardgame.Achievement;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class InfrastructureTests : IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "infra-" + Guid.NewGuid().ToString("N"));
+        private GameHost m_Host;
+
+        public InfrastructureTests()
+        {
+            Boot();
+        }
+
+        private void Boot()
+        {
+            m_Host?.Shutdown();
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(2f);
+            return r;
+        }
+
+        private static IglooSaveGameManager Saves { get { return IglooSaveGameManager.Instance; } }
+
+        [Fact]
+        public void SaveFilesSurviveARestartAndADamagedFileIsReset()
+        {
+            Saves.SaveSettings(0.25f, 0.5f);
+            Saves.DataLogin.m_Login = "player";
+            Saves.SaveLoginStorageFile();
+            Saves.SaveOfflinePlayerName("Ada");
+            Saves.SetAchievementData(Boardgame.Achievement.AchievementList.PIOUS, 1);
+            Saves.SetAchievementData(Boardgame.Achievement.AchievementList.METROPOLIS, 2);
+            Saves.DataIAPStore.m_USD_CurrencyRate = 1.5f;
+            Saves.SaveIAPStore();
+            Saves.SaveLocalGamePrefs(2, new System.Collections.Generic.List<int> { 0, 1 });
+            Assert.Equal(6, Directory.GetFiles(Path.Combine(m_Data, "Default"), "carcassonne*.data").Length - 1);
+            Assert.Equal(-1, File.ReadAllBytes(Path.Combine(m_Data, "Default", "carcassonneProfile.data")).AsSpan().IndexOf("Ada"u8));
+
+            Boot();
+            Assert.Equal(0.25f, Saves.DataSettings.m_MusicVolume);
+            Assert.Equal("player", Saves.DataLogin.m_Login);
+            Assert.Equal("Ada", Saves.DataProfile.m_OfflinePlayerName);
+            Assert.Equal(1, Saves.DataAchievements.GetAchievementGoal(Boardgame.Achievement.AchievementList.PIOUS));
+            Assert.Equal(2, Saves.DataAchievements.GetAchievementGoal(Boardgame.Achievement.AchievementList.METROPOLIS));
+            Assert.Equal(1.5f, Saves.DataIAPStore.m_USD_CurrencyRate);
+            Assert.Equal(new[] { 0, 1 }, Saves.DataGamePrefs.m_AILevel);
+
+            string settings = Path.Combine(m_Data, "Default", "carcassonneSettings.data");
+            byte[] bytes = File.ReadAllBytes(settings);
+            bytes[bytes.Length - 1] ^= 0xFF;
+            File.WriteAllBytes(settings, bytes);
+            Boot();
+            Assert.Equal(1f, Saves.DataSettings.m_MusicVolume);
+            Assert.Equal("player", Saves.DataLogin.m_Login);
+            Boot();
+            Assert.Equal(1f, Saves.DataSettings.m_MusicVolume);
+        }
+
+        [Fact]
+        public void SavedGamesAreListedResumedAndDeletedFromTheResumeScreen()
+        {
+            const string game = "Version(0)\nPickColor(0,1)\nPickColor(1,0)\nStartGame(0,1,2,{},{0|1},{0|1},{1|2},{0|1},{Ada|Bot})\nNextPlayer(0,1)";
+            Saves.CreateSaveGame(2, "first");
+            string first = Saves.CurrentSaveGame;
+            Saves.SaveGame(first, game);
+            Saves.CreateSaveGame(3, "second");
+            Saves.SaveGame(Saves.CurrentSaveGame, game);
+            Assert.Equal(Path.Combine(m_Data, "Default", "SaveGame", first), Directory.GetFiles(Path.Combine(m_Data, "Default", "SaveGame")).OrderBy(f => f).First());
+
+            Boot();
+            Assert.Equal(2, Saves.LocalSaveGameCount);
+            Do("click MainMenu(Clone)/Resume");
+            string screens = GameHost.Screens();
+
+            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
+            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Delete");
+            Assert.Contains("\"Delete this saved game?\"", GameHost.Screens());
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.DoesNotContain("\"first\"", GameHost.Screens());
+            Assert.False(File.Exists(Path.Combine(m_Data, "Default", "SaveGame", first)));
+
+            Boot();
+            Assert.Equal(1, Saves.LocalSaveGameCount);
+            Do("click MainMenu(Clone)/Resume");
+            m_Host.Command("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
+            Assert.True(GameManager.Instance.IsLoadingGame);
+            Assert.Equal("second", GameManager.Instance.CurrentLocalGameInfo.m_Data.m_GameName);
+        }
+
+        [Fact]
+        public void GameConfigurationRoundTripsThroughByteConverter()
+        {
+            CarcGameInfo info = GameManager.Instance.GameInfo;
+            info.GameVersions.AddFlag((int)EGameVersion.River);
+            var config = new com.zenmerix.async.GameConfiguration { data = ByteConverter.ObjectToByteArray(info.GetGameData()) };
+            var stream = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(stream, config);
+            stream.Position = 0;
+            var read = (CarcGameConfigurationData)info.ExtractGameData(ProtoBuf.Serializer.Deserialize<com.zenmerix.async.GameConfiguration>(stream));
+            Assert.Equal(info.GameVersions.FlagValue, read.GameVersions);
+            Assert.NotEqual(0, read.GameVersions);
+        }
+
+        [Fact]
+        public void MenuAndGameSoundsReachTheAudioToolkitAndVolumesTheMixer()
+        {
+            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
+            m_Host.Command("click MainMenu(Clone)/Options");
+            Assert.True(AudioController.IsPlaying(ESFXs.Click.GetKey()));
+            m_Host.RunFor(2f);
+            Assert.False(AudioController.IsPlaying(ESFXs.Click.GetKey()));
+            Do("click Options(Clone)/Settings");
+            GameHost.FindByPath("Settings(Clone)/SFX").GetComponent<UnityEngine.UI.Slider>().value = 0.1f;
+            m_Host.RunFor(1f);
+            SoundManager.Instance.m_AudioMixer.GetFloat("SFXVolume", out float sfx);
+            Assert.Equal(-20f, sfx, 3);
+
+            SoundManager.Instance.PlayAmbienceSound(EAmbientSounds.River);
+            SoundManager.Instance.PlaySound(ESFXs.GameBegins);
+            Assert.True(AudioController.IsPlaying(EAmbientSounds.River.GetKey()));
+            Assert.True(AudioController.IsPlaying(ESFXs.GameBegins.GetKey()));
+            SoundManager.Instance.StopMusic(1.5f);
+            m_Host.RunFor(1f);
+            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
+            m_Host.RunFor(1f);
+            Assert.False(AudioController.IsPlaying(EMusics.Main.GetKey()));
+        }
+
+        [Fact]
+        public void MenuTextsComeFromTheTermsAndFollowTheLanguage()
+        {
+            Assert.Contains("\"Local game\"", GameHost.Screens());
+            Do("click MainMenu(Clone)/Options");
+            Assert.Contains("\"Settings\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
+            Assert.Contains("\"Options\"  (Options(Clone)/Title)", GameHost.Screens());
+            Do("click Options(Clone)/Settings");
+            Do("click Settings(Clone)/Languages/Language1");
+            Assert.Contains("\"Haute\"", GameHost.Screens());
+            Do("click Settings(Clone)/Back");
+            Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
+            Assert.Contains("\"Assistance\"  (Options(Clone)/Support/Label)", GameHost.Screens());
+            Assert.Equal("NO_SUCH_KEY", LocalizationUtil.LocalizeString(ELocalizationSection.UI_HUD, "NO_SUCH_KEY"));
+            var driver = allalor.localization.driver.LocalizationDriver.Instance;
+            bool loaded = false;
+            driver.LoadSection("Legal_Credits", ok => loaded = ok);
+            Assert.True(loaded);
+            Assert.Equal("Privacy policy 12", driver.GetString(ELocalizationSections.Legal_Credits.CARC_LEGAL_PRIVACY_POLICY_12));
+
+            TMPro.TextMeshProUGUI label = GameHost.FindByPath("Options(Clone)/Rules/Label").GetComponent<TMPro.TextMeshProUGUI>();
+            UnityEngine.Object font = label.font;
+            LorvaTor.Localization.LocalizationInterface.Language = "German";
+            Assert.Equal("Regeln", label.text);
+            Assert.NotSame(font, label.font);
+            LorvaTor.Localization.LocalizationInterface.Language = "English";
+            Assert.Same(font, label.font);
+        }
+
+        [Fact]
+        public void AchievementCountersRiseUnlockNotifyAndAreListed()
+        {
+            var me = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, "Ada") };
+            var other = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.AIEasy, 1, 0, "Bot") };
+            AchievementManager.Instance.CompleteRoad(other, 9, false);
+            AchievementManager.Instance.CompleteCastle(me, 3, new System.Collections.Generic.List<MeepleData>(), 0, 0);
+            AchievementManager.Instance.CompleteCastle(me, 4, new System.Collections.Generic.List<MeepleData>(), 0, 0);
+            Assert.Equal(2, Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION));
+            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
+            AchievementManager.Instance.CompleteRoad(me, 7, true);
+            m_Host.RunFor(1f);
+            Assert.Contains("\"The Long and Winding Road\"  (AchievementNotification(Clone)/Name)", GameHost.Screens());
+            Assert.Equal(0, Saves.DataAchievements.GetAchievementGoal(AchievementList.BED_AND_BREAKFAST));
+            m_Host.RunFor(7f);
+            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
+
+            Boot();
+            Assert.Equal(1, Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
+            allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.Achievement);
+            m_Host.RunFor(1f);
+            Transform content = GameHost.FindByPath("Achievement(Clone)/Content").transform;
+            Assert.Equal(25, content.childCount);
+            Assert.Equal(21, Enumerable.Range(0, 25).Count(i => content.GetChild(i).gameObject.activeSelf));
+            Assert.Contains("\"0/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            content.GetChild((int)AchievementList.UNDER_CONSTRUCTION).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Contains("\"2/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            Assert.Contains("\"Complete 10 cities.\"", GameHost.Screens());
+            Do("click Achievement(Clone)/Tabs/InnsAndCathedrals");
+            Assert.True(content.GetChild((int)AchievementList.PIOUS).gameObject.activeSelf);
+            Assert.False(content.GetChild((int)AchievementList.METROPOLIS).gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ShopListsItemsAndAnUnpaidPurchaseLeavesTheItemLocked()
+        {
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0); // the game server's port: the connection check only connects
+            server.Start();
+            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
+            try
+            {
+                m_Host.RunFor(11f);
+                for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
+                Do("click MainMenu(Clone)/Shop");
+                string shop = GameHost.Screens();
+                foreach (string name in new[] { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" })
+                    Assert.Contains("\"" + name + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)/Title)", shop);
+                Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", shop);
+                Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
+                for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+                Assert.Contains("\"Abbot: the purchase did not go through.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
+                Do("click GenericPopup(Clone)/Button1");
+                Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                Assert.DoesNotContain("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
+                Assert.False(CarcaStore_SteamManager.Instance.IsDlcInstalled(EGameVersion.Abbot));
+                Assert.False(SteamManager.Initialized);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
+}
