@@ -149,7 +149,7 @@ namespace Tests
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
             Do("click MainMenu(Clone)/Resume");
-            Do("click ResumeGame(Clone)/List/ResumeListGame(Clone)/Play");
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
             Assert.True(RunUntil(() => Game != null && Game.GameStarted && !GameManager.Instance.GameInfo.GameState.IsLoading, 60f));
             Assert.True(WaitForTileTurn(30f));
             Assert.Equal(board, Game.Board.TileGrid.Select(p => p.Key + ":" + p.Value.m_Key + ":" + p.Value.Rotation).OrderBy(x => x).ToArray());
