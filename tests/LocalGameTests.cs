@@ -59,6 +59,12 @@ namespace Tests
             Assert.True(RunUntil(() => Game != null && Game.GameStarted && Game.GameFlow != null, 30f));
         }
 
+        private static bool OnScreen(Vector3 world)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(world);
+            return p.z > 0f && p.x > 20f && p.y > 20f && p.x < UnityEngine.Screen.width - 20f && p.y < UnityEngine.Screen.height - 20f;
+        }
+
         private void Tap(Vector3 world)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(world);
@@ -159,7 +165,14 @@ namespace Tests
         // One human turn by taps: the first place marked for the tile, a follower on the first free slot when asked, confirmed.
         private void PlayTurnByTaps(bool follower)
         {
-            Tap(UnityEngine.Object.FindObjectsOfType<SelectionSquare>().First(s => s.gameObject.activeInHierarchy).transform.position);
+            SelectionSquare square = null;
+            for (int i = 0; i < 6 && square == null; i++)
+            {
+                square = UnityEngine.Object.FindObjectsOfType<SelectionSquare>().FirstOrDefault(s => s.gameObject.activeInHierarchy && OnScreen(s.transform.position));
+                if (square == null) Do("pinch 960 540 800 200");
+            }
+            Assert.NotNull(square);
+            Tap(square.transform.position);
             Do("click HUD(Clone)/Confirm");
             if (Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
             MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled);
@@ -194,6 +207,35 @@ namespace Tests
             Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 120f));
             Do("click ScoreboardScreen(Clone)/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Local"), 30f));
+        }
+
+        [Fact]
+        public void RiverAndInnsAndCathedralsPlayByTheirRules()
+        {
+            IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.River);
+            IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.InnsAndCathedrals);
+            Do("click MainMenu(Clone)/Local");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#1/Activation");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#2/Activation");
+            Do("click " + Slots + "1");
+            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.True(GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.River) && GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.InnsAndCathedrals));
+            Tile[] order = Game.Board.m_TileContainer;
+            int rivers = order.Count(t => t.m_TileData.GameVersion == EGameVersion.River);
+            Assert.True(rivers > 0 && order.Take(rivers).All(t => t.m_TileData.GameVersion == EGameVersion.River));
+            int turns = 0;
+            while (!Game.EndGameSequenceStarted && turns < 200 && WaitForTileTurn(30f) && !Game.EndGameSequenceStarted)
+            {
+                PlayTurnByTaps(turns % 3 == 0);
+                turns++;
+            }
+            Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            RoadRegion[] inns = Game.Board.BoardState.GetAllRootRegions().OfType<RoadRegion>().Where(r => r.NumberOnInns > 0).ToArray();
+            Assert.NotEmpty(inns);
+            Assert.All(inns, r => Assert.True(r.IsRegionClosed() ? r.GetRegionScore(true) > 0 && r.GetRegionScore(true) % 2 == 0 : r.GetRegionScore(true) == 0));
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 600f));
         }
     }
 }
