@@ -237,5 +237,22 @@ namespace Tests
             Assert.All(inns, r => Assert.True(r.IsRegionClosed() ? r.GetRegionScore(true) > 0 && r.GetRegionScore(true) % 2 == 0 : r.GetRegionScore(true) == 0));
             Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 600f));
         }
+
+        [Fact]
+        public void AIOnlyGameOfEachLevelRunsToTheEnd()
+        {
+            Do("click MainMenu(Clone)/Local");
+            GameHost.FindByPath(Slots + "0").GetComponent<CreateGamePlayer2>().SetPlayerType(ECreatePlayerType.AIHard);
+            Do("click " + Slots + "2");
+            Do("click " + AIs + "1");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard },
+                GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel).OrderBy(l => l));
+            Assert.True(RunUntil(() => Game.m_ScoreboardScreen != null, 3000f), Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            Assert.Equal(0, Game.Board.TileLeftCount);
+            Assert.Equal(72, Game.Board.TileGrid.Count);
+            Assert.True(GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().All(p => Game.ScoreSystem.GetPlayerTotalScore(p) > 0));
+        }
     }
 }

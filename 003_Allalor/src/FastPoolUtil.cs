@@ -100,14 +100,18 @@ public static class FastPoolUtil
     }
 
     /// <summary>
-    /// Takes back every tile data copy still handed out.
+    /// Takes back every tile data copy still handed out that no board copy holds (a board copy gives
+    /// its copies back when it is cleaned, by their reference counts).
     /// </summary>
     public static void RecoverAllUsedTileData()
     {
         List<TileData> used = new List<TileData>(s_UsedTileDatas);
         for (int i = 0; i < used.Count; i++)
         {
-            Put(used[i]);
+            if (used[i].m_RefCount <= 0)
+            {
+                Put(used[i]);
+            }
         }
     }
 
