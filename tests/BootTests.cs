@@ -59,7 +59,7 @@ namespace Tests
             Assert.Contains("MainMenu(Clone)/Options", GameHost.Screens());
             Assert.DoesNotContain("Options(Clone)", GameHost.Screens());
             Do("click MainMenu(Clone)/Profile");
-            Assert.Contains("POPUP_NO_CONNECTION", GameHost.Screens());
+            Assert.Contains("No connection to the server.", GameHost.Screens());
             Do("key Escape");
             Assert.DoesNotContain("GenericPopup", GameHost.Screens());
         }
@@ -82,7 +82,7 @@ namespace Tests
             GameHost.FindByPath("Settings(Clone)/Music").GetComponent<UnityEngine.UI.Slider>().value = 0.5f;
             m_Host.RunFor(1f);
             Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
-            Assert.Contains("QUALITY_LOW", GameHost.Screens());
+            Assert.Contains("\"Basse\"", GameHost.Screens());
             Do("click Settings(Clone)/Back");
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);

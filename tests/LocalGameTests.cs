@@ -59,6 +59,12 @@ namespace Tests
             Assert.True(RunUntil(() => Game != null && Game.GameStarted && Game.GameFlow != null, 30f));
         }
 
+        private static bool OnScreen(Vector3 world)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(world);
+            return p.z > 0f && p.x > 20f && p.y > 20f && p.x < UnityEngine.Screen.width - 20f && p.y < UnityEngine.Screen.height - 20f;
+        }
+
         private void Tap(Vector3 world)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(world);
@@ -110,6 +116,143 @@ namespace Tests
             }
             Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer != me, 30f));
             Assert.Equal(tile.m_TileData.m_Key, Game.Board.TileGrid.Values.Last().m_Key);
+        }
+
+        // The menu's local game with a second human in place of the default AI.
+        private void NewGameOfTwoHumans()
+        {
+            Do("click MainMenu(Clone)/Local");
+            Do("click " + Slots + "1");
+            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+        }
+
+        private bool WaitForTileTurn(float seconds)
+        {
+            return RunUntil(() => Game.EndGameSequenceStarted || Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && UnityEngine.Object.FindObjectsOfType<SelectionSquare>().Any(s => s.gameObject.activeInHierarchy), seconds);
+        }
+
+        private string[] Followers()
+        {
+            return GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().Select(p => p.Name + ":" + p.MeeplesLeft[EMeepleType.Follower]).OrderBy(x => x).ToArray();
+        }
+
+        [Fact]
+        public void PauseLeaveAndResumeTheSavedGame()
+        {
+            NewGameOfTwoHumans();
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.True(WaitForTileTurn(30f));
+                PlayTurnByTaps(true);
+            }
+            Assert.True(WaitForTileTurn(30f));
+            string[] board = Game.Board.TileGrid.Select(p => p.Key + ":" + p.Value.m_Key + ":" + p.Value.Rotation).OrderBy(x => x).ToArray();
+            string[] followers = Followers();
+            Do("click HUD(Clone)/Pause");
+            Do("click PauseScreen(Clone)/Leave");
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
+            Do("click MainMenu(Clone)/Resume");
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted && !GameManager.Instance.GameInfo.GameState.IsLoading, 60f));
+            Assert.True(WaitForTileTurn(30f));
+            Assert.Equal(board, Game.Board.TileGrid.Select(p => p.Key + ":" + p.Value.m_Key + ":" + p.Value.Rotation).OrderBy(x => x).ToArray());
+            Assert.Equal(followers, Followers());
+        }
+
+        // One human turn by taps: the first place marked for the tile, a follower on the first free slot when asked, confirmed.
+        private void PlayTurnByTaps(bool follower)
+        {
+            SelectionSquare square = null;
+            for (int i = 0; i < 6 && square == null; i++)
+            {
+                square = UnityEngine.Object.FindObjectsOfType<SelectionSquare>().FirstOrDefault(s => s.gameObject.activeInHierarchy && OnScreen(s.transform.position));
+                if (square == null) Do("pinch 960 540 800 200");
+            }
+            Assert.NotNull(square);
+            Tap(square.transform.position);
+            Do("click HUD(Clone)/Confirm");
+            if (Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
+            MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled);
+            if (follower && slot != null) Tap(slot.transform.position);
+            Do("click HUD(Clone)/Confirm");
+        }
+
+        [Fact]
+        public void GameOfTwoHumansScoresAndEndsOnTheResultScreens()
+        {
+            NewGameOfTwoHumans();
+            CarcPlayer[] players = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().ToArray();
+            int turns = 0;
+            bool returned = false;
+            int[] left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
+            while (!Game.EndGameSequenceStarted && turns < 200)
+            {
+                returned |= players.Where((p, i) => p.MeeplesLeft[EMeepleType.Follower] > left[i]).Any();
+                left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
+                if (!WaitForTileTurn(30f)) break;
+                if (Game.EndGameSequenceStarted) break;
+                PlayTurnByTaps(turns % 3 == 0);
+                turns++;
+            }
+            Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
+            Assert.True(returned);
+            Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
+            var winners = Game.ScoreSystem.GetWinners();
+            if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
+            else Assert.Contains("TieScreen(Clone)", GameHost.Screens());
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 120f));
+            Do("click ScoreboardScreen(Clone)/MainMenu");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Local"), 30f));
+        }
+
+        [Fact]
+        public void RiverAndInnsAndCathedralsPlayByTheirRules()
+        {
+            IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.River);
+            IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.InnsAndCathedrals);
+            Do("click MainMenu(Clone)/Local");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#1/Activation");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#2/Activation");
+            Do("click " + Slots + "1");
+            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.True(GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.River) && GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.InnsAndCathedrals));
+            Tile[] order = Game.Board.m_TileContainer;
+            int rivers = order.Count(t => t.m_TileData.GameVersion == EGameVersion.River);
+            Assert.True(rivers > 0 && order.Take(rivers).All(t => t.m_TileData.GameVersion == EGameVersion.River));
+            int turns = 0;
+            while (!Game.EndGameSequenceStarted && turns < 200 && WaitForTileTurn(30f) && !Game.EndGameSequenceStarted)
+            {
+                PlayTurnByTaps(turns % 3 == 0);
+                turns++;
+            }
+            Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            RoadRegion[] inns = Game.Board.BoardState.GetAllRootRegions().OfType<RoadRegion>().Where(r => r.NumberOnInns > 0).ToArray();
+            Assert.NotEmpty(inns);
+            Assert.All(inns, r => Assert.True(r.IsRegionClosed() ? r.GetRegionScore(true) > 0 && r.GetRegionScore(true) % 2 == 0 : r.GetRegionScore(true) == 0));
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 600f));
+        }
+
+        [Fact]
+        public void AIOnlyGameOfEachLevelRunsToTheEnd()
+        {
+            Do("click MainMenu(Clone)/Local");
+            GameHost.FindByPath(Slots + "0").GetComponent<CreateGamePlayer2>().SetPlayerType(ECreatePlayerType.AIHard);
+            Do("click " + Slots + "2");
+            Do("click " + AIs + "1");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard },
+                GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel).OrderBy(l => l));
+            Assert.True(RunUntil(() => Game.m_ScoreboardScreen != null, 3000f), Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            Assert.Equal(0, Game.Board.TileLeftCount);
+            Assert.Equal(72, Game.Board.TileGrid.Count);
+            Assert.True(GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().All(p => Game.ScoreSystem.GetPlayerTotalScore(p) > 0));
         }
     }
 }
