@@ -76,7 +76,7 @@ public class CurrencyRateManager : MonoSingleton<CurrencyRateManager>
     /// </summary>
     private void NordadexManager_OnUserIsConnected()
     {
-        MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnUserIsConnected, NordadexManager_OnUserIsConnected);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnUserIsConnected, NordadexManager_OnUserIsConnected);
         StartCoroutine(FetchCurrencyRate());
     }
 

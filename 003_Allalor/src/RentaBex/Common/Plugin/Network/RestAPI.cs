@@ -232,7 +232,7 @@ namespace RentaBex.Common.Plugin.Network
 						onError(dataError);
 					}
 				}
-				if (!isValidJSON && dataError == null)
+				else if (!isValidJSON && dataError == null)
 				{
 					if (onError == null && (object)this.ErrorEvent != null)
 					{
@@ -679,7 +679,7 @@ namespace RentaBex.Common.Plugin.Network
 
 					if (error == null && (object)this.ErrorEvent != null)
 					{
-						EventManager.Instance.QueueEvent<string>(this.ErrorEvent, dataError.error_description);
+						EventManager.Instance.QueueEvent<string>(this.ErrorEvent, dataError.error);
 					}
 					else if (error != null)
 					{
