@@ -79,15 +79,27 @@ namespace GameServer
                     port = p;
                 }
             }
+            Console.WriteLine("Game server stand-in listening on 127.0.0.1:" + Start(port));
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        private static System.Threading.Timer s_Clocks;
+
+        // Listens on 127.0.0.1 (port 0: a free one) and serves each client on a thread of its own; returns the port.
+        public static int Start(int port)
+        {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
-            Console.WriteLine("Game server stand-in listening on 127.0.0.1:" + port);
-            new System.Threading.Timer(_ => { lock (Gate) { CheckClocks(); } }, null, 1000, 1000);
-            while (true)
+            s_Clocks = s_Clocks ?? new System.Threading.Timer(_ => { lock (Gate) { CheckClocks(); } }, null, 1000, 1000);
+            new Thread(() =>
             {
-                var conn = new Conn(listener.AcceptTcpClient());
-                new Thread(() => Serve(conn)) { IsBackground = true }.Start();
-            }
+                while (true)
+                {
+                    var conn = new Conn(listener.AcceptTcpClient());
+                    new Thread(() => Serve(conn)) { IsBackground = true }.Start();
+                }
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
         private static void Serve(Conn conn)
