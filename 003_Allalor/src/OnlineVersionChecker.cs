@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class OnlineVersionChecker
 {
-    const string FILE_PATH = "https://version-host.example/";
+    static string FILE_PATH { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager.NetworkParameters.WebFilesUrl; } }
     const string FILE_NAME = "OnlineVersion.json";
     const string VERSION_KEY = "OnlineVersion";
 

@@ -128,7 +128,7 @@ namespace WebApi
                 lock (store)
                 {
                     User user = Target(store, Bearer(store, req), id, false);
-                    string avatar = string.Format("{0}://{1}/images/avatars/{2}", req.Scheme, req.Host, user.Avatar);
+                    string avatar = FilesUrl(app) + "images/avatars/" + user.Avatar;
                     return Data(new { user = new { user_id = user.Id, login_name = user.Login, avatar } });
                 }
             });
@@ -288,7 +288,7 @@ namespace WebApi
 
             app.MapGet("/main/v2/showcase/{kind}/{platform}/{lang}", (HttpRequest req, string kind, string platform, string lang, string tag, int? nbcol) =>
             {
-                string media = string.Format("{0}://{1}/showcase/media/", req.Scheme, req.Host);
+                string media = FilesUrl(app) + "showcase/media/";
                 lock (store)
                 {
                     Bearer(store, req);
@@ -319,6 +319,12 @@ namespace WebApi
                     return Data(new { products = products.Select(p => showcase.Product(p, lang, media, nbcol ?? 0)).ToArray() });
                 }
             });
+        }
+
+        // The plain HTTP address of the files (version file, avatars, media): the engine's downloads don't take the self-signed certificate.
+        private static string FilesUrl(WebApplication app)
+        {
+            return app.Urls.FirstOrDefault(u => u.StartsWith("http://"))?.TrimEnd('/') + "/";
         }
 
         private static IResult Data(object data, int status = 200)

@@ -6,7 +6,8 @@ WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationO
 IConfigurationSection settings = builder.Configuration.GetSection("WebApi");
 if (string.IsNullOrEmpty(builder.Configuration["urls"]))
 {
-    builder.WebHost.UseUrls("https://127.0.0.1:" + (Environment.GetEnvironmentVariable("WEBAPI_PORT") ?? "5443"));
+    builder.WebHost.UseUrls("https://127.0.0.1:" + (Environment.GetEnvironmentVariable("WEBAPI_PORT") ?? "5443"),
+        "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("WEBFILES_PORT") ?? "5080"));
 }
 X509Certificate2 certificate = X509CertificateLoader.LoadPkcs12FromFile(
     Path.Combine(AppContext.BaseDirectory, settings["Certificate"]), settings["CertificatePassword"]);
@@ -31,5 +32,6 @@ app.Use(async (context, next) =>
         await error.Reply().ExecuteAsync(context);
     }
 });
+Files.Map(app, settings);
 Api.Map(app, new Store(), settings, new Showcase(Path.Combine(AppContext.BaseDirectory, "showcase.json")));
 app.Run();

@@ -309,7 +309,7 @@ namespace com.garrarel.carcassonne
         destination = destinationFolder + destination;
       }
       param["X-File-Name"] = destination;
-      WWW request = new WWW("http://203.0.113.10:8080/logging", dataFile, param);
+      WWW request = new WWW(MonoSingleton<NordadexManager>.Instance.VelsavikManager.NetworkParameters.LogServerUrl, dataFile, param);
       yield return request;
       if (!String.IsNullOrEmpty(request.error) || !(request.isDone))
       {

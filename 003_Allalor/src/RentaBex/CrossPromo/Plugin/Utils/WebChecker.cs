@@ -1,5 +1,5 @@
 /*
- * Probes internet reach by fetching a fixed public page, then runs either a success or an error
+ * Probes internet reach by fetching the page of the web files address (a network setting), then runs either a success or an error
  * continuation. The continuations can be passed as nested coroutines or as plain callbacks.
  */
 using System;
@@ -14,7 +14,7 @@ namespace RentaBex.CrossPromo.Plugin.Utils
 
         public static IEnumerator WebRequest(IEnumerator connectionSuccess, IEnumerator connectionError)
         {
-            var request = new WWW("http://google.com");
+            var request = new WWW(MonoSingleton<NordadexManager>.Instance.VelsavikManager.NetworkParameters.WebFilesUrl);
 
             yield return request;
 
@@ -33,7 +33,7 @@ namespace RentaBex.CrossPromo.Plugin.Utils
 
         public static IEnumerator WebRequest(Action connectionSuccess, Action connectionError)
         {
-            var request = new WWW("http://google.com");
+            var request = new WWW(MonoSingleton<NordadexManager>.Instance.VelsavikManager.NetworkParameters.WebFilesUrl);
 
             yield return request;
 

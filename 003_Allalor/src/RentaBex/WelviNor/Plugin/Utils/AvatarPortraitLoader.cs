@@ -19,9 +19,10 @@ namespace RentaBex.WelviNor.Plugin.Utils
 {
     public static class AvatarPortraitLoader
     {
-        public static string velsavikAvatarsLocation = "https://cdn.avatars.example/images/avatars/{0}";
-        public static string uploadedAvatarsLocation = "https://uploads.avatars.example/avatars/{0}";
-        public static string defaultAvatarLocation = "https://cdn.avatars.example/images/avatars/avatar-neutral.jpg";
+        public static string velsavikAvatarsLocation { get { return Files + "images/avatars/{0}"; } }
+        public static string uploadedAvatarsLocation { get { return Files + "avatars/{0}"; } }
+        public static string defaultAvatarLocation { get { return Files + "images/avatars/avatar-neutral.jpg"; } }
+        private static string Files { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager.NetworkParameters.WebFilesUrl; } }
 
         public static void LoadPlayerAvatar(Player player, Image image)
         {

@@ -1,7 +1,8 @@
 /*
  * Settings asset for the online services: the game server's address, TLS and key pins, ping and
  * reconnection delays in seconds, the game type sent at login, and the REST service's host, key
- * pins and client credentials. Point the hosts at this machine (127.0.0.1) for a local server.
+ * pins and client credentials, the web address of plain files (the online version file, avatars, the
+ * reachability probe) and of the log upload. Point the hosts at this machine (127.0.0.1) for a local server.
  */
 using UnityEngine;
 
@@ -24,5 +25,9 @@ namespace RentaBex.Common.Plugin.Domain.Data
         public string[] RestAPIPinPublicKeys = new string[0];
         public string ClientId;
         public string ClientSecret;
+
+        [Header("Web files")]
+        public string WebFilesUrl = "http://127.0.0.1:5080/";
+        public string LogServerUrl = "http://127.0.0.1:5080/logging";
     }
 }

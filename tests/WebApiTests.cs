@@ -1,0 +1,119 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Host;
+using RentaBex.Common.Plugin.Domain.Data;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Tests
+{
+    // The web API stand-in, started once from its build output on free ports (HTTPS for the API, HTTP for plain files).
+    public sealed class WebApiServer : IDisposable
+    {
+        public readonly int ApiPort = FreePort();
+        public readonly int FilesPort = FreePort();
+        public readonly int GamePort = GameServer.Server.Start(0);
+        private readonly Process m_Process;
+
+        public WebApiServer()
+        {
+            string baseDir = AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string config = Directory.GetParent(baseDir).Name;
+            string dll = Path.GetFullPath(Path.Combine(baseDir, "..", "..", "..", "..", "stubs", "WebApi", "bin", config, "net10.0", "WebApi.dll"));
+            ProcessStartInfo start = new ProcessStartInfo("dotnet") { WorkingDirectory = Path.GetDirectoryName(dll), RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (string a in new[] { dll, "--urls", "https://127.0.0.1:" + ApiPort + ";http://127.0.0.1:" + FilesPort })
+            {
+                start.ArgumentList.Add(a);
+            }
+            m_Process = Process.Start(start);
+            m_Process.OutputDataReceived += (s, e) => { };
+            m_Process.BeginOutputReadLine();
+            m_Process.BeginErrorReadLine();
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!Answers(ApiPort) || !Answers(FilesPort))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < 30 && !m_Process.HasExited, "the web API stand-in did not start");
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
+        public void Dispose()
+        {
+            m_Process.Kill();
+            m_Process.WaitForExit();
+        }
+
+        private static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static bool Answers(int port)
+        {
+            try
+            {
+                using (TcpClient c = new TcpClient())
+                {
+                    c.Connect(IPAddress.Loopback, port);
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+    }
+
+    [Collection("Application")]
+    public class WebApiTests : IClassFixture<WebApiServer>, IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+        private readonly GameHost m_Host;
+
+        public WebApiTests(WebApiServer server)
+        {
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            NetworkParameters p = (NetworkParameters)AssetLoader.Load("Configuration/NetworkParameters", typeof(NetworkParameters));
+            p.HostPort = server.GamePort;
+            p.RestAPIHostName = "127.0.0.1:" + server.ApiPort;
+            p.WebFilesUrl = "http://127.0.0.1:" + server.FilesPort + "/";
+            p.LogServerUrl = p.WebFilesUrl + "logging";
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private static VELSAVIKManager Velsavik { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
+
+        private void Until(Func<bool> condition, float seconds = 15f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds && !condition())
+            {
+                m_Host.RunFor(0.05f);
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void TheAppGetsItsTokenAtStart()
+        {
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected);
+            Assert.Equal("public", Velsavik.TokensRestAPI.scope);
+        }
+    }
+}
