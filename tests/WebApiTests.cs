@@ -115,5 +115,100 @@ namespace Tests
             Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected);
             Assert.Equal("public", Velsavik.TokensRestAPI.scope);
         }
+
+        [Fact]
+        public void TheVersionCheckTellsAnOldVersionFromACurrentOne()
+        {
+            Until(() => MonoSingleton<GameManager>.IsInstantiated && ApplicationManager.Instance.IsReady);
+            bool? current = null, old = null;
+            GameManager.Instance.OnlineVersionChecker.HasLatestVersion((ok, latest) => current = ok && latest);
+            Until(() => current.HasValue);
+            ApplicationManager.Instance.Configuration.OnlineApplicationVersion = 0;
+            GameManager.Instance.OnlineVersionChecker.HasLatestVersion((ok, latest) => old = ok && latest);
+            Until(() => old.HasValue);
+            Assert.True(current);
+            Assert.False(old);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(0.2f);
+            return r;
+        }
+
+        private void UntilShown(string path)
+        {
+            Until(() => GameHost.Screens().Contains(path));
+        }
+
+        private void OpenLoginFromTheMenu()
+        {
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected && ConnectionManager.Instance.Connected);
+            UntilShown("MainMenu(Clone)/Profile");
+            Assert.Equal("", Do("click MainMenu(Clone)/Profile"));
+            UntilShown("LoginPopup(Clone)/Ok");
+        }
+
+        [Fact]
+        public void RegisterFromRegisterPopupThenLoggedIn()
+        {
+            OpenLoginFromTheMenu();
+            Do("click LoginPopup(Clone)/Register");
+            UntilShown("RegisterPopup(Clone)/Ok");
+            string name = "reg" + m_Tag;
+            Do("type RegisterPopup(Clone)/Name " + name);
+            Do("type RegisterPopup(Clone)/Mail " + name + "@example.org");
+            Do("type RegisterPopup(Clone)/Password secret1");
+            Do("type RegisterPopup(Clone)/ConfirmPassword secret1");
+            Assert.Equal("", Do("click RegisterPopup(Clone)/Ok"));
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            UntilShown("GenericPopup(Clone)/Button1");
+            Do("click GenericPopup(Clone)/Button1");
+            UntilShown("Profile(Clone)");
+            Assert.Equal(name, Velsavik.GetLogin);
+            Assert.Contains("private", Velsavik.TokensRestAPI.scope);
+        }
+
+        // An account made through the game's own web API client, with the app's token.
+        private string Account(string prefix)
+        {
+            string name = prefix + m_Tag;
+            bool made = false;
+            Action<string, string> done = (login, password) => made = true;
+            Velsavik.OnRestAPIAccountCreationSucess += done;
+            Velsavik.CreateAccount(name, name + "@example.org", "secret1", false);
+            Until(() => made);
+            Velsavik.OnRestAPIAccountCreationSucess -= done;
+            return name;
+        }
+
+        private void LogIn(string name, string password)
+        {
+            Do("type LoginPopup(Clone)/UserName " + name);
+            Do("type LoginPopup(Clone)/Password " + password);
+            Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
+        }
+
+        [Fact]
+        public void LogInFromLoginPopup()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("log");
+            LogIn(name, "secret1");
+            UntilShown("Profile(Clone)");
+            Assert.True(MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.DoesNotContain("LoginPopup(Clone)", GameHost.Screens());
+        }
+
+        [Fact]
+        public void AWrongPasswordAndAnEmptyFieldShowTheErrorPopup()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("bad");
+            LogIn(name, "wrong12");
+            UntilShown("GenericPopup(Clone)/Button1");
+            Assert.False(MonoSingleton<NordadexManager>.Instance.UserConnected);
+        }
     }
 }

@@ -116,6 +116,11 @@ public class GenericPopup : BaseScreen
     protected override void OnAwake()
     {
         base.OnAwake();
+        // A popup built on this one (RegisterPopup) answers its buttons itself.
+        if (GetType() != typeof(GenericPopup))
+        {
+            return;
+        }
         if (m_Button1 != null)
         {
             m_Button1.onClick.AddListener(OnButton1Click);

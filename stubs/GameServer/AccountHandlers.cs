@@ -22,7 +22,7 @@ namespace GameServer
                 conn.Send(407, new Message { async_connection_error_request = new AsyncConnectionErrorRequest { code = ErrorCode.UNKNOWN_PLAYER } });
                 return;
             }
-            account = account ?? NewAccount(auth.name);
+            account = account ?? NewAccount(auth.name, WebUserId(auth.partner_token?.sessionToken));
             if (!string.IsNullOrEmpty(auth.pass))
             {
                 account.Pass = auth.pass;
@@ -46,6 +46,13 @@ namespace GameServer
             conn.Account = account;
             conn.Send(406, new Message { async_connected_request = new AsyncConnectedRequest { session = new Session { id = account.Session }, player = account.ToPlayer(account.Id) } });
             PresenceChanged(account, true);
+        }
+
+        // The web API's user id that a user's web token carries before its dot (0 without one): the player's w_w_w_id.
+        private static int WebUserId(string token)
+        {
+            int id;
+            return token != null && token.Contains('.') && int.TryParse(token.Substring(0, token.IndexOf('.')), out id) ? id : 0;
         }
 
         // A closed or replaced connection: the player leaves the lobby and is absent for watchers and co-players.

@@ -203,9 +203,9 @@ namespace GameServer
             return seat;
         }
 
-        public static Account NewAccount(string name)
+        public static Account NewAccount(string name, int id = 0)
         {
-            var account = new Account { Id = s_NextAccountId++, Name = name };
+            var account = new Account { Id = id > 0 ? id : s_NextAccountId++, Name = name };
             Accounts[name] = account;
             return account;
         }

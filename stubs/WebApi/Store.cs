@@ -88,7 +88,8 @@ namespace WebApi
         {
             Token token = new Token
             {
-                Access = NewSecret(),
+                // A user's token carries the user's id before a dot, as a signed token's subject does: the game server reads it.
+                Access = userId.HasValue ? userId + "." + NewSecret() : NewSecret(),
                 Refresh = userId.HasValue ? NewSecret() : null,
                 UserId = userId,
                 Scope = userId.HasValue ? "private" : "public",
