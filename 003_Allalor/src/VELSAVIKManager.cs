@@ -1733,7 +1733,7 @@ public class VELSAVIKManager : IDisposable
 	
     public int GetGameAvailabeSlot(GameDetails aGameDetails)
     {
-        return aGameDetails.players.Count - aGameDetails.configuration.max_players;
+        return aGameDetails.configuration.max_players - aGameDetails.players.Count;
     }
 
     public ECannotJoinReason CanJoin(GameDetails aGameDetails)

@@ -158,13 +158,11 @@ namespace RentaBex.WelviNor.Plugin.Network
                 ipHostInfo = Dns.GetHostEntry(_networkParameters.HostName);
                 if(ipHostInfo == null)
                 {
-                    ConnectCallback(null);
                     return;
                 }
                 ipAddress = ipHostInfo.AddressList[0];
                 if(ipAddress == null)
                 {
-                    ConnectCallback(null);
                     return;
                 }
             }
@@ -219,6 +217,7 @@ namespace RentaBex.WelviNor.Plugin.Network
 
             _allreadySent = false;
 
+            _timerPing?.Dispose();
             _timerPing         = new Timer(this._networkParameters.PingDelay * 1000);
             _timerPing.Elapsed += TimerPing_Elapsed;
             _timerPing.Enabled  = true;
@@ -697,6 +696,11 @@ namespace RentaBex.WelviNor.Plugin.Network
                 var state = (StateObject)ar.AsyncState;
 
                 var bytesRead = state.WorkStream.EndRead(ar);
+                if (bytesRead == 0)
+                {
+                    DisconnectedFromServer();
+                    return;
+                }
 
                 if (bytesRead > 0)
                 {
@@ -2604,6 +2608,7 @@ namespace RentaBex.WelviNor.Plugin.Network
             if (_timerPing != null)
             {
                 _timerPing.Elapsed -= TimerPing_Elapsed;
+                _timerPing.Dispose();
             }
 
             this.StopTimerReconnect();
