@@ -62,22 +62,96 @@ namespace Tests
             return name;
         }
 
-        private ServerConnection Peer(string name = "bob")
+        // Player B: the game's ServerConnection, logged in with a password; what it receives is kept in Got.
+        private sealed class Peer
         {
-            var peer = new ServerConnection(A.NetworkParameters);
-            m_Peers.Add(peer);
-            peer.ConnectedToServerEvent += () => peer.AuthenticateUser(name + m_Tag, "secret", null, com.zenmerix.game.push.Devices.Type.GCM, null);
-            peer.Connect();
-            Until(() => peer.ConnectionState == ConnectionState.Authenticated);
+            public ServerConnection Conn;
+            public com.zenmerix.Player Me;
+            public readonly List<object> Got = new List<object>();
+        }
+
+        private Peer LogInB(string name = "bob")
+        {
+            var peer = new Peer { Conn = new ServerConnection(A.NetworkParameters) };
+            var c = peer.Conn;
+            m_Peers.Add(c);
+            c.ConnectedToServerEvent += () => c.AuthenticateUser(name + m_Tag, "secret", null, com.zenmerix.game.push.Devices.Type.GCM, null);
+            c.AsyncConnectedEvent += r => peer.Me = r.player;
+            c.ClientChatEvent += peer.Got.Add;
+            c.LobbyGameListEvent += peer.Got.Add;
+            c.LobbyNewPlayerEvent += peer.Got.Add;
+            c.LobbyPlayerLeftGameEvent += peer.Got.Add;
+            c.GameCreatedEvent += peer.Got.Add;
+            c.InvitationAnsweredEvent += peer.Got.Add;
+            c.Connect();
+            Until(() => peer.Me != null);
             return peer;
         }
 
+        private static GameConfiguration Config(int players, int karma = 0, int rank = 0)
+        {
+            return new GameConfiguration { name = "g", min_players = players, max_players = players, min_karma = karma, min_rankscore = rank, rated = rank > 0, timeout = 3600, game_mode = GameConfiguration.GameMode.Normal };
+        }
+
+        private static GameInfo Info { get { return MonoSingleton<NordadexManager>.Instance.GameInfo; } }
+
         [Fact]
-        public void LogInShowsTheLobby()
+        public void LogInShowsTheLobbysPlayersAndGames()
+        {
+            var bob = LogInB();
+            bob.Conn.EnterLobbyRequest();
+            bob.Conn.CreateOnlineGame(Config(3), "");
+            Until(() => bob.Got.OfType<GameList>().Any(l => l.games.Count > 0));
+            long game = bob.Got.OfType<GameList>().Last().games.Last().game_id;
+            LogInA();
+            Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
+            Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
+        }
+
+        [Fact]
+        public void LobbyChatReachesTheOtherPlayerAndABlockedChatIsRefused()
+        {
+            var bob = LogInB();
+            bob.Conn.EnterLobbyRequest();
+            LogInA();
+            Until(() => A.IsInMainLobby);
+            A.SendChatMessage("hello " + m_Tag, false);
+            Until(() => bob.Got.OfType<ClientChatRequest>().Any(c => c.text == "hello " + m_Tag && c.sender.name == "alice" + m_Tag));
+            bob.Conn.MultiCastChatRequest("hi " + m_Tag);
+            Until(() => A.MainLobbyChatMessages.Any(e => e.text == "hi " + m_Tag && e.from == "bob" + m_Tag));
+            GameServer.Server.BlockedWords.Add("darn" + m_Tag);
+            A.SendChatMessage("darn" + m_Tag, false);
+            Until(() => GameHost.Screens().Contains("GenericPopup"));
+            m_Host.RunFor(0.5f);
+            Assert.DoesNotContain(bob.Got.OfType<ClientChatRequest>(), c => c.text.Contains("darn"));
+        }
+
+        [Fact]
+        public void ThePushTokenIsSentWithTheLogIn()
         {
             string alice = LogInA();
-            var bob = Peer();
-            Until(() => A.IsInMainLobby);
+            Assert.NotNull(OneSignalManager.m_pushToken);
+            Assert.Equal(OneSignalManager.m_pushToken, GameServer.Server.Accounts[alice].DeviceToken);
+        }
+
+        [Fact]
+        public void FriendsAndIgnoredPlayersWithPresence()
+        {
+            var bob = LogInB();
+            LogInA();
+            int id = bob.Me.w_w_w_id;
+            A.AddFriend(id);
+            Until(() => Info.GetFriend(id) != null);
+            A.UpdateFriends_Ignores();
+            Until(() => Info.GetFriend(id) != null && Info.GetFriend(id).Presence == EPlayerPresence.Present);
+            bob.Conn.Disconnect();
+            Until(() => Info.GetFriend(id).Presence == EPlayerPresence.Absent);
+            A.RemoveFriend(id);
+            Until(() => Info.GetFriend(id) == null);
+            A.AddIgnore(id);
+            Until(() => Info.GetIgnore(id) != null);
+            A.RemoveIgnore(id);
+            Until(() => Info.GetIgnore(id) == null);
         }
     }
 }

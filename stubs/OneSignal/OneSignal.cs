@@ -1,4 +1,4 @@
-// Stand-in for the OneSignal push SDK: init builder, ids callback with a locally made id, tags. No push service is reached.
+// Stand-in for the OneSignal push SDK: init builder, ids callback with a locally made id and push token, tags. No push service is reached.
 using System;
 using System.Collections.Generic;
 
@@ -35,6 +35,7 @@ public static class OneSignal
 
     private static UnityBuilder s_builder;
     private static readonly string s_playerId = Guid.NewGuid().ToString();
+    private static readonly string s_pushToken = Guid.NewGuid().ToString("N");
     private static readonly Dictionary<string, string> s_tags = new Dictionary<string, string>();
 
     public static UnityBuilder StartInit(string appID, string googleProjectNumber = null)
@@ -42,12 +43,12 @@ public static class OneSignal
         return new UnityBuilder { appID = appID, googleProjectNumber = googleProjectNumber };
     }
 
-    // The device id is made here; without a push service there is no push token.
+    // The device id and the push token are made here, as a registration with the push service would hand them.
     public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate)
     {
         if (inIdsAvailableDelegate != null)
         {
-            inIdsAvailableDelegate(s_playerId, null);
+            inIdsAvailableDelegate(s_playerId, s_pushToken);
         }
     }
 
