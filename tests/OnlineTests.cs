@@ -153,5 +153,53 @@ namespace Tests
             A.RemoveIgnore(id);
             Until(() => Info.GetIgnore(id) == null);
         }
+
+        private static GameDetails Listed(Peer peer, Func<GameDetails, bool> which)
+        {
+            return peer.Got.OfType<GameList>().LastOrDefault()?.games.LastOrDefault(which);
+        }
+
+        [Fact]
+        public void PublicGameSeenJoinedRefusedAndLeft()
+        {
+            var bob = LogInB();
+            bob.Conn.EnterLobbyRequest();
+            GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 50;
+            LogInA();
+            A.CreateGame(3, GameConfiguration.GameMode.Normal, 0, 0, 3600);
+            Until(() => A.Persistence.CurrentGameDetails != null);
+            long mine = A.Persistence.CurrentGameDetails.game_id;
+            Until(() => Listed(bob, g => g.game_id == mine) != null);
+            bob.Conn.LobbyJoinGameRequest(mine);
+            Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
+            bob.Conn.LobbyLeaveGameRequest(mine);
+            Until(() => A.Persistence.CurrentGameDetails.players.Count == 1);
+
+            // Bob's games that Alice may not join, each for the code's own reason; the server refuses them too.
+            bob.Conn.CreateOnlineGame(Config(3, karma: 1000), "");
+            var carol = LogInB("carol");
+            carol.Conn.CreateOnlineGame(Config(3, rank: 500), "");
+            var dave = LogInB("dave");
+            dave.Conn.CreateOnlineGame(Config(3, rank: 10), "");
+            A.QuitLobbyOrGame();
+            Func<GameDetails, bool> others = g => g.players.Any(p => p.name.EndsWith(m_Tag) && !p.name.StartsWith("alice"));
+            Until(() => A.GameList.games.Count(others) == 3);
+            var reasons = A.GameList.games.Where(others)
+                .Select(g => A.CanJoin(g)).OrderBy(r => r).ToList();
+            Assert.Equal(new[] { ECannotJoinReason.NotEnoughKarma, ECannotJoinReason.NotEnoughRank, ECannotJoinReason.NotEnoughGamePlayed }, reasons);
+            var full = Config(2);
+            var erin = LogInB("erin");
+            erin.Conn.CreateOnlineGame(full, "");
+            Until(() => Listed(bob, g => g.players.Any(p => p.name == "erin" + m_Tag)) != null);
+            var details = Listed(bob, g => g.players.Any(p => p.name == "erin" + m_Tag));
+            details.players.Add(new com.zenmerix.Player());
+            Assert.Equal(ECannotJoinReason.GameFull, A.CanJoin(details));
+            bob.Conn.LobbyJoinGameRequest(details.game_id);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any());
+            bool denied = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
+            A.JoinLobby(details.game_id);
+            Until(() => denied);
+        }
     }
 }
