@@ -88,6 +88,8 @@ namespace Tests
             p.RestAPIHostName = "127.0.0.1:" + server.ApiPort;
             p.WebFilesUrl = "http://127.0.0.1:" + server.FilesPort + "/";
             p.LogServerUrl = p.WebFilesUrl + "logging";
+            URLConfiguration urls = ((ApplicationConfiguration)AssetLoader.Load("Configuration/ApplicationConfiguration", typeof(ApplicationConfiguration))).URLConfig;
+            urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + server.FilesPort + "/");
         }
 
         public void Dispose()
@@ -201,14 +203,58 @@ namespace Tests
             Assert.DoesNotContain("LoginPopup(Clone)", GameHost.Screens());
         }
 
+        // The code answers a refused login by emptying the password in the login popup (no other popup); an empty field keeps Ok off.
         [Fact]
-        public void AWrongPasswordAndAnEmptyFieldShowTheErrorPopup()
+        public void AWrongPasswordAndAnEmptyFieldAreRefusedInTheLoginPopup()
         {
             OpenLoginFromTheMenu();
             string name = Account("bad");
             LogIn(name, "wrong12");
-            UntilShown("GenericPopup(Clone)/Button1");
+            Until(() => GameHost.FindByPath("LoginPopup(Clone)/Password").GetComponent<TMPro.TMP_InputField>().text == "");
             Assert.False(MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.Contains("LoginPopup(Clone)/Ok (not interactable)", GameHost.Screens());
+            Do("type LoginPopup(Clone)/Password secret1");
+            Do("type LoginPopup(Clone)/UserName ");
+            Assert.Contains("LoginPopup(Clone)/Ok (not interactable)", GameHost.Screens());
+            Do("type LoginPopup(Clone)/UserName " + name);
+            Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+        }
+
+        [Fact]
+        public void LostPasswordOpensTheResetPageThatSendsACode()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("lost");
+            string opened = null;
+            UnityEngine.Application.LogCallback seen = (message, stack, type) =>
+            {
+                if (message.StartsWith("Application.OpenURL: ")) opened = message.Substring(21);
+            };
+            UnityEngine.Application.logMessageReceived += seen;
+            Do("click LoginPopup(Clone)/ForgotPassword");
+            Until(() => opened != null);
+            UnityEngine.Application.logMessageReceived -= seen;
+            using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+            {
+                Assert.Contains("<form", http.GetStringAsync(opened).Result);
+                var reply = http.PostAsync(opened, new System.Net.Http.FormUrlEncodedContent(new[] { new System.Collections.Generic.KeyValuePair<string, string>("login", name) })).Result;
+                Assert.Equal(HttpStatusCode.OK, reply.StatusCode);
+            }
+        }
+
+        [Fact]
+        public void LogOutFromTheProfile()
+        {
+            OpenLoginFromTheMenu();
+            LogIn(Account("out"), "secret1");
+            UntilShown("Profile(Clone)/LoginLogout");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Do("click Profile(Clone)/LoginLogout");
+            UntilShown("GenericPopup(Clone)/Button1");
+            Do("click GenericPopup(Clone)/Button1");
+            Until(() => !MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.False(Velsavik.IsLoggedIn);
         }
     }
 }

@@ -135,7 +135,7 @@ public class LoginPopup : BaseScreen
         MonoSingleton<ConnectionManager>.Instance.Ping((EInternetError result) =>
         {
             if (result == EInternetError.OK)
-                Application.OpenURL("https://account.example/en/reset");
+                Application.OpenURL(MonoSingleton<ApplicationManager>.Instance.Configuration.URLConfig.GetURLForgotPassword());
         });
     }
 

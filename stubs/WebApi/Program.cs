@@ -32,6 +32,7 @@ app.Use(async (context, next) =>
         await error.Reply().ExecuteAsync(context);
     }
 });
-Files.Map(app, settings);
-Api.Map(app, new Store(), settings, new Showcase(Path.Combine(AppContext.BaseDirectory, "showcase.json")));
+Store store = new Store();
+Files.Map(app, settings, store);
+Api.Map(app, store, settings, new Showcase(Path.Combine(AppContext.BaseDirectory, "showcase.json")));
 app.Run();
