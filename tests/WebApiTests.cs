@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Boardgame.Achievement;
 using Host;
 using RentaBex.Common.Plugin.Domain.Data;
 using UnityEngine.Internal;
@@ -75,27 +76,37 @@ namespace Tests
     [Collection("Application")]
     public class WebApiTests : IClassFixture<WebApiServer>, IDisposable
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N"));
+        private readonly System.Collections.Generic.List<string> m_Data = new System.Collections.Generic.List<string>();
         private readonly string m_Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-        private readonly GameHost m_Host;
+        private readonly WebApiServer m_Server;
+        private GameHost m_Host;
 
         public WebApiTests(WebApiServer server)
         {
-            m_Host = new GameHost(m_Data);
+            m_Server = server;
+            Boot();
+        }
+
+        // Starts the program anew with an empty data folder, pointed at the stand-ins; frames keep the clock's pace.
+        private void Boot()
+        {
+            m_Host?.Shutdown();
+            m_Data.Add(Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N")));
+            m_Host = new GameHost(m_Data[m_Data.Count - 1]) { RealTime = true };
             m_Host.Start();
             NetworkParameters p = (NetworkParameters)AssetLoader.Load("Configuration/NetworkParameters", typeof(NetworkParameters));
-            p.HostPort = server.GamePort;
-            p.RestAPIHostName = "127.0.0.1:" + server.ApiPort;
-            p.WebFilesUrl = "http://127.0.0.1:" + server.FilesPort + "/";
+            p.HostPort = m_Server.GamePort;
+            p.RestAPIHostName = "127.0.0.1:" + m_Server.ApiPort;
+            p.WebFilesUrl = "http://127.0.0.1:" + m_Server.FilesPort + "/";
             p.LogServerUrl = p.WebFilesUrl + "logging";
             URLConfiguration urls = ((ApplicationConfiguration)AssetLoader.Load("Configuration/ApplicationConfiguration", typeof(ApplicationConfiguration))).URLConfig;
-            urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + server.FilesPort + "/");
+            urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + m_Server.FilesPort + "/");
         }
 
         public void Dispose()
         {
             m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
+            m_Data.ForEach(d => Directory.Delete(d, true));
         }
 
         private static VELSAVIKManager Velsavik { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
@@ -106,7 +117,6 @@ namespace Tests
             while (clock.Elapsed.TotalSeconds < seconds && !condition())
             {
                 m_Host.RunFor(0.05f);
-                System.Threading.Thread.Sleep(5);
             }
             Assert.True(condition());
         }
@@ -255,6 +265,28 @@ namespace Tests
             Do("click GenericPopup(Clone)/Button1");
             Until(() => !MonoSingleton<NordadexManager>.Instance.UserConnected);
             Assert.False(Velsavik.IsLoggedIn);
+        }
+
+        [Fact]
+        public void AnUnlockedAwardIsPostedAndMarkedDoneAtTheNextLogin()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("award");
+            LogIn(name, "secret1");
+            UntilShown("Profile(Clone)");
+            bool posted = false;
+            Action onPosted = () => posted = true;
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnAchievementUnlockSuccess, onPosted);
+            AchievementManager.Instance.CompleteRoad(new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, name) }, 7, false);
+            Until(() => posted);
+
+            Boot();
+            Assert.Equal(0, IglooSaveGameManager.Instance.DataAchievements.GetAchievementGoal(AchievementList.THE_LONG_AND_WINDING_ROAD));
+            OpenLoginFromTheMenu();
+            LogIn(name, "secret1");
+            Until(() => AchievementManager.Instance.GetData(AchievementList.THE_LONG_AND_WINDING_ROAD).IsDone);
+            Assert.NotNull(AchievementManager.Instance.GetData(AchievementList.THE_LONG_AND_WINDING_ROAD).Award);
+            Assert.False(AchievementManager.Instance.GetData(AchievementList.BED_AND_BREAKFAST).IsDone);
         }
     }
 }
