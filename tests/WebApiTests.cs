@@ -288,5 +288,46 @@ namespace Tests
             Assert.NotNull(AchievementManager.Instance.GetData(AchievementList.THE_LONG_AND_WINDING_ROAD).Award);
             Assert.False(AchievementManager.Instance.GetData(AchievementList.BED_AND_BREAKFAST).IsDone);
         }
+
+        // The game's cloud data as the server holds it, read through the game's own client.
+        private System.Collections.Generic.Dictionary<string, object> Cloud()
+        {
+            System.Collections.Generic.Dictionary<string, object> got = null;
+            Action<System.Collections.Generic.Dictionary<string, object>> read = d => got = (System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.Dictionary<string, object>)d["data"])["Carcassonne"];
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnGetGameDataSuccess, read);
+            Velsavik.GetGameData();
+            Until(() => got != null);
+            MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnGetGameDataSuccess, read);
+            return got;
+        }
+
+        private static string Value(System.Collections.Generic.Dictionary<string, object> data, string key)
+        {
+            object v;
+            return data.TryGetValue(key, out v) ? v.ToString() : null;
+        }
+
+        [Fact]
+        public void CloudSavePostsCountersAndKeepsTheLargerOnReading()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("cloud");
+            LogIn(name, "secret1");
+            UntilShown("Profile(Clone)");
+            IglooSaveGameManager.Instance.AddProfileLifeTimePts(120);
+            AchievementManager.Instance.CompleteRoad(new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, name) }, 3, false);
+            Until(() => Value(Cloud(), "PROFILE_LIFE_TIME_PTS") == "120" && Value(Cloud(), "A_MAKING_CONNECTIONS") == "1");
+
+            Boot();
+            Until(() => MonoSingleton<IglooSaveGameManager>.IsInstantiated && ApplicationManager.Instance.IsReady);
+            IglooSaveGameManager.Instance.AddProfileTotalRoads();
+            IglooSaveGameManager.Instance.AddProfileTotalRoads();
+            OpenLoginFromTheMenu();
+            LogIn(name, "secret1");
+            Until(() => IglooSaveGameManager.Instance.DataProfile.m_LifeTimePts == 120);
+            Assert.Equal(2, IglooSaveGameManager.Instance.DataProfile.m_TotalRoads);
+            Assert.Equal(1, IglooSaveGameManager.Instance.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
+            Until(() => Value(Cloud(), "PROFILE_TOTAL_ROADS") == "2");
+        }
     }
 }

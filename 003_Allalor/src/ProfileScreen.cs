@@ -410,7 +410,7 @@ public class ProfileScreen : BaseScreen
         if (AllUsersData.ContainsKey("Carcassonne"))
         {
             Dictionary<string, object> UserData = AllUsersData["Carcassonne"] as Dictionary<string, object>;
-            if (UserData != null)
+            if (UserData != null && UserData.Count >= (int)SaveGameCloud.SaveGameCloudKey.LAST)
             {
                 UpdateInfoBySaveCloud(UserData);
             }
