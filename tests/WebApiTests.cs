@@ -329,5 +329,42 @@ namespace Tests
             Assert.Equal(1, IglooSaveGameManager.Instance.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
             Until(() => Value(Cloud(), "PROFILE_TOTAL_ROADS") == "2");
         }
+
+        // What a finished game sends: the players' scores, of which the server keeps the logged-in player's.
+        private void SendScoreAfterAGame(int score)
+        {
+            int me = Velsavik.GetMyPlayer().w_w_w_id;
+            Velsavik.SendScoreToLeaderboard(new System.Collections.Generic.List<RentaBex.Common.Plugin.Utils.Tuple<int, int>>
+            {
+                new RentaBex.Common.Plugin.Utils.Tuple<int, int>(me + 1000, 99), new RentaBex.Common.Plugin.Utils.Tuple<int, int>(me, score)
+            });
+            m_Host.RunFor(1f);
+        }
+
+        [Fact]
+        public void AScoreSentAfterAGameShowsInTheLeaderboardWithTheRank()
+        {
+            OpenLoginFromTheMenu();
+            string best = Account("best");
+            LogIn(best, "secret1");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            SendScoreAfterAGame(80);
+
+            Boot();
+            OpenLoginFromTheMenu();
+            string name = Account("rank");
+            LogIn(name, "secret1");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            SendScoreAfterAGame(57);
+            allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.LeaderboardScreen);
+            UntilShown("\"" + best + "\"");
+            string screens = GameHost.Screens();
+            Assert.Contains("\"" + name + "\"  (Leaderboard(Clone)/MyInfo/Name)", screens);
+            Assert.Contains("\"2\"  (Leaderboard(Clone)/MyInfo/Rank)", screens);
+            Assert.Contains("\"57\"  (Leaderboard(Clone)/MyInfo/Score)", screens);
+            Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", screens);
+            Assert.Contains("\"1\"  (Leaderboard(Clone)/Content/LeaderboardElement", screens);
+            Assert.Contains("GenericPopup(Clone)/Button1", screens);
+        }
     }
 }
