@@ -366,5 +366,15 @@ namespace Tests
             Assert.Contains("\"1\"  (Leaderboard(Clone)/Content/LeaderboardElement", screens);
             Assert.Contains("GenericPopup(Clone)/Button1", screens);
         }
+
+        [Fact]
+        public void CrossPromotionShowsTheShowcaseProducts()
+        {
+            UntilShown("MainMenu(Clone)/Profile");
+            UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Screens/CrossPromo"));
+            Func<RentaBex.CrossPromo.Plugin.UI.TileContainer[]> tiles = () => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content")
+                .GetComponentsInChildren<RentaBex.CrossPromo.Plugin.UI.TileContainer>();
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null));
+        }
     }
 }

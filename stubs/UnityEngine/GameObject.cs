@@ -93,16 +93,22 @@ namespace UnityEngine
             PlayerLoop.ActivationChanged(tree, before);
         }
 
+        [ThreadStatic] private static HashSet<Type> s_Requiring;
+
         public Component AddComponent(Type componentType)
         {
+            s_Requiring = s_Requiring ?? new HashSet<Type>();
             if (m_Destroyed) return null;
+            // Components that require each other: the one asked for first is attached last.
+            s_Requiring.Add(componentType);
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                 {
-                    if (req != null && GetComponent(req) == null && req != componentType) AddComponent(req);
+                    if (req != null && GetComponent(req) == null && req != componentType && !s_Requiring.Contains(req)) AddComponent(req);
                 }
             }
+            s_Requiring.Remove(componentType);
             if (componentType == typeof(RectTransform))
             {
                 if (m_Transform is RectTransform) return m_Transform;

@@ -94,7 +94,9 @@ namespace UnityEngine.Internal
             foreach (JObject c in (json["components"] as JArray ?? new JArray()).Cast<JObject>())
             {
                 Type t = FindType((string)c["type"]);
-                Component comp = (typeof(Transform).IsAssignableFrom(t) ? go.GetComponent(t) : null) ?? go.AddComponent(t);
+                // A component already added as another's required component is the one the file describes.
+                Component comp = (typeof(Transform).IsAssignableFrom(t) ? go.GetComponent(t) : null)
+                    ?? go.GetComponents(t).FirstOrDefault(x => x.GetType() == t && !all.Exists(p => p.Item1 == x)) ?? go.AddComponent(t);
                 if (comp == null) throw new InvalidDataException("Can't add " + t + " to " + go.name);
                 all.Add((comp, c));
             }
