@@ -1,0 +1,380 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Boardgame.Achievement;
+using Host;
+using RentaBex.Common.Plugin.Domain.Data;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Tests
+{
+    // The web API stand-in, started once from its build output on free ports (HTTPS for the API, HTTP for plain files).
+    public sealed class WebApiServer : IDisposable
+    {
+        public readonly int ApiPort = FreePort();
+        public readonly int FilesPort = FreePort();
+        public readonly int GamePort = GameServer.Server.Start(0);
+        private readonly Process m_Process;
+
+        public WebApiServer()
+        {
+            string baseDir = AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string config = Directory.GetParent(baseDir).Name;
+            string dll = Path.GetFullPath(Path.Combine(baseDir, "..", "..", "..", "..", "stubs", "WebApi", "bin", config, "net10.0", "WebApi.dll"));
+            ProcessStartInfo start = new ProcessStartInfo("dotnet") { WorkingDirectory = Path.GetDirectoryName(dll), RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (string a in new[] { dll, "--urls", "https://127.0.0.1:" + ApiPort + ";http://127.0.0.1:" + FilesPort })
+            {
+                start.ArgumentList.Add(a);
+            }
+            m_Process = Process.Start(start);
+            m_Process.OutputDataReceived += (s, e) => { };
+            m_Process.BeginOutputReadLine();
+            m_Process.BeginErrorReadLine();
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!Answers(ApiPort) || !Answers(FilesPort))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < 30 && !m_Process.HasExited, "the web API stand-in did not start");
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
+        public void Dispose()
+        {
+            m_Process.Kill();
+            m_Process.WaitForExit();
+        }
+
+        private static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static bool Answers(int port)
+        {
+            try
+            {
+                using (TcpClient c = new TcpClient())
+                {
+                    c.Connect(IPAddress.Loopback, port);
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+    }
+
+    [Collection("Application")]
+    public class WebApiTests : IClassFixture<WebApiServer>, IDisposable
+    {
+        private readonly System.Collections.Generic.List<string> m_Data = new System.Collections.Generic.List<string>();
+        private readonly string m_Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+        private readonly WebApiServer m_Server;
+        private GameHost m_Host;
+
+        public WebApiTests(WebApiServer server)
+        {
+            m_Server = server;
+            Boot();
+        }
+
+        // Starts the program anew with an empty data folder, pointed at the stand-ins; frames keep the clock's pace.
+        private void Boot()
+        {
+            m_Host?.Shutdown();
+            m_Data.Add(Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N")));
+            m_Host = new GameHost(m_Data[m_Data.Count - 1]) { RealTime = true };
+            m_Host.Start();
+            NetworkParameters p = (NetworkParameters)AssetLoader.Load("Configuration/NetworkParameters", typeof(NetworkParameters));
+            p.HostPort = m_Server.GamePort;
+            p.RestAPIHostName = "127.0.0.1:" + m_Server.ApiPort;
+            p.WebFilesUrl = "http://127.0.0.1:" + m_Server.FilesPort + "/";
+            p.LogServerUrl = p.WebFilesUrl + "logging";
+            URLConfiguration urls = ((ApplicationConfiguration)AssetLoader.Load("Configuration/ApplicationConfiguration", typeof(ApplicationConfiguration))).URLConfig;
+            urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + m_Server.FilesPort + "/");
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            m_Data.ForEach(d => Directory.Delete(d, true));
+        }
+
+        private static VELSAVIKManager Velsavik { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
+
+        private void Until(Func<bool> condition, float seconds = 15f)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds && !condition())
+            {
+                m_Host.RunFor(0.05f);
+            }
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void TheAppGetsItsTokenAtStart()
+        {
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected);
+            Assert.Equal("public", Velsavik.TokensRestAPI.scope);
+        }
+
+        [Fact]
+        public void TheVersionCheckTellsAnOldVersionFromACurrentOne()
+        {
+            Until(() => MonoSingleton<GameManager>.IsInstantiated && ApplicationManager.Instance.IsReady);
+            bool? current = null, old = null;
+            GameManager.Instance.OnlineVersionChecker.HasLatestVersion((ok, latest) => current = ok && latest);
+            Until(() => current.HasValue);
+            ApplicationManager.Instance.Configuration.OnlineApplicationVersion = 0;
+            GameManager.Instance.OnlineVersionChecker.HasLatestVersion((ok, latest) => old = ok && latest);
+            Until(() => old.HasValue);
+            Assert.True(current);
+            Assert.False(old);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(0.2f);
+            return r;
+        }
+
+        private void UntilShown(string path)
+        {
+            Until(() => GameHost.Screens().Contains(path));
+        }
+
+        private void OpenLoginFromTheMenu()
+        {
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected && ConnectionManager.Instance.Connected);
+            UntilShown("MainMenu(Clone)/Profile");
+            Assert.Equal("", Do("click MainMenu(Clone)/Profile"));
+            UntilShown("LoginPopup(Clone)/Ok");
+        }
+
+        [Fact]
+        public void RegisterFromRegisterPopupThenLoggedIn()
+        {
+            OpenLoginFromTheMenu();
+            Do("click LoginPopup(Clone)/Register");
+            UntilShown("RegisterPopup(Clone)/Ok");
+            string name = "reg" + m_Tag;
+            Do("type RegisterPopup(Clone)/Name " + name);
+            Do("type RegisterPopup(Clone)/Mail " + name + "@example.org");
+            Do("type RegisterPopup(Clone)/Password secret1");
+            Do("type RegisterPopup(Clone)/ConfirmPassword secret1");
+            Assert.Equal("", Do("click RegisterPopup(Clone)/Ok"));
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            UntilShown("GenericPopup(Clone)/Button1");
+            Do("click GenericPopup(Clone)/Button1");
+            UntilShown("Profile(Clone)");
+            Assert.Equal(name, Velsavik.GetLogin);
+            Assert.Contains("private", Velsavik.TokensRestAPI.scope);
+        }
+
+        // An account made through the game's own web API client, with the app's token.
+        private string Account(string prefix)
+        {
+            string name = prefix + m_Tag;
+            bool made = false;
+            Action<string, string> done = (login, password) => made = true;
+            Velsavik.OnRestAPIAccountCreationSucess += done;
+            Velsavik.CreateAccount(name, name + "@example.org", "secret1", false);
+            Until(() => made);
+            Velsavik.OnRestAPIAccountCreationSucess -= done;
+            return name;
+        }
+
+        private void LogIn(string name, string password)
+        {
+            Do("type LoginPopup(Clone)/UserName " + name);
+            Do("type LoginPopup(Clone)/Password " + password);
+            Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
+        }
+
+        [Fact]
+        public void LogInFromLoginPopup()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("log");
+            LogIn(name, "secret1");
+            UntilShown("Profile(Clone)");
+            Assert.True(MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.DoesNotContain("LoginPopup(Clone)", GameHost.Screens());
+        }
+
+        // The code answers a refused login by emptying the password in the login popup (no other popup); an empty field keeps Ok off.
+        [Fact]
+        public void AWrongPasswordAndAnEmptyFieldAreRefusedInTheLoginPopup()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("bad");
+            LogIn(name, "wrong12");
+            Until(() => GameHost.FindByPath("LoginPopup(Clone)/Password").GetComponent<TMPro.TMP_InputField>().text == "");
+            Assert.False(MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.Contains("LoginPopup(Clone)/Ok (not interactable)", GameHost.Screens());
+            Do("type LoginPopup(Clone)/Password secret1");
+            Do("type LoginPopup(Clone)/UserName ");
+            Assert.Contains("LoginPopup(Clone)/Ok (not interactable)", GameHost.Screens());
+            Do("type LoginPopup(Clone)/UserName " + name);
+            Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+        }
+
+        [Fact]
+        public void LostPasswordOpensTheResetPageThatSendsACode()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("lost");
+            string opened = null;
+            UnityEngine.Application.LogCallback seen = (message, stack, type) =>
+            {
+                if (message.StartsWith("Application.OpenURL: ")) opened = message.Substring(21);
+            };
+            UnityEngine.Application.logMessageReceived += seen;
+            Do("click LoginPopup(Clone)/ForgotPassword");
+            Until(() => opened != null);
+            UnityEngine.Application.logMessageReceived -= seen;
+            using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+            {
+                Assert.Contains("<form", http.GetStringAsync(opened).Result);
+                var reply = http.PostAsync(opened, new System.Net.Http.FormUrlEncodedContent(new[] { new System.Collections.Generic.KeyValuePair<string, string>("login", name) })).Result;
+                Assert.Equal(HttpStatusCode.OK, reply.StatusCode);
+            }
+        }
+
+        [Fact]
+        public void LogOutFromTheProfile()
+        {
+            OpenLoginFromTheMenu();
+            LogIn(Account("out"), "secret1");
+            UntilShown("Profile(Clone)/LoginLogout");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Do("click Profile(Clone)/LoginLogout");
+            UntilShown("GenericPopup(Clone)/Button1");
+            Do("click GenericPopup(Clone)/Button1");
+            Until(() => !MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.False(Velsavik.IsLoggedIn);
+        }
+
+        [Fact]
+        public void AnUnlockedAwardIsPostedAndMarkedDoneAtTheNextLogin()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("award");
+            LogIn(name, "secret1");
+            UntilShown("Profile(Clone)");
+            bool posted = false;
+            Action onPosted = () => posted = true;
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnAchievementUnlockSuccess, onPosted);
+            AchievementManager.Instance.CompleteRoad(new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, name) }, 7, false);
+            Until(() => posted);
+
+            Boot();
+            Assert.Equal(0, IglooSaveGameManager.Instance.DataAchievements.GetAchievementGoal(AchievementList.THE_LONG_AND_WINDING_ROAD));
+            OpenLoginFromTheMenu();
+            LogIn(name, "secret1");
+            Until(() => AchievementManager.Instance.GetData(AchievementList.THE_LONG_AND_WINDING_ROAD).IsDone);
+            Assert.NotNull(AchievementManager.Instance.GetData(AchievementList.THE_LONG_AND_WINDING_ROAD).Award);
+            Assert.False(AchievementManager.Instance.GetData(AchievementList.BED_AND_BREAKFAST).IsDone);
+        }
+
+        // The game's cloud data as the server holds it, read through the game's own client.
+        private System.Collections.Generic.Dictionary<string, object> Cloud()
+        {
+            System.Collections.Generic.Dictionary<string, object> got = null;
+            Action<System.Collections.Generic.Dictionary<string, object>> read = d => got = (System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.Dictionary<string, object>)d["data"])["Carcassonne"];
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnGetGameDataSuccess, read);
+            Velsavik.GetGameData();
+            Until(() => got != null);
+            MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnGetGameDataSuccess, read);
+            return got;
+        }
+
+        private static string Value(System.Collections.Generic.Dictionary<string, object> data, string key)
+        {
+            object v;
+            return data.TryGetValue(key, out v) ? v.ToString() : null;
+        }
+
+        [Fact]
+        public void CloudSavePostsCountersAndKeepsTheLargerOnReading()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("cloud");
+            LogIn(name, "secret1");
+            UntilShown("Profile(Clone)");
+            IglooSaveGameManager.Instance.AddProfileLifeTimePts(120);
+            AchievementManager.Instance.CompleteRoad(new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, name) }, 3, false);
+            Until(() => Value(Cloud(), "PROFILE_LIFE_TIME_PTS") == "120" && Value(Cloud(), "A_MAKING_CONNECTIONS") == "1");
+
+            Boot();
+            Until(() => MonoSingleton<IglooSaveGameManager>.IsInstantiated && ApplicationManager.Instance.IsReady);
+            IglooSaveGameManager.Instance.AddProfileTotalRoads();
+            IglooSaveGameManager.Instance.AddProfileTotalRoads();
+            OpenLoginFromTheMenu();
+            LogIn(name, "secret1");
+            Until(() => IglooSaveGameManager.Instance.DataProfile.m_LifeTimePts == 120);
+            Assert.Equal(2, IglooSaveGameManager.Instance.DataProfile.m_TotalRoads);
+            Assert.Equal(1, IglooSaveGameManager.Instance.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
+            Until(() => Value(Cloud(), "PROFILE_TOTAL_ROADS") == "2");
+        }
+
+        // What a finished game sends: the players' scores, of which the server keeps the logged-in player's.
+        private void SendScoreAfterAGame(int score)
+        {
+            int me = Velsavik.GetMyPlayer().w_w_w_id;
+            Velsavik.SendScoreToLeaderboard(new System.Collections.Generic.List<RentaBex.Common.Plugin.Utils.Tuple<int, int>>
+            {
+                new RentaBex.Common.Plugin.Utils.Tuple<int, int>(me + 1000, 99), new RentaBex.Common.Plugin.Utils.Tuple<int, int>(me, score)
+            });
+            m_Host.RunFor(1f);
+        }
+
+        [Fact]
+        public void AScoreSentAfterAGameShowsInTheLeaderboardWithTheRank()
+        {
+            OpenLoginFromTheMenu();
+            string best = Account("best");
+            LogIn(best, "secret1");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            SendScoreAfterAGame(80);
+
+            Boot();
+            OpenLoginFromTheMenu();
+            string name = Account("rank");
+            LogIn(name, "secret1");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            SendScoreAfterAGame(57);
+            allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.LeaderboardScreen);
+            UntilShown("\"" + best + "\"");
+            string screens = GameHost.Screens();
+            Assert.Contains("\"" + name + "\"  (Leaderboard(Clone)/MyInfo/Name)", screens);
+            Assert.Contains("\"2\"  (Leaderboard(Clone)/MyInfo/Rank)", screens);
+            Assert.Contains("\"57\"  (Leaderboard(Clone)/MyInfo/Score)", screens);
+            Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", screens);
+            Assert.Contains("\"1\"  (Leaderboard(Clone)/Content/LeaderboardElement", screens);
+            Assert.Contains("GenericPopup(Clone)/Button1", screens);
+        }
+
+        [Fact]
+        public void CrossPromotionShowsTheShowcaseProducts()
+        {
+            UntilShown("MainMenu(Clone)/Profile");
+            UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Screens/CrossPromo"));
+            Func<RentaBex.CrossPromo.Plugin.UI.TileContainer[]> tiles = () => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content")
+                .GetComponentsInChildren<RentaBex.CrossPromo.Plugin.UI.TileContainer>();
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null));
+        }
+    }
+}
