@@ -111,14 +111,14 @@ namespace Tests
 
         private static VELSAVIKManager Velsavik { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
 
-        private void Until(Func<bool> condition, float seconds = 15f)
+        private void Until(Func<bool> condition, Func<string> state = null, float seconds = 15f)
         {
             Stopwatch clock = Stopwatch.StartNew();
             while (clock.Elapsed.TotalSeconds < seconds && !condition())
             {
                 m_Host.RunFor(0.05f);
             }
-            Assert.True(condition());
+            Assert.True(condition(), state?.Invoke());
         }
 
         [Fact]
@@ -151,7 +151,7 @@ namespace Tests
 
         private void UntilShown(string path)
         {
-            Until(() => GameHost.Screens().Contains(path));
+            Until(() => GameHost.Screens().Contains(path), () => GameHost.Screens());
         }
 
         private void OpenLoginFromTheMenu()
