@@ -78,24 +78,35 @@ namespace Tests
         }
 
         [Fact]
-        public void SavedGamesAreListedKeptAndDeleted()
+        public void SavedGamesAreListedResumedAndDeletedFromTheResumeScreen()
         {
+            const string game = "Version(0)\nPickColor(0,1)\nPickColor(1,0)\nStartGame(0,1,2,{},{0|1},{0|1},{1|2},{0|1},{Ada|Bot})\nNextPlayer(0,1)";
             Saves.CreateSaveGame(2, "first");
             string first = Saves.CurrentSaveGame;
-            Saves.SaveGame(first, "Version(0)\nPickColor(0,1)");
+            Saves.SaveGame(first, game);
             Saves.CreateSaveGame(3, "second");
-            string second = Saves.CurrentSaveGame;
-            Assert.NotEqual(first, second);
+            Saves.SaveGame(Saves.CurrentSaveGame, game);
+            Assert.Equal(Path.Combine(m_Data, "Default", "SaveGame", first), Directory.GetFiles(Path.Combine(m_Data, "Default", "SaveGame")).OrderBy(f => f).First());
 
             Boot();
             Assert.Equal(2, Saves.LocalSaveGameCount);
-            Assert.Equal("Version(0)\nPickColor(0,1)", Saves.GetSaveGameStructInfo(first).m_Data.m_GameData);
-            Assert.Equal(3, Saves.GetSaveGameStructInfo(second).m_Data.m_PlayerCount);
-            Saves.DeleteSaveGame(first);
+            Do("click MainMenu(Clone)/Resume");
+            string screens = GameHost.Screens();
+
+            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
+            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Delete");
+            Assert.Contains("\"Delete this saved game?\"", GameHost.Screens());
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.DoesNotContain("\"first\"", GameHost.Screens());
             Assert.False(File.Exists(Path.Combine(m_Data, "Default", "SaveGame", first)));
 
             Boot();
-            Assert.Equal(new[] { second }, Saves.SaveGameList.Keys.ToArray());
+            Assert.Equal(1, Saves.LocalSaveGameCount);
+            Do("click MainMenu(Clone)/Resume");
+            m_Host.Command("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
+            Assert.True(GameManager.Instance.IsLoadingGame);
+            Assert.Equal("second", GameManager.Instance.CurrentLocalGameInfo.m_Data.m_GameName);
         }
 
         [Fact]
@@ -197,6 +208,36 @@ namespace Tests
             Do("click Achievement(Clone)/Tabs/InnsAndCathedrals");
             Assert.True(content.GetChild((int)AchievementList.PIOUS).gameObject.activeSelf);
             Assert.False(content.GetChild((int)AchievementList.METROPOLIS).gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ShopListsItemsAndAnUnpaidPurchaseLeavesTheItemLocked()
+        {
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0); // the game server's port: the connection check only connects
+            server.Start();
+            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
+            try
+            {
+                m_Host.RunFor(11f);
+                for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
+                Do("click MainMenu(Clone)/Shop");
+                string shop = GameHost.Screens();
+                foreach (string name in new[] { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" })
+                    Assert.Contains("\"" + name + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)/Title)", shop);
+                Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", shop);
+                Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
+                for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+                Assert.Contains("\"Abbot: the purchase did not go through.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
+                Do("click GenericPopup(Clone)/Button1");
+                Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                Assert.DoesNotContain("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
+                Assert.False(CarcaStore_SteamManager.Instance.IsDlcInstalled(EGameVersion.Abbot));
+                Assert.False(SteamManager.Initialized);
+            }
+            finally
+            {
+                server.Stop();
+            }
         }
     }
 }
