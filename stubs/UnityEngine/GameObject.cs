@@ -121,6 +121,7 @@ namespace UnityEngine
                 return null;
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            Internal.AssetLoader.FillDefaults(c);
             Attach(c);
             if (activeInHierarchy) PlayerLoop.Awaken(c);
             return c;

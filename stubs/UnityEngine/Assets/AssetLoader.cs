@@ -143,6 +143,15 @@ namespace UnityEngine.Internal
             }
         }
 
+        // A component made by AddComponent gets the engine's defaults in its serialized fields, as a loaded one does.
+        internal static void FillDefaults(object target)
+        {
+            foreach (FieldInfo f in Cloner.Fields(target.GetType()))
+            {
+                if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(target) == null) f.SetValue(target, Default(f.FieldType, 0));
+            }
+        }
+
         private static object Default(Type t, int depth)
         {
             if (t == typeof(string)) return "";
