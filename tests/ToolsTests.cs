@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using Allalor.Igloo.CheatManager;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class ToolsTests : IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "tools-" + Guid.NewGuid().ToString("N"));
+        private readonly GameHost m_Host;
+
+        public ToolsTests()
+        {
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(0.5f);
+            return r;
+        }
+
+        private static string Section()
+        {
+            return Regex.Match(GameHost.Screens(), "\"([^\"]*)\"  \\(SectionBg/SectionNameLabel\\)").Groups[1].Value;
+        }
+
+        [Fact]
+        public void CheatConsoleRunsACheatWithItsArguments()
+        {
+            Do("key F12");
+            List<string> sections = new List<string> { Section() };
+            for (Do("click NextSectionButton"); Section() != sections[0]; Do("click NextSectionButton")) sections.Add(Section());
+            Assert.Equal(new[] { "Achievements", "AI", "Benchmark", "InApp Purchase", "Meeple Viewer", "Nordadex Manager", "Profil", "QA", "Region", "SaveGame", "Unit Test" }, sections);
+            while (Section() != "QA") Do("click PreviousSectionButton");
+            string qa = GameHost.Screens();
+            string[] order = { "\"Display FTUE Popup", "\"Display Tile Selector", "\"Max Tile", "\"    aMaxTile", "\"Play A Short Game", "\"Reset Cloud Data", "\"Win online game" };
+            for (int i = 1; i < order.Length; i++) Assert.True(qa.IndexOf(order[i - 1]) < qa.IndexOf(order[i]), order[i]);
+            Assert.Contains("\"Play A Short Game\"  (CheatLine#5/Title)", qa);
+            Assert.Contains("[toggle] CheatLine#6/Value off", qa);
+            Assert.Contains("[field] CheatLine#7/Value = \"20\"", qa);
+            Do("click CheatLine#6/Value");
+            Do("type CheatLine#7/Value 12");
+            Assert.Equal("", Do("click CheatLine#5/OkButton"));
+            CarcCheatManager cheats = (CarcCheatManager)CheatManager.Instance;
+            Assert.True(cheats.IsShortGame);
+            Assert.Equal(12, cheats.ShortGame);
+            Do("type CheatLine#4/Value 30");
+            Do("click CheatLine#3/OkButton");
+            Assert.Equal(30, GameManager.Instance.Cheat_NbMaxTileInGame);
+            Do("key F12");
+            Assert.DoesNotContain("CheatConsole", GameHost.Screens());
+        }
+    }
+}
