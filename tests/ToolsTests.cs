@@ -65,5 +65,28 @@ namespace Tests
             Do("key F12");
             Assert.DoesNotContain("CheatConsole", GameHost.Screens());
         }
+
+        [Fact]
+        public void ConsolePanelCallsAMethodOfASceneObject()
+        {
+            Do("scene ConsoleScene");
+            Assert.Contains("Suggestion(Clone)", GameHost.Screens());
+            Do("type Input IglooSaveGameManager.SaveOfflinePlayerName(Tester)");
+            Do("click Execute");
+            Assert.Contains("\"Call succeeded with no return value\"  (Output)", GameHost.Screens());
+            Assert.Equal("Tester", IglooSaveGameManager.Instance.DataProfile.m_OfflinePlayerName);
+            Do("type Input ApplicationManager.get_IsReady");
+            Do("click Execute");
+            Assert.Contains("\"True\"  (Output)", GameHost.Screens());
+        }
+
+        [Fact]
+        public void DebugConsoleKeepsTheLog()
+        {
+            DebugConsole console = UnityEngine.Object.FindObjectOfType<DebugConsole>();
+            UnityEngine.Debug.LogWarning("tools check");
+            List<string> log = (List<string>)typeof(DebugConsole).GetField("mLogEntries", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(console);
+            Assert.Contains(log, e => e.StartsWith("<color=yellow><b>[?]</b></color> tools check\n"));
+        }
     }
 }

@@ -46,10 +46,10 @@ public class ConsolePanel : MonoBehaviour
             return; 
         }
        
+        ActivateOutput(false);
+
         UpdateAutoCompleteStep();
         UpdateSuggestionList();
-
-        ActivateOutput(false);
     }
 
     public void Execute()
