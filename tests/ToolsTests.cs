@@ -39,6 +39,12 @@ namespace Tests
             return Regex.Match(GameHost.Screens(), "\"([^\"]*)\"  \\(SectionBg/SectionNameLabel\\)").Groups[1].Value;
         }
 
+        // The cheat console's line that shows a title (or an argument's name).
+        private static string Line(string title)
+        {
+            return Regex.Match(GameHost.Screens(), "\"" + Regex.Escape(title) + "\"  \\(([^/]*)/Title\\)").Groups[1].Value;
+        }
+
         [Fact]
         public void CheatConsoleRunsACheatWithItsArguments()
         {
@@ -50,17 +56,16 @@ namespace Tests
             string qa = GameHost.Screens();
             string[] order = { "\"Display FTUE Popup", "\"Display Tile Selector", "\"Max Tile", "\"    aMaxTile", "\"Play A Short Game", "\"Reset Cloud Data", "\"Win online game" };
             for (int i = 1; i < order.Length; i++) Assert.True(qa.IndexOf(order[i - 1]) < qa.IndexOf(order[i]), order[i]);
-            Assert.Contains("\"Play A Short Game\"  (CheatLine#5/Title)", qa);
-            Assert.Contains("[toggle] CheatLine#6/Value off", qa);
-            Assert.Contains("[field] CheatLine#7/Value = \"20\"", qa);
-            Do("click CheatLine#6/Value");
-            Do("type CheatLine#7/Value 12");
-            Assert.Equal("", Do("click CheatLine#5/OkButton"));
+            Assert.Contains("[toggle] " + Line("    aIsShortGame") + "/Value off", qa);
+            Assert.Contains("[field] " + Line("    aShortGame") + "/Value = \"20\"", qa);
+            Do("click " + Line("    aIsShortGame") + "/Value");
+            Do("type " + Line("    aShortGame") + "/Value 12");
+            Assert.Equal("", Do("click " + Line("Play A Short Game") + "/OkButton"));
             CarcCheatManager cheats = (CarcCheatManager)CheatManager.Instance;
             Assert.True(cheats.IsShortGame);
             Assert.Equal(12, cheats.ShortGame);
-            Do("type CheatLine#4/Value 30");
-            Do("click CheatLine#3/OkButton");
+            Do("type " + Line("    aMaxTile") + "/Value 30");
+            Do("click " + Line("Max Tile (0 default)") + "/OkButton");
             Assert.Equal(30, GameManager.Instance.Cheat_NbMaxTileInGame);
             Do("key F12");
             Assert.DoesNotContain("CheatConsole", GameHost.Screens());
