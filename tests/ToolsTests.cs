@@ -93,5 +93,26 @@ namespace Tests
             List<string> log = (List<string>)typeof(DebugConsole).GetField("mLogEntries", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(console);
             Assert.Contains(log, e => e.StartsWith("<color=yellow><b>[?]</b></color> tools check\n"));
         }
+
+        // Opens the cheat console on a category and runs the cheat with that title.
+        private void RunCheat(string category, string title)
+        {
+            Do("key F12");
+            while (Section() != category) Do("click NextSectionButton");
+            Do("click " + Line(title) + "/OkButton");
+        }
+
+        [Fact]
+        public void CheatTileSelectorListsTheTiles()
+        {
+            RunCheat("QA", "Display Tile Selector");
+            Assert.DoesNotContain("CheatConsole", GameHost.Screens());
+            Assert.Contains("CheatTileSelector(Clone)/Done", GameHost.Screens());
+            UnityEngine.Transform tiles = GameHost.FindByPath("CheatTileSelector(Clone)/TileSelector/Content").transform;
+            Assert.Equal(72, tiles.childCount);
+            Assert.NotNull(tiles.GetChild(5).GetComponentInChildren<Tile>());
+            Do("click CheatTileSelector(Clone)/Done");
+            Assert.DoesNotContain("CheatTileSelector", GameHost.Screens());
+        }
     }
 }
