@@ -29,7 +29,6 @@ public enum EScreen
     CreateGameTypeClassScreen,
     CreateLocalGame,
     CreateMatchPopup,
-    CreateOfflineGameScreen = CreateLocalGame,
     CreateOnlineGame,
     CreateOnlineGameScreen = CreateOnlineGame,
     CustomizeGamePopup,
@@ -74,7 +73,6 @@ public enum EScreen
     Loading = LoadingScreen,
     LoadPopup,
     Lobby,
-    LocalMatchmaking = CreateLocalGame,
     Lockscreen,
     LoginPopup,
     Screen_LoginPopup = LoginPopup,
@@ -82,7 +80,6 @@ public enum EScreen
     MatchMakingScreen,
     MenuNav,
     MenuScreen,
-    ModeChoiceScreen = MainMenu,
     MyLobbyScreen_Private,
     NewDLC,
     NoButton,
@@ -134,5 +131,9 @@ public enum EScreen
     WaitingScreen,
     Waiting = WaitingScreen,
     WhatsNewScreen,
-    YesButton
+    YesButton,
+    // Aliases that do not follow their screen stand last, so that the numbering of the others is not restarted.
+    CreateOfflineGameScreen = CreateLocalGame,
+    LocalMatchmaking = CreateLocalGame,
+    ModeChoiceScreen = MainMenu
 }
