@@ -42,7 +42,8 @@ namespace Tests
         // The cheat console's line that shows a title (or an argument's name).
         private static string Line(string title)
         {
-            return Regex.Match(GameHost.Screens(), "\"" + Regex.Escape(title) + "\"  \\(([^/]*)/Title\\)").Groups[1].Value;
+            Match m = Regex.Match(GameHost.Screens(), "\"" + Regex.Escape(title) + "\"  \\((?:([^/)]*)/)?Title\\)");
+            return m.Groups[1].Success ? m.Groups[1].Value + "/" : "";
         }
 
         [Fact]
@@ -56,16 +57,16 @@ namespace Tests
             string qa = GameHost.Screens();
             string[] order = { "\"Display FTUE Popup", "\"Display Tile Selector", "\"Max Tile", "\"    aMaxTile", "\"Play A Short Game", "\"Reset Cloud Data", "\"Win online game" };
             for (int i = 1; i < order.Length; i++) Assert.True(qa.IndexOf(order[i - 1]) < qa.IndexOf(order[i]), order[i]);
-            Assert.Contains("[toggle] " + Line("    aIsShortGame") + "/Value off", qa);
-            Assert.Contains("[field] " + Line("    aShortGame") + "/Value = \"20\"", qa);
-            Do("click " + Line("    aIsShortGame") + "/Value");
-            Do("type " + Line("    aShortGame") + "/Value 12");
-            Assert.Equal("", Do("click " + Line("Play A Short Game") + "/OkButton"));
+            Assert.Contains("[toggle] " + Line("    aIsShortGame") + "Value off", qa);
+            Assert.Contains("[field] " + Line("    aShortGame") + "Value = \"20\"", qa);
+            Do("click " + Line("    aIsShortGame") + "Value");
+            Do("type " + Line("    aShortGame") + "Value 12");
+            Assert.Equal("", Do("click " + Line("Play A Short Game") + "OkButton"));
             CarcCheatManager cheats = (CarcCheatManager)CheatManager.Instance;
             Assert.True(cheats.IsShortGame);
             Assert.Equal(12, cheats.ShortGame);
-            Do("type " + Line("    aMaxTile") + "/Value 30");
-            Do("click " + Line("Max Tile (0 default)") + "/OkButton");
+            Do("type " + Line("    aMaxTile") + "Value 30");
+            Do("click " + Line("Max Tile (0 default)") + "OkButton");
             Assert.Equal(30, GameManager.Instance.Cheat_NbMaxTileInGame);
             Do("key F12");
             Assert.DoesNotContain("CheatConsole", GameHost.Screens());
@@ -99,7 +100,22 @@ namespace Tests
         {
             Do("key F12");
             while (Section() != category) Do("click NextSectionButton");
-            Do("click " + Line(title) + "/OkButton");
+            Do("click " + Line(title) + "OkButton");
+        }
+
+        [Fact]
+        public void MeepleSlotViewerShowsATilesSlots()
+        {
+            RunCheat("Meeple Viewer", "Load Scene");
+            Do("key F12");
+            Assert.Contains("p_tile_base_00(Clone)/Slot2_Road/MeepleSlot(Clone)", m_Host.Command("targets"));
+            Do("key Keypad6");
+            ETileEdge before = MeepleSlotViewer.Instance.m_TileContainer[1].m_TileData.Rotation;
+            Do("key R");
+            string slots = m_Host.Command("targets");
+            Assert.DoesNotContain("p_tile_base_00", slots);
+            Assert.Contains("p_tile_base_01(Clone)/Slot0_Field/MeepleSlot(Clone)", slots);
+            Assert.NotEqual(before, MeepleSlotViewer.Instance.m_TileContainer[1].m_TileData.Rotation);
         }
 
         [Fact]

@@ -76,6 +76,9 @@ namespace UnityEngine
         private readonly MaterialProperties m_Properties = new MaterialProperties();
         [SerializeField] private Shader m_Shader;
 
+        // A material read from an asset or copied by Instantiate starts with its own empty property table.
+        private Material() { }
+
         public Material(Shader shader)
         {
             m_Shader = shader;

@@ -195,9 +195,19 @@ namespace UnityEngine.Internal
         }
 
         // {"ref": "Child/Path", "type": "Button"}: an object of the same prefab ("" is its root);
-        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"prefab": {"name", "components", "children"}}: a prefab
+        // {"asset": "Prefabs/Foo"}: another asset by its path under Root ("at": a field of it, see At); {"prefab": {"name", "components", "children"}}: a prefab
         // written in place (a GameObject tree as in a prefab file); {"type": "Sprite", ...}: an object of its own;
         // in a ScriptableObject's file, {"type": "NodeOutput", "fileID": "3", ...} is a sub-asset that {"fileID": "3"} refers to.
+        // {"asset": "TileMaps/base", "at": "_Tiles/3"}: an object that a field of another asset holds (a list's item by its index).
+        private static Object At(object o, string path)
+        {
+            foreach (string s in path.Split('/'))
+            {
+                o = int.TryParse(s, out int i) ? ((IList)o)[i] : Cloner.Fields(o.GetType()).First(f => f.Name == s).GetValue(o);
+            }
+            return (Object)o;
+        }
+
         private static Object Reference(JToken v, Type t, GameObject root)
         {
             JObject o = (JObject)v;
@@ -212,8 +222,9 @@ namespace UnityEngine.Internal
             }
             else if (o["asset"] != null)
             {
-                Object asset = Load((string)o["asset"], want);
+                Object asset = Load((string)o["asset"], o["at"] != null ? typeof(ScriptableObject) : want);
                 if (asset == null) throw new InvalidDataException("No asset " + o["asset"]);
+                if (o["at"] != null) asset = At(asset, (string)o["at"]);
                 go = asset as GameObject;
                 if (go == null) return asset;
             }
