@@ -118,6 +118,33 @@ namespace Tests
             Assert.NotEqual(before, MeepleSlotViewer.Instance.m_TileContainer[1].m_TileData.Rotation);
         }
 
+        // An AI-against-AI game started from the AI cheat, with the given levels of its first players.
+        private void StartAIGame(params string[] levels)
+        {
+            Do("key F12");
+            while (Section() != "AI") Do("click NextSectionButton");
+            for (int i = 0; i < levels.Length; i++) Do("type " + Line("    AI" + (i + 1) + "Level") + "Value " + levels[i]);
+            Do("click OkButton");
+        }
+
+        [Fact]
+        public void DebugRegionManagerShowsTheRegions()
+        {
+            StartAIGame("E", "E");
+            m_Host.RunFor(5f);
+            Assert.True(GameManager.Instance.Game.GameStarted);
+            RunCheat("Region", "Castle to field");
+            Do("click " + Line("Field to parent field") + "OkButton");
+            Do("click " + Line("Display Castle GUID") + "OkButton");
+            Do("key F12");
+            m_Host.RunFor(10f);
+            UnityEngine.LineRenderer[] lines = GameHost.FindByPath("DebugRegionManager/Lines").GetComponentsInChildren<UnityEngine.LineRenderer>();
+            Assert.Contains(lines, l => l.GetPosition(0) != l.GetPosition(1));
+            TMPro.TextMeshPro[] ids = GameHost.FindByPath("DebugRegionManager/CastleGuids").GetComponentsInChildren<TMPro.TextMeshPro>();
+            Assert.NotEmpty(ids);
+            Assert.All(ids, t => Assert.True(int.Parse(t.text) >= 0));
+        }
+
         [Fact]
         public void CheatTileSelectorListsTheTiles()
         {
