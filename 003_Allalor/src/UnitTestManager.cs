@@ -175,7 +175,7 @@ public class UnitTestManager : MonoSingleton<UnitTestManager>
         {
             for(int i = 0; i < this.m_GameConfiguration.m_AIs.Count; ++i)
             {
-                if (this.m_GameConfiguration.m_AIs[i] != ECreatePlayerType.Human)
+                if (this.m_GameConfiguration.m_AIs[i] != ECreatePlayerType.None)
                 {
                     rNbPlayer++;
                     rCurrentAIList.Add(this.m_GameConfiguration.m_AIs[i]);
