@@ -76,7 +76,7 @@ namespace UnityEngine
         private readonly MaterialProperties m_Properties = new MaterialProperties();
         [SerializeField] private Shader m_Shader;
 
-        // A material read from an asset or copied by Instantiate starts with its own empty property table.
+        // A material read from an asset: no shader named.
         private Material() { }
 
         public Material(Shader shader)
