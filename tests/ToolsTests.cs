@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Allalor.Igloo.CheatManager;
 using Host;
@@ -143,6 +144,26 @@ namespace Tests
             TMPro.TextMeshPro[] ids = GameHost.FindByPath("DebugRegionManager/CastleGuids").GetComponentsInChildren<TMPro.TextMeshPro>();
             Assert.NotEmpty(ids);
             Assert.All(ids, t => Assert.True(int.Parse(t.text) >= 0));
+        }
+
+        [Fact]
+        public void UnitTestScreenStartsAnAIGameLoop()
+        {
+            RunCheat("Unit Test", "Display Unit Test Window");
+            Do("click UnitTest(Clone)/GameOptions/Player_01");
+            for (int i = 0; i < 3; i++) Do("click UnitTest(Clone)/GameOptions/Player_02");
+            Do("click UnitTest(Clone)/GameOptions/RandomAI");
+            Do("click UnitTest(Clone)/GameOptions/RandomNbPlayer");
+            Do("click UnitTest(Clone)/GameOptions/RandomExpansion");
+            Assert.Contains("[toggle] UnitTest(Clone)/GameOptions/LoopGame on", GameHost.Screens());
+            Do("click UnitTest(Clone)/Valide");
+            m_Host.RunFor(10f);
+            Assert.True(UnitTestManager.Instance.UnitTestStarted);
+            Assert.Equal("GameScene", GameSceneManager.Instance.CurrentScene);
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Hard }, GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel));
+            Assert.True(GameManager.Instance.Game.Board.TileLeftCount < GameManager.Instance.Game.Board.TotalGameTiles - 1);
+            RunCheat("Unit Test", "Stop Unit Test");
+            Assert.False(UnitTestManager.Instance.UnitTestStarted);
         }
 
         [Fact]
