@@ -166,6 +166,35 @@ namespace Tests
             Assert.False(UnitTestManager.Instance.UnitTestStarted);
         }
 
+        // The board's first target of a kind, as "x y" for a tap.
+        private string Target(string kind)
+        {
+            Match m = Regex.Match(m_Host.Command("targets"), "^" + kind + " .* at (\\d+) (\\d+)$", RegexOptions.Multiline);
+            return m.Groups[1].Value + " " + m.Groups[2].Value;
+        }
+
+        [Fact]
+        public void FirstRunPopupLeadsToTheTutorial()
+        {
+            RunCheat("QA", "Display FTUE Popup (Only with MainScreen)");
+            Do("key F12");
+            Assert.Contains("\"CARC_UI_FTUE_POPUP_MESSAGE\"", GameHost.Screens());
+            Do("click GenericPopup(Clone)/Button1");
+            m_Host.RunFor(8f);
+            Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
+            Assert.Equal(TutorialManager.ETutorialStep.STEP_INTRO, TutorialManager.Instance.TutorialStep);
+            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"", GameHost.Screens());
+            Do("click ToolTip/Next");
+            Assert.Equal(TutorialManager.ETutorialStep.STEP_PLACE_FIRST_TILE, TutorialManager.Instance.TutorialStep);
+            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_2A\"", GameHost.Screens());
+            Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
+            Do("tap " + Target("TilePlacement"));
+            m_Host.RunFor(2f);
+            Assert.Equal(TutorialManager.ETutorialStep.STEP_TILEPLACEMENT, TutorialManager.Instance.TutorialStep);
+            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_3A\"", GameHost.Screens());
+            Assert.Contains("HUD(Clone)/Confirm", GameHost.Screens());
+        }
+
         [Fact]
         public void CheatTileSelectorListsTheTiles()
         {
