@@ -176,8 +176,11 @@ namespace Tests
         [Fact]
         public void FirstRunPopupLeadsToTheTutorial()
         {
-            RunCheat("QA", "Display FTUE Popup (Only with MainScreen)");
-            Do("key F12");
+            // The first-run popup as the configuration can turn it on (off in the shipped asset, so boots land on the menu):
+            // the next showing of the menu on a first run asks.
+            ApplicationManager.Instance.Configuration.UseFTUEPopup = true;
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/Back");
             Assert.Contains("\"CARC_UI_FTUE_POPUP_MESSAGE\"", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             m_Host.RunFor(8f);
