@@ -199,6 +199,22 @@ namespace Tests
         }
 
         [Fact]
+        public void RulesAndTutorialsListsThemAndStartsTheTutorial()
+        {
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/RulesNTutorials");
+            string list = GameHost.Screens();
+            string[] names = { "BASE_GAME", "ABBOT", "RIVER", "INNS_CATHEDRALS" };
+            for (int i = 0; i < names.Length; i++) Assert.Contains("_" + names[i] + "_NAME\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
+            Assert.Equal(2, Regex.Matches(list, "/Tutorial\r?$", RegexOptions.Multiline).Count);
+            Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
+            Do("click GenericPopup(Clone)/Button1");
+            m_Host.RunFor(8f);
+            Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
+            Assert.Equal(TutorialManager.ETutorialStep.STEP_INTRO, TutorialManager.Instance.TutorialStep);
+        }
+
+        [Fact]
         public void CheatTileSelectorListsTheTiles()
         {
             RunCheat("QA", "Display Tile Selector");
