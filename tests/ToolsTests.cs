@@ -35,6 +35,13 @@ namespace Tests
             return r;
         }
 
+        // Runs frames until the condition holds (game time; the game spreads some work over frames by real time).
+        private bool RunUntil(Func<bool> condition, float seconds = 120f)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += 0.25f) m_Host.RunFor(0.25f);
+            return condition();
+        }
+
         private static string Section()
         {
             return Regex.Match(GameHost.Screens(), "\"([^\"]*)\"  \\(SectionBg/SectionNameLabel\\)").Groups[1].Value;
@@ -132,13 +139,13 @@ namespace Tests
         public void DebugRegionManagerShowsTheRegions()
         {
             StartAIGame("E", "E");
-            m_Host.RunFor(5f);
-            Assert.True(GameManager.Instance.Game.GameStarted);
+            Assert.True(RunUntil(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted));
             RunCheat("Region", "Castle to field");
             Do("click " + Line("Field to parent field") + "OkButton");
             Do("click " + Line("Display Castle GUID") + "OkButton");
             Do("key F12");
-            m_Host.RunFor(10f);
+            Assert.True(RunUntil(() => GameHost.FindByPath("DebugRegionManager/CastleGuids").transform.childCount > 0));
+            m_Host.RunFor(1f);
             UnityEngine.LineRenderer[] lines = GameHost.FindByPath("DebugRegionManager/Lines").GetComponentsInChildren<UnityEngine.LineRenderer>();
             Assert.Contains(lines, l => l.GetPosition(0) != l.GetPosition(1));
             TMPro.TextMeshPro[] ids = GameHost.FindByPath("DebugRegionManager/CastleGuids").GetComponentsInChildren<TMPro.TextMeshPro>();
@@ -157,11 +164,10 @@ namespace Tests
             Do("click UnitTest(Clone)/GameOptions/RandomExpansion");
             Assert.Contains("[toggle] UnitTest(Clone)/GameOptions/LoopGame on", GameHost.Screens());
             Do("click UnitTest(Clone)/Valide");
-            m_Host.RunFor(10f);
+            Assert.True(RunUntil(() => GameManager.Instance.Game != null && GameManager.Instance.Game.Board.TileLeftCount < GameManager.Instance.Game.Board.TotalGameTiles - 1));
             Assert.True(UnitTestManager.Instance.UnitTestStarted);
             Assert.Equal("GameScene", GameSceneManager.Instance.CurrentScene);
             Assert.Equal(new[] { EAILevel.Easy, EAILevel.Hard }, GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel));
-            Assert.True(GameManager.Instance.Game.Board.TileLeftCount < GameManager.Instance.Game.Board.TotalGameTiles - 1);
             RunCheat("Unit Test", "Stop Unit Test");
             Assert.False(UnitTestManager.Instance.UnitTestStarted);
         }
@@ -181,19 +187,18 @@ namespace Tests
             ApplicationManager.Instance.Configuration.UseFTUEPopup = true;
             Do("click MainMenu(Clone)/Options");
             Do("click Options(Clone)/Back");
+            ApplicationManager.Instance.Configuration.UseFTUEPopup = false;
             Assert.Contains("\"CARC_UI_FTUE_POPUP_MESSAGE\"", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
-            m_Host.RunFor(8f);
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
             Assert.Equal(TutorialManager.ETutorialStep.STEP_INTRO, TutorialManager.Instance.TutorialStep);
-            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"", GameHost.Screens());
             Do("click ToolTip/Next");
             Assert.Equal(TutorialManager.ETutorialStep.STEP_PLACE_FIRST_TILE, TutorialManager.Instance.TutorialStep);
             Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_2A\"", GameHost.Screens());
             Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
             Do("tap " + Target("TilePlacement"));
-            m_Host.RunFor(2f);
-            Assert.Equal(TutorialManager.ETutorialStep.STEP_TILEPLACEMENT, TutorialManager.Instance.TutorialStep);
+            Assert.True(RunUntil(() => TutorialManager.Instance.TutorialStep == TutorialManager.ETutorialStep.STEP_TILEPLACEMENT));
             Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_3A\"", GameHost.Screens());
             Assert.Contains("HUD(Clone)/Confirm", GameHost.Screens());
         }
@@ -209,9 +214,8 @@ namespace Tests
             Assert.Equal(2, Regex.Matches(list, "/Tutorial\r?$", RegexOptions.Multiline).Count);
             Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
             Do("click GenericPopup(Clone)/Button1");
-            m_Host.RunFor(8f);
+            Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
-            Assert.Equal(TutorialManager.ETutorialStep.STEP_INTRO, TutorialManager.Instance.TutorialStep);
         }
 
         [Fact]
