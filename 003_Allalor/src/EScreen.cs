@@ -9,7 +9,6 @@ public enum EScreen
     MainMenuScreen = MainMenu,
     MAIN_MENU_SCREEN = MainMenu,
     e_MainMenuScreen = MainMenu,
-    ModeChoiceScreen = MainMenu,
     Achievement,
     e_AchievementScreen = Achievement,
     AchievementNotification,
@@ -30,8 +29,6 @@ public enum EScreen
     CreateGamePopup,
     CreateGameTypeClassScreen,
     CreateLocalGame,
-    CreateOfflineGameScreen = CreateLocalGame,
-    LocalMatchmaking = CreateLocalGame,
     CreateMatchPopup,
     CreateOnlineGame,
     CreateOnlineGameScreen = CreateOnlineGame,
@@ -66,6 +63,7 @@ public enum EScreen
     LeaderboardInfo,
     LeaderboardScreen,
     Learning,
+    RULES_N_TUTORIALS_SCREEN = Learning,
     LegalScreen,
     Legal = LegalScreen,
     LicencesScreen,
@@ -108,7 +106,6 @@ public enum EScreen
     ResultScreen,
     ResumeGame,
     RESUME_ONLINE_GAME_WINDOW = ResumeGame,
-    RULES_N_TUTORIALS_SCREEN,
     RulesScreen,
     Rules = RulesScreen,
     RULE_SCREEN = RulesScreen,
@@ -134,5 +131,9 @@ public enum EScreen
     WaitingScreen,
     Waiting = WaitingScreen,
     WhatsNewScreen,
-    YesButton
+    YesButton,
+    // Aliases that do not follow their screen stand last, so that the numbering of the others is not restarted.
+    CreateOfflineGameScreen = CreateLocalGame,
+    LocalMatchmaking = CreateLocalGame,
+    ModeChoiceScreen = MainMenu
 }

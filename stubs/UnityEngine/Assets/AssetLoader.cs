@@ -151,6 +151,15 @@ namespace UnityEngine.Internal
             }
         }
 
+        // A component made by AddComponent gets the engine's defaults in its serialized fields, as a loaded one does.
+        internal static void FillDefaults(object target)
+        {
+            foreach (FieldInfo f in Cloner.Fields(target.GetType()))
+            {
+                if (f.DeclaringType.Assembly != typeof(Object).Assembly && f.GetValue(target) == null) f.SetValue(target, Default(f.FieldType, 0));
+            }
+        }
+
         private static object Default(Type t, int depth)
         {
             if (t == typeof(string)) return "";
@@ -188,9 +197,19 @@ namespace UnityEngine.Internal
         }
 
         // {"ref": "Child/Path", "type": "Button"}: an object of the same prefab ("" is its root);
-        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"prefab": {"name", "components", "children"}}: a prefab
+        // {"asset": "Prefabs/Foo"}: another asset by its path under Root ("at": a field of it, see At); {"prefab": {"name", "components", "children"}}: a prefab
         // written in place (a GameObject tree as in a prefab file); {"type": "Sprite", ...}: an object of its own;
         // in a ScriptableObject's file, {"type": "NodeOutput", "fileID": "3", ...} is a sub-asset that {"fileID": "3"} refers to.
+        // {"asset": "TileMaps/base", "at": "_Tiles/3"}: an object that a field of another asset holds (a list's item by its index).
+        private static Object At(object o, string path)
+        {
+            foreach (string s in path.Split('/'))
+            {
+                o = int.TryParse(s, out int i) ? ((IList)o)[i] : Cloner.Fields(o.GetType()).First(f => f.Name == s).GetValue(o);
+            }
+            return (Object)o;
+        }
+
         private static Object Reference(JToken v, Type t, GameObject root)
         {
             JObject o = (JObject)v;
@@ -205,8 +224,9 @@ namespace UnityEngine.Internal
             }
             else if (o["asset"] != null)
             {
-                Object asset = Load((string)o["asset"], want);
+                Object asset = Load((string)o["asset"], o["at"] != null ? typeof(ScriptableObject) : want);
                 if (asset == null) throw new InvalidDataException("No asset " + o["asset"]);
+                if (o["at"] != null) asset = At(asset, (string)o["at"]);
                 go = asset as GameObject;
                 if (go == null) return asset;
             }
