@@ -27,6 +27,8 @@ namespace Tests
             m_Host.Start();
             m_Host.RunFor(3f);
             A.NetworkParameters.HostPort = s_Port;
+            MonoSingleton<ConnectionManager>.Instance.Ping(null);
+            Until(() => MonoSingleton<ConnectionManager>.Instance.Connected);
         }
 
         public void Dispose()
@@ -200,6 +202,23 @@ namespace Tests
             MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
             A.JoinLobby(details.game_id);
             Until(() => denied);
+        }
+
+        [Fact]
+        public void AFriendsInvitationIsAcceptedOrDeclinedInThePopup()
+        {
+            var bob = LogInB();
+            LogInA();
+            var config = Config(2);
+            config.data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData());
+            foreach (bool accept in new[] { false, true })
+            {
+                bob.Conn.CreateInvitationGame(config, new List<int> { A.Persistence.ConnectedPlayer.w_w_w_id });
+                Until(() => GameHost.Screens().Contains("InvitationPopup(Clone)/Ok"));
+                Assert.Equal("", m_Host.Command("click InvitationPopup(Clone)/" + (accept ? "Ok" : "Cancel")));
+                Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Count(a => a.accept == accept) == 1);
+                Until(() => !GameHost.Screens().Contains("InvitationPopup(Clone)"));
+            }
         }
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
         public static void LogError(object message, Object context) { Write(LogType.Error, Text(message), Trace()); }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), Trace()); }
         public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args), Trace()); }
-        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); if (exception.InnerException != null) LogException(exception.InnerException); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void LogAssertion(object message) { Write(LogType.Assert, Text(message), Trace()); }
 
