@@ -24,10 +24,11 @@ namespace Tests
         public OnlineTests()
         {
             m_Host = new GameHost(m_Data);
+            // The network parameters asset points at this test's server before the game reads it.
+            ((RentaBex.Common.Plugin.Domain.Data.NetworkParameters)UnityEngine.Internal.AssetLoader.Load("Configuration/NetworkParameters",
+                typeof(RentaBex.Common.Plugin.Domain.Data.NetworkParameters))).HostPort = s_Port;
             m_Host.Start();
             m_Host.RunFor(3f);
-            A.NetworkParameters.HostPort = s_Port;
-            MonoSingleton<ConnectionManager>.Instance.Ping(null);
             Until(() => MonoSingleton<ConnectionManager>.Instance.Connected);
         }
 
