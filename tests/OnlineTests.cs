@@ -34,7 +34,7 @@ namespace Tests
 
         public void Dispose()
         {
-            m_Peers.ForEach(p => p.Dispose());
+            m_Peers.ForEach(p => { p.Disconnect(); p.Dispose(); });
             m_Host.Shutdown();
             Directory.Delete(m_Data, true);
         }
@@ -49,7 +49,17 @@ namespace Tests
                 m_Host.RunFor(0.05f);
                 System.Threading.Thread.Sleep(10);
             }
-            Assert.True(condition());
+            Assert.True(condition(), GameHost.Screens());
+        }
+
+        private void Pump(float seconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds)
+            {
+                m_Host.RunFor(0.05f);
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         // Logs player A in the way NordadexManager does after the web login.
@@ -219,6 +229,7 @@ namespace Tests
                 Assert.Equal("", m_Host.Command("click InvitationPopup(Clone)/" + (accept ? "Ok" : "Cancel")));
                 Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Count(a => a.accept == accept) == 1);
                 Until(() => !GameHost.Screens().Contains("InvitationPopup(Clone)"));
+                Pump(1f); // the answer's echo reaches Alice too before the next invitation
             }
         }
     }

@@ -698,7 +698,10 @@ namespace RentaBex.WelviNor.Plugin.Network
                 var bytesRead = state.WorkStream.EndRead(ar);
                 if (bytesRead == 0)
                 {
-                    DisconnectedFromServer();
+                    if (ConnectionState == ConnectionState.Authenticated)
+                    {
+                        DisconnectedFromServer();
+                    }
                     return;
                 }
 
@@ -1834,6 +1837,7 @@ namespace RentaBex.WelviNor.Plugin.Network
 
             packetToSend.payload.async_disconnect_request = disconnect;
 
+            ConnectionState = ConnectionState.Connected;
             SendToServer(packetToSend, () =>
                 {
                     // ===> Call back

@@ -1,7 +1,7 @@
 /*
  * Queues actions raised on socket and web threads and runs them on the main thread. The first use
  * of Instance adds an EventManagerUpdater object, whose Update empties the queue once per frame,
- * in the order the actions were queued; when the application quits, the next use starts anew.
+ * in the order the actions were queued.
  */
 using System;
 using System.Collections.Generic;
@@ -28,20 +28,9 @@ namespace RentaBex.Common.Plugin.Manager.Event
                         GameObject updater = new GameObject("EventManagerUpdater");
                         updater.AddComponent<EventManagerUpdater>();
                         UnityEngine.Object.DontDestroyOnLoad(updater);
-                        Application.quitting += Quitting;
                     }
                     return _instance;
                 }
-            }
-        }
-
-        // The updater goes with the application: a new start makes a new queue and updater.
-        private static void Quitting()
-        {
-            lock (_lock)
-            {
-                Application.quitting -= Quitting;
-                _instance = null;
             }
         }
 
