@@ -119,6 +119,10 @@ namespace Tests
             LogInA();
             Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
             Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
+            // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
+            GameServer.Server.Accounts["alice" + m_Tag].Conn.Close();
+            Until(() => !A.IsLoggedIn);
+            Until(() => A.IsLoggedIn && A.IsInMainLobby);
         }
 
         [Fact]
