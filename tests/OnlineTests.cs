@@ -236,5 +236,20 @@ namespace Tests
                 Pump(1f); // the answer's echo reaches Alice too before the next invitation
             }
         }
+
+        [Fact]
+        public void QuickMatchJoinsAnOpenGameFromTheGameList()
+        {
+            var bob = LogInB();
+            var config = Config(3);
+            config.data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData());
+            bob.Conn.CreateOnlineGame(config, "");
+            LogInA();
+            Until(() => A.GameList != null && A.GameList.games.Count > 0);
+            MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
+            Until(() => GameHost.Screens().Contains("GameListGame(Clone)/Join") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
+            Assert.Equal("", m_Host.Command("click GameListScreen(Clone)/QuickMatch"));
+            Until(() => bob.Got.OfType<LobbyNewPlayerRequest>().Any(j => j.joining_player == A.Persistence.ConnectedPlayer.w_w_w_id));
+        }
     }
 }
