@@ -120,9 +120,10 @@ namespace Tests
             Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
             Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
             // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
+            bool dropped = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnDisconnectedFromServerEvent, () => dropped = true);
             GameServer.Server.Accounts["alice" + m_Tag].Conn.Close();
-            Until(() => !A.IsLoggedIn);
-            Until(() => A.IsLoggedIn && A.IsInMainLobby);
+            Until(() => dropped && A.IsLoggedIn && A.IsInMainLobby);
         }
 
         [Fact]
@@ -248,8 +249,13 @@ namespace Tests
             Until(() => A.GameList != null && A.GameList.games.Count > 0);
             MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
             Until(() => GameHost.Screens().Contains("GameListGame(Clone)/Join") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
+            // The code picks, among the games Alice may join, one with the fewest free seats.
+            var open = A.GameList.games.Where(g => A.CanJoin(g) == ECannotJoinReason.None).ToList();
+            int fewest = open.Min(g => A.GetGameAvailabeSlot(g));
             Assert.Equal("", m_Host.Command("click GameListScreen(Clone)/QuickMatch"));
-            Until(() => bob.Got.OfType<LobbyNewPlayerRequest>().Any(j => j.joining_player == A.Persistence.ConnectedPlayer.w_w_w_id));
+            Until(() => A.Persistence.CurrentGameDetails != null && A.Persistence.CurrentGameDetails.players.Any(p => p.w_w_w_id == A.Persistence.ConnectedPlayer.w_w_w_id));
+            long joined = A.Persistence.CurrentGameDetails.game_id;
+            Assert.Equal(fewest, A.GetGameAvailabeSlot(open.Single(g => g.game_id == joined)));
         }
     }
 }
