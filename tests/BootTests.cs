@@ -58,6 +58,10 @@ namespace Tests
             Do("key Escape");
             Assert.Contains("MainMenu(Clone)/Options", GameHost.Screens());
             Assert.DoesNotContain("Options(Clone)", GameHost.Screens());
+            Do("click MainMenu(Clone)/Profile");
+            Assert.Contains("No connection to the server.", GameHost.Screens());
+            Do("key Escape");
+            Assert.DoesNotContain("GenericPopup", GameHost.Screens());
         }
 
         [Fact]
@@ -78,7 +82,7 @@ namespace Tests
             GameHost.FindByPath("Settings(Clone)/Music").GetComponent<UnityEngine.UI.Slider>().value = 0.5f;
             m_Host.RunFor(1f);
             Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
-            Assert.Contains("QUALITY_LOW", GameHost.Screens());
+            Assert.Contains("\"Basse\"", GameHost.Screens());
             Do("click Settings(Clone)/Back");
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);
@@ -90,6 +94,7 @@ namespace Tests
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float kept);
             Assert.Equal(music, kept);
             Assert.Equal(1, IglooSaveGameManager.Instance.DataSettings.m_Language);
+            Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
             Assert.Equal(0, IglooSaveGameManager.Instance.DataSettings.m_Quality);
             Assert.Equal(0, UnityEngine.QualitySettings.GetQualityLevel());
         }

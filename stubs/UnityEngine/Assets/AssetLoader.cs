@@ -84,6 +84,7 @@ namespace UnityEngine.Internal
             if (parent != null) go.transform.SetParent(parent, false);
             if (json["tag"] != null) go.tag = (string)json["tag"];
             if (json["layer"] != null) go.layer = (int)json["layer"];
+            if (json["position"] is JArray p) go.transform.localPosition = new Vector3((float)p[0], (float)p[1], (float)p[2]);
             foreach (JObject child in (json["children"] as JArray ?? new JArray()).Cast<JObject>()) Tree(child, go.transform);
             if (json["active"] != null && !(bool)json["active"]) go.SetActive(false);
             return go;
@@ -180,7 +181,8 @@ namespace UnityEngine.Internal
         }
 
         // {"ref": "Child/Path", "type": "Button"}: an object of the same prefab ("" is its root);
-        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"type": "Sprite", ...}: an object of its own.
+        // {"asset": "Prefabs/Foo"}: another asset by its path under Root; {"prefab": {"name", "components", "children"}}: a prefab
+        // written in place (a GameObject tree as in a prefab file); {"type": "Sprite", ...}: an object of its own.
         private static Object Reference(JToken v, Type t, GameObject root)
         {
             JObject o = (JObject)v;
@@ -199,6 +201,12 @@ namespace UnityEngine.Internal
                 if (asset == null) throw new InvalidDataException("No asset " + o["asset"]);
                 go = asset as GameObject;
                 if (go == null) return asset;
+            }
+            else if (o["prefab"] != null)
+            {
+                JObject tree = (JObject)o["prefab"];
+                go = Tree(tree, null);
+                Components(go, tree, new List<(Component, JObject)>()).ForEach(c => Fill(c.Item1, c.Item2, go));
             }
             else
             {
