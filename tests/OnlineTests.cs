@@ -103,7 +103,8 @@ namespace Tests
 
         private static GameConfiguration Config(int players, int karma = 0, int rank = 0)
         {
-            return new GameConfiguration { name = "g", min_players = players, max_players = players, min_karma = karma, min_rankscore = rank, rated = rank > 0, timeout = 3600, game_mode = GameConfiguration.GameMode.Normal };
+            return new GameConfiguration { name = "g", min_players = players, max_players = players, min_karma = karma, min_rankscore = rank, rated = rank > 0, timeout = 3600,
+                game_mode = GameConfiguration.GameMode.Normal, data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData()) };
         }
 
         private static GameInfo Info { get { return MonoSingleton<NordadexManager>.Instance.GameInfo; } }
@@ -226,7 +227,8 @@ namespace Tests
             var bob = LogInB();
             LogInA();
             var config = Config(2);
-            config.data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData());
+            int echoes = 0;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<InvitationAnsweredRequest>(EGlobalEvent.OnDeclineInvite, a => echoes++);
             foreach (bool accept in new[] { false, true })
             {
                 bob.Conn.CreateInvitationGame(config, new List<int> { A.Persistence.ConnectedPlayer.w_w_w_id });
@@ -234,7 +236,7 @@ namespace Tests
                 Assert.Equal("", m_Host.Command("click InvitationPopup(Clone)/" + (accept ? "Ok" : "Cancel")));
                 Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Count(a => a.accept == accept) == 1);
                 Until(() => !GameHost.Screens().Contains("InvitationPopup(Clone)"));
-                Pump(1f); // the answer's echo reaches Alice too before the next invitation
+                Until(() => accept || echoes == 1); // the decline's echo reaches Alice too before the next invitation
             }
         }
 
@@ -243,7 +245,6 @@ namespace Tests
         {
             var bob = LogInB();
             var config = Config(3);
-            config.data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData());
             bob.Conn.CreateOnlineGame(config, "");
             LogInA();
             Until(() => A.GameList != null && A.GameList.games.Count > 0);
