@@ -258,5 +258,28 @@ namespace Tests
             long joined = A.Persistence.CurrentGameDetails.game_id;
             Assert.Equal(fewest, A.GetGameAvailabeSlot(open.Single(g => g.game_id == joined)));
         }
+
+        [Fact]
+        public void TheResumeListShowsOnlineGamesAndRejoinsOne()
+        {
+            var bob = LogInB();
+            LogInA();
+            A.CreateGame(2, GameConfiguration.GameMode.Normal, 0, 0, 3600);
+            Until(() => A.Persistence.CurrentGameDetails != null);
+            long game = A.Persistence.CurrentGameDetails.game_id;
+            bob.Conn.LobbyJoinGameRequest(game);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
+            // Bob commits the game's first state: both players have picked their colours.
+            var state = new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
+                { new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1) } };
+            bob.Conn.CommitAction(game, 2, new List<int> { 1 }, state);
+            Until(() => GameServer.Server.Games[game].State != null);
+            MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
+            Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game));
+            // Alice's turn is waiting: the main menu opens the resume list by itself.
+            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
+            Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
+            Until(() => GameServer.Server.Accounts["alice" + m_Tag].Conn.CurrentGame == game);
+        }
     }
 }
