@@ -96,6 +96,9 @@ namespace Tests
             c.LobbyPlayerLeftGameEvent += peer.Got.Add;
             c.GameCreatedEvent += peer.Got.Add;
             c.InvitationAnsweredEvent += peer.Got.Add;
+            c.GameForfeitedEvent += peer.Got.Add;
+            c.LobbyGameCreatedEvent += peer.Got.Add;
+            c.GameOutcomeEvent += peer.Got.Add;
             c.Connect();
             Until(() => peer.Me != null);
             return peer;
@@ -280,6 +283,38 @@ namespace Tests
             Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameServer.Server.Accounts["alice" + m_Tag].Conn.CurrentGame == game);
+        }
+
+        // The game's online side without the board: Bob's committed turn reaches Alice, her clock runs, she forfeits,
+        // Bob ends the game and the outcome updates both players' ranks.
+        [Fact]
+        public void AnOnlineGameTurnsClocksForfeitAndOutcome()
+        {
+            var bob = LogInB();
+            var config = Config(2);
+            config.rated = true;
+            bob.Conn.CreateOnlineGame(config, "");
+            Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
+            long game = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
+            GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 100;
+            LogInA();
+            bool myTurn = false, clocks = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<bool>(EGlobalEvent.OnPlayerTurn, b => myTurn = true);
+            MonoSingleton<GenericEventManager>.Instance.AddListener<ClocksStatusRequest>(EGlobalEvent.OnClocksStatus, c => clocks = c.clock.Single(k => k.player_id == 2).clock.armed);
+            A.JoinLobby(game);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game) && A.Persistence.CurrentGameDetails?.game_id == game);
+            bob.Conn.CommitAction(game, 1, new List<int> { 2 }, new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase());
+            Until(() => myTurn);
+            A.UpdatePlayerClock(game);
+            Until(() => clocks);
+            A.Forfeit(game);
+            Until(() => bob.Got.OfType<GameForfeitedRequest>().Any(f => f.game_id == game && f.player_id == 2));
+            bob.Conn.GameOverRequest(game, new List<RentaBex.Common.Plugin.Utils.Tuple<int, int>> { new RentaBex.Common.Plugin.Utils.Tuple<int, int>(1, 30), new RentaBex.Common.Plugin.Utils.Tuple<int, int>(2, 10) },
+                new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase(), true);
+            Until(() => bob.Got.OfType<GameOutcomeRequest>().Any(o => o.game_id == game));
+            var ranks = bob.Got.OfType<GameOutcomeRequest>().Single(o => o.game_id == game).ranking_update;
+            Assert.True(ranks.Single(r => r.player_id == 1).new_rank_score > ranks.Single(r => r.player_id == 1).old_rank_score);
+            Assert.True(ranks.Single(r => r.player_id == 2).new_rank_score < ranks.Single(r => r.player_id == 2).old_rank_score);
         }
     }
 }
