@@ -252,7 +252,7 @@ namespace Tests
             LogInA();
             Until(() => A.GameList != null && A.GameList.games.Count > 0);
             MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
-            Until(() => GameHost.Screens().Contains("GameListGame(Clone)/Join") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
+            Until(() => GameHost.Screens().Contains("GameListScreen(Clone)/Games/GameListGame(Clone)") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
             // The code picks, among the games Alice may join, one with the fewest free seats.
             var open = A.GameList.games.Where(g => A.CanJoin(g) == ECannotJoinReason.None).ToList();
             int fewest = open.Min(g => A.GetGameAvailabeSlot(g));
