@@ -24,14 +24,17 @@ namespace Tests
         public OnlineTests()
         {
             m_Host = new GameHost(m_Data);
+            // The network parameters asset points at this test's server before the game reads it.
+            ((RentaBex.Common.Plugin.Domain.Data.NetworkParameters)UnityEngine.Internal.AssetLoader.Load("Configuration/NetworkParameters",
+                typeof(RentaBex.Common.Plugin.Domain.Data.NetworkParameters))).HostPort = s_Port;
             m_Host.Start();
             m_Host.RunFor(3f);
-            A.NetworkParameters.HostPort = s_Port;
+            Until(() => MonoSingleton<ConnectionManager>.Instance.Connected);
         }
 
         public void Dispose()
         {
-            m_Peers.ForEach(p => p.Dispose());
+            m_Peers.ForEach(p => { p.Disconnect(); p.Dispose(); });
             m_Host.Shutdown();
             Directory.Delete(m_Data, true);
         }
@@ -46,7 +49,17 @@ namespace Tests
                 m_Host.RunFor(0.05f);
                 System.Threading.Thread.Sleep(10);
             }
-            Assert.True(condition());
+            Assert.True(condition(), GameHost.Screens());
+        }
+
+        private void Pump(float seconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds)
+            {
+                m_Host.RunFor(0.05f);
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         // Logs player A in the way NordadexManager does after the web login.
@@ -83,6 +96,9 @@ namespace Tests
             c.LobbyPlayerLeftGameEvent += peer.Got.Add;
             c.GameCreatedEvent += peer.Got.Add;
             c.InvitationAnsweredEvent += peer.Got.Add;
+            c.GameForfeitedEvent += peer.Got.Add;
+            c.LobbyGameCreatedEvent += peer.Got.Add;
+            c.GameOutcomeEvent += peer.Got.Add;
             c.Connect();
             Until(() => peer.Me != null);
             return peer;
@@ -90,7 +106,8 @@ namespace Tests
 
         private static GameConfiguration Config(int players, int karma = 0, int rank = 0)
         {
-            return new GameConfiguration { name = "g", min_players = players, max_players = players, min_karma = karma, min_rankscore = rank, rated = rank > 0, timeout = 3600, game_mode = GameConfiguration.GameMode.Normal };
+            return new GameConfiguration { name = "g", min_players = players, max_players = players, min_karma = karma, min_rankscore = rank, rated = rank > 0, timeout = 3600,
+                game_mode = GameConfiguration.GameMode.Normal, data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData()) };
         }
 
         private static GameInfo Info { get { return MonoSingleton<NordadexManager>.Instance.GameInfo; } }
@@ -106,6 +123,11 @@ namespace Tests
             LogInA();
             Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
             Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
+            // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
+            bool dropped = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnDisconnectedFromServerEvent, () => dropped = true);
+            GameServer.Server.Accounts["alice" + m_Tag].Conn.Close();
+            Until(() => dropped && A.IsLoggedIn && A.IsInMainLobby);
         }
 
         [Fact]
@@ -200,6 +222,99 @@ namespace Tests
             MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
             A.JoinLobby(details.game_id);
             Until(() => denied);
+        }
+
+        [Fact]
+        public void AFriendsInvitationIsAcceptedOrDeclinedInThePopup()
+        {
+            var bob = LogInB();
+            LogInA();
+            var config = Config(2);
+            int echoes = 0;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<InvitationAnsweredRequest>(EGlobalEvent.OnDeclineInvite, a => echoes++);
+            foreach (bool accept in new[] { false, true })
+            {
+                bob.Conn.CreateInvitationGame(config, new List<int> { A.Persistence.ConnectedPlayer.w_w_w_id });
+                Until(() => GameHost.Screens().Contains("InvitationPopup(Clone)/Ok"));
+                Assert.Equal("", m_Host.Command("click InvitationPopup(Clone)/" + (accept ? "Ok" : "Cancel")));
+                Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Count(a => a.accept == accept) == 1);
+                Until(() => !GameHost.Screens().Contains("InvitationPopup(Clone)"));
+                Until(() => accept || echoes == 1); // the decline's echo reaches Alice too before the next invitation
+            }
+        }
+
+        [Fact]
+        public void QuickMatchJoinsAnOpenGameFromTheGameList()
+        {
+            var bob = LogInB();
+            var config = Config(3);
+            bob.Conn.CreateOnlineGame(config, "");
+            LogInA();
+            Until(() => A.GameList != null && A.GameList.games.Count > 0);
+            MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
+            Until(() => GameHost.Screens().Contains("GameListScreen(Clone)/Games/GameListGame(Clone)") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
+            // The code picks, among the games Alice may join, one with the fewest free seats.
+            var open = A.GameList.games.Where(g => A.CanJoin(g) == ECannotJoinReason.None).ToList();
+            int fewest = open.Min(g => A.GetGameAvailabeSlot(g));
+            Assert.Equal("", m_Host.Command("click GameListScreen(Clone)/QuickMatch"));
+            Until(() => A.Persistence.CurrentGameDetails != null && A.Persistence.CurrentGameDetails.players.Any(p => p.w_w_w_id == A.Persistence.ConnectedPlayer.w_w_w_id));
+            long joined = A.Persistence.CurrentGameDetails.game_id;
+            Assert.Equal(fewest, A.GetGameAvailabeSlot(open.Single(g => g.game_id == joined)));
+        }
+
+        [Fact]
+        public void TheResumeListShowsOnlineGamesAndRejoinsOne()
+        {
+            var bob = LogInB();
+            LogInA();
+            A.CreateGame(2, GameConfiguration.GameMode.Normal, 0, 0, 3600);
+            Until(() => A.Persistence.CurrentGameDetails != null);
+            long game = A.Persistence.CurrentGameDetails.game_id;
+            bob.Conn.LobbyJoinGameRequest(game);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
+            // Bob commits the game's first state: both players have picked their colours.
+            var state = new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
+                { new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1) } };
+            bob.Conn.CommitAction(game, 2, new List<int> { 1 }, state);
+            Until(() => GameServer.Server.Games[game].State != null);
+            MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
+            Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game));
+            // Alice's turn is waiting: the main menu opens the resume list by itself.
+            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
+            Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
+            Until(() => GameServer.Server.Accounts["alice" + m_Tag].Conn.CurrentGame == game);
+        }
+
+        // The game's online side without the board: Bob's committed turn reaches Alice, her clock runs, she forfeits,
+        // Bob ends the game and the outcome updates both players' ranks.
+        [Fact]
+        public void AnOnlineGameTurnsClocksForfeitAndOutcome()
+        {
+            var bob = LogInB();
+            var config = Config(2);
+            config.rated = true;
+            bob.Conn.CreateOnlineGame(config, "");
+            Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
+            long game = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
+            GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 100;
+            LogInA();
+            bool myTurn = false, clocks = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<bool>(EGlobalEvent.OnPlayerTurn, b => myTurn = true);
+            MonoSingleton<GenericEventManager>.Instance.AddListener<ClocksStatusRequest>(EGlobalEvent.OnClocksStatus, c => clocks = c.clock.Single(k => k.player_id == 2).clock.armed);
+            A.JoinLobby(game);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game) && A.Persistence.CurrentGameDetails?.game_id == game);
+            bob.Conn.CommitAction(game, 1, new List<int> { 2 }, new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase());
+            Until(() => myTurn);
+            A.UpdatePlayerClock(game);
+            Until(() => clocks);
+            A.Forfeit(game);
+            Until(() => bob.Got.OfType<GameForfeitedRequest>().Any(f => f.game_id == game && f.player_id == 2));
+            bob.Conn.GameOverRequest(game, new List<RentaBex.Common.Plugin.Utils.Tuple<int, int>> { new RentaBex.Common.Plugin.Utils.Tuple<int, int>(1, 30), new RentaBex.Common.Plugin.Utils.Tuple<int, int>(2, 10) },
+                new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase(), true);
+            Until(() => bob.Got.OfType<GameOutcomeRequest>().Any(o => o.game_id == game));
+            var ranks = bob.Got.OfType<GameOutcomeRequest>().Single(o => o.game_id == game).ranking_update;
+            Assert.True(ranks.Single(r => r.player_id == 1).new_rank_score > ranks.Single(r => r.player_id == 1).old_rank_score);
+            Assert.True(ranks.Single(r => r.player_id == 2).new_rank_score < ranks.Single(r => r.player_id == 2).old_rank_score);
         }
     }
 }
