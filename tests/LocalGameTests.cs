@@ -200,6 +200,8 @@ namespace Tests
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
             Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
             Assert.True(returned);
+            ProfileData profile = IglooSaveGameManager.Instance.DataProfile;
+            Assert.True(profile.m_TotalRoads + profile.m_TotalCastles + profile.m_TotalAbbeys > 0);
             Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
             var winners = Game.ScoreSystem.GetWinners();
             if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
