@@ -256,5 +256,25 @@ namespace Tests
             Assert.Equal(72, Game.Board.TileGrid.Count);
             Assert.True(GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().All(p => Game.ScoreSystem.GetPlayerTotalScore(p) > 0));
         }
+
+        [Fact]
+        public void CameraPansZoomsAndTurnsToBirdView()
+        {
+            NewGameOfTwoHumans();
+            Assert.True(WaitForTileTurn(30f));
+            CameraTarget cam = GameManager.Instance.CamTarget;
+            Func<float> distance = () => Vector3.Distance(cam.CameraGamePlay.transform.position, cam.transform.position);
+            Vector3 at = cam.transform.position;
+            Do("drag 960 540 1300 700");
+            Assert.True(Vector3.Distance(at, cam.transform.position) > 0.5f);
+            float far = distance();
+            Do("pinch 960 540 200 800");
+            Assert.True(distance() < far - 0.1f);
+            float near = distance();
+            Do("key Minus");
+            Assert.True(distance() > near);
+            Do("click HUD(Clone)/BirdView");
+            Assert.True(cam.IsBirdView && cam.CameraGamePlay.orthographic);
+        }
     }
 }
