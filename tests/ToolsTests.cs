@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Allalor.Igloo.CheatManager;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Application")]
+    public class ToolsTests : IDisposable
+    {
+        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "tools-" + Guid.NewGuid().ToString("N"));
+        private readonly GameHost m_Host;
+
+        public ToolsTests()
+        {
+            m_Host = new GameHost(m_Data);
+            m_Host.Start();
+            m_Host.RunFor(5f);
+        }
+
+        public void Dispose()
+        {
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+        }
+
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(0.5f);
+            return r;
+        }
+
+        // Runs frames until the condition holds (game time; the game spreads some work over frames by real time).
+        private bool RunUntil(Func<bool> condition, float seconds = 120f)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += 0.25f) m_Host.RunFor(0.25f);
+            return condition();
+        }
+
+        private static string Section()
+        {
+            return Regex.Match(GameHost.Screens(), "\"([^\"]*)\"  \\(SectionBg/SectionNameLabel\\)").Groups[1].Value;
+        }
+
+        // The cheat console's line that shows a title (or an argument's name).
+        private static string Line(string title)
+        {
+            Match m = Regex.Match(GameHost.Screens(), "\"" + Regex.Escape(title) + "\"  \\((?:([^/)]*)/)?Title\\)");
+            return m.Groups[1].Success ? m.Groups[1].Value + "/" : "";
+        }
+
+        [Fact]
+        public void CheatConsoleRunsACheatWithItsArguments()
+        {
+            Do("key F12");
+            List<string> sections = new List<string> { Section() };
+            for (Do("click NextSectionButton"); Section() != sections[0]; Do("click NextSectionButton")) sections.Add(Section());
+            Assert.Equal(new[] { "Achievements", "AI", "Benchmark", "InApp Purchase", "Meeple Viewer", "Nordadex Manager", "Profil", "QA", "Region", "SaveGame", "Unit Test" }, sections);
+            while (Section() != "QA") Do("click PreviousSectionButton");
+            string qa = GameHost.Screens();
+            string[] order = { "\"Display FTUE Popup", "\"Display Tile Selector", "\"Max Tile", "\"    aMaxTile", "\"Play A Short Game", "\"Reset Cloud Data", "\"Win online game" };
+            for (int i = 1; i < order.Length; i++) Assert.True(qa.IndexOf(order[i - 1]) < qa.IndexOf(order[i]), order[i]);
+            Assert.Contains("[toggle] " + Line("    aIsShortGame") + "Value off", qa);
+            Assert.Contains("[field] " + Line("    aShortGame") + "Value = \"20\"", qa);
+            Do("click " + Line("    aIsShortGame") + "Value");
+            Do("type " + Line("    aShortGame") + "Value 12");
+            Assert.Equal("", Do("click " + Line("Play A Short Game") + "OkButton"));
+            CarcCheatManager cheats = (CarcCheatManager)CheatManager.Instance;
+            Assert.True(cheats.IsShortGame);
+            Assert.Equal(12, cheats.ShortGame);
+            Do("type " + Line("    aMaxTile") + "Value 30");
+            Do("click " + Line("Max Tile (0 default)") + "OkButton");
+            Assert.Equal(30, GameManager.Instance.Cheat_NbMaxTileInGame);
+            Do("key F12");
+            Assert.DoesNotContain("CheatConsole", GameHost.Screens());
+        }
+
+        [Fact]
+        public void ConsolePanelCallsAMethodOfASceneObject()
+        {
+            Do("scene ConsoleScene");
+            Assert.Contains("Suggestion(Clone)", GameHost.Screens());
+            Do("type Input IglooSaveGameManager.SaveOfflinePlayerName(Tester)");
+            Do("click Execute");
+            Assert.Contains("\"Call succeeded with no return value\"  (Output)", GameHost.Screens());
+            Assert.Equal("Tester", IglooSaveGameManager.Instance.DataProfile.m_OfflinePlayerName);
+            Do("type Input ApplicationManager.get_IsReady");
+            Do("click Execute");
+            Assert.Contains("\"True\"  (Output)", GameHost.Screens());
+        }
+
+        [Fact]
+        public void DebugConsoleKeepsTheLog()
+        {
+            DebugConsole console = UnityEngine.Object.FindObjectOfType<DebugConsole>();
+            UnityEngine.Debug.LogWarning("tools check");
+            List<string> log = (List<string>)typeof(DebugConsole).GetField("mLogEntries", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(console);
+            Assert.Contains(log, e => e.StartsWith("<color=yellow><b>[?]</b></color> tools check\n"));
+        }
+
+        // Opens the cheat console on a category and runs the cheat with that title.
+        private void RunCheat(string category, string title)
+        {
+            Do("key F12");
+            while (Section() != category) Do("click NextSectionButton");
+            Do("click " + Line(title) + "OkButton");
+        }
+
+        [Fact]
+        public void MeepleSlotViewerShowsATilesSlots()
+        {
+            RunCheat("Meeple Viewer", "Load Scene");
+            Do("key F12");
+            Assert.Contains("p_tile_base_00(Clone)/Slot2_Road/MeepleSlot(Clone)", m_Host.Command("targets"));
+            Do("key Keypad6");
+            ETileEdge before = MeepleSlotViewer.Instance.m_TileContainer[1].m_TileData.Rotation;
+            Do("key R");
+            string slots = m_Host.Command("targets");
+            Assert.DoesNotContain("p_tile_base_00", slots);
+            Assert.Contains("p_tile_base_01(Clone)/Slot0_Field/MeepleSlot(Clone)", slots);
+            Assert.NotEqual(before, MeepleSlotViewer.Instance.m_TileContainer[1].m_TileData.Rotation);
+        }
+
+        // An AI-against-AI game started from the AI cheat, with the given levels of its first players.
+        private void StartAIGame(params string[] levels)
+        {
+            Do("key F12");
+            while (Section() != "AI") Do("click NextSectionButton");
+            for (int i = 0; i < levels.Length; i++) Do("type " + Line("    AI" + (i + 1) + "Level") + "Value " + levels[i]);
+            Do("click OkButton");
+        }
+
+        [Fact]
+        public void DebugRegionManagerShowsTheRegions()
+        {
+            StartAIGame("E", "E");
+            Assert.True(RunUntil(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted));
+            RunCheat("Region", "Castle to field");
+            Do("click " + Line("Field to parent field") + "OkButton");
+            Do("click " + Line("Display Castle GUID") + "OkButton");
+            Do("key F12");
+            Assert.True(RunUntil(() => GameHost.FindByPath("DebugRegionManager/CastleGuids").transform.childCount > 0));
+            m_Host.RunFor(1f);
+            UnityEngine.LineRenderer[] lines = GameHost.FindByPath("DebugRegionManager/Lines").GetComponentsInChildren<UnityEngine.LineRenderer>();
+            Assert.Contains(lines, l => l.GetPosition(0) != l.GetPosition(1));
+            TMPro.TextMeshPro[] ids = GameHost.FindByPath("DebugRegionManager/CastleGuids").GetComponentsInChildren<TMPro.TextMeshPro>();
+            Assert.NotEmpty(ids);
+            Assert.All(ids, t => Assert.True(int.Parse(t.text) >= 0));
+        }
+
+        [Fact]
+        public void UnitTestScreenStartsAnAIGameLoop()
+        {
+            RunCheat("Unit Test", "Display Unit Test Window");
+            Do("click UnitTest(Clone)/GameOptions/Player_01");
+            for (int i = 0; i < 3; i++) Do("click UnitTest(Clone)/GameOptions/Player_02");
+            Do("click UnitTest(Clone)/GameOptions/RandomAI");
+            Do("click UnitTest(Clone)/GameOptions/RandomNbPlayer");
+            Do("click UnitTest(Clone)/GameOptions/RandomExpansion");
+            Assert.Contains("[toggle] UnitTest(Clone)/GameOptions/LoopGame on", GameHost.Screens());
+            Do("click UnitTest(Clone)/Valide");
+            Assert.True(RunUntil(() => GameManager.Instance.Game != null && GameManager.Instance.Game.Board.TileLeftCount < GameManager.Instance.Game.Board.TotalGameTiles - 1));
+            Assert.True(UnitTestManager.Instance.UnitTestStarted);
+            Assert.Equal("GameScene", GameSceneManager.Instance.CurrentScene);
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Hard }, GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel));
+            RunCheat("Unit Test", "Stop Unit Test");
+            Assert.False(UnitTestManager.Instance.UnitTestStarted);
+        }
+
+        // The board's first target of a kind, as "x y" for a tap.
+        private string Target(string kind)
+        {
+            Match m = Regex.Match(m_Host.Command("targets"), "^" + kind + " .* at (\\d+) (\\d+)$", RegexOptions.Multiline);
+            return m.Groups[1].Value + " " + m.Groups[2].Value;
+        }
+
+        [Fact]
+        public void FirstRunPopupLeadsToTheTutorial()
+        {
+            // The first-run popup as the configuration can turn it on (off in the shipped asset, so boots land on the menu):
+            // the next showing of the menu on a first run asks.
+            ApplicationManager.Instance.Configuration.UseFTUEPopup = true;
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/Back");
+            ApplicationManager.Instance.Configuration.UseFTUEPopup = false;
+            Assert.Contains("\"CARC_UI_FTUE_POPUP_MESSAGE\"", GameHost.Screens());
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
+            Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
+            Assert.Equal(TutorialManager.ETutorialStep.STEP_INTRO, TutorialManager.Instance.TutorialStep);
+            Do("click ToolTip/Next");
+            Assert.Equal(TutorialManager.ETutorialStep.STEP_PLACE_FIRST_TILE, TutorialManager.Instance.TutorialStep);
+            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_2A\"", GameHost.Screens());
+            Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
+            Do("tap " + Target("TilePlacement"));
+            Assert.True(RunUntil(() => TutorialManager.Instance.TutorialStep == TutorialManager.ETutorialStep.STEP_TILEPLACEMENT));
+            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_3A\"", GameHost.Screens());
+            Assert.Contains("HUD(Clone)/Confirm", GameHost.Screens());
+        }
+
+        [Fact]
+        public void RulesAndTutorialsListsThemAndStartsTheTutorial()
+        {
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/RulesNTutorials");
+            string list = GameHost.Screens();
+            string[] names = { "BASE_GAME", "ABBOT", "RIVER", "INNS_CATHEDRALS" };
+            for (int i = 0; i < names.Length; i++) Assert.Contains("_" + names[i] + "_NAME\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
+            Assert.Equal(2, Regex.Matches(list, "/Tutorial\r?$", RegexOptions.Multiline).Count);
+            Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
+            Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
+        }
+
+        [Fact]
+        public void CheatTileSelectorListsTheTiles()
+        {
+            RunCheat("QA", "Display Tile Selector");
+            Assert.DoesNotContain("CheatConsole", GameHost.Screens());
+            Assert.Contains("CheatTileSelector(Clone)/Done", GameHost.Screens());
+            UnityEngine.Transform tiles = GameHost.FindByPath("CheatTileSelector(Clone)/TileSelector/Content").transform;
+            Assert.Equal(72, tiles.childCount);
+            Assert.NotNull(tiles.GetChild(5).GetComponentInChildren<Tile>());
+            Do("click CheatTileSelector(Clone)/Done");
+            Assert.DoesNotContain("CheatTileSelector", GameHost.Screens());
+        }
+    }
+}
