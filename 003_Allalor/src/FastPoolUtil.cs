@@ -100,8 +100,8 @@ public static class FastPoolUtil
     }
 
     /// <summary>
-    /// Takes back every tile data copy still handed out that no board copy holds (a board copy counts its
-    /// copies in m_RefCount and gives them back itself when it is reset).
+    /// Takes back every tile data copy still handed out that no board copy holds (a board copy gives
+    /// its copies back when it is cleaned, by their reference counts).
     /// </summary>
     public static void RecoverAllUsedTileData()
     {
