@@ -200,6 +200,8 @@ namespace Tests
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
             Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
             Assert.True(returned);
+            ProfileData profile = IglooSaveGameManager.Instance.DataProfile;
+            Assert.True(profile.m_TotalRoads + profile.m_TotalCastles + profile.m_TotalAbbeys > 0);
             Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
             var winners = Game.ScoreSystem.GetWinners();
             if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
@@ -253,6 +255,26 @@ namespace Tests
             Assert.Equal(0, Game.Board.TileLeftCount);
             Assert.Equal(72, Game.Board.TileGrid.Count);
             Assert.True(GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().All(p => Game.ScoreSystem.GetPlayerTotalScore(p) > 0));
+        }
+
+        [Fact]
+        public void CameraPansZoomsAndTurnsToBirdView()
+        {
+            NewGameOfTwoHumans();
+            Assert.True(WaitForTileTurn(30f));
+            CameraTarget cam = GameManager.Instance.CamTarget;
+            Func<float> distance = () => Vector3.Distance(cam.CameraGamePlay.transform.position, cam.transform.position);
+            Vector3 at = cam.transform.position;
+            Do("drag 960 540 1300 700");
+            Assert.True(Vector3.Distance(at, cam.transform.position) > 0.5f);
+            float far = distance();
+            Do("pinch 960 540 200 800");
+            Assert.True(distance() < far - 0.1f);
+            float near = distance();
+            Do("key Minus");
+            Assert.True(distance() > near);
+            Do("click HUD(Clone)/BirdView");
+            Assert.True(cam.IsBirdView && cam.CameraGamePlay.orthographic);
         }
     }
 }
