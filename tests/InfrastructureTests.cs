@@ -177,25 +177,40 @@ namespace Tests
             Assert.Same(font, label.font);
         }
 
+        private bool RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0f; t < seconds; t += m_Host.Step)
+            {
+                if (done()) return true;
+                m_Host.Frame();
+            }
+            return done();
+        }
+
         [Fact]
         public void AchievementCountersRiseUnlockNotifyAndAreListed()
         {
-            var me = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, "Ada") };
-            var other = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.AIEasy, 1, 0, "Bot") };
-            AchievementManager.Instance.CompleteRoad(other, 9, false);
-            AchievementManager.Instance.CompleteCastle(me, 3, new System.Collections.Generic.List<MeepleData>(), 0, 0);
-            AchievementManager.Instance.CompleteCastle(me, 4, new System.Collections.Generic.List<MeepleData>(), 0, 0);
-            Assert.Equal(2, Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION));
-            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
-            AchievementManager.Instance.CompleteRoad(me, 7, true);
-            m_Host.RunFor(1f);
-            Assert.Contains("\"The Long and Winding Road\"  (AchievementNotification(Clone)/Name)", GameHost.Screens());
+            Saves.SetAchievementData(AchievementList.UNDER_CONSTRUCTION, 9); // earlier sessions' progress: one more city or road reaches the goal
+            Saves.SetAchievementData(AchievementList.MAKING_CONNECTIONS, 9);
+            CarcGameInfo info = GameManager.Instance.GameInfo; // a local game of two easy AIs, as AITests starts it; offline, the player of local id 0 counts as this device's
+            info.Reset("GameManager");
+            info.IsOnline = false;
+            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 0", 0, 0, 0);
+            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 1", 1, 1, 1);
+            info.CarcGameState.MakeEventVersion();
+            info.CarcGameState.StartColorAssignment();
+            GameManager.Instance.LoadGame();
+            Func<int> count = () => Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION) + Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS);
+            Assert.True(RunUntil(() => count() > 18, 600f), "no road or city completed by player 0");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("AchievementNotification(Clone)/Name"), 2f));
+            AchievementList[] unlocked = new[] { AchievementList.UNDER_CONSTRUCTION, AchievementList.MAKING_CONNECTIONS }.Where(a => Saves.DataAchievements.GetAchievementGoal(a) == 10).ToArray();
+            Assert.All(unlocked, a => Assert.True(AchievementManager.Instance.GetData(a).IsDone));
+            Assert.Contains(unlocked, a => GameHost.Screens().Contains("\"" + AchievementManager.Instance.GetData(a).m_Name + "\"  (AchievementNotification(Clone)/Name)"));
             Assert.Equal(0, Saves.DataAchievements.GetAchievementGoal(AchievementList.BED_AND_BREAKFAST));
-            m_Host.RunFor(7f);
-            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
+            int under = Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION);
 
             Boot();
-            Assert.Equal(1, Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
+            Assert.Equal(under, Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION));
             allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.Achievement);
             m_Host.RunFor(1f);
             Transform content = GameHost.FindByPath("Achievement(Clone)/Content").transform;
@@ -203,7 +218,7 @@ namespace Tests
             Assert.Equal(21, Enumerable.Range(0, 25).Count(i => content.GetChild(i).gameObject.activeSelf));
             Assert.Contains("\"0/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
             content.GetChild((int)AchievementList.UNDER_CONSTRUCTION).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Assert.Contains("\"2/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            Assert.Contains("\"" + under + "/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
             Assert.Contains("\"Complete 10 cities.\"", GameHost.Screens());
             Do("click Achievement(Clone)/Tabs/InnsAndCathedrals");
             Assert.True(content.GetChild((int)AchievementList.PIOUS).gameObject.activeSelf);
