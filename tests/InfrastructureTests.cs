@@ -225,23 +225,36 @@ namespace Tests
             Assert.False(content.GetChild((int)AchievementList.METROPOLIS).gameObject.activeSelf);
         }
 
+        // The game server's port: the connection check and the shop's ping only connect.
+        private System.Net.Sockets.TcpListener OpenShop()
+        {
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            server.Start();
+            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
+            m_Host.RunFor(11f);
+            for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
+            Do("click MainMenu(Clone)/Shop");
+            return server;
+        }
+
+        private void BuyAndWaitForThePopup()
+        {
+            Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
+            for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+        }
+
         [Fact]
         public void ShopListsItemsAndAnUnpaidPurchaseLeavesTheItemLocked()
         {
-            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0); // the game server's port: the connection check only connects
-            server.Start();
-            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
+            var server = OpenShop();
             try
             {
-                m_Host.RunFor(11f);
-                for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
-                Do("click MainMenu(Clone)/Shop");
                 string shop = GameHost.Screens();
-                foreach (string name in new[] { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" })
-                    Assert.Contains("\"" + name + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)/Title)", shop);
+                string[] names = { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" };
+                for (int i = 0; i < names.Length; i++)
+                    Assert.Contains("\"" + names[i] + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)#" + i + "/Title)", shop);
                 Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", shop);
-                Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
-                for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+                BuyAndWaitForThePopup();
                 Assert.Contains("\"Abbot: the purchase did not go through.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
                 Do("click GenericPopup(Clone)/Button1");
                 Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
@@ -253,6 +266,50 @@ namespace Tests
             {
                 server.Stop();
             }
+        }
+    
+
+        // A store that takes the payment: on a purchase it answers the store manager's success callback, as the billing service does for a
+        // paid product (the billing stand-in's own products never carry a receipt, so its ProcessPurchase answer would be refused).
+        private sealed class PayingStore : UnityEngine.Purchasing.IStoreController
+        {
+            private readonly UnityEngine.Purchasing.IStoreController m_Store;
+            public PayingStore(UnityEngine.Purchasing.IStoreController store) { m_Store = store; }
+            public UnityEngine.Purchasing.ProductCollection products { get { return m_Store.products; } }
+            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
+            public void ConfirmPendingPurchase(UnityEngine.Purchasing.Product product) { }
+            public void InitiatePurchase(UnityEngine.Purchasing.Product product)
+            {
+                UnityEngine.Internal.PlayerLoop.AfterFrame(() =>
+                {
+                    typeof(CarcaStore_MobileManager).GetMethod("UnlockContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InAppPurchase.InAppStore.Instance, new object[] { product });
+                    return true;
+                });
+            }
+        }
+
+        [Fact]
+        public void APaidPurchaseUnlocksTheItemAndIsSaved()
+        {
+            var server = OpenShop();
+            try
+            {
+                var store = (UnityEngine.Purchasing.IStoreController)typeof(InAppPurchase.InAppStore).GetField("m_Controller", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(InAppPurchase.InAppStore.Instance);
+                InAppPurchase.InAppStore.Instance.OnInitialized(new PayingStore(store), null);
+                Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                BuyAndWaitForThePopup();
+                Assert.Contains("\"Abbot is now yours.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
+                Do("click GenericPopup(Clone)/Button1");
+                Assert.True(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                Assert.Contains("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
+            }
+            finally
+            {
+                server.Stop();
+            }
+            Boot();
+            Assert.True(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+            Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.River));
         }
     }
 }
