@@ -93,9 +93,9 @@ namespace Tests
             Do("click MainMenu(Clone)/Resume");
             string screens = GameHost.Screens();
 
-            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
-            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
-            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Delete");
+            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Name)", screens);
+            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#1/Name)", screens);
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Delete");
             Assert.Contains("\"Delete this saved game?\"", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             Assert.DoesNotContain("\"first\"", GameHost.Screens());
