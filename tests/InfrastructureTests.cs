@@ -206,6 +206,9 @@ namespace Tests
             AchievementList[] unlocked = new[] { AchievementList.UNDER_CONSTRUCTION, AchievementList.MAKING_CONNECTIONS }.Where(a => Saves.DataAchievements.GetAchievementGoal(a) == 10).ToArray();
             Assert.All(unlocked, a => Assert.True(AchievementManager.Instance.GetData(a).IsDone));
             Assert.Contains(unlocked, a => GameHost.Screens().Contains("\"" + AchievementManager.Instance.GetData(a).m_Name + "\"  (AchievementNotification(Clone)/Name)"));
+            Assert.True(RunUntil(() => GameManager.Instance.Game.EndGameSequenceStarted, 3000f)); // the game done: a win over the easy AI counts
+            var scores = GameManager.Instance.Game.ScoreSystem.GetAllPlayerScore().ToDictionary(p => p.Key.LocalPlayerID, p => p.Value.TotalScore);
+            Assert.Equal(scores[0] > scores[1] ? 1 : 0, Saves.DataAchievements.GetAchievementGoal(AchievementList.WELCOME_WAGON));
             Assert.Equal(0, Saves.DataAchievements.GetAchievementGoal(AchievementList.BED_AND_BREAKFAST));
             int under = Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION);
 
@@ -216,7 +219,7 @@ namespace Tests
             Transform content = GameHost.FindByPath("Achievement(Clone)/Content").transform;
             Assert.Equal(25, content.childCount);
             Assert.Equal(21, Enumerable.Range(0, 25).Count(i => content.GetChild(i).gameObject.activeSelf));
-            Assert.Contains("\"0/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            Assert.Contains("\"" + (scores[0] > scores[1] ? 1 : 0) + "/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
             content.GetChild((int)AchievementList.UNDER_CONSTRUCTION).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.Contains("\"" + under + "/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
             Assert.Contains("\"Complete 10 cities.\"", GameHost.Screens());
