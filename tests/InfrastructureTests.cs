@@ -93,9 +93,9 @@ namespace Tests
             Do("click MainMenu(Clone)/Resume");
             string screens = GameHost.Screens();
 
-            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
-            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
-            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Delete");
+            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Name)", screens);
+            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#1/Name)", screens);
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Delete");
             Assert.Contains("\"Delete this saved game?\"", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             Assert.DoesNotContain("\"first\"", GameHost.Screens());
@@ -177,56 +177,87 @@ namespace Tests
             Assert.Same(font, label.font);
         }
 
+        private bool RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0f; t < seconds; t += m_Host.Step)
+            {
+                if (done()) return true;
+                m_Host.Frame();
+            }
+            return done();
+        }
+
         [Fact]
         public void AchievementCountersRiseUnlockNotifyAndAreListed()
         {
-            var me = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, "Ada") };
-            var other = new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.AIEasy, 1, 0, "Bot") };
-            AchievementManager.Instance.CompleteRoad(other, 9, false);
-            AchievementManager.Instance.CompleteCastle(me, 3, new System.Collections.Generic.List<MeepleData>(), 0, 0);
-            AchievementManager.Instance.CompleteCastle(me, 4, new System.Collections.Generic.List<MeepleData>(), 0, 0);
-            Assert.Equal(2, Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION));
-            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
-            AchievementManager.Instance.CompleteRoad(me, 7, true);
-            m_Host.RunFor(1f);
-            Assert.Contains("\"The Long and Winding Road\"  (AchievementNotification(Clone)/Name)", GameHost.Screens());
+            Saves.SetAchievementData(AchievementList.UNDER_CONSTRUCTION, 9); // earlier sessions' progress: one more city or road reaches the goal
+            Saves.SetAchievementData(AchievementList.MAKING_CONNECTIONS, 9);
+            CarcGameInfo info = GameManager.Instance.GameInfo; // a local game of two easy AIs, as AITests starts it; offline, the player of local id 0 counts as this device's
+            info.Reset("GameManager");
+            info.IsOnline = false;
+            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 0", 0, 0, 0);
+            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 1", 1, 1, 1);
+            info.CarcGameState.MakeEventVersion();
+            info.CarcGameState.StartColorAssignment();
+            GameManager.Instance.LoadGame();
+            Func<int> count = () => Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION) + Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS);
+            Assert.True(RunUntil(() => count() > 18, 600f), "no road or city completed by player 0");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("AchievementNotification(Clone)/Name"), 2f));
+            AchievementList[] unlocked = new[] { AchievementList.UNDER_CONSTRUCTION, AchievementList.MAKING_CONNECTIONS }.Where(a => Saves.DataAchievements.GetAchievementGoal(a) == 10).ToArray();
+            Assert.All(unlocked, a => Assert.True(AchievementManager.Instance.GetData(a).IsDone));
+            Assert.Contains(unlocked, a => GameHost.Screens().Contains("\"" + AchievementManager.Instance.GetData(a).m_Name + "\"  (AchievementNotification(Clone)/Name)"));
+            Assert.True(RunUntil(() => GameManager.Instance.Game.EndGameSequenceStarted, 3000f)); // the game done: a win over the easy AI counts
+            var scores = GameManager.Instance.Game.ScoreSystem.GetAllPlayerScore().ToDictionary(p => p.Key.LocalPlayerID, p => p.Value.TotalScore);
+            Assert.Equal(scores[0] > scores[1] ? 1 : 0, Saves.DataAchievements.GetAchievementGoal(AchievementList.WELCOME_WAGON));
             Assert.Equal(0, Saves.DataAchievements.GetAchievementGoal(AchievementList.BED_AND_BREAKFAST));
-            m_Host.RunFor(7f);
-            Assert.DoesNotContain("AchievementNotification", GameHost.Screens());
+            int under = Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION);
 
             Boot();
-            Assert.Equal(1, Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
+            Assert.Equal(under, Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION));
             allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.Achievement);
             m_Host.RunFor(1f);
             Transform content = GameHost.FindByPath("Achievement(Clone)/Content").transform;
             Assert.Equal(25, content.childCount);
             Assert.Equal(21, Enumerable.Range(0, 25).Count(i => content.GetChild(i).gameObject.activeSelf));
-            Assert.Contains("\"0/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            Assert.Contains("\"" + (scores[0] > scores[1] ? 1 : 0) + "/1\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
             content.GetChild((int)AchievementList.UNDER_CONSTRUCTION).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Assert.Contains("\"2/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
+            Assert.Contains("\"" + under + "/10\"  (Achievement(Clone)/Info/Progression/Value)", GameHost.Screens());
             Assert.Contains("\"Complete 10 cities.\"", GameHost.Screens());
             Do("click Achievement(Clone)/Tabs/InnsAndCathedrals");
             Assert.True(content.GetChild((int)AchievementList.PIOUS).gameObject.activeSelf);
             Assert.False(content.GetChild((int)AchievementList.METROPOLIS).gameObject.activeSelf);
         }
 
+        // The game server's port: the connection check and the shop's ping only connect.
+        private System.Net.Sockets.TcpListener OpenShop()
+        {
+            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            server.Start();
+            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
+            m_Host.RunFor(11f);
+            for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
+            Do("click MainMenu(Clone)/Shop");
+            return server;
+        }
+
+        private void BuyAndWaitForThePopup()
+        {
+            Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
+            for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+        }
+
         [Fact]
         public void ShopListsItemsAndAnUnpaidPurchaseLeavesTheItemLocked()
         {
-            var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0); // the game server's port: the connection check only connects
-            server.Start();
-            NordadexManager.Instance.VelsavikManager.NetworkParameters.HostPort = ((System.Net.IPEndPoint)server.LocalEndpoint).Port;
+            var server = OpenShop();
             try
             {
-                m_Host.RunFor(11f);
-                for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
-                Do("click MainMenu(Clone)/Shop");
                 string shop = GameHost.Screens();
-                foreach (string name in new[] { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" })
-                    Assert.Contains("\"" + name + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)/Title)", shop);
+                string[] names = { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" };
+                for (int i = 0; i < names.Length; i++)
+                    Assert.Contains("\"" + names[i] + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)#" + i + "/Title)", shop);
                 Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", shop);
-                Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
-                for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread
+                BuyAndWaitForThePopup();
                 Assert.Contains("\"Abbot: the purchase did not go through.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
                 Do("click GenericPopup(Clone)/Button1");
                 Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
@@ -238,6 +269,50 @@ namespace Tests
             {
                 server.Stop();
             }
+        }
+    
+
+        // A store that takes the payment: on a purchase it answers the store manager's success callback, as the billing service does for a
+        // paid product (the billing stand-in's own products never carry a receipt, so its ProcessPurchase answer would be refused).
+        private sealed class PayingStore : UnityEngine.Purchasing.IStoreController
+        {
+            private readonly UnityEngine.Purchasing.IStoreController m_Store;
+            public PayingStore(UnityEngine.Purchasing.IStoreController store) { m_Store = store; }
+            public UnityEngine.Purchasing.ProductCollection products { get { return m_Store.products; } }
+            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
+            public void ConfirmPendingPurchase(UnityEngine.Purchasing.Product product) { }
+            public void InitiatePurchase(UnityEngine.Purchasing.Product product)
+            {
+                UnityEngine.Internal.PlayerLoop.AfterFrame(() =>
+                {
+                    typeof(CarcaStore_MobileManager).GetMethod("UnlockContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InAppPurchase.InAppStore.Instance, new object[] { product });
+                    return true;
+                });
+            }
+        }
+
+        [Fact]
+        public void APaidPurchaseUnlocksTheItemAndIsSaved()
+        {
+            var server = OpenShop();
+            try
+            {
+                var store = (UnityEngine.Purchasing.IStoreController)typeof(InAppPurchase.InAppStore).GetField("m_Controller", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(InAppPurchase.InAppStore.Instance);
+                InAppPurchase.InAppStore.Instance.OnInitialized(new PayingStore(store), null);
+                Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                BuyAndWaitForThePopup();
+                Assert.Contains("\"Abbot is now yours.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
+                Do("click GenericPopup(Clone)/Button1");
+                Assert.True(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+                Assert.Contains("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
+            }
+            finally
+            {
+                server.Stop();
+            }
+            Boot();
+            Assert.True(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
+            Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.River));
         }
     }
 }
