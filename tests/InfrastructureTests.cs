@@ -93,9 +93,9 @@ namespace Tests
             Do("click MainMenu(Clone)/Resume");
             string screens = GameHost.Screens();
 
-            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
-            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Name)", screens);
-            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Delete");
+            Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Name)", screens);
+            Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#1/Name)", screens);
+            Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Delete");
             Assert.Contains("\"Delete this saved game?\"", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             Assert.DoesNotContain("\"first\"", GameHost.Screens());
@@ -222,8 +222,9 @@ namespace Tests
                 for (int i = 0; i < 100 && !ConnectionManager.Instance.Connected; i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the check runs on a thread
                 Do("click MainMenu(Clone)/Shop");
                 string shop = GameHost.Screens();
-                foreach (string name in new[] { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" })
-                    Assert.Contains("\"" + name + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)/Title)", shop);
+                string[] names = { "Abbot", "River", "Inns and Cathedrals", "Traders and Builders", "Princess and Dragon" };
+                for (int i = 0; i < names.Length; i++)
+                    Assert.Contains("\"" + names[i] + "\"  (Shop(Clone)/List/Content/ShopItem(Clone)#" + i + "/Title)", shop);
                 Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", shop);
                 Assert.Equal("", m_Host.Command("click Shop(Clone)/Buy"));
                 for (int i = 0; i < 100 && !GameHost.Screens().Contains("GenericPopup(Clone)"); i++) { System.Threading.Thread.Sleep(50); m_Host.RunFor(0.1f); } // the ping runs on a thread

@@ -188,7 +188,7 @@ namespace Tests
             Do("click MainMenu(Clone)/Options");
             Do("click Options(Clone)/Back");
             ApplicationManager.Instance.Configuration.UseFTUEPopup = false;
-            Assert.Contains("\"CARC_UI_FTUE_POPUP_MESSAGE\"", GameHost.Screens());
+            Assert.Contains("\"Ftue message.\"", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
@@ -209,8 +209,8 @@ namespace Tests
             Do("click MainMenu(Clone)/Options");
             Do("click Options(Clone)/RulesNTutorials");
             string list = GameHost.Screens();
-            string[] names = { "BASE_GAME", "ABBOT", "RIVER", "INNS_CATHEDRALS" };
-            for (int i = 0; i < names.Length; i++) Assert.Contains("_" + names[i] + "_NAME\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
+            string[] names = { "Base game", "Abbot", "River", "Inns and Cathedrals" };
+            for (int i = 0; i < names.Length; i++) Assert.Contains("\"" + names[i] + "\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
             Assert.Equal(2, Regex.Matches(list, "/Tutorial\r?$", RegexOptions.Multiline).Count);
             Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
             Do("click GenericPopup(Clone)/Button1");
