@@ -33,6 +33,7 @@ public class TutorialAgent : CarcAgent
     }
     public override void EnterRotateTile()
 	{
+		StepDone();
     }
 
 	public void StepDoneTuto()
