@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstRunPopupLeadsToTheTutorial()
+        public void FirstRunPopupLeadsToTheTutorialWhichPlaysToItsEnd()
         {
             // The first-run popup as the configuration can turn it on (off in the shipped asset, so boots land on the menu):
             // the next showing of the menu on a first run asks.
@@ -188,7 +188,7 @@ namespace Tests
             Do("click MainMenu(Clone)/Options");
             Do("click Options(Clone)/Back");
             ApplicationManager.Instance.Configuration.UseFTUEPopup = false;
-            Assert.Contains("\"CARC_UI_FTUE_POPUP_MESSAGE\"", GameHost.Screens());
+            Assert.Contains("\"Ftue message.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
@@ -198,9 +198,31 @@ namespace Tests
             Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_2A\"", GameHost.Screens());
             Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
             Do("tap " + Target("TilePlacement"));
-            Assert.True(RunUntil(() => TutorialManager.Instance.TutorialStep == TutorialManager.ETutorialStep.STEP_TILEPLACEMENT));
-            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_3A\"", GameHost.Screens());
-            Assert.Contains("HUD(Clone)/Confirm", GameHost.Screens());
+            // Then as a player would: a popup's Next, else the place the script offers (the second of the abbey's three),
+            // the shown follower slot, the Confirm button; the opponent plays its script, then the AI the rest of the game.
+            List<string> texts = new List<string>();
+            List<TutorialManager.ETutorialStep> steps = new List<TutorialManager.ETutorialStep>();
+            for (int i = 0; i < 200 && !GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"); i++)
+            {
+                string screens = GameHost.Screens(), targets = m_Host.Command("targets");
+                TutorialManager.ETutorialStep step = TutorialManager.Instance.TutorialStep;
+                if (steps.LastOrDefault() != step) steps.Add(step);
+                texts.AddRange(Regex.Matches(screens, "\"(CARC_TUTORIAL_[A-Z0-9_]+)\"").Select(m => m.Groups[1].Value).Where(t => !texts.Contains(t)));
+                MatchCollection places = Regex.Matches(targets, "^TilePlacement .* at (\\d+ \\d+)$", RegexOptions.Multiline);
+                bool toPlace = GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && (step == TutorialManager.ETutorialStep.STEP_PLACETILE2 || step >= TutorialManager.ETutorialStep.STEP_MONASTERY_TILE);
+                if (Regex.IsMatch(screens, "\\[button\\] Next ")) Do("click ToolTip/Next");
+                else if (targets.Contains("PlaceMeeple ") && step != TutorialManager.ETutorialStep.STEP_WAITENDGAME) { Do("tap " + Target("PlaceMeeple")); Do("click HUD(Clone)/Confirm"); }
+                else if (places.Count > 0 && toPlace) Do("tap " + places[step == TutorialManager.ETutorialStep.STEP_PLACETILE2 ? 1 : 0].Groups[1].Value);
+                else if (screens.Contains("[button] HUD(Clone)/Confirm\n")) Do("click HUD(Clone)/Confirm");
+                else m_Host.RunFor(1f);
+            }
+            Assert.Contains("\"CARC_TUTORIAL_BLOCK_D_2A\"  (ScoreboardScreen(Clone)/ToolTips/Text)", GameHost.Screens());
+            Assert.Equal(new[] { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" }, steps.Distinct().Select(st => st.ToString()));
+            Assert.Equal(new[] { "CARC_TUTORIAL_BLOCK_A_3A", "CARC_TUTORIAL_BLOCK_A_4A", "CARC_TUTORIAL_BLOCK_A_6A", "CARC_TUTORIAL_LINES_OPPONENT_TURN1", "CARC_TUTORIAL_BLOCK_B_2A", "CARC_TUTORIAL_BLOCK_B_4A", "CARC_TUTORIAL_BLOCK_B_3A", "CARC_TUTORIAL_BLOCK_B_5A", "CARC_TUTORIAL_BLOCK_B_6A", "CARC_TUTORIAL_BLOCK_B2_3A", "CARC_TUTORIAL_BLOCK_B2_5A", "CARC_TUTORIAL_BLOCK_B2_4A" }, texts);
+            Assert.Equal(0, GameManager.Instance.Game.Board.TileLeftCount);
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] ScoreboardScreen(Clone)/MainMenu\n")));
+            Do("click ScoreboardScreen(Clone)/MainMenu");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
         }
 
         [Fact]
