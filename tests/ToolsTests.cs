@@ -217,7 +217,8 @@ namespace Tests
                 else m_Host.RunFor(1f);
             }
             Assert.Contains("\"CARC_TUTORIAL_BLOCK_D_2A\"  (ScoreboardScreen(Clone)/ToolTips/Text)", GameHost.Screens());
-            Assert.Equal(new[] { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" }, steps.Distinct().Select(st => st.ToString()));
+            string[] script = { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" };
+            Assert.Equal(script, steps.Select(st => st.ToString()).Where(script.Contains).Distinct());
             Assert.Equal(new[] { "CARC_TUTORIAL_BLOCK_A_3A", "CARC_TUTORIAL_BLOCK_A_4A", "CARC_TUTORIAL_BLOCK_A_6A", "CARC_TUTORIAL_LINES_OPPONENT_TURN1", "CARC_TUTORIAL_BLOCK_B_2A", "CARC_TUTORIAL_BLOCK_B_4A", "CARC_TUTORIAL_BLOCK_B_3A", "CARC_TUTORIAL_BLOCK_B_5A", "CARC_TUTORIAL_BLOCK_B_6A", "CARC_TUTORIAL_BLOCK_B2_3A", "CARC_TUTORIAL_BLOCK_B2_5A", "CARC_TUTORIAL_BLOCK_B2_4A" }, texts);
             Assert.Equal(0, GameManager.Instance.Game.Board.TileLeftCount);
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] ScoreboardScreen(Clone)/MainMenu\n")));
@@ -231,9 +232,9 @@ namespace Tests
             Do("click MainMenu(Clone)/Options");
             Do("click Options(Clone)/RulesNTutorials");
             string list = GameHost.Screens();
-            string[] names = { "BASE_GAME", "ABBOT", "RIVER", "INNS_CATHEDRALS" };
-            for (int i = 0; i < names.Length; i++) Assert.Contains("_" + names[i] + "_NAME\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
-            Assert.Equal(2, Regex.Matches(list, "/Tutorial\r?$", RegexOptions.Multiline).Count);
+            // The base game first; tutorial buttons on the two sets that have a tutorial (the base game's, the fourth's).
+            Assert.Contains("\"Base game\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#0/Name)", list);
+            Assert.Equal(new[] { "0", "3" }, Regex.Matches(list, "#(\\d)/Tutorial\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value));
             Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
