@@ -59,6 +59,12 @@ namespace Tests
             Assert.True(RunUntil(() => Game != null && Game.GameStarted && Game.GameFlow != null, 30f));
         }
 
+        private static bool OnScreen(Vector3 world)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(world);
+            return p.z > 0f && p.x > 20f && p.y > 20f && p.x < UnityEngine.Screen.width - 20f && p.y < UnityEngine.Screen.height - 20f;
+        }
+
         private void Tap(Vector3 world)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(world);
@@ -159,7 +165,14 @@ namespace Tests
         // One human turn by taps: the first place marked for the tile, a follower on the first free slot when asked, confirmed.
         private void PlayTurnByTaps(bool follower)
         {
-            Tap(UnityEngine.Object.FindObjectsOfType<SelectionSquare>().First(s => s.gameObject.activeInHierarchy).transform.position);
+            SelectionSquare square = null;
+            for (int i = 0; i < 6 && square == null; i++)
+            {
+                square = UnityEngine.Object.FindObjectsOfType<SelectionSquare>().FirstOrDefault(s => s.gameObject.activeInHierarchy && OnScreen(s.transform.position));
+                if (square == null) Do("pinch 960 540 800 200");
+            }
+            Assert.NotNull(square);
+            Tap(square.transform.position);
             Do("click HUD(Clone)/Confirm");
             if (Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
             MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled);
@@ -187,6 +200,8 @@ namespace Tests
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
             Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
             Assert.True(returned);
+            ProfileData profile = IglooSaveGameManager.Instance.DataProfile;
+            Assert.True(profile.m_TotalRoads + profile.m_TotalCastles + profile.m_TotalAbbeys > 0);
             Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
             var winners = Game.ScoreSystem.GetWinners();
             if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
@@ -194,6 +209,72 @@ namespace Tests
             Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 120f));
             Do("click ScoreboardScreen(Clone)/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Local"), 30f));
+        }
+
+        [Fact]
+        public void RiverAndInnsAndCathedralsPlayByTheirRules()
+        {
+            IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.River);
+            IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.InnsAndCathedrals);
+            Do("click MainMenu(Clone)/Local");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#1/Activation");
+            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#2/Activation");
+            Do("click " + Slots + "1");
+            Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.True(GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.River) && GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.InnsAndCathedrals));
+            Tile[] order = Game.Board.m_TileContainer;
+            int rivers = order.Count(t => t.m_TileData.GameVersion == EGameVersion.River);
+            Assert.True(rivers > 0 && order.Take(rivers).All(t => t.m_TileData.GameVersion == EGameVersion.River));
+            int turns = 0;
+            while (!Game.EndGameSequenceStarted && turns < 200 && WaitForTileTurn(30f) && !Game.EndGameSequenceStarted)
+            {
+                PlayTurnByTaps(turns % 3 == 0);
+                turns++;
+            }
+            Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            RoadRegion[] inns = Game.Board.BoardState.GetAllRootRegions().OfType<RoadRegion>().Where(r => r.NumberOnInns > 0).ToArray();
+            Assert.NotEmpty(inns);
+            Assert.All(inns, r => Assert.True(r.IsRegionClosed() ? r.GetRegionScore(true) > 0 && r.GetRegionScore(true) % 2 == 0 : r.GetRegionScore(true) == 0));
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 600f));
+        }
+
+        [Fact]
+        public void AIOnlyGameOfEachLevelRunsToTheEnd()
+        {
+            Do("click MainMenu(Clone)/Local");
+            GameHost.FindByPath(Slots + "0").GetComponent<CreateGamePlayer2>().SetPlayerType(ECreatePlayerType.AIHard);
+            Do("click " + Slots + "2");
+            Do("click " + AIs + "1");
+            Do("click CreateLocalGame(Clone)/Go");
+            Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard },
+                GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel).OrderBy(l => l));
+            Assert.True(RunUntil(() => Game.m_ScoreboardScreen != null, 3000f), Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            Assert.Equal(0, Game.Board.TileLeftCount);
+            Assert.Equal(72, Game.Board.TileGrid.Count);
+            Assert.True(GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().All(p => Game.ScoreSystem.GetPlayerTotalScore(p) > 0));
+        }
+
+        [Fact]
+        public void CameraPansZoomsAndTurnsToBirdView()
+        {
+            NewGameOfTwoHumans();
+            Assert.True(WaitForTileTurn(30f));
+            CameraTarget cam = GameManager.Instance.CamTarget;
+            Func<float> distance = () => Vector3.Distance(cam.CameraGamePlay.transform.position, cam.transform.position);
+            Vector3 at = cam.transform.position;
+            Do("drag 960 540 1300 700");
+            Assert.True(Vector3.Distance(at, cam.transform.position) > 0.5f);
+            float far = distance();
+            Do("pinch 960 540 200 800");
+            Assert.True(distance() < far - 0.1f);
+            float near = distance();
+            Do("key Minus");
+            Assert.True(distance() > near);
+            Do("click HUD(Clone)/BirdView");
+            Assert.True(cam.IsBirdView && cam.CameraGamePlay.orthographic);
         }
     }
 }
