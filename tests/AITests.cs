@@ -11,23 +11,9 @@ using Xunit;
 namespace Tests
 {
     [Collection("Application")]
-    public class AITests : IDisposable
+    public class AITests : BootedHost
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "ai-" + Guid.NewGuid().ToString("N"));
-        private readonly GameHost m_Host;
-
-        public AITests()
-        {
-            m_Host = new GameHost(m_Data);
-            m_Host.Start();
-            m_Host.RunFor(5f);
-        }
-
-        public void Dispose()
-        {
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
-        }
+        public AITests() : base("ai") { }
 
         // A local game of AI players, set up as the game's AI functional test does it.
         private static CarcGameInfo StartGame(params ECreatePlayerType[] aPlayers)

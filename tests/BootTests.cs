@@ -6,30 +6,9 @@ using Xunit;
 namespace Tests
 {
     [Collection("Application")]
-    public class BootTests : IDisposable
+    public class BootTests : BootedHost
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
-        private readonly GameHost m_Host;
-
-        public BootTests()
-        {
-            m_Host = new GameHost(m_Data);
-            m_Host.Start();
-            m_Host.RunFor(5f);
-        }
-
-        public void Dispose()
-        {
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
-        }
-
-        private string Do(string command)
-        {
-            string r = m_Host.Command(command);
-            m_Host.RunFor(2f);
-            return r;
-        }
+        public BootTests() : base("boot") { }
 
         [Fact]
         public void BootShowsTheMainMenu()
@@ -87,10 +66,7 @@ namespace Tests
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);
             Assert.True(music < 0f);
-            m_Host.Shutdown();
-            GameHost host = new GameHost(m_Data);
-            host.Start();
-            host.RunFor(5f);
+            Boot();
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float kept);
             Assert.Equal(music, kept);
             Assert.Equal(1, IglooSaveGameManager.Instance.DataSettings.m_Language);

@@ -9,36 +9,9 @@ using Xunit;
 namespace Tests
 {
     [Collection("Application")]
-    public class InfrastructureTests : IDisposable
+    public class InfrastructureTests : BootedHost
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "infra-" + Guid.NewGuid().ToString("N"));
-        private GameHost m_Host;
-
-        public InfrastructureTests()
-        {
-            Boot();
-        }
-
-        private void Boot()
-        {
-            m_Host?.Shutdown();
-            m_Host = new GameHost(m_Data);
-            m_Host.Start();
-            m_Host.RunFor(5f);
-        }
-
-        public void Dispose()
-        {
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
-        }
-
-        private string Do(string command)
-        {
-            string r = m_Host.Command(command);
-            m_Host.RunFor(2f);
-            return r;
-        }
+        public InfrastructureTests() : base("infra") { }
 
         private static IglooSaveGameManager Saves { get { return IglooSaveGameManager.Instance; } }
 

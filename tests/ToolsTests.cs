@@ -10,30 +10,9 @@ using Xunit;
 namespace Tests
 {
     [Collection("Application")]
-    public class ToolsTests : IDisposable
+    public class ToolsTests : BootedHost
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "tools-" + Guid.NewGuid().ToString("N"));
-        private readonly GameHost m_Host;
-
-        public ToolsTests()
-        {
-            m_Host = new GameHost(m_Data);
-            m_Host.Start();
-            m_Host.RunFor(5f);
-        }
-
-        public void Dispose()
-        {
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
-        }
-
-        private string Do(string command)
-        {
-            string r = m_Host.Command(command);
-            m_Host.RunFor(0.5f);
-            return r;
-        }
+        public ToolsTests() : base("tools", 0.5f) { }
 
         // Runs frames until the condition holds (game time; the game spreads some work over frames by real time).
         private bool RunUntil(Func<bool> condition, float seconds = 120f)
