@@ -133,9 +133,15 @@ namespace Tests
         }
 
         [Fact]
-        public void UnitTestScreenStartsAnAIGameLoop()
+        public void UnitTestScreenPlaysAIGamesInALoopAndReportsEach()
         {
-            RunCheat("Unit Test", "Display Unit Test Window");
+            // Short games (the QA cheat ends a game after its fifth tile), then the unit test window: an easy AI against a hard one, in a loop.
+            RunCheat("QA", "Play A Short Game");
+            Do("click " + Line("    aIsShortGame") + "Value");
+            Do("type " + Line("    aShortGame") + "Value 4");
+            Do("click " + Line("Play A Short Game") + "OkButton");
+            while (Section() != "Unit Test") Do("click NextSectionButton");
+            Do("click " + Line("Display Unit Test Window") + "OkButton");
             Do("click UnitTest(Clone)/GameOptions/Player_01");
             for (int i = 0; i < 3; i++) Do("click UnitTest(Clone)/GameOptions/Player_02");
             Do("click UnitTest(Clone)/GameOptions/RandomAI");
@@ -143,10 +149,29 @@ namespace Tests
             Do("click UnitTest(Clone)/GameOptions/RandomExpansion");
             Assert.Contains("[toggle] UnitTest(Clone)/GameOptions/LoopGame on", GameHost.Screens());
             Do("click UnitTest(Clone)/Valide");
-            Assert.True(RunUntil(() => GameManager.Instance.Game != null && GameManager.Instance.Game.Board.TileLeftCount < GameManager.Instance.Game.Board.TotalGameTiles - 1));
+            Assert.True(RunUntil(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted));
             Assert.True(UnitTestManager.Instance.UnitTestStarted);
             Assert.Equal("GameScene", GameSceneManager.Instance.CurrentScene);
-            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Hard }, GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel));
+            CarcPlayer[] players = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().ToArray();
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Hard }, players.Select(p => ((AIAgent)p.Agent).AILevel));
+            // A whole game's report: the scoreboard with each player's name, AI level, total as the score system counts it, and rank.
+            Assert.True(RunUntil(() => UnitTestManager.Instance.EndGameSequenceFinished, 300f));
+            Assert.Equal(5, GameManager.Instance.Game.Board.TotalGameTiles - GameManager.Instance.Game.Board.TileLeftCount);
+            string report = GameHost.Screens();
+            ScoreSystem scores = GameManager.Instance.Game.ScoreSystem;
+            int[] totals = players.Select(p => scores.GetPlayerTotalScore(p)).ToArray();
+            foreach (CarcPlayer p in players)
+            {
+                string slot = Regex.Match(report, "\"" + p.Name + "\"  \\((ScoreboardScreen\\(Clone\\)/Slots/Slot\\d)/Name\\)").Groups[1].Value;
+                Assert.Contains("\"" + scores.GetPlayerTotalScore(p) + "\"  (" + slot + "/Score)", report);
+                Assert.Contains("\"" + (1 + totals.Distinct().Count(t => t > scores.GetPlayerTotalScore(p))) + "\"  (" + slot + "/Rank)", report);
+                Assert.Equal("AI" + ((AIAgent)p.Agent).AILevel, GameHost.FindByPath(slot + "/AI").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            }
+            // Then back to the menu, and the next game.
+            Assert.True(RunUntil(() => GameSceneManager.Instance.CurrentScene == "MenuScene"));
+            Assert.True(RunUntil(() => GameSceneManager.Instance.CurrentScene == "GameScene" && GameManager.Instance.Game.GameStarted));
+            Assert.True(UnitTestManager.Instance.UnitTestStarted);
+            Assert.DoesNotContain(players[0], GameManager.Instance.GameInfo.PlayersBySlotIndex.Values);
             RunCheat("Unit Test", "Stop Unit Test");
             Assert.False(UnitTestManager.Instance.UnitTestStarted);
         }
