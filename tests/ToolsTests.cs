@@ -202,9 +202,10 @@ namespace Tests
             Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_2A\"", GameHost.Screens());
             Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
             Do("tap " + Target("TilePlacement"));
-            // Then as a player would: a popup's Next, else the place the script offers (the second of the abbey's three),
-            // the shown follower slot, the Confirm button; the opponent plays its script, then the AI the rest of the game.
+            // Then as a player would: a popup's Next, else one turn of the first tile, the place the script offers (the first of
+            // the abbey's three), the shown follower slot, the Confirm button; the opponent plays its script, then the AI the rest of the game.
             List<string> texts = new List<string>();
+            ETileEdge? turned = null;
             List<TutorialManager.ETutorialStep> steps = new List<TutorialManager.ETutorialStep>();
             for (int i = 0; i < 200 && !GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"); i++)
             {
@@ -215,12 +216,18 @@ namespace Tests
                 MatchCollection places = Regex.Matches(targets, "^TilePlacement .* at (\\d+ \\d+)$", RegexOptions.Multiline);
                 bool toPlace = GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && (step == TutorialManager.ETutorialStep.STEP_PLACETILE2 || step >= TutorialManager.ETutorialStep.STEP_MONASTERY_TILE);
                 if (Regex.IsMatch(screens, "\\[button\\] Next ")) Do("click ToolTip/Next");
+                else if (step == TutorialManager.ETutorialStep.STEP_TILEPLACEMENT && turned == null)
+                {
+                    turned = GameManager.Instance.Game.Board.CurrentTile.m_TileData.Rotation;
+                    Do("tap " + Target("TileRotation"));
+                    Assert.NotEqual(turned, GameManager.Instance.Game.Board.CurrentTile.m_TileData.Rotation);
+                }
                 else if (targets.Contains("PlaceMeeple ") && step != TutorialManager.ETutorialStep.STEP_WAITENDGAME) { Do("tap " + Target("PlaceMeeple")); Do("click HUD(Clone)/Confirm"); }
-                else if (places.Count > 0 && toPlace) Do("tap " + places[step == TutorialManager.ETutorialStep.STEP_PLACETILE2 ? 1 : 0].Groups[1].Value);
+                else if (places.Count > 0 && toPlace) Do("tap " + places[0].Groups[1].Value);
                 else if (screens.Contains("[button] HUD(Clone)/Confirm\n")) Do("click HUD(Clone)/Confirm");
                 else m_Host.RunFor(1f);
             }
-            Assert.Contains("\"CARC_TUTORIAL_BLOCK_D_2A\"  (ScoreboardScreen(Clone)/ToolTips/Text)", GameHost.Screens());
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_D_2A\"  (ScoreboardScreen(Clone)/ToolTips/Text)"), 5f));
             string[] script = { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" };
             Assert.Equal(script, steps.Select(st => st.ToString()).Where(script.Contains).Distinct());
             Assert.Empty(new[] { "CARC_TUTORIAL_BLOCK_A_3A", "CARC_TUTORIAL_BLOCK_A_4A", "CARC_TUTORIAL_BLOCK_A_6A", "CARC_TUTORIAL_LINES_OPPONENT_TURN1", "CARC_TUTORIAL_BLOCK_B_2A", "CARC_TUTORIAL_BLOCK_B_4A", "CARC_TUTORIAL_BLOCK_B_3A", "CARC_TUTORIAL_BLOCK_B_5A", "CARC_TUTORIAL_BLOCK_B_6A", "CARC_TUTORIAL_BLOCK_B2_3A", "CARC_TUTORIAL_BLOCK_B2_5A", "CARC_TUTORIAL_BLOCK_B2_4A" }.Except(texts));
