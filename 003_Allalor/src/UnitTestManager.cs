@@ -185,10 +185,6 @@ public class UnitTestManager : MonoSingleton<UnitTestManager>
         else
         {
             rNbPlayer = this.m_GameConfiguration.m_NbPlayer;
-            for (int i = 0; i < rNbPlayer; ++i)
-            {
-                rCurrentAIList.Add(ECreatePlayerType.AIEasy);
-            }
         }
 
         if (this.m_GameConfiguration.m_RandomAI)
