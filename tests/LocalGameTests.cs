@@ -200,8 +200,10 @@ namespace Tests
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
             Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
             Assert.True(returned);
+            // The profile counts the regions that scored for the player the code takes for this device's own.
             ProfileData profile = IglooSaveGameManager.Instance.DataProfile;
-            Assert.True(profile.m_TotalRoads + profile.m_TotalCastles + profile.m_TotalAbbeys > 0);
+            int mine = players.Where(p => p.IsMeReally()).Sum(p => Game.ScoreSystem.GetPlayerTotalScoreBeforeEndOfGame(p));
+            Assert.Equal(mine > 0, profile.m_TotalRoads + profile.m_TotalCastles + profile.m_TotalAbbeys > 0);
             Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
             var winners = Game.ScoreSystem.GetWinners();
             if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
