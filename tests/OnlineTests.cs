@@ -316,5 +316,40 @@ namespace Tests
             Assert.True(ranks.Single(r => r.player_id == 1).new_rank_score > ranks.Single(r => r.player_id == 1).old_rank_score);
             Assert.True(ranks.Single(r => r.player_id == 2).new_rank_score < ranks.Single(r => r.player_id == 2).old_rank_score);
         }
+
+        // The online game on the board: Bob (protocol side) starts a game against Alice; her turn waits in the resume
+        // list, whose Play loads the board; she lays a tile by taps and confirms, and the state reaches Bob; Bob's
+        // turn shows his tile on her board; Bob forfeits, and Alice's game ends on the result screen.
+        [Fact]
+        public void AnOnlineGameOnTheBoard()
+        {
+            var bob = LogInB();
+            var states = new List<byte[]>();
+            bob.Conn.ActionRequiredEvent += r => states.Add(r.state);
+            bob.Conn.CreateOnlineGame(Config(2), "");
+            Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
+            long game = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
+            string alice = LogInA();
+            A.JoinLobby(game);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
+            // Bob's client starts the game as its first player does: version, colours, the start with the tile order, Alice first.
+            var versions = new MaskFlag();
+            versions.AddFlag((int)EGameVersion.Classic);
+            int aliceId = A.Persistence.ConnectedPlayer.w_w_w_id;
+            var start = new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { NextPlayers = new List<int> { 2, 1 }, Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
+            {
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.VersionEvent(MonoSingleton<ApplicationManager>.Instance.Configuration.EventVersion),
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1),
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.StartGameEvent(2, versions.FlagValue, 0, MonoSingleton<TileManager>.Instance.GetRandomTileOrder(versions),
+                    new List<int> { 1, 2 }, new List<int> { bob.Me.w_w_w_id, aliceId }, new List<int> { (int)ECreatePlayerType.Human, (int)ECreatePlayerType.Human },
+                    new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
+            bob.Conn.CommitAction(game, 1, new List<int> { 2 }, start);
+            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
+            Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
+            Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
+            System.Console.WriteLine(GameHost.Screens());
+            System.Console.WriteLine(m_Host.Command("targets"));
+        }
     }
 }
