@@ -348,6 +348,30 @@ namespace Tests
             Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
+            // Alice lays the drawn tile on the first marked place by a tap and confirms (no follower).
+            var place = System.Text.RegularExpressions.Regex.Match(m_Host.Command("targets"), "^TilePlacement .* at (\\d+ \\d+)$", System.Text.RegularExpressions.RegexOptions.Multiline);
+            Assert.True(place.Success, m_Host.Command("targets"));
+            Assert.Equal("", m_Host.Command("tap " + place.Groups[1].Value));
+            m_Host.RunFor(0.5f);
+            Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
+            m_Host.RunFor(1f);
+            if (GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACEMEEPLE) Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
+            Until(() => states.Count > 0);
+            var got = (RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase)bob.Conn.GameDataModel.Deserialize(new MemoryStream(states.Last()), null, typeof(RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase));
+            Assert.Contains(got.Events, e => e is RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent p && p.PlayerLocalID == 2);
+            Assert.Equal(1, got.NextPlayers[0]);
+            // Bob lays his tile where it fits (the board's own rule for the drawn tile) and commits; Alice's board shows it.
+            var board = GameManager.Instance.Game.Board;
+            Until(() => board.TileGrid.Count == 2 && board.CurrentTile != null && !board.TileGrid.Values.Contains(board.CurrentTile.m_TileData));
+            int bobsTile = board.CurrentTile.m_TileData.m_Key;
+            var fit = board.GetNextTileAvailableConnections().First(c => c.m_Rotation.Count > 0);
+            got.Events.Add(new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent(1, 1, fit.m_Pos.x, fit.m_Pos.y, (int)fit.m_Rotation[0]));
+            got.Events.Add(new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, 1));
+            got.NextPlayers = new List<int> { 2, 1 };
+            // As the game's turn end does: the state to the players in the game, then committed.
+            bob.Conn.MultiCastDataRequest(game, new List<int> { 1, 2 }, new RentaBex.WelviNor.Allalor.Domain.Message.Message(got, RentaBex.WelviNor.Allalor.Domain.Message.MessageType.END_OF_TURN));
+            bob.Conn.CommitAction(game, 1, got.NextPlayers, got);
+            Until(() => board.TileGrid.TryGetValue(fit.m_Pos, out var t) && t.m_Key == bobsTile && GameManager.Instance.GameInfo.CurrentPlayer.IsMe(), 20f);
             System.Console.WriteLine(GameHost.Screens());
             System.Console.WriteLine(m_Host.Command("targets"));
         }

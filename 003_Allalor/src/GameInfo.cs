@@ -1420,7 +1420,7 @@ public class GameInfo : System.IDisposable
 
 						player.Clock = aClocksStatus.clock[i].clock;
 
-						if (m_CurrentPlayer.VELSAVIKPlayer.id == aClocksStatus.clock[i].player_id)
+						if (m_CurrentPlayer != null && m_CurrentPlayer.VELSAVIKPlayer.id == aClocksStatus.clock[i].player_id)
 						{
 							m_CurrentPlayer.Clock = aClocksStatus.clock[i].clock;
 						}

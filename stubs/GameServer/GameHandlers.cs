@@ -105,7 +105,7 @@ namespace GameServer
                     Error(conn, ErrorCode.WRONG_STATE);
                     return true;
                 }
-                if (turnSeat == null || !game.NextPlayers.Contains(commit.player_id) || (turnSeat != mySeat && !Unmanned(game, turnSeat)))
+                if (turnSeat == null || commit.player_id != game.Active || (turnSeat != mySeat && !Unmanned(game, turnSeat)))
                 {
                     Error(conn, ErrorCode.NOT_YOUR_TURN);
                     return true;
@@ -176,11 +176,11 @@ namespace GameServer
             game.SendAll(404, () => new Message { game_created_request = new GameCreatedRequest { details = details, invited_by = game.InvitedBy } });
         }
 
-        // Action-required goes to the next players; where a next seat is unmanned, to every connected player, whose
+        // Action-required goes to the player to act; where that seat is unmanned, to every connected player, whose
         // clients play for it.
         private static void SendActionRequired(Game game)
         {
-            var next = game.Seats.Where(s => game.NextPlayers.Contains(s.LocalId)).ToList();
+            var next = game.Seats.Where(s => s.LocalId == game.Active).ToList();
             var to = next.Any(s => Unmanned(game, s)) ? game.Seats.Where(s => !Unmanned(game, s)) : next;
             var players = game.Seats.Select(game.PlayerOf).ToList();
             foreach (var seat in to.Where(s => s.Account?.Conn != null))
@@ -235,7 +235,7 @@ namespace GameServer
                 return;
             }
             game.SendAll(537, () => new Message { player_replaced_request = new PlayerReplacedRequest { game_id = game.Id, player_id = seat.LocalId, become_robot = true, status = game.Status } });
-            if (game.NextPlayers.Contains(seat.LocalId))
+            if (seat.LocalId == game.Active)
             {
                 SendActionRequired(game);
             }

@@ -56,6 +56,8 @@ namespace GameServer
         public readonly List<Seat> Seats = new List<Seat>();
         public byte[] State;
         public readonly List<int> NextPlayers = new List<int>();
+        // The client sends the turn order with the player to act first: that player's action is required, its clock runs.
+        public int Active { get { return NextPlayers.Count > 0 ? NextPlayers[0] : 0; } }
         public readonly List<int> Forfeiters = new List<int>();
         public readonly List<int> LeftPlayers = new List<int>();
         public int InvitedBy;
@@ -93,7 +95,7 @@ namespace GameServer
             report.forfeiters.AddRange(Forfeiters);
             report.left_players.AddRange(LeftPlayers);
             report.next_player_ids.AddRange(NextPlayers);
-            report.active_player = NextPlayers.Count > 0 ? NextPlayers[0] : 0;
+            report.active_player = Active;
             if (Config.@private)
             {
                 report.invitation = new InvitationDetails { invited_by = InvitedBy };
@@ -123,7 +125,7 @@ namespace GameServer
             foreach (var seat in Seats)
             {
                 seat.Remaining = seat.RemainingNow();
-                seat.Armed = NextPlayers.Contains(seat.LocalId) && !Forfeiters.Contains(seat.LocalId) && seat.Remaining > 0;
+                seat.Armed = seat.LocalId == Active && !Forfeiters.Contains(seat.LocalId) && seat.Remaining > 0;
                 seat.ArmedAt = DateTime.UtcNow;
             }
         }
