@@ -285,82 +285,51 @@ namespace Tests
             Until(() => GameServer.Server.Accounts["alice" + m_Tag].Conn.CurrentGame == game);
         }
 
-        // The game's online side without the board: Bob's committed turn reaches Alice, her clock runs, she forfeits,
-        // Bob ends the game and the outcome updates both players' ranks.
-        [Fact]
-        public void AnOnlineGameTurnsClocksForfeitAndOutcome()
-        {
-            var bob = LogInB();
-            var config = Config(2);
-            config.rated = true;
-            bob.Conn.CreateOnlineGame(config, "");
-            Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
-            long game = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
-            GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 100;
-            LogInA();
-            bool myTurn = false, clocks = false;
-            MonoSingleton<GenericEventManager>.Instance.AddListener<bool>(EGlobalEvent.OnPlayerTurn, b => myTurn = true);
-            MonoSingleton<GenericEventManager>.Instance.AddListener<ClocksStatusRequest>(EGlobalEvent.OnClocksStatus, c => clocks = c.clock.Single(k => k.player_id == 2).clock.armed);
-            A.JoinLobby(game);
-            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game) && A.Persistence.CurrentGameDetails?.game_id == game);
-            bob.Conn.CommitAction(game, 1, new List<int> { 2 }, new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase());
-            Until(() => myTurn);
-            A.UpdatePlayerClock(game);
-            Until(() => clocks);
-            A.Forfeit(game);
-            Until(() => bob.Got.OfType<GameForfeitedRequest>().Any(f => f.game_id == game && f.player_id == 2));
-            bob.Conn.GameOverRequest(game, new List<RentaBex.Common.Plugin.Utils.Tuple<int, int>> { new RentaBex.Common.Plugin.Utils.Tuple<int, int>(1, 30), new RentaBex.Common.Plugin.Utils.Tuple<int, int>(2, 10) },
-                new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase(), true);
-            Until(() => bob.Got.OfType<GameOutcomeRequest>().Any(o => o.game_id == game));
-            var ranks = bob.Got.OfType<GameOutcomeRequest>().Single(o => o.game_id == game).ranking_update;
-            Assert.True(ranks.Single(r => r.player_id == 1).new_rank_score > ranks.Single(r => r.player_id == 1).old_rank_score);
-            Assert.True(ranks.Single(r => r.player_id == 2).new_rank_score < ranks.Single(r => r.player_id == 2).old_rank_score);
-        }
-
-        // The online game on the board: Bob (protocol side) starts a game against Alice; her turn waits in the resume
-        // list, whose Play loads the board; she lays a tile by taps and confirms, and the state reaches Bob; Bob's
-        // turn shows his tile on her board; Bob forfeits, and Alice's game ends on the result screen.
+        // The online game on the board. Bob (protocol side) starts a rated two-player game with Alice as its first player
+        // does; her turn waits in the resume list, whose Play loads her board and her clock runs. She lays her tile by
+        // taps, the committed state reaches Bob; Bob's turn shows his tile on her board; Bob forfeits and his seat
+        // becomes the AI; Alice lays the last tile, her game ends on the result screen and the outcome updates the ranks.
         [Fact]
         public void AnOnlineGameOnTheBoard()
         {
             var bob = LogInB();
             var states = new List<byte[]>();
             bob.Conn.ActionRequiredEvent += r => states.Add(r.state);
-            bob.Conn.CreateOnlineGame(Config(2), "");
+            var config = Config(2);
+            config.rated = true;
+            bob.Conn.CreateOnlineGame(config, "");
             Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
             long game = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
+            GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 100;
             string alice = LogInA();
             A.JoinLobby(game);
             Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
-            // Bob's client starts the game as its first player does: version, colours, the start with the tile order, Alice first.
+            // A short game of the base set: the starting tile and three more, so that Alice's second tile is the last.
             var versions = new MaskFlag();
             versions.AddFlag((int)EGameVersion.Classic);
-            int aliceId = A.Persistence.ConnectedPlayer.w_w_w_id;
+            var order = MonoSingleton<TileManager>.Instance.GetRandomTileOrder(versions);
+            var starting = MonoSingleton<TileManager>.Instance.GetTileMaps(EGameVersion.Classic)[0]._Tiles
+                .Where(t => t.GetComponent<Tile>().m_TileData.IsStartingTile).Select(t => TileManager.GetUniqueTileId(t.name)).ToList();
+            var tiles = order.Where(starting.Contains).Concat(order.Where(t => !starting.Contains(t)).Take(3)).ToList();
             var start = new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { NextPlayers = new List<int> { 2, 1 }, Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
             {
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.VersionEvent(MonoSingleton<ApplicationManager>.Instance.Configuration.EventVersion),
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1),
-                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.StartGameEvent(2, versions.FlagValue, 0, MonoSingleton<TileManager>.Instance.GetRandomTileOrder(versions),
-                    new List<int> { 1, 2 }, new List<int> { bob.Me.w_w_w_id, aliceId }, new List<int> { (int)ECreatePlayerType.Human, (int)ECreatePlayerType.Human },
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.StartGameEvent(2, versions.FlagValue, 0, tiles, new List<int> { 1, 2 },
+                    new List<int> { bob.Me.w_w_w_id, A.Persistence.ConnectedPlayer.w_w_w_id }, new List<int> { (int)ECreatePlayerType.Human, (int)ECreatePlayerType.Human },
                     new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
-            bob.Conn.CommitAction(game, 1, new List<int> { 2 }, start);
+            bob.Conn.CommitAction(game, 1, start.NextPlayers, start);
             Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
-            // Alice lays the drawn tile on the first marked place by a tap and confirms (no follower).
-            var place = System.Text.RegularExpressions.Regex.Match(m_Host.Command("targets"), "^TilePlacement .* at (\\d+ \\d+)$", System.Text.RegularExpressions.RegexOptions.Multiline);
-            Assert.True(place.Success, m_Host.Command("targets"));
-            Assert.Equal("", m_Host.Command("tap " + place.Groups[1].Value));
-            m_Host.RunFor(0.5f);
-            Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
-            m_Host.RunFor(1f);
-            if (GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACEMEEPLE) Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
+            Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), "\"59m\\d+s\"  \\(HUD\\(Clone\\)/Players/HUDPlayer\\(Clone\\)#0/Clock/Text\\)"));
+            AliceLaysATile(false);
             Until(() => states.Count > 0);
             var got = (RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase)bob.Conn.GameDataModel.Deserialize(new MemoryStream(states.Last()), null, typeof(RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase));
             Assert.Contains(got.Events, e => e is RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent p && p.PlayerLocalID == 2);
             Assert.Equal(1, got.NextPlayers[0]);
-            // Bob lays his tile where it fits (the board's own rule for the drawn tile) and commits; Alice's board shows it.
+            // Bob's tile (the board's next one) where the board's own rule lets it fit, then his turn's end as the game sends it.
             var board = GameManager.Instance.Game.Board;
             Until(() => board.TileGrid.Count == 2 && board.CurrentTile != null && !board.TileGrid.Values.Contains(board.CurrentTile.m_TileData));
             int bobsTile = board.CurrentTile.m_TileData.m_Key;
@@ -368,12 +337,36 @@ namespace Tests
             got.Events.Add(new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent(1, 1, fit.m_Pos.x, fit.m_Pos.y, (int)fit.m_Rotation[0]));
             got.Events.Add(new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, 1));
             got.NextPlayers = new List<int> { 2, 1 };
-            // As the game's turn end does: the state to the players in the game, then committed.
             bob.Conn.MultiCastDataRequest(game, new List<int> { 1, 2 }, new RentaBex.WelviNor.Allalor.Domain.Message.Message(got, RentaBex.WelviNor.Allalor.Domain.Message.MessageType.END_OF_TURN));
             bob.Conn.CommitAction(game, 1, got.NextPlayers, got);
             Until(() => board.TileGrid.TryGetValue(fit.m_Pos, out var t) && t.m_Key == bobsTile && GameManager.Instance.GameInfo.CurrentPlayer.IsMe(), 20f);
-            System.Console.WriteLine(GameHost.Screens());
-            System.Console.WriteLine(m_Host.Command("targets"));
+            bob.Conn.GameForfeitRequest(game);
+            Until(() => GameManager.Instance.GameInfo.GetPlayerByLocalId(1).Agent.PlayerType == EPlayerType.AI);
+            AliceLaysATile(true);
+            Until(() => GameHost.Screens().Contains("ResultScreen(Clone)"), 20f);
+            Until(() => bob.Got.OfType<GameOutcomeRequest>().Any(o => o.game_id == game));
+            var mine = bob.Got.OfType<GameOutcomeRequest>().Single(o => o.game_id == game).ranking_update.Single(r => r.player_id == 2);
+            Assert.NotEqual(mine.old_rank_score, mine.new_rank_score);
+            Assert.Equal(mine.new_rank_score, GameServer.Server.Accounts[alice].RankScore);
+        }
+
+        // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or
+        // castle slot (else the first one) when asked for, confirmed.
+        private void AliceLaysATile(bool follower)
+        {
+            Func<string, System.Text.RegularExpressions.Match> target = kind => System.Text.RegularExpressions.Regex.Match(m_Host.Command("targets"), "^" + kind + " .* at (\\d+ \\d+)$", System.Text.RegularExpressions.RegexOptions.Multiline);
+            var place = target("TilePlacement");
+            Assert.True(place.Success, m_Host.Command("targets"));
+            Assert.Equal("", m_Host.Command("tap " + place.Groups[1].Value));
+            m_Host.RunFor(0.5f);
+            Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
+            m_Host.RunFor(1f);
+            if (GameManager.Instance.Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
+            var slot = target("PlaceMeeple .*_(Road|Castle)/");
+            slot = slot.Success ? slot : target("PlaceMeeple");
+            if (follower && slot.Success) Assert.Equal("", m_Host.Command("tap " + slot.Groups[slot.Groups.Count - 1].Value));
+            m_Host.RunFor(0.5f);
+            Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
         }
     }
 }

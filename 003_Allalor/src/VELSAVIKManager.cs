@@ -1835,6 +1835,7 @@ public class VELSAVIKManager : IDisposable
             MonoSingleton<GameManager>.Instance.GameInfo.AddPlayer(player, player.LocalPlayerID);
         }
         Persistence.CurrentGameDetails = aGame;
+        MonoSingleton<GameManager>.Instance.GameInfo.IsRanked = aGame.configuration.rated;
 		Persistence.ConnectedPlayer = GetPlayerWithWWWId(m_Persistence.ConnectedPlayer.w_w_w_id);
         MonoSingleton<NordadexManager>.Instance.GameInfo.RejoinGameData = aGame;
         
