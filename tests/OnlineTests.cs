@@ -320,7 +320,11 @@ namespace Tests
                     new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
             bob.Conn.CommitAction(game, 1, start.NextPlayers, start);
-            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
+            // Alice's turn waits in the resume list (the main menu opens it by itself, or its Resume button).
+            MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
+            Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game) && GameHost.Screens().Contains("MainMenu(Clone)/ResumeCount") || GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
+            if (!GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) Assert.Equal("", m_Host.Command("click MainMenu(Clone)/Resume"));
+            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
             Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), "\"59m\\d+s\"  \\(HUD\\(Clone\\)/Players/HUDPlayer\\(Clone\\)#0/Clock/Text\\)"));

@@ -105,7 +105,7 @@ namespace GameServer
                     Error(conn, ErrorCode.WRONG_STATE);
                     return true;
                 }
-                if (turnSeat == null || commit.player_id != game.Active || (turnSeat != mySeat && !Unmanned(game, turnSeat)))
+                if (turnSeat == null || !game.NextPlayers.Contains(commit.player_id) || (turnSeat != mySeat && !Unmanned(game, turnSeat)))
                 {
                     Error(conn, ErrorCode.NOT_YOUR_TURN);
                     return true;

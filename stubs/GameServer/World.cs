@@ -56,7 +56,7 @@ namespace GameServer
         public readonly List<Seat> Seats = new List<Seat>();
         public byte[] State;
         public readonly List<int> NextPlayers = new List<int>();
-        // The client sends the turn order with the player to act first: that player's action is required, its clock runs.
+        // The client sends the turn order with the player to act first: that player's action is required and its clock runs.
         public int Active { get { return NextPlayers.Count > 0 ? NextPlayers[0] : 0; } }
         public readonly List<int> Forfeiters = new List<int>();
         public readonly List<int> LeftPlayers = new List<int>();
