@@ -11,22 +11,20 @@ using Xunit;
 namespace Tests
 {
     // Player A is the game (GameHost, its managers and screens); player B is a second client of the game's own
-    // ServerConnection, sharing the engine's main-thread queue. Both speak to the game server stand-in over TCP.
+    // ServerConnection, sharing the engine's main-thread queue. Both speak to the game server stand-in over TCP;
+    // A logs in on the web API stand-in first.
     [Collection("Application")]
-    public class OnlineTests : IDisposable
+    public class OnlineTests : IClassFixture<WebApiServer>, IDisposable
     {
-        private static readonly int s_Port = GameServer.Server.Start(0);
         private readonly string m_Data = Path.Combine(Path.GetTempPath(), "online-" + Guid.NewGuid().ToString("N"));
         private readonly string m_Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
         private readonly GameHost m_Host;
         private readonly List<ServerConnection> m_Peers = new List<ServerConnection>();
 
-        public OnlineTests()
+        public OnlineTests(WebApiServer server)
         {
             m_Host = new GameHost(m_Data);
-            // The network parameters asset points at this test's server before the game reads it.
-            ((RentaBex.Common.Plugin.Domain.Data.NetworkParameters)UnityEngine.Internal.AssetLoader.Load("Configuration/NetworkParameters",
-                typeof(RentaBex.Common.Plugin.Domain.Data.NetworkParameters))).HostPort = s_Port;
+            server.PointSettingsAtIt();
             m_Host.Start();
             m_Host.RunFor(3f);
             Until(() => MonoSingleton<ConnectionManager>.Instance.Connected);
@@ -62,16 +60,35 @@ namespace Tests
             }
         }
 
-        // Logs player A in the way NordadexManager does after the web login.
+        private string Do(string command)
+        {
+            string r = m_Host.Command(command);
+            m_Host.RunFor(0.2f);
+            return r;
+        }
+
+        private void UntilShown(string what)
+        {
+            Until(() => GameHost.Screens().Contains(what));
+        }
+
+        // Player A's web account, made through the game's own web API client; then the web login in the login popup,
+        // after which the game signs in to the game server with the user's web token.
         private string LogInA(string name = "alice")
         {
             name += m_Tag;
-            A.SetUserInfos(name, "secret");
-            // What the web login (issue 10) leaves: the user's web API tokens, which the game server login hands on.
-            typeof(VELSAVIKManager).GetField("m_TokensRestAPI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(A, new AuthenticationTokens { access_token = "token-" + name, scope = "private" });
-            A.ConnectUserToGameServer();
-            Until(() => A.IsLoggedIn);
+            Until(() => MonoSingleton<NordadexManager>.Instance.AppIsConnected);
+            bool made = false, loggedIn = false;
+            A.OnRestAPIAccountCreationSucess += (login, password) => made = true;
+            A.CreateAccount(name, name + "@example.org", "secret1", false);
+            Until(() => made);
+            LoginPopup.ShowLoginPopup(ok => loggedIn = ok);
+            UntilShown("LoginPopup(Clone)/Ok");
+            Do("type LoginPopup(Clone)/UserName " + name);
+            Do("type LoginPopup(Clone)/Password secret1");
+            Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
+            Until(() => loggedIn && A.IsLoggedIn);
+            Assert.Contains("private", A.TokensRestAPI.scope);
             return name;
         }
 
@@ -121,6 +138,8 @@ namespace Tests
             Until(() => bob.Got.OfType<GameList>().Any(l => l.games.Count > 0));
             long game = bob.Got.OfType<GameList>().Last().games.Last().game_id;
             LogInA();
+            // The game server knows Alice by the web user id that her web token carries.
+            Assert.Equal(A.TokensRestAPI.access_token.Split('.')[0], A.GetMyPlayer().w_w_w_id.ToString());
             Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
             Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
             // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
@@ -137,13 +156,20 @@ namespace Tests
             bob.Conn.EnterLobbyRequest();
             LogInA();
             Until(() => A.IsInMainLobby);
-            A.SendChatMessage("hello " + m_Tag, false);
+            // The menu's online button opens the game list, whose chat button opens the lobby screen on its chat.
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/Chat");
+            Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+            UntilShown("MatchmakingLobby(Clone)/Chat/Send");
+            Do("type MatchmakingLobby(Clone)/Chat/Input hello " + m_Tag);
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Chat/Send"));
             Until(() => bob.Got.OfType<ClientChatRequest>().Any(c => c.text == "hello " + m_Tag && c.sender.name == "alice" + m_Tag));
             bob.Conn.MultiCastChatRequest("hi " + m_Tag);
-            Until(() => A.MainLobbyChatMessages.Any(e => e.text == "hi " + m_Tag && e.from == "bob" + m_Tag));
+            UntilShown("\"hi " + m_Tag + "\"  (MatchmakingLobby(Clone)/Chat/Messages/Content/ChatMessage");
             GameServer.Server.BlockedWords.Add("darn" + m_Tag);
-            A.SendChatMessage("darn" + m_Tag, false);
-            Until(() => GameHost.Screens().Contains("GenericPopup"));
+            Do("type MatchmakingLobby(Clone)/Chat/Input darn" + m_Tag);
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Chat/Send"));
+            UntilShown("GenericPopup");
             m_Host.RunFor(0.5f);
             Assert.DoesNotContain(bob.Got.OfType<ClientChatRequest>(), c => c.text.Contains("darn"));
         }

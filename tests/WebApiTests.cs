@@ -41,6 +41,18 @@ namespace Tests
             }
         }
 
+        // Points the game's web settings at the stand-ins (before the program reads them).
+        public void PointSettingsAtIt()
+        {
+            NetworkParameters p = (NetworkParameters)AssetLoader.Load("Configuration/NetworkParameters", typeof(NetworkParameters));
+            p.HostPort = GamePort;
+            p.RestAPIHostName = "127.0.0.1:" + ApiPort;
+            p.WebFilesUrl = "http://127.0.0.1:" + FilesPort + "/";
+            p.LogServerUrl = p.WebFilesUrl + "logging";
+            URLConfiguration urls = ((ApplicationConfiguration)AssetLoader.Load("Configuration/ApplicationConfiguration", typeof(ApplicationConfiguration))).URLConfig;
+            urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + FilesPort + "/");
+        }
+
         public void Dispose()
         {
             m_Process.Kill();
@@ -94,13 +106,7 @@ namespace Tests
             m_Data.Add(Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N")));
             m_Host = new GameHost(m_Data[m_Data.Count - 1]) { RealTime = true };
             m_Host.Start();
-            NetworkParameters p = (NetworkParameters)AssetLoader.Load("Configuration/NetworkParameters", typeof(NetworkParameters));
-            p.HostPort = m_Server.GamePort;
-            p.RestAPIHostName = "127.0.0.1:" + m_Server.ApiPort;
-            p.WebFilesUrl = "http://127.0.0.1:" + m_Server.FilesPort + "/";
-            p.LogServerUrl = p.WebFilesUrl + "logging";
-            URLConfiguration urls = ((ApplicationConfiguration)AssetLoader.Load("Configuration/ApplicationConfiguration", typeof(ApplicationConfiguration))).URLConfig;
-            urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + m_Server.FilesPort + "/");
+            m_Server.PointSettingsAtIt();
         }
 
         public void Dispose()

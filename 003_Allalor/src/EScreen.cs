@@ -18,18 +18,15 @@ public enum EScreen
     BackGround,
     FakeGameBG = BackGround,
     BuyMenu,
-    ChatLobby,
     CheatScreen,
     CollectionScreen,
     ConfirmationBuyPopUp,
     ConnectionLostPopup,
     CountdownPopup,
     CreateGame2_Screen,
-    CreateGameLobbyScreen,
     CreateGamePopup,
     CreateGameTypeClassScreen,
     CreateLocalGame,
-    CreateMatchPopup,
     CreateOnlineGame,
     CreateOnlineGameScreen = CreateOnlineGame,
     CustomizeGamePopup,
@@ -77,7 +74,6 @@ public enum EScreen
     LoginPopup,
     Screen_LoginPopup = LoginPopup,
     MatchmakingLobbyScreen,
-    MatchMakingScreen,
     MenuNav,
     MenuScreen,
     MyLobbyScreen_Private,
@@ -86,7 +82,6 @@ public enum EScreen
     NoticePopup,
     OfflineMenuScreen,
     OnlineLoadingScreen,
-    OnlineMatchmaking,
     OnlineMenuScreen,
     OptionScreen,
     OptionsScreen = OptionScreen,
@@ -128,12 +123,21 @@ public enum EScreen
     UILock,
     UnitTestScreen,
     VictoryScreen,
-    WaitingScreen,
-    Waiting = WaitingScreen,
+    Waiting,
     WhatsNewScreen,
     YesButton,
     // Aliases that do not follow their screen stand last, so that the numbering of the others is not restarted.
     CreateOfflineGameScreen = CreateLocalGame,
     LocalMatchmaking = CreateLocalGame,
-    ModeChoiceScreen = MainMenu
+    ModeChoiceScreen = MainMenu,
+    // The lobby screen: its own name, the chat that the menus open, and where a game's creator waits for players
+    // (its own clean-up keeps MatchMakingScreen, and only it starts a full lobby's game).
+    MatchMakingScreen = MatchmakingLobbyScreen,
+    ChatLobby = MatchmakingLobbyScreen,
+    WaitingScreen = MatchmakingLobbyScreen,
+    // The online game's creation screen (its own clean-up keeps CreateOnlineGameScreen) and its public/private choice.
+    CreateGameLobbyScreen = CreateOnlineGame,
+    // The game list that the menu's online button opens (its own clean-up keeps GameListScreen).
+    OnlineMatchmaking = GameListScreen,
+    CreateMatchPopup = CreateGamePopup
 }
