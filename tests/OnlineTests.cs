@@ -214,9 +214,19 @@ namespace Tests
             bob.Conn.EnterLobbyRequest();
             GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 50;
             LogInA();
-            A.CreateGame(3, GameConfiguration.GameMode.Normal, 0, 0, 3600);
+            // The game list's create button, the public choice, a third seat, then the creation screen's go.
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/CreateGame");
+            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
+            UntilShown("CreateGamePopup(Clone)/Public");
+            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
+            UntilShown("CreateGameOnline(Clone)/Go");
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#2"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
             Until(() => A.Persistence.CurrentGameDetails != null);
             long mine = A.Persistence.CurrentGameDetails.game_id;
+            Assert.Equal(3, A.Persistence.CurrentGameDetails.configuration.max_players);
+            UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
             Until(() => Listed(bob, g => g.game_id == mine) != null);
             bob.Conn.LobbyJoinGameRequest(mine);
             Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
