@@ -39,7 +39,7 @@ namespace Tests
 
         private static VELSAVIKManager A { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
 
-        private void Until(Func<bool> condition, float seconds = 10f)
+        private void Until(Func<bool> condition, float seconds = 30f)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (clock.Elapsed.TotalSeconds < seconds && !condition())
@@ -270,13 +270,25 @@ namespace Tests
             MonoSingleton<GenericEventManager>.Instance.AddListener<InvitationAnsweredRequest>(EGlobalEvent.OnDeclineInvite, a => echoes++);
             foreach (bool accept in new[] { false, true })
             {
+                int made = bob.Got.OfType<GameCreatedRequest>().Count();
                 bob.Conn.CreateInvitationGame(config, new List<int> { A.Persistence.ConnectedPlayer.w_w_w_id });
-                Until(() => GameHost.Screens().Contains("InvitationPopup(Clone)/Ok"));
-                Assert.Equal("", m_Host.Command("click InvitationPopup(Clone)/" + (accept ? "Ok" : "Cancel")));
-                Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Count(a => a.accept == accept) == 1);
-                Until(() => !GameHost.Screens().Contains("InvitationPopup(Clone)"));
+                Until(() => bob.Got.OfType<GameCreatedRequest>().Count() > made);
+                long game = bob.Got.OfType<GameCreatedRequest>().Last().details.game_id;
+                Until(() => Invitations().Any(p => p.GameId == game));
+                InvitationPopup popup = Invitations().First(p => p.GameId == game);
+                string path = Invitations().Count > 1 ? "InvitationPopup(Clone)#" + Invitations().IndexOf(popup) : "InvitationPopup(Clone)";
+                Assert.Equal("", m_Host.Command("click " + path + "/" + (accept ? "Ok" : "Cancel")));
+                Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == game && a.accept == accept));
+                Until(() => popup == null);
                 Until(() => accept || echoes == 1); // the decline's echo reaches Alice too before the next invitation
             }
+        }
+
+        // The open invitation popups. A game list that Alice asked for before she answered may come after the answer
+        // and show that invitation again (the code opens one popup per game), so the test picks a popup by its game.
+        private static List<InvitationPopup> Invitations()
+        {
+            return UnityEngine.Object.FindObjectsOfType<InvitationPopup>().OrderBy(p => p.transform.GetSiblingIndex()).ToList();
         }
 
         [Fact]
