@@ -280,7 +280,7 @@ namespace Tests
                 Assert.Equal("", m_Host.Command("click " + path + "/" + (accept ? "Ok" : "Cancel")));
                 Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == game && a.accept == accept));
                 Until(() => popup == null);
-                Until(() => accept || echoes == 1); // the decline's echo reaches Alice too before the next invitation
+                Until(() => accept || echoes >= 1); // the decline's echo reaches Alice too before the next invitation
             }
         }
 

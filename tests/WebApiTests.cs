@@ -11,32 +11,52 @@ using Xunit;
 
 namespace Tests
 {
-    // The web API stand-in, started once from its build output on free ports (HTTPS for the API, HTTP for plain files).
-    public sealed class WebApiServer : IDisposable
+    // The web API stand-in, started once for the run from its build output on free ports (HTTPS for the API, HTTP for
+    // plain files) and shared by the classes that use it: the run's one game server takes the user ids that it gives as
+    // player ids, so a second stand-in, counting its users from 1 again, would give two players one id.
+    public sealed class WebApiServer
     {
-        public readonly int ApiPort = FreePort();
-        public readonly int FilesPort = FreePort();
-        public readonly int GamePort = GameServer.Server.Start(0);
-        private readonly Process m_Process;
+        private static readonly int s_ApiPort = FreePort(), s_FilesPort = FreePort(), s_GamePort = GameServer.Server.Start(0);
+        private static Process s_Process;
+
+        public int ApiPort { get { return s_ApiPort; } }
+        public int FilesPort { get { return s_FilesPort; } }
+        public int GamePort { get { return s_GamePort; } }
 
         public WebApiServer()
+        {
+            lock (typeof(WebApiServer))
+            {
+                if (s_Process == null)
+                {
+                    Start();
+                }
+            }
+        }
+
+        private static void Start()
         {
             string baseDir = AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             string config = Directory.GetParent(baseDir).Name;
             string dll = Path.GetFullPath(Path.Combine(baseDir, "..", "..", "..", "..", "stubs", "WebApi", "bin", config, "net10.0", "WebApi.dll"));
             ProcessStartInfo start = new ProcessStartInfo("dotnet") { WorkingDirectory = Path.GetDirectoryName(dll), RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (string a in new[] { dll, "--urls", "https://127.0.0.1:" + ApiPort + ";http://127.0.0.1:" + FilesPort })
+            foreach (string a in new[] { dll, "--urls", "https://127.0.0.1:" + s_ApiPort + ";http://127.0.0.1:" + s_FilesPort })
             {
                 start.ArgumentList.Add(a);
             }
-            m_Process = Process.Start(start);
-            m_Process.OutputDataReceived += (s, e) => { };
-            m_Process.BeginOutputReadLine();
-            m_Process.BeginErrorReadLine();
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!Answers(ApiPort) || !Answers(FilesPort))
+            s_Process = Process.Start(start);
+            s_Process.OutputDataReceived += (s, e) => { };
+            s_Process.BeginOutputReadLine();
+            s_Process.BeginErrorReadLine();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
             {
-                Assert.True(clock.Elapsed.TotalSeconds < 30 && !m_Process.HasExited, "the web API stand-in did not start");
+                s_Process.Kill();
+                s_Process.WaitForExit();
+            };
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!Answers(s_ApiPort) || !Answers(s_FilesPort))
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < 30 && !s_Process.HasExited, "the web API stand-in did not start");
                 System.Threading.Thread.Sleep(100);
             }
         }
@@ -51,12 +71,6 @@ namespace Tests
             p.LogServerUrl = p.WebFilesUrl + "logging";
             URLConfiguration urls = ((ApplicationConfiguration)AssetLoader.Load("Configuration/ApplicationConfiguration", typeof(ApplicationConfiguration))).URLConfig;
             urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + FilesPort + "/");
-        }
-
-        public void Dispose()
-        {
-            m_Process.Kill();
-            m_Process.WaitForExit();
         }
 
         private static int FreePort()
