@@ -67,6 +67,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed partial class HideInInspector : Attribute { }
 
+    // A field holding its object by reference, of the object's own class (a subclass of the field's type).
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed partial class SerializeReference : Attribute { }
+
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed partial class DelayedAttribute : PropertyAttribute { }
 

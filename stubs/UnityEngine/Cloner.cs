@@ -103,15 +103,16 @@ namespace UnityEngine.Internal
                 : RuntimeHelpers.GetUninitializedObject(t);
         }
 
-        // Fields the engine would serialize: public or [SerializeField], not static, readonly or [NonSerialized],
-        // of a serializable type. The engine's own stand-in types keep all their state fields.
+        // Fields the engine would serialize: public, [SerializeField] or [SerializeReference], not static, readonly or
+        // [NonSerialized], of a serializable type (a [SerializeReference] field's objects keep their own classes). The engine's own stand-in types keep all their state fields.
         private static bool Serialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsNotSerialized || f.IsLiteral) return false;
             if (Array.IndexOf(s_Core, f.DeclaringType) >= 0) return false;
             bool engine = f.DeclaringType.Assembly == s_Engine;
-            if (!engine && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) return false;
-            return SerializableType(f.FieldType);
+            bool byReference = f.IsDefined(typeof(SerializeReference), false);
+            if (!engine && (f.IsInitOnly || !(f.IsPublic || byReference || f.IsDefined(typeof(SerializeField), false)))) return false;
+            return byReference || SerializableType(f.FieldType);
         }
 
         public static bool SerializableType(Type t)

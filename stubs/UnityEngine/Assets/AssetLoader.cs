@@ -119,10 +119,7 @@ namespace UnityEngine.Internal
                 try { Assembly.Load("Assembly-CSharp"); } catch (IOException) { }
                 foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.GetName().Name == "Assembly-CSharp" ? 0 : a == typeof(Object).Assembly ? 1 : 2))
                 {
-                    Type[] types;
-                    try { types = a.GetTypes(); }
-                    catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                    foreach (Type t in types.Where(t => typeof(Object).IsAssignableFrom(t)))
+                    foreach (Type t in Types(a).Where(t => typeof(Object).IsAssignableFrom(t)))
                     {
                         s_Types.TryAdd(t.FullName, t);
                         s_Types.TryAdd(t.Name, t);
@@ -133,6 +130,12 @@ namespace UnityEngine.Internal
             if (name != null && s_Types.TryGetValue(name, out found)) return found;
             s_Types = null;
             throw new InvalidDataException("No object type named " + name);
+        }
+
+        private static Type[] Types(Assembly a)
+        {
+            try { return a.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
         }
 
         // Sets the serialized fields named in json; the others keep the engine's defaults (empty lists, new objects).
@@ -191,6 +194,8 @@ namespace UnityEngine.Internal
                 }
                 return list;
             }
+            // A [SerializeReference] field of an abstract type: the object names its class, {"type": "Subclass", ...}.
+            if ((t.IsAbstract || t.IsInterface) && v["type"] != null) t = Types(t.Assembly).First(x => t.IsAssignableFrom(x) && x.Name == (string)v["type"]);
             object o = t.IsValueType ? Activator.CreateInstance(t) : Cloner.New(t);
             Fill(o, (JObject)v, root);
             return o;

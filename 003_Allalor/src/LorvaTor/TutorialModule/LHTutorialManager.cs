@@ -14,6 +14,8 @@ namespace LorvaTor.TutorialModule
 		public TileMap TutorialTileMap;
 		public TutorialPopup m_Popup;
 		public Tutorial CurrentTutorial;
+		// Shown once the last step is done: the way back to the menu.
+		public GameObject m_EndPanel;
 
 		private bool m_IsStarted;
 		private bool m_WasAITurn;
@@ -66,6 +68,10 @@ namespace LorvaTor.TutorialModule
 			}
 			m_WasAITurn = isAITurn;
 			CurrentTutorial.UpdateSteps();
+			if (CurrentTutorial.IsDone && m_EndPanel != null)
+			{
+				m_EndPanel.SetActive(true);
+			}
 		}
 	}
 }

@@ -15,15 +15,21 @@ namespace LorvaTor.TutorialModule
 		public bool BlockScoring;
 		public bool IsFreePlay;
 		public EMeepleType MeepleType = EMeepleType.Follower;
+		[SerializeReference]
 		public List<TutorialDependency> Dependencies = new List<TutorialDependency>();
+
+		private readonly List<GameObject> m_HiddenPlaces = new List<GameObject>();
 
 		public event Action AiTurnComplete;
 
+		/// <summary>
+		/// Shows the step's text (with the popup's button when a click ends the step) and starts its conditions.
+		/// </summary>
 		public void Begin()
 		{
 			if (!string.IsNullOrEmpty(m_TextKey) && LHTutorialManager.Instance.m_Popup != null)
 			{
-				LHTutorialManager.Instance.m_Popup.ShowText(m_TextKey, false);
+				LHTutorialManager.Instance.m_Popup.ShowText(m_TextKey, Dependencies.Exists(d => d is ClickTextPopupDependency));
 			}
 			foreach (TutorialDependency dependency in Dependencies)
 			{
@@ -52,6 +58,14 @@ namespace LorvaTor.TutorialModule
 			{
 				dependency.Cease();
 			}
+			foreach (GameObject place in m_HiddenPlaces)
+			{
+				if (place != null)
+				{
+					place.SetActive(true);
+				}
+			}
+			m_HiddenPlaces.Clear();
 		}
 
 		public void RaiseAiTurnComplete()
@@ -74,6 +88,9 @@ namespace LorvaTor.TutorialModule
 			}
 		}
 
+		/// <summary>
+		/// Hides the places for the drawn tile while this step runs.
+		/// </summary>
 		public void HideAllAvailableTileConnection()
 		{
 			List<TileConnection> connections = GameManager.Instance.Game.Board.GetNextTileAvailableConnections();
@@ -83,6 +100,7 @@ namespace LorvaTor.TutorialModule
 				if (availableTile != null)
 				{
 					availableTile.SetActive(false);
+					m_HiddenPlaces.Add(availableTile);
 				}
 			}
 		}
