@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Allalor.Igloo.CheatManager;
 using Host;
+using LorvaTor.TutorialModule;
 using Xunit;
 
 namespace Tests
@@ -219,6 +220,45 @@ namespace Tests
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
+        }
+
+        [Fact]
+        public void InnsAndCathedralsTutorialPlaysItsStepsToItsEnd()
+        {
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/RulesNTutorials");
+            Do("click RulesNTutorialsElement(Clone)#3/Tutorial");
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.True(RunUntil(() => LHTutorialManager.Instance != null && LHTutorialManager.Instance.IsTutorialActive() && GameHost.Screens().Contains("[button] Next ")));
+            Assert.Equal("LHTutoScene", GameSceneManager.Instance.CurrentScene);
+            // Each step's text as the step is reached (the popup shows the keys).
+            List<string> texts = new List<string>();
+            Action<int> reach = i =>
+            {
+                Assert.True(RunUntil(() => LHTutorialManager.Instance.CurrentTutorial.CurrentStepIndex == i));
+                texts.Add(Regex.Match(GameHost.Screens(), "\"(CARC_TUTORIAL_[A-Z0-9_]+)\"  \\(ToolTip/Text\\)").Groups[1].Value);
+            };
+            // The opponent's setup tile and farmer are on the board; the places for the drawn tile show once the first text is read.
+            reach(0);
+            Assert.DoesNotContain("TilePlacement ", m_Host.Command("targets"));
+            Do("click ToolTip/Next");
+            reach(1);
+            Do("tap " + Target("TilePlacement"));
+            Do("click HUD(Clone)/Confirm");
+            reach(2);
+            Do("click HUD(Clone)/MeepleDispensor/MeepleBigFollower");
+            reach(3);
+            Do("tap " + Target("PlaceMeeple"));
+            Do("click HUD(Clone)/Confirm");
+            // The opponent's turn, then the last text.
+            reach(4);
+            reach(5);
+            Do("click ToolTip/Next");
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }.Select(n => "CARC_TUTORIAL_LINES_TEACH_FIELDS" + n), texts);
+            Assert.True(LHTutorialManager.Instance.IsTutorialDone());
+            Do("click TutorialPopup/End/MainMenu");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
+            Assert.Null(LHTutorialManager.Instance);
         }
 
         [Fact]
