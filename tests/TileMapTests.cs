@@ -1,29 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
-using Host;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     [Collection("Application")]
-    public class TileMapTests : IDisposable
+    public class TileMapTests : BootedHost
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "tiles-" + Guid.NewGuid().ToString("N"));
-        private readonly GameHost m_Host;
-
-        public TileMapTests()
+        public TileMapTests() : base("tiles")
         {
-            m_Host = new GameHost(m_Data);
-            m_Host.Start();
-            m_Host.RunFor(3f);
-        }
-
-        public void Dispose()
-        {
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
         }
 
         private static MaskFlag Versions(params EGameVersion[] aVersions)
