@@ -26,6 +26,7 @@ public class PlainProbe { }
 
 public class RebasedProbe { }
 
+[Collection("Application")]
 public class CommonTests
 {
     private sealed class Item

@@ -5,6 +5,7 @@ using Allalor.Firebird.Dispatch;
 using UnityEngine;
 using Xunit;
 
+[Collection("Application")]
 public class DispatchTests
 {
     private sealed class Listener : IDispatchListener

@@ -194,7 +194,7 @@ namespace Tests
                 left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
                 if (!WaitForTileTurn(30f)) break;
                 if (Game.EndGameSequenceStarted) break;
-                PlayTurnByTaps(turns % 3 == 0);
+                PlayTurnByTaps(true);
                 turns++;
             }
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
@@ -211,6 +211,17 @@ namespace Tests
             Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 120f));
             Do("click ScoreboardScreen(Clone)/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Local"), 30f));
+        }
+
+        [Fact]
+        public void TilesWithNoPlaceOnTheBoardAreSetAside()
+        {
+            NewGameOfTwoHumans();
+            Assert.True(WaitForTileTurn(30f));
+            Assert.Contains(Game.Board.m_TileContainer.Skip(Game.Board.m_CurTileIndex), t => t.m_ShieldCastle != null);
+            Game.Board.m_FreePos.Clear();
+            Assert.Null(Game.Board.GetNextTileAvailableConnections());
+            Assert.Equal(0, Game.Board.TileLeftCount);
         }
 
         [Fact]

@@ -194,7 +194,7 @@ public class Tile : MonoBehaviour
 
         if(m_ShieldCastle != null)
         {
-            OrientTowardsCam ot = GetComponentInChildren<OrientTowardsCam>();
+            OrientTowardsCam ot = GetComponentInChildren<OrientTowardsCam>(true);
             ot.ForceUpdateNextFrame();
         }
 
