@@ -26,6 +26,7 @@ namespace Tests
         {
             Assert.Equal("", Do("click MainMenu(Clone)/Options"));
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
+            Assert.Contains("\"v.1.0.1\"  (Options(Clone)/Version)", GameHost.Screens());
             Do("click Options(Clone)/Rules");
             Assert.Contains("Rules(Clone)/Back", GameHost.Screens());
             Do("key Escape");

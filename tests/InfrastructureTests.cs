@@ -59,12 +59,19 @@ namespace Tests
             Saves.SaveGame(first, game);
             Saves.CreateSaveGame(3, "second");
             Saves.SaveGame(Saves.CurrentSaveGame, game);
+            Saves.CreateSaveGame(2, "damaged");
+            string damaged = Saves.CurrentSaveGame;
+            Saves.SaveGame(damaged, "Version(0)");
             Assert.Equal(Path.Combine(m_Data, "Default", "SaveGame", first), Directory.GetFiles(Path.Combine(m_Data, "Default", "SaveGame")).OrderBy(f => f).First());
 
             Boot();
-            Assert.Equal(2, Saves.LocalSaveGameCount);
+            Assert.Equal(3, Saves.LocalSaveGameCount);
             Do("click MainMenu(Clone)/Resume");
             string screens = GameHost.Screens();
+            // The damaged game (no start) is not listed; the popup that tells of it outlives the list's clean-up and its OK removes it.
+            Assert.Contains("\"Corrupted saves\"  (GenericPopup(Clone)/Message)", screens);
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.False(File.Exists(Path.Combine(m_Data, "Default", "SaveGame", damaged)));
 
             Assert.Contains("\"first\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#0/Name)", screens);
             Assert.Contains("\"second\"  (ResumeGame(Clone)/List/ResumeListGameOffline(Clone)#1/Name)", screens);
@@ -73,6 +80,8 @@ namespace Tests
             Do("click GenericPopup(Clone)/Button1");
             Assert.DoesNotContain("\"first\"", GameHost.Screens());
             Assert.False(File.Exists(Path.Combine(m_Data, "Default", "SaveGame", first)));
+            Do("click ResumeGame(Clone)/Back");
+            Assert.Contains("MainMenu(Clone)/Local", GameHost.Screens());
 
             Boot();
             Assert.Equal(1, Saves.LocalSaveGameCount);
@@ -236,7 +245,18 @@ namespace Tests
                 Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
                 Assert.DoesNotContain("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
                 Assert.False(CarcaStore_SteamManager.Instance.IsDlcInstalled(EGameVersion.Abbot));
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType<SteamManager>());
                 Assert.False(SteamManager.Initialized);
+                // The game creation screen's Buy opens the purchase screen on its expansion, with the same unpaid answer; its Back returns.
+                Do("key Escape");
+                Do("click MainMenu(Clone)/Local");
+                Do("click CreateLocalGame(Clone)/Buy");
+                Assert.Contains("\"Abbot\"  (Shop(Clone)/Info/Title)", GameHost.Screens());
+                BuyAndWaitForThePopup();
+                Assert.Contains("\"Abbot: the purchase did not go through.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
+                Do("click GenericPopup(Clone)/Button1");
+                Do("click Shop(Clone)/Back");
+                Assert.Contains("CreateLocalGame(Clone)/Go", GameHost.Screens());
             }
             finally
             {

@@ -9,6 +9,8 @@ public enum EScreen
     MainMenuScreen = MainMenu,
     MAIN_MENU_SCREEN = MainMenu,
     e_MainMenuScreen = MainMenu,
+    // The start screen that the resume list's back opens.
+    Start = MainMenu,
     Achievement,
     e_AchievementScreen = Achievement,
     AchievementNotification,
@@ -20,7 +22,6 @@ public enum EScreen
     BuyMenu,
     CheatScreen,
     CollectionScreen,
-    ConfirmationBuyPopUp,
     ConnectionLostPopup,
     CountdownPopup,
     CreateGame2_Screen,
@@ -46,6 +47,8 @@ public enum EScreen
     GenericInfoPopup,
     GenericNotificationPopup,
     GenericPopup,
+    // A popup outlives the clean-up of a screen that keeps Overlay (the resume list's corrupted-saves popup).
+    Overlay = GenericPopup,
     Global,
     HandyClamp,
     Home,
@@ -89,7 +92,6 @@ public enum EScreen
     Main = OptionScreen,
     SettingsScreen = OptionScreen,
     OShow,
-    Overlay,
     PauseScreen,
     PlayWithFieldPopup,
     PopUpScreen,
@@ -111,7 +113,8 @@ public enum EScreen
     SettingsMenu,
     ShopScreen,
     ShopWindow = ShopScreen,
-    Start,
+    // The purchase screen that the game creation screen's Buy opens with {expansion, private flag}, as the shop reads them.
+    ConfirmationBuyPopUp = ShopScreen,
     StartPopUpHandler,
     TieScreen,
     TilePreviewScreen,
