@@ -75,6 +75,12 @@ namespace Tests
         [Fact]
         public void CreateLocalGameWithEachAILevelAndTheBaseSet()
         {
+            // Settings' Back keeps the quality it shows (High), which puts clouds over the board.
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/Settings");
+            Do("click Settings(Clone)/Back");
+            Do("click Options(Clone)/Back");
+            Assert.Equal((int)EGraphicsQuality.High, IglooSaveGameManager.Instance.DataSettings.m_Quality);
             Do("click MainMenu(Clone)/Local");
             Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#1/Activation");
             Assert.False(IglooSaveGameManager.Instance.DataIAPStore.IsBuy(EGameVersion.River));
@@ -107,6 +113,7 @@ namespace Tests
             Tap(tile.transform.position);
             Assert.True(GameHost.Targets().Contains("TileRotation") ? tile.m_TileData.Rotation != before : tile.m_TileData.Rotation == before);
             Do("click HUD(Clone)/Confirm");
+            Assert.True(TileManager.Instance._TileDropAnimParam._TileDropFX.isPlaying);
             if (Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACEMEEPLE)
             {
                 MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().First(s => s.gameObject.activeInHierarchy);
