@@ -18,13 +18,23 @@ namespace Tests
             Boot();
         }
 
-        // A new start of the program on the same data folder.
-        protected void Boot()
+        // A new start of the program on the same data folder; unless aFirstRun, as a returning player's (see StartPastFirstRun).
+        protected void Boot(bool aFirstRun = false)
         {
             m_Host?.Shutdown();
             m_Host = new GameHost(m_Data);
-            m_Host.Start();
+            if (aFirstRun) m_Host.Start();
+            else StartPastFirstRun(m_Host);
             m_Host.RunFor(5f);
+        }
+
+        /// <summary>Starts the program with its first run marked done (as the first-run popup's showing marks it) before the menu
+        /// opens, so that the boot lands on the menu with no first-run popup.</summary>
+        public static void StartPastFirstRun(GameHost host)
+        {
+            host.Start();
+            for (int i = 0; i < 60 && !MonoSingleton<IglooSaveGameManager>.IsInstantiated; i++) host.Frame();
+            IglooSaveGameManager.Instance.SaveFTUE(true);
         }
 
         public void Dispose()

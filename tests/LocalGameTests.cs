@@ -18,7 +18,7 @@ namespace Tests
         public LocalGameTests()
         {
             m_Host = new GameHost(m_Data, 1f / 30f);
-            m_Host.Start();
+            BootedHost.StartPastFirstRun(m_Host);
             m_Host.RunFor(5f);
         }
 

@@ -25,7 +25,7 @@ namespace Tests
         {
             m_Host = new GameHost(m_Data);
             server.PointSettingsAtIt();
-            m_Host.Start();
+            BootedHost.StartPastFirstRun(m_Host);
             m_Host.RunFor(3f);
             Until(() => MonoSingleton<ConnectionManager>.Instance.Connected);
         }

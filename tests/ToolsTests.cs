@@ -187,12 +187,10 @@ namespace Tests
         [Fact]
         public void FirstRunPopupLeadsToTheTutorialWhichPlaysToItsEnd()
         {
-            // The first-run popup as the configuration can turn it on (off in the shipped asset, so boots land on the menu):
-            // the next showing of the menu on a first run asks.
-            ApplicationManager.Instance.Configuration.UseFTUEPopup = true;
-            Do("click MainMenu(Clone)/Options");
-            Do("click Options(Clone)/Back");
-            ApplicationManager.Instance.Configuration.UseFTUEPopup = false;
+            // A fresh data folder: the menu asks at once.
+            m_Host.Shutdown();
+            Directory.Delete(m_Data, true);
+            Boot(true);
             Assert.Contains("\"Ftue message.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));

@@ -119,7 +119,7 @@ namespace Tests
             m_Host?.Shutdown();
             m_Data.Add(Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N")));
             m_Host = new GameHost(m_Data[m_Data.Count - 1]) { RealTime = true };
-            m_Host.Start();
+            BootedHost.StartPastFirstRun(m_Host);
             m_Server.PointSettingsAtIt();
         }
 
