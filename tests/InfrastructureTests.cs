@@ -129,8 +129,12 @@ namespace Tests
             Assert.Contains("\"Settings\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
             Assert.Contains("\"Options\"  (Options(Clone)/Title)", GameHost.Screens());
             Do("click Options(Clone)/Settings");
-            Do("click Settings(Clone)/Languages/Language1");
-            Assert.Contains("\"Haute\"", GameHost.Screens());
+            foreach ((int button, string language, string high) in new[] { (2, "Italian", "Alta"), (3, "German", "Hoch"), (4, "Spanish", "Alta"), (1, "French", "Haute") })
+            {
+                Do("click Settings(Clone)/Languages/Language" + button);
+                Assert.Equal(language, LorvaTor.Localization.LocalizationInterface.Language);
+                Assert.Contains("\"" + high + "\"", GameHost.Screens());
+            }
             Do("click Settings(Clone)/Back");
             Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
             Assert.Contains("\"Assistance\"  (Options(Clone)/Support/Label)", GameHost.Screens());
