@@ -27,7 +27,14 @@ namespace Tests
             Assert.Equal("", Do("click MainMenu(Clone)/Options"));
             Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
             Do("click Options(Clone)/Rules");
-            Assert.Contains("Rules(Clone)/Back", GameHost.Screens());
+            string rules = GameHost.Screens();
+            Assert.Contains("\"Base game\"  (Rules(Clone)/Expansion)", rules);
+            Assert.Contains("\"How to play base game overview title\"  (Rules(Clone)/Content/RuleTitleElement(Clone)#0)", rules);
+            Assert.Contains("\"How to play base game meeples1\"  (Rules(Clone)/Content/RuleTextElement(Clone)#17)", rules);
+            Do("click Rules(Clone)/Tabs/RiverRules");
+            rules = GameHost.Screens();
+            Assert.Contains("\"How to play the river rules3\"  (Rules(Clone)/Content/RuleTextElement(Clone)#3)", rules);
+            Assert.DoesNotContain("base game", rules);
             Do("key Escape");
             Do("click Options(Clone)/Legal");
             Do("click Legal(Clone)/Back");
