@@ -37,8 +37,14 @@ namespace Tests
             Assert.DoesNotContain("base game", rules);
             Do("key Escape");
             Do("click Options(Clone)/Legal");
+            Assert.Contains("\"Logo splash copyright\"  (Legal(Clone)/CreditsTab/Content/CreditTitle(Clone))", GameHost.Screens());
+            Do("click Legal(Clone)/TermsOfUse");
+            Assert.Contains("\"Terms of use block17\"  (Legal(Clone)/TermsTab/Block17)", GameHost.Screens());
+            Do("click Legal(Clone)/Privacy");
+            Assert.Contains("\"Privacy policy block11\"  (Legal(Clone)/PrivacyTab/Block11)", GameHost.Screens());
             Do("click Legal(Clone)/Back");
             Do("click Options(Clone)/Legal");
+            Assert.Contains("\"Logo splash copyright\"  (Legal(Clone)/CreditsTab/Content/CreditTitle(Clone))", GameHost.Screens());
             Do("click Legal(Clone)/Back");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(GameHost.Screens(), "Options\\(Clone\\)/Back"));
             Do("key Escape");

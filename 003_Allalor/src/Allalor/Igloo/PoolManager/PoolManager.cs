@@ -26,7 +26,16 @@ namespace Allalor.Igloo.PoolManager
         public GameObject GetObjectInstance(GameObject aPrefab)
         {
             Queue<GameObject> pool;
-            GameObject instance = m_Pools.TryGetValue(aPrefab, out pool) && pool.Count > 0 ? pool.Dequeue() : CreateInstance(aPrefab);
+            GameObject instance = null;
+            // An instance given back while the object it was lent to is destroyed goes with that object.
+            while (instance == null && m_Pools.TryGetValue(aPrefab, out pool) && pool.Count > 0)
+            {
+                instance = pool.Dequeue();
+            }
+            if (instance == null)
+            {
+                instance = CreateInstance(aPrefab);
+            }
             instance.SetActive(true);
             return instance;
         }
