@@ -204,11 +204,14 @@ namespace Tests
             ProfileData profile = IglooSaveGameManager.Instance.DataProfile;
             int mine = players.Where(p => p.IsMeReally()).Sum(p => Game.ScoreSystem.GetPlayerTotalScoreBeforeEndOfGame(p));
             Assert.Equal(mine > 0, profile.m_TotalRoads + profile.m_TotalCastles + profile.m_TotalAbbeys > 0);
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"Roads\"  (ResultScreen(Clone)/Header/Text)"), 600f), GameHost.Screens());
             Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<WinnerScreen>().Any(), 600f), GameHost.Screens());
             var winners = Game.ScoreSystem.GetWinners();
             if (winners.Count == 1) Assert.Contains("\"" + winners[0].Name + "\"", GameHost.Screens());
             else Assert.Contains("TieScreen(Clone)", GameHost.Screens());
             Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 120f));
+            Assert.Contains("\"Cities\"", GameHost.Screens());
+            Assert.DoesNotContain("CARC_HUD", GameHost.Screens());
             Do("click ScoreboardScreen(Clone)/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Local"), 30f));
         }

@@ -195,12 +195,12 @@ namespace Tests
             ApplicationManager.Instance.Configuration.UseFTUEPopup = false;
             Assert.Contains("\"Ftue message.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());
             Do("click GenericPopup(Clone)/Button1");
-            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"Block a 1a\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
             Assert.Equal(TutorialManager.ETutorialStep.STEP_INTRO, TutorialManager.Instance.TutorialStep);
             Do("click ToolTip/Next");
             Assert.Equal(TutorialManager.ETutorialStep.STEP_PLACE_FIRST_TILE, TutorialManager.Instance.TutorialStep);
-            Assert.Contains("\"CARC_TUTORIAL_BLOCK_A_2A\"", GameHost.Screens());
+            Assert.Contains("\"Block a 2a\"", GameHost.Screens());
             Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
             Do("tap " + Target("TilePlacement"));
             // Then as a player would: a popup's Next, else one turn of the first tile, the place the script offers (the first of
@@ -213,7 +213,8 @@ namespace Tests
                 string screens = GameHost.Screens(), targets = m_Host.Command("targets");
                 TutorialManager.ETutorialStep step = TutorialManager.Instance.TutorialStep;
                 if (steps.LastOrDefault() != step) steps.Add(step);
-                texts.AddRange(Regex.Matches(screens, "\"(CARC_TUTORIAL_[A-Z0-9_]+)\"").Select(m => m.Groups[1].Value).Where(t => !texts.Contains(t)));
+                string tip = GameHost.FindByPath("TutorialPopup(Clone)/ToolTip/Text")?.GetComponent<TMPro.TextMeshProUGUI>().text;
+                if (tip != null && !texts.Contains(tip)) texts.Add(tip);
                 MatchCollection places = Regex.Matches(targets, "^TilePlacement .* at (\\d+ \\d+)$", RegexOptions.Multiline);
                 bool toPlace = GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && (step == TutorialManager.ETutorialStep.STEP_PLACETILE2 || step >= TutorialManager.ETutorialStep.STEP_MONASTERY_TILE);
                 if (Regex.IsMatch(screens, "\\[button\\] Next ")) Do("click ToolTip/Next");
@@ -228,10 +229,11 @@ namespace Tests
                 else if (screens.Contains("[button] HUD(Clone)/Confirm\n")) Do("click HUD(Clone)/Confirm");
                 else m_Host.RunFor(1f);
             }
-            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_D_2A\"  (ScoreboardScreen(Clone)/ToolTips/Text)"), 5f));
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"Block d 2a\"  (ScoreboardScreen(Clone)/ToolTips/Text)"), 5f));
             string[] script = { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" };
             Assert.Equal(script, steps.Select(st => st.ToString()).Where(script.Contains).Distinct());
-            Assert.Empty(new[] { "CARC_TUTORIAL_BLOCK_A_3A", "CARC_TUTORIAL_BLOCK_A_4A", "CARC_TUTORIAL_BLOCK_A_6A", "CARC_TUTORIAL_LINES_OPPONENT_TURN1", "CARC_TUTORIAL_BLOCK_B_2A", "CARC_TUTORIAL_BLOCK_B_4A", "CARC_TUTORIAL_BLOCK_B_3A", "CARC_TUTORIAL_BLOCK_B_5A", "CARC_TUTORIAL_BLOCK_B_6A", "CARC_TUTORIAL_BLOCK_B2_3A", "CARC_TUTORIAL_BLOCK_B2_5A", "CARC_TUTORIAL_BLOCK_B2_4A" }.Except(texts));
+            Assert.Empty(new[] { "Block a 3a", "Block a 4a", "Block a 6a", "Opponent turn1", "Block b 2a", "Block b 4a", "Block b 3a", "Block b 5a", "Block b 6a", "Block b2 3a", "Block b2 5a", "Block b2 4a" }.Except(texts));
+            Assert.DoesNotContain(texts, t => t.StartsWith("CARC_"));
             Assert.Equal(0, GameManager.Instance.Game.Board.TileLeftCount);
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] ScoreboardScreen(Clone)/MainMenu\n")));
             Do("click ScoreboardScreen(Clone)/MainMenu");
@@ -250,7 +252,7 @@ namespace Tests
             Assert.Equal(new[] { "0", "3" }, Regex.Matches(list, "#(\\d)/Tutorial\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value));
             Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
             Do("click GenericPopup(Clone)/Button1");
-            Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
+            Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"Block a 1a\"")));
             Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
         }
 
@@ -263,12 +265,12 @@ namespace Tests
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => LHTutorialManager.Instance != null && LHTutorialManager.Instance.IsTutorialActive() && GameHost.Screens().Contains("[button] Next ")));
             Assert.Equal("LHTutoScene", GameSceneManager.Instance.CurrentScene);
-            // Each step's text as the step is reached (the popup shows the keys).
+            // Each step's text as the step is reached.
             List<string> texts = new List<string>();
             Action<int> reach = i =>
             {
                 Assert.True(RunUntil(() => LHTutorialManager.Instance.CurrentTutorial.CurrentStepIndex == i));
-                texts.Add(Regex.Match(GameHost.Screens(), "\"(CARC_TUTORIAL_[A-Z0-9_]+)\"  \\(ToolTip/Text\\)").Groups[1].Value);
+                texts.Add(Regex.Match(GameHost.Screens(), "\"([^\"]+)\"  \\(ToolTip/Text\\)").Groups[1].Value);
             };
             // The opponent's setup tile and farmer are on the board; the places for the drawn tile show once the first text is read.
             reach(0);
@@ -286,8 +288,13 @@ namespace Tests
             reach(4);
             reach(5);
             Do("click ToolTip/Next");
-            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }.Select(n => "CARC_TUTORIAL_LINES_TEACH_FIELDS" + n), texts);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }.Select(n => "Teach fields" + n), texts);
             Assert.True(LHTutorialManager.Instance.IsTutorialDone());
+            // The end panel: its text and its buttons' labels.
+            string end = GameHost.Screens();
+            Assert.Contains("\"New image end\"  (End/Text)", end);
+            Assert.Contains("MainMenu \"Pause menu return to menu\"", end);
+            Assert.Contains("Rules \"Generic rules\"", end);
             Do("click TutorialPopup/End/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
             Assert.Null(LHTutorialManager.Instance);
