@@ -288,7 +288,7 @@ namespace Tests
         // and show that invitation again (the code opens one popup per game), so the test picks a popup by its game.
         private static List<InvitationPopup> Invitations()
         {
-            return UnityEngine.Object.FindObjectsOfType<InvitationPopup>().OrderBy(p => p.transform.GetSiblingIndex()).ToList();
+            return UnityEngine.Object.FindObjectsOfType<InvitationPopup>().OrderBy(p => p.transform.parent.Cast<UnityEngine.Transform>().ToList().IndexOf(p.transform)).ToList();
         }
 
         [Fact]

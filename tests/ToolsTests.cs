@@ -77,7 +77,7 @@ namespace Tests
         [Fact]
         public void DebugConsoleKeepsTheLog()
         {
-            DebugConsole console = UnityEngine.Object.FindObjectOfType<DebugConsole>();
+            DebugConsole console = (DebugConsole)UnityEngine.Object.FindObjectOfType(typeof(DebugConsole));
             UnityEngine.Debug.LogWarning("tools check");
             List<string> log = (List<string>)typeof(DebugConsole).GetField("mLogEntries", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(console);
             Assert.Contains(log, e => e.StartsWith("<color=yellow><b>[?]</b></color> tools check\n"));
@@ -127,7 +127,8 @@ namespace Tests
             Assert.True(RunUntil(() => GameHost.FindByPath("DebugRegionManager/CastleGuids").transform.childCount > 0));
             m_Host.RunFor(1f);
             UnityEngine.LineRenderer[] lines = GameHost.FindByPath("DebugRegionManager/Lines").GetComponentsInChildren<UnityEngine.LineRenderer>();
-            Assert.Contains(lines, l => l.GetPosition(0) != l.GetPosition(1));
+            System.Reflection.FieldInfo ends = typeof(UnityEngine.LineRenderer).GetField("m_Positions", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Assert.Contains(lines, l => ((UnityEngine.Vector3[])ends.GetValue(l))[0] != ((UnityEngine.Vector3[])ends.GetValue(l))[1]);
             TMPro.TextMeshPro[] ids = GameHost.FindByPath("DebugRegionManager/CastleGuids").GetComponentsInChildren<TMPro.TextMeshPro>();
             Assert.NotEmpty(ids);
             Assert.All(ids, t => Assert.True(int.Parse(t.text) >= 0));

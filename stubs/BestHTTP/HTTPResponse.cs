@@ -18,11 +18,6 @@ namespace BestHTTP
 
         public byte[] Data { get; private set; }
 
-        public bool IsSuccess
-        {
-            get { return StatusCode >= 200 && StatusCode < 300; }
-        }
-
         public string DataAsText
         {
             get { return Data == null ? string.Empty : Encoding.UTF8.GetString(Data); }

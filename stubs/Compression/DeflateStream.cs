@@ -15,10 +15,5 @@ namespace Unity.IO.Compression
             : base(stream, (System.IO.Compression.CompressionMode)mode)
         {
         }
-
-        public DeflateStream(Stream stream, CompressionMode mode, bool leaveOpen)
-            : base(stream, (System.IO.Compression.CompressionMode)mode, leaveOpen)
-        {
-        }
     }
 }

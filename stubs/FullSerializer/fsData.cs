@@ -19,16 +19,6 @@ namespace FullSerializer
         public fsData(Dictionary<string, fsData> dict) { _value = dict; }
         public fsData(List<fsData> list) { _value = list; }
 
-        public static fsData CreateDictionary()
-        {
-            return new fsData(new Dictionary<string, fsData>());
-        }
-
-        public static fsData CreateList()
-        {
-            return new fsData(new List<fsData>());
-        }
-
         public bool IsNull { get { return _value == null; } }
         public bool IsBool { get { return _value is bool; } }
         public bool IsInt64 { get { return _value is long; } }

@@ -11,11 +11,6 @@ namespace FullSerializer
         private bool _success;
         private List<string> _messages;
 
-        public static fsResult Warn(string warning)
-        {
-            return new fsResult { _success = true, _messages = new List<string> { warning } };
-        }
-
         public static fsResult Fail(string warning)
         {
             return new fsResult { _success = false, _messages = new List<string> { warning } };

@@ -17,11 +17,6 @@ namespace I2.Loc
         // The chosen language is remembered across starts, in the player's data folder.
         private static string Store { get { return System.IO.Path.Combine(Application.persistentDataPath ?? "", "I2Language"); } }
 
-        public static List<LanguageSource> Sources
-        {
-            get { return s_sources; }
-        }
-
         public static string CurrentLanguage
         {
             get
@@ -37,15 +32,6 @@ namespace I2.Loc
                 {
                     SetLanguage(language);
                 }
-            }
-        }
-
-        public static string CurrentLanguageCode
-        {
-            get
-            {
-                InitializeIfNeeded();
-                return s_currentLanguageCode;
             }
         }
 

@@ -50,12 +50,6 @@ public class LTDescr
         return this;
     }
 
-    public LTDescr setOnUpdate(Action<float> onUpdate)
-    {
-        onUpdateFloat = onUpdate;
-        return this;
-    }
-
     public LTDescr setOnUpdate(Action<float, object> onUpdate)
     {
         onUpdateFloatObject = onUpdate;

@@ -31,18 +31,6 @@ namespace NodeEditorFramework
         {
             return connections.Count > 0 && connections[0] != null ? connections[0].body : null;
         }
-
-        public void ApplyConnection(NodeOutput output)
-        {
-            if (!connections.Contains(output))
-            {
-                connections.Add(output);
-            }
-            if (!output.connections.Contains(this))
-            {
-                output.connections.Add(this);
-            }
-        }
     }
 
     public class NodeOutput : NodeKnob

@@ -1,8 +1,6 @@
 // Stand-in for the OneSignal push SDK: the notification types handed to the handlers.
 public class OSNotificationPayload
 {
-    public string notificationID;
-    public string title;
     public string body;
 }
 

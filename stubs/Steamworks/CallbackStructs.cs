@@ -9,7 +9,6 @@ namespace Steamworks
 
     public struct DlcInstalled_t
     {
-        public const int k_iCallback = 1005;
         public AppId_t m_nAppID;
     }
 }

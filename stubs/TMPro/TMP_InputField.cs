@@ -30,26 +30,14 @@ namespace TMPro
         private bool m_Focused;
 
         public TMP_Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; Show(); } }
-        public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; Show(); } }
-        public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; Show(); } }
-        public InputType inputType { get { return m_InputType; } set { m_InputType = value; Show(); } }
         public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); Set(m_Text, true); } }
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public SubmitEvent onSubmit { get { return m_OnSubmit; } set { m_OnSubmit = value; } }
-        public SelectionEvent onSelect { get { return m_OnSelect; } set { m_OnSelect = value; } }
-        public SelectionEvent onDeselect { get { return m_OnDeselect; } set { m_OnDeselect = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public bool isFocused { get { return m_Focused; } }
 
         public string text
         {
             get { return m_Text; }
             set { Set(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            Set(input, false);
         }
 
         private void Set(string input, bool sendCallback)

@@ -18,14 +18,6 @@ namespace TMPro
         {
             topLeft = topRight = bottomLeft = bottomRight = color;
         }
-
-        public VertexGradient(Color color0, Color color1, Color color2, Color color3)
-        {
-            topLeft = color0;
-            topRight = color1;
-            bottomLeft = color2;
-            bottomRight = color3;
-        }
     }
 
     public enum TextAlignmentOptions

@@ -23,9 +23,6 @@ namespace UnityEngine
         Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
     }
 
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum ApplicationInstallMode { Unknown = 0, Store = 1, DeveloperBuild = 2, Adhoc = 3, Enterprise = 4, Editor = 5 }
-
     public partial class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -34,10 +31,8 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
-        public static event Action<bool> focusChanged;
         public static event Action quitting;
         public static event Func<bool> wantsToQuit;
-        public static event Action lowMemory;
 
         // Set by the host: the folder under which the player keeps its data.
         public static void SetDataFolder(string folder) { s_DataFolder = Path.GetFullPath(folder); Directory.CreateDirectory(s_DataFolder); }
@@ -49,29 +44,16 @@ namespace UnityEngine
         internal static int Starts { get; private set; }
 
         public static string persistentDataPath { get { return s_DataFolder.Replace('\\', '/'); } }
-        public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "Allalor").Replace('\\', '/'); } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\').Replace('\\', '/'); } }
-        public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
         // The desktop player the game ships for (its camera reads keys and the wheel there).
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isConsolePlatform { get { return false; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isFocused { get { return true; } }
         public static string version { get; set; } = "1.0";
         public static string unityVersion { get { return "2019.4.0f1"; } }
         public static string productName { get; set; } = "Allalor";
-        public static string companyName { get; set; } = "DefaultCompany";
-        public static string identifier { get; set; } = "com.DefaultCompany.Allalor";
-        public static string buildGUID { get { return ""; } }
-        public static bool genuine { get { return true; } }
-        public static ApplicationInstallMode installMode { get { return ApplicationInstallMode.Unknown; } }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; } = true;
-        public static string absoluteURL { get { return ""; } }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
         public static void Quit() { Quit(0); }
@@ -86,8 +68,6 @@ namespace UnityEngine
 
         internal static bool HasLogListeners { get { return logMessageReceived != null || logMessageReceivedThreaded != null; } }
         internal static void RaiseQuitting() { quitting?.Invoke(); }
-        internal static void RaiseFocus(bool focus) { focusChanged?.Invoke(focus); }
-        internal static void RaiseLowMemory() { lowMemory?.Invoke(); }
         internal static void RaiseLog(string message, string stackTrace, LogType type)
         {
             logMessageReceivedThreaded?.Invoke(message, stackTrace, type);

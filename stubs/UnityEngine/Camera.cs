@@ -4,8 +4,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public partial class Camera : Behaviour
     {
         public enum MonoOrStereoscopicEye { Left = 0, Right = 1, Mono = 2 }
@@ -17,12 +15,8 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public Rect pixelRect { get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
         public float aspect { get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; } }
 
         private static IEnumerable<Camera> Enabled()
@@ -30,9 +24,7 @@ namespace UnityEngine
             return Object.FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth);
         }
         public static Camera main { get { return Enabled().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
-        public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return Enabled().ToArray(); } }
-        public static int allCamerasCount { get { return Enabled().Count(); } }
 
         // Camera space: +z forward from the camera; view height at distance d is 2 d tan(fov/2), or 2 orthographicSize.
         private float HalfHeight(float depth) { return orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
@@ -64,7 +56,5 @@ namespace UnityEngine
             return new Ray(transform.position, ViewportToWorldPoint(new Vector3(v.x, v.y, 1f)) - transform.position);
         }
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
-        public Ray ScreenPointToRay(Vector3 s, MonoOrStereoscopicEye eye) { return ScreenPointToRay(s); }
-        public void Render() { }
     }
 }

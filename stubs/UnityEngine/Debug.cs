@@ -9,7 +9,6 @@ namespace UnityEngine
     public partial class Debug
     {
         public static bool isDebugBuild { get; set; }
-        public static bool developerConsoleVisible { get; set; }
 
         internal static void Write(LogType type, string message, string stackTrace)
         {
@@ -23,30 +22,13 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(LogType.Log, Text(message), Trace()); }
         public static void Log(object message, Object context) { Write(LogType.Log, Text(message), Trace()); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), Trace()); }
-        public static void LogFormat(Object context, string format, params object[] args) { Write(LogType.Log, string.Format(format, args), Trace()); }
         public static void LogWarning(object message) { Write(LogType.Warning, Text(message), Trace()); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, Text(message), Trace()); }
         public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), Trace()); }
-        public static void LogWarningFormat(Object context, string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), Trace()); }
         public static void LogError(object message) { Write(LogType.Error, Text(message), Trace()); }
         public static void LogError(object message, Object context) { Write(LogType.Error, Text(message), Trace()); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), Trace()); }
-        public static void LogErrorFormat(Object context, string format, params object[] args) { Write(LogType.Error, string.Format(format, args), Trace()); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); if (exception.InnerException != null) LogException(exception.InnerException); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void LogAssertion(object message) { Write(LogType.Assert, Text(message), Trace()); }
 
-        [Conditional("UNITY_ASSERTIONS")] public static void Assert(bool condition) { if (!condition) LogAssertion("Assertion failed"); }
-        [Conditional("UNITY_ASSERTIONS")] public static void Assert(bool condition, object message) { if (!condition) LogAssertion(message); }
-        [Conditional("UNITY_ASSERTIONS")] public static void Assert(bool condition, string message) { if (!condition) LogAssertion(message); }
-        [Conditional("UNITY_ASSERTIONS")] public static void Assert(bool condition, object message, Object context) { if (!condition) LogAssertion(message); }
-        [Conditional("UNITY_ASSERTIONS")] public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) LogAssertion(string.Format(format, args)); }
-
-        // Nothing is drawn: there is no screen.
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
         public static void Break() { Write(LogType.Log, "Debug.Break", null); }
-        public static void ClearDeveloperConsole() { }
     }
 }

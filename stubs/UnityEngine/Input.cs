@@ -11,13 +11,8 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
         public TouchType type { get; set; }
-        public float pressure { get; set; }
     }
 
     public partial class Input
@@ -29,9 +24,6 @@ namespace UnityEngine
 
         // Host side: a key goes down before the next frame and up before the frame after it.
         public static void PressKey(KeyCode key) { s_PendingPress.Add(key); }
-        public static void ReleaseKey(KeyCode key) { s_PendingRelease.Add(key); }
-        public static void SetMousePosition(Vector3 position) { mousePosition = position; }
-        public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
         public static void SetTouches(IEnumerable<Touch> touches) { s_Touches = touches.ToList(); }
 
         // Called by the player loop at the start of each frame.
@@ -49,32 +41,13 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-        private static KeyCode Parse(string name)
-        {
-            KeyCode k;
-            return System.Enum.TryParse(name.Replace(" ", ""), true, out k) ? k : KeyCode.None;
-        }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
         public static float GetAxisRaw(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
 
-        public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-        public static string inputString { get { return ""; } }
         public static Vector3 mousePosition { get; private set; }
-        public static Vector2 mouseScrollDelta { get; set; }
-        public static bool mousePresent { get { return true; } }
-        public static bool touchSupported { get { return false; } }
         public static bool multiTouchEnabled { get; set; }
-        public static bool simulateMouseWithTouches { get; set; } = true;
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch[] touches { get { return s_Touches.ToArray(); } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static void ResetInputAxes() { s_Held.Clear(); s_Axes.Clear(); }
     }
 }

@@ -49,12 +49,6 @@ namespace UnityEngine
             MissingMemberHandling = MissingMemberHandling.Ignore,
         };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_Settings);
-        }
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
         public static object FromJson(string json, Type type)
         {
@@ -62,32 +56,12 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + "'.");
             return JsonConvert.DeserializeObject(json, type, s_Settings);
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json)) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings);
-        }
     }
 }
 
 namespace UnityEngine.Assertions
 {
-    public static partial class Assert
-    {
-        public static bool raiseExceptions = false;
-        private static void Fail(string message)
-        {
-            if (raiseExceptions) throw new AssertionException(message);
-            Debug.LogAssertion(message);
-        }
-        [System.Diagnostics.Conditional("UNITY_ASSERTIONS")] public static void IsTrue(bool condition, string message = null) { if (!condition) Fail(message ?? "Value was False"); }
-        [System.Diagnostics.Conditional("UNITY_ASSERTIONS")] public static void IsFalse(bool condition, string message = null) { if (condition) Fail(message ?? "Value was True"); }
-        [System.Diagnostics.Conditional("UNITY_ASSERTIONS")] public static void IsNull(object value, string message = null) { if (!(value == null || value is Object o && o == null)) Fail(message ?? "Value was not Null"); }
-        [System.Diagnostics.Conditional("UNITY_ASSERTIONS")] public static void IsNotNull(object value, string message = null) { if (value == null || value is Object o && o == null) Fail(message ?? "Value was Null"); }
-        [System.Diagnostics.Conditional("UNITY_ASSERTIONS")] public static void AreEqual<T>(T expected, T actual, string message = null) { if (!EqualityComparer<T>.Default.Equals(expected, actual)) Fail(message ?? "Values are not equal. Expected: " + expected + " == " + actual); }
-        [System.Diagnostics.Conditional("UNITY_ASSERTIONS")] public static void AreNotEqual<T>(T expected, T actual, string message = null) { if (EqualityComparer<T>.Default.Equals(expected, actual)) Fail(message ?? "Values are equal: " + expected); }
-    }
-
+    // The code names this namespace (using) and calls none of it.
     public partial class AssertionException : Exception
     {
         public AssertionException(string message) : base(message) { }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public int value { get { return m_Mask; } set { m_Mask = value; } }
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
         // The project's layer settings are not here: a new name takes the next free user layer (8 and up).
         public static int NameToLayer(string layerName)
@@ -29,7 +28,6 @@ namespace UnityEngine
             }
             return -1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

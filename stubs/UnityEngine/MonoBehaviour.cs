@@ -12,21 +12,7 @@ namespace UnityEngine
         internal readonly List<PlayerLoop.Invocation> m_Invokes = new List<PlayerLoop.Invocation>();
         internal bool m_Awoken, m_Started;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object result = PlayerLoop.CallByName(this, methodName, value);
-            if (!(result is IEnumerator routine))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return StartCoroutine(routine, methodName);
-        }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         private Coroutine StartCoroutine(IEnumerator routine, string methodName)
         {
@@ -50,10 +36,6 @@ namespace UnityEngine
         {
             if (routine != null && routine.m_Owner == this) routine.Stop();
         }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in m_Coroutines.Where(x => x.m_MethodName == methodName).ToArray()) c.Stop();
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop();
@@ -65,11 +47,5 @@ namespace UnityEngine
             m_Invokes.Add(new PlayerLoop.Invocation { Method = methodName, Due = Time.time + time, Rate = repeatRate });
             PlayerLoop.RegisterInvoker(this);
         }
-        public void CancelInvoke() { m_Invokes.Clear(); }
-        public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(i => i.Method == methodName); }
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_Invokes.Any(i => i.Method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

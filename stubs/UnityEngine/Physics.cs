@@ -31,7 +31,6 @@ namespace UnityEngine
         internal bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger { get; set; }
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         // The distance along the ray to this collider, or false when missed.
         internal virtual bool Hit(Ray ray, out float distance, out Vector3 normal) { distance = 0f; normal = Vector3.zero; return false; }
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -50,16 +49,6 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Size = Vector3.one;
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public Vector3 size { get { return m_Size; } set { m_Size = value; } }
-        public override Bounds bounds
-        {
-            get
-            {
-                Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-                Vector3 e = size * 0.5f;
-                for (int i = 0; i < 8; i++) b.Encapsulate(transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-                return b;
-            }
-        }
         internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
         {
             // Test in the box's own space, so rotated boxes are exact.
@@ -86,7 +75,6 @@ namespace UnityEngine
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         private float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
-        public override Bounds bounds { get { float r = WorldRadius * 2f; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r)); } }
         internal override bool Hit(Ray ray, out float distance, out Vector3 normal)
         {
             Vector3 c = transform.TransformPoint(center), oc = ray.origin - c;
@@ -105,8 +93,6 @@ namespace UnityEngine
     public partial class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int IgnoreRaycastLayer = 4;
-        public const int AllLayers = -1;
         public static bool queriesHitTriggers { get; set; } = true;
 
         private static IEnumerable<RaycastHit> Hits(Ray ray, float maxDistance, int layerMask, QueryTriggerInteraction q)

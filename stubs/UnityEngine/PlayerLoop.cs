@@ -313,11 +313,6 @@ namespace UnityEngine.Internal
         {
             foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (!mb.m_Destroyed) Send(mb, "OnApplicationPause", paused);
         }
-        public static void Focus(bool focused)
-        {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (!mb.m_Destroyed) Send(mb, "OnApplicationFocus", focused);
-            Application.RaiseFocus(focused);
-        }
 
         // The player stops: OnApplicationQuit, then every object is destroyed.
         public static void Quit()

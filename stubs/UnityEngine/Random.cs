@@ -31,7 +31,6 @@ namespace UnityEngine
         public static void InitState(int seed) { s_Seed = seed; s_State = Seeded(seed); }
         [Obsolete("Use InitState")]
         public static int seed { get { return s_Seed; } set { InitState(value); } }
-        public static State state { get { return s_State; } set { s_State = value; } }
 
         public static float value { get { return (Next() & 0x7FFFFF) / (float)0x7FFFFF; } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
@@ -53,8 +52,5 @@ namespace UnityEngine
                 return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z);
             }
         }
-        public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
-        public static Color ColorHSV() { return Color.HSVToRGB(value, value, value); }
     }
 }

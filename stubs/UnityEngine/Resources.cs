@@ -33,30 +33,11 @@ namespace UnityEngine
             }
             return null;
         }
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest r = new ResourceRequest { asset = Load(path, type) };
-            r.Complete();
-            return r;
-        }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            return FolderProviders.SelectMany(p => p(path, systemTypeInstance) ?? Enumerable.Empty<Object>()).Where(o => o != null && systemTypeInstance.IsInstanceOfType(o)).ToArray();
-        }
-        public static T GetBuiltinResource<T>(string path) where T : Object { return (T)GetBuiltinResource(typeof(T), path); }
         public static Object GetBuiltinResource(Type type, string path)
         {
             Object o = (Object)Activator.CreateInstance(type, true);
             o.name = System.IO.Path.GetFileNameWithoutExtension(path);
             return o;
-        }
-        public static void UnloadAsset(Object assetToUnload)
-        {
-            foreach (var k in s_Loaded.Where(p => ReferenceEquals(p.Value, assetToUnload)).Select(p => p.Key).ToArray()) s_Loaded.Remove(k);
         }
         public static AsyncOperation UnloadUnusedAssets()
         {

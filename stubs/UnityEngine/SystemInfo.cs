@@ -8,13 +8,9 @@ namespace UnityEngine
 
     public sealed partial class SystemInfo
     {
-        public const string unsupportedIdentifier = "n/a";
         public static DeviceType deviceType { get { return DeviceType.Desktop; } }
         public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
         public static string deviceModel { get { return RuntimeInformation.OSArchitecture + " PC"; } }
         public static string deviceName { get { return Environment.MachineName; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName + "-" + Environment.UserName; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
     }
 }

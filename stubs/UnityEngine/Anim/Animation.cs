@@ -39,8 +39,6 @@ namespace UnityEngine
         [SerializeField] private List<AnimationClip> m_Animations = new List<AnimationClip>();
         private readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
-        public AnimationClip clip { get { return m_Animation; } set { m_Animation = value; } }
-
         // The state of the named clip, or null when the object has no such clip.
         public AnimationState this[string name]
         {
@@ -101,11 +99,8 @@ namespace UnityEngine
 
     public sealed class AnimationEvent
     {
-        public string functionName { get; set; }
         public string stringParameter { get; set; }
-        public float floatParameter { get; set; }
         public int intParameter { get; set; }
-        public Object objectReferenceParameter { get; set; }
         public float time { get; set; }
     }
 }

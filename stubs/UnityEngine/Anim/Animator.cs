@@ -1,4 +1,4 @@
-// Stand-in for the engine's Animator: keeps its parameters (bools, floats, ints, triggers) and its speed.
+// Stand-in for the engine's Animator: keeps its parameters (bools, triggers).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,13 +8,7 @@ namespace UnityEngine
         private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         private readonly HashSet<string> m_Triggers = new HashSet<string>();
 
-        public float speed { get; set; } = 1f;
         public bool isInitialized { get { return isActiveAndEnabled; } }
-
-        public static int StringToHash(string name)
-        {
-            return Shader.PropertyToID(name);
-        }
 
         private T Get<T>(string name)
         {
@@ -23,14 +17,9 @@ namespace UnityEngine
 
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public float GetFloat(string name) { return Get<float>(name); }
-        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-        public int GetInteger(string name) { return Get<int>(name); }
-        public void SetInteger(string name, int value) { m_Parameters[name] = value; }
 
         // A trigger stays set until the controller consumes it or ResetTrigger clears it.
         public void SetTrigger(string name) { m_Triggers.Add(name); }
         public void ResetTrigger(string name) { m_Triggers.Remove(name); }
-        internal bool IsTriggerSet(string name) { return m_Triggers.Contains(name); }
     }
 }

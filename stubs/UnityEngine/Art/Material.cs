@@ -38,36 +38,20 @@ namespace UnityEngine
     {
         internal readonly Dictionary<int, object> m_Values = new Dictionary<int, object>();
 
-        internal T Get<T>(int id, T fallback) { return m_Values.TryGetValue(id, out object v) && v is T t ? t : fallback; }
         internal void Put(int id, object value) { m_Values[id] = value; }
 
-        public bool HasProperty(string name) { return m_Values.ContainsKey(Shader.PropertyToID(name)); }
         public void SetColor(string name, Color value) { Put(Shader.PropertyToID(name), value); }
-        public void SetColor(int nameID, Color value) { Put(nameID, value); }
-        public Color GetColor(string name) { return Get(Shader.PropertyToID(name), Color.clear); }
-        public Color GetColor(int nameID) { return Get(nameID, Color.clear); }
         public void SetFloat(string name, float value) { Put(Shader.PropertyToID(name), value); }
-        public void SetFloat(int nameID, float value) { Put(nameID, value); }
-        public float GetFloat(string name) { return Get(Shader.PropertyToID(name), 0f); }
-        public float GetFloat(int nameID) { return Get(nameID, 0f); }
         public void SetTexture(string name, Texture value) { Put(Shader.PropertyToID(name), value); }
-        public void SetTexture(int nameID, Texture value) { Put(nameID, value); }
-        public Texture GetTexture(string name) { return Get<Texture>(Shader.PropertyToID(name), null); }
-        public Texture GetTexture(int nameID) { return Get<Texture>(nameID, null); }
     }
 
     public sealed class MaterialPropertyBlock
     {
         internal readonly MaterialProperties m_Properties = new MaterialProperties();
 
-        public bool isEmpty { get { return m_Properties.m_Values.Count == 0; } }
         public void Clear() { m_Properties.m_Values.Clear(); }
         public void SetColor(string name, Color value) { m_Properties.SetColor(name, value); }
-        public void SetColor(int nameID, Color value) { m_Properties.SetColor(nameID, value); }
-        public Color GetColor(string name) { return m_Properties.GetColor(name); }
         public void SetFloat(string name, float value) { m_Properties.SetFloat(name, value); }
-        public void SetFloat(int nameID, float value) { m_Properties.SetFloat(nameID, value); }
-        public float GetFloat(string name) { return m_Properties.GetFloat(name); }
         public void SetTexture(string name, Texture value) { m_Properties.SetTexture(name, value); }
     }
 
@@ -94,20 +78,7 @@ namespace UnityEngine
             name = source.name;
         }
 
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-
-        public bool HasProperty(string name) { return m_Properties.HasProperty(name); }
         public void SetColor(string name, Color value) { m_Properties.SetColor(name, value); }
-        public void SetColor(int nameID, Color value) { m_Properties.SetColor(nameID, value); }
-        public Color GetColor(string name) { return m_Properties.GetColor(name); }
-        public Color GetColor(int nameID) { return m_Properties.GetColor(nameID); }
         public void SetFloat(string name, float value) { m_Properties.SetFloat(name, value); }
-        public void SetFloat(int nameID, float value) { m_Properties.SetFloat(nameID, value); }
-        public float GetFloat(string name) { return m_Properties.GetFloat(name); }
-        public float GetFloat(int nameID) { return m_Properties.GetFloat(nameID); }
-        public void SetTexture(string name, Texture value) { m_Properties.SetTexture(name, value); }
-        public Texture GetTexture(string name) { return m_Properties.GetTexture(name); }
     }
 }

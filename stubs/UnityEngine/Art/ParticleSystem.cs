@@ -4,13 +4,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         [SerializeField] private float m_Duration = 5f;
-        [SerializeField] private bool m_Looping;
         private float m_StartTime = -1f;
-
-        public bool isPlaying
-        {
-            get { return m_StartTime >= 0f && (m_Looping || Time.time - m_StartTime < m_Duration); }
-        }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren) { m_StartTime = Time.time; }

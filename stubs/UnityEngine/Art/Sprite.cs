@@ -11,11 +11,7 @@ namespace UnityEngine
         [SerializeField] private float m_PixelsPerUnit = 100f;
         [SerializeField] private Vector4 m_Border;
 
-        public Texture2D texture { get { return m_Texture; } }
         public Rect rect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
-        public Vector4 border { get { return m_Border; } }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {

@@ -37,7 +37,5 @@ namespace UnityEngine.Audio
     public class AudioMixerGroup : Object
     {
         [SerializeField] private AudioMixer m_AudioMixer;
-
-        public AudioMixer audioMixer { get { return m_AudioMixer; } }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
         [SerializeField] private int m_Frequency = 44100;
 
         public float length { get { return m_Length; } }
-        public int frequency { get { return m_Frequency; } }
-        public int samples { get { return (int)(m_Length * m_Frequency); } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -21,20 +19,11 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip m_audioClip;
-        [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
         private float m_Start = float.NaN;
         private float m_PausedAt = float.NaN;
-
-        public AudioClip clip { get { return m_audioClip; } set { m_audioClip = value; } }
-        public AudioMixerGroup outputAudioMixerGroup { get { return m_OutputAudioMixerGroup; } set { m_OutputAudioMixerGroup = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
 
         // Playing lasts the clip's length at the source's pitch, on the unscaled clock.
         public float time
@@ -67,12 +56,6 @@ namespace UnityEngine
             m_Start = Time.unscaledTime;
         }
 
-        public void PlayDelayed(float delay)
-        {
-            m_PausedAt = float.NaN;
-            m_Start = Time.unscaledTime + delay;
-        }
-
         public void Stop()
         {
             m_Start = float.NaN;
@@ -83,21 +66,9 @@ namespace UnityEngine
         {
             if (isPlaying) m_PausedAt = time;
         }
-
-        public void UnPause()
-        {
-            if (!float.IsNaN(m_PausedAt))
-            {
-                float at = m_PausedAt;
-                m_PausedAt = float.NaN;
-                time = at;
-            }
-        }
     }
 
     public sealed class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }

@@ -65,13 +65,6 @@ namespace UnityEngine.EventSystems
                 : a.depth != b.depth ? b.depth.CompareTo(a.depth) : a.distance.CompareTo(b.distance));
         }
 
-        public bool IsPointerOverGameObject()
-        {
-            List<RaycastResult> hits = new List<RaycastResult>();
-            RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, hits);
-            return hits.Count > 0;
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();

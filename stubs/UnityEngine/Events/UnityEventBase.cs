@@ -24,11 +24,6 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
-        }
-
         // Inspector listeners first, then the ones added by code, in the order they were added.
         protected void InvokeAll(params object[] args)
         {

@@ -9,11 +9,6 @@ namespace UnityEngine
         public int left, right, top, bottom;
 
         public RectOffset() { }
-
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left; this.right = right; this.top = top; this.bottom = bottom;
-        }
     }
 
     [Serializable]
@@ -31,7 +26,6 @@ namespace UnityEngine
         public GUIStyleState onHover = new GUIStyleState();
         public RectOffset padding = new RectOffset();
         public string name = "";
-
     }
 
     public class GUIContent

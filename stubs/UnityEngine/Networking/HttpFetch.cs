@@ -1,4 +1,4 @@
-// Stand-in for the engine's web requests: the HTTP exchange behind WWW and UnityWebRequest, through System.Net.Http.
+// Stand-in for the engine's web requests: the HTTP exchange behind WWW, through System.Net.Http.
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;

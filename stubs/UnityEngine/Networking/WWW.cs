@@ -28,7 +28,6 @@ namespace UnityEngine
         public string error { get { return isDone ? m_Fetch.error : null; } }
         public byte[] bytes { get { return isDone ? m_Fetch.bytes : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public Dictionary<string, string> responseHeaders { get { return m_Fetch.responseHeaders; } }
 
         public void Dispose() { }
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public T Get<T>(string fieldName) { throw new PlatformNotSupportedException(fieldName); }
         public T GetStatic<T>(string fieldName) { throw new PlatformNotSupportedException(fieldName); }
         public T CallStatic<T>(string methodName, params object[] args) { throw new PlatformNotSupportedException(methodName); }
-        public void CallStatic(string methodName, params object[] args) { throw new PlatformNotSupportedException(methodName); }
         public void Dispose() { }
     }
 

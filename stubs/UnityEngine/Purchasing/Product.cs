@@ -35,8 +35,6 @@ namespace UnityEngine.Purchasing
             this.type = type;
         }
 
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
-
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
         public ProductType type { get; private set; }
@@ -45,10 +43,7 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; internal set; } = "";
-        public string localizedTitle { get; internal set; } = "";
-        public string localizedDescription { get; internal set; } = "";
         public string isoCurrencyCode { get; internal set; } = "";
-        public decimal localizedPrice { get; internal set; }
     }
 
     // A product as the store answers for it: available, never paid for (no receipt, no transaction).
@@ -63,8 +58,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; } = new ProductMetadata();
         public bool availableToPurchase { get { return true; } }
         public bool hasReceipt { get { return false; } }
-        public string receipt { get { return null; } }
-        public string transactionID { get { return null; } }
     }
 
     public class ProductCollection
@@ -81,11 +74,6 @@ namespace UnityEngine.Purchasing
         public Product WithID(string id)
         {
             return m_Products.FirstOrDefault(p => p.definition.id == id);
-        }
-
-        public Product WithStoreSpecificID(string id)
-        {
-            return m_Products.FirstOrDefault(p => p.definition.storeSpecificId == id);
         }
     }
 }

@@ -11,19 +11,15 @@ namespace UnityEngine.Purchasing
     public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelledPurchase, PaymentDeclined, DuplicateTransaction, Unknown }
 
     public interface IPurchasingModule { }
-    public interface IStoreExtension { }
 
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
     }
 
     public interface IStoreController
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreListener
@@ -36,11 +32,6 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
-
         public Product purchasedProduct { get; private set; }
     }
 
@@ -63,11 +54,6 @@ namespace UnityEngine.Purchasing
         }
 
         public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(m_Products); } }
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            return AddProduct(id, type, null);
-        }
 
         // The store-specific id is the one given for this platform's store, if any; else the product id.
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
@@ -120,18 +106,6 @@ namespace UnityEngine.Purchasing
                     m_Listener.OnPurchaseFailed(product, product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined);
                     return true;
                 });
-            }
-
-            public void InitiatePurchase(string productId)
-            {
-                InitiatePurchase(products.WithID(productId));
-            }
-
-            public void ConfirmPendingPurchase(Product product) { }
-
-            public T GetExtension<T>() where T : IStoreExtension
-            {
-                return default(T);
             }
         }
     }

@@ -12,21 +12,14 @@ namespace UnityEngine.SceneManagement
     {
         internal int m_Handle;
 
-        public int handle { get { return m_Handle; } }
         public string name { get { return SceneManager.Info(m_Handle)?.Name; } }
-        public string path { get { return name == null ? null : "Assets/Scenes/" + name + ".unity"; } }
-        public int buildIndex { get { return SceneManager.Info(m_Handle)?.BuildIndex ?? -1; } }
-        public bool isLoaded { get { return SceneManager.Info(m_Handle)?.Loaded ?? false; } }
         public bool IsValid() { return SceneManager.Info(m_Handle) != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             int h = m_Handle;
             return GameObject.s_All.Where(g => !g.m_Destroyed && g.transform.parent == null && g.m_Scene.m_Handle == h).ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) { return a.m_Handle == b.m_Handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_Handle != b.m_Handle; }
         public bool Equals(Scene o) { return m_Handle == o.m_Handle; }
         public override bool Equals(object o) { return o is Scene s && Equals(s); }
         public override int GetHashCode() { return m_Handle; }
@@ -64,38 +57,17 @@ namespace UnityEngine.SceneManagement
             return h;
         }
 
-        public static int sceneCount { get { return s_Scenes.Count(p => p.Value.Loaded && p.Key != DontDestroyOnLoadHandle.m_Handle); } }
-        public static int sceneCountInBuildSettings { get { return BuildScenes.Count; } }
-
         public static Scene GetActiveScene() { return new Scene { m_Handle = s_Active }; }
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            Scene old = GetActiveScene();
-            s_Active = scene.m_Handle;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-        public static Scene GetSceneAt(int index)
-        {
-            return s_Scenes.Where(p => p.Value.Loaded && p.Key != DontDestroyOnLoadHandle.m_Handle).Select(p => new Scene { m_Handle = p.Key }).ElementAt(index);
-        }
         public static Scene GetSceneByName(string name)
         {
             foreach (KeyValuePair<int, SceneInfo> p in s_Scenes) if (p.Value.Loaded && p.Value.Name == name) return new Scene { m_Handle = p.Key };
             return new Scene();
         }
         public static Scene GetSceneByBuildIndex(int index) { return index >= 0 && index < BuildScenes.Count ? GetSceneByName(BuildScenes[index]) : new Scene(); }
-        private static string NameOf(int buildIndex) { return buildIndex >= 0 && buildIndex < BuildScenes.Count ? BuildScenes[buildIndex] : null; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Load(sceneName, mode); }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(NameOf(sceneBuildIndex), mode); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             AsyncOperation op = new AsyncOperation();
@@ -155,11 +127,5 @@ namespace UnityEngine.SceneManagement
         }
         [Obsolete("Use SceneManager.UnloadSceneAsync.")]
         public static bool UnloadScene(string sceneName) { Scene s = GetSceneByName(sceneName); if (!s.IsValid()) return false; Unload(s.m_Handle); return true; }
-        [Obsolete("Use SceneManager.UnloadSceneAsync.")]
-        public static bool UnloadScene(int sceneBuildIndex) { Scene s = GetSceneByBuildIndex(sceneBuildIndex); if (!s.IsValid()) return false; Unload(s.m_Handle); return true; }
-        [Obsolete("Use SceneManager.UnloadSceneAsync.")]
-        public static bool UnloadScene(Scene scene) { if (!scene.IsValid()) return false; Unload(scene.m_Handle); return true; }
-
-        public static void MoveGameObjectToScene(GameObject go, Scene scene) { go.transform.root.gameObject.m_Scene = scene; }
     }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine.UI
         [SerializeField] protected Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
         [SerializeField] protected float m_MatchWidthOrHeight;
 
-        public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; Apply(); } }
-        public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = Mathf.Max(0.01f, value); Apply(); } }
         public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; Apply(); } }
         public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; Apply(); } }
 

@@ -16,9 +16,7 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public virtual Material material { get { return m_Material; } set { m_Material = value; } }
-        public virtual Texture mainTexture { get { return material != null ? material.mainTexture : null; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 
         public CanvasRenderer canvasRenderer
         {
@@ -32,21 +30,11 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
-        public virtual void SetNativeSize() { }
-
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
             Color c = canvasRenderer.GetColor();
             c.a = alpha;
             CrossFade(c, duration, ignoreTimeScale, true);
-        }
-
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            CrossFade(targetColor, duration, ignoreTimeScale, useAlpha);
         }
 
         // Moves the canvas renderer's colour to the target over the duration, on the stand-in's clock.
@@ -84,7 +72,5 @@ namespace UnityEngine.UI
     public abstract class MaskableGraphic : Graphic
     {
         [SerializeField] private bool m_Maskable = true;
-
-        public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
     }
 }

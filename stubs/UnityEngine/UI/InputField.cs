@@ -26,21 +26,13 @@ namespace UnityEngine.UI
 
         public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; Show(); } }
         public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; Show(); } }
-        public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; } }
-        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); Set(m_Text, true); } }
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public bool isFocused { get { return m_Focused; } }
 
         public string text
         {
             get { return m_Text; }
             set { Set(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            Set(input, false);
         }
 
         private void Set(string input, bool sendCallback)

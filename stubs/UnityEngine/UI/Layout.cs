@@ -18,7 +18,6 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour, ILayoutElement
     {
-        [SerializeField] private bool m_IgnoreLayout;
         [SerializeField] private float m_MinWidth = -1f;
         [SerializeField] private float m_MinHeight = -1f;
         [SerializeField] private float m_PreferredWidth = -1f;
@@ -27,7 +26,6 @@ namespace UnityEngine.UI
         [SerializeField] private float m_FlexibleHeight = -1f;
         [SerializeField] private int m_LayoutPriority = 1;
 
-        public bool ignoreLayout { get { return m_IgnoreLayout; } set { m_IgnoreLayout = value; } }
         public float minWidth { get { return m_MinWidth; } set { m_MinWidth = value; } }
         public float minHeight { get { return m_MinHeight; } set { m_MinHeight = value; } }
         public float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }

@@ -37,7 +37,6 @@ namespace UnityEngine.UI
         public ScrollbarVisibility horizontalScrollbarVisibility { get { return m_HorizontalScrollbarVisibility; } set { m_HorizontalScrollbarVisibility = value; } }
         public ScrollbarVisibility verticalScrollbarVisibility { get { return m_VerticalScrollbarVisibility; } set { m_VerticalScrollbarVisibility = value; } }
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public Vector2 velocity { get; set; }
 
         public RectTransform viewRect
         {
@@ -60,11 +59,6 @@ namespace UnityEngine.UI
         {
             get { return GetNormalizedPosition(1); }
             set { SetNormalizedPosition(value, 1); }
-        }
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
         }
 
         // The content's lower edge and size, in the view's space (the content sits inside the view).

@@ -69,24 +69,6 @@ namespace UnityEngine.UI
             return ActiveToggles().FirstOrDefault();
         }
 
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in m_Toggles.ToArray())
-            {
-                if (sendCallback)
-                {
-                    t.isOn = false;
-                }
-                else
-                {
-                    t.SetIsOnWithoutNotify(false);
-                }
-            }
-            m_AllowSwitchOff = old;
-        }
-
         // With switch-off forbidden, one toggle is on: the first one that is, or the first one.
         public void EnsureValidState()
         {
