@@ -177,9 +177,14 @@ namespace Tests
         [Fact]
         public void ThePushTokenIsSentWithTheLogIn()
         {
-            string alice = LogInA();
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetOut(System.IO.TextWriter.Synchronized(log));
+            string alice;
+            try { alice = LogInA(); }
+            finally { System.Console.SetOut(console); }
             Assert.NotNull(OneSignalManager.m_pushToken);
-            Assert.Equal(OneSignalManager.m_pushToken, GameServer.Server.Accounts[alice].DeviceToken);
+            Assert.Contains("Push token of " + alice + ": " + System.Convert.ToBase64String(OneSignalManager.m_pushToken), log.ToString());
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace GameServer
             }
             if (auth.device != null)
             {
-                account.DeviceToken = auth.device.token;
+                Console.WriteLine("Push token of " + account.Name + ": " + Convert.ToBase64String(auth.device.token));
             }
             if (account.Conn != null && account.Conn != conn)
             {
@@ -139,41 +139,17 @@ namespace GameServer
             }
             else if (m.async_buddy_management_request != null)
             {
-                int id = m.async_buddy_management_request.buddy?.player_id ?? 0;
-                var other = AccountById(id);
-                if (other == null || other == me)
-                {
-                    conn.Send(505, new Message { error_request = new ErrorRequest { code = ErrorCode.UNKNOWN_PLAYER } });
-                }
-                else if (m.async_buddy_management_request.operation == AsyncBuddyManagementRequest.Operation.ADD)
-                {
-                    me.Buddies.Add(id);
-                    conn.Send(519, new Message { async_buddy_added_request = new AsyncBuddyAddedRequest { added_buddy = other.ToPlayer(other.Id) } });
-                }
-                else
-                {
-                    me.Buddies.Remove(id);
-                    conn.Send(520, new Message { async_buddy_removed_request = new AsyncBuddyRemovedRequest { removed_buddy = new AsyncBuddy { player_id = id } } });
-                }
+                var r = m.async_buddy_management_request;
+                Manage(conn, me.Buddies, r.buddy?.player_id ?? 0, r.operation == AsyncBuddyManagementRequest.Operation.ADD,
+                    p => conn.Send(519, new Message { async_buddy_added_request = new AsyncBuddyAddedRequest { added_buddy = p } }),
+                    id => conn.Send(520, new Message { async_buddy_removed_request = new AsyncBuddyRemovedRequest { removed_buddy = new AsyncBuddy { player_id = id } } }));
             }
             else if (m.async_ignore_management_request != null)
             {
-                int id = m.async_ignore_management_request.ignore?.player_id ?? 0;
-                var other = AccountById(id);
-                if (other == null || other == me)
-                {
-                    conn.Send(505, new Message { error_request = new ErrorRequest { code = ErrorCode.UNKNOWN_PLAYER } });
-                }
-                else if (m.async_ignore_management_request.operation == AsyncIgnoreManagementRequest.Operation.ADD)
-                {
-                    me.Ignores.Add(id);
-                    conn.Send(563, new Message { async_ignore_added_request = new AsyncIgnoreAddedRequest { added_ignore = other.ToPlayer(other.Id) } });
-                }
-                else
-                {
-                    me.Ignores.Remove(id);
-                    conn.Send(564, new Message { async_ignore_removed_request = new AsyncIgnoreRemovedRequest { removed_ignore = new AsyncIgnore { player_id = id } } });
-                }
+                var r = m.async_ignore_management_request;
+                Manage(conn, me.Ignores, r.ignore?.player_id ?? 0, r.operation == AsyncIgnoreManagementRequest.Operation.ADD,
+                    p => conn.Send(563, new Message { async_ignore_added_request = new AsyncIgnoreAddedRequest { added_ignore = p } }),
+                    id => conn.Send(564, new Message { async_ignore_removed_request = new AsyncIgnoreRemovedRequest { removed_ignore = new AsyncIgnore { player_id = id } } }));
             }
             else if (m.register_presence_request != null)
             {
@@ -182,10 +158,6 @@ namespace GameServer
                 {
                     SendWatched(conn, m.register_presence_request.player_ids);
                 }
-            }
-            else if (m.unregister_presence_request != null)
-            {
-                conn.Watched.ExceptWith(m.unregister_presence_request.player_ids);
             }
             else if (m.subscribe_presence_service_request != null)
             {
@@ -196,16 +168,31 @@ namespace GameServer
             {
                 conn.PresenceSubscribed = false;
             }
-            else if (m.async_unlink_device_request != null)
-            {
-                me.DeviceToken = null;
-                conn.Send(413, new Message { async_device_unlinked_request = new AsyncDeviceUnlinkedRequest() });
-            }
             else
             {
                 return false;
             }
             return true;
+        }
+
+        // Adds a player to a buddy or ignore list or removes one, then answers; an unknown player or oneself is an error.
+        private static void Manage(Conn conn, HashSet<int> list, int id, bool add, Action<Player> added, Action<int> removed)
+        {
+            var other = AccountById(id);
+            if (other == null || other == conn.Account)
+            {
+                conn.Send(505, new Message { error_request = new ErrorRequest { code = ErrorCode.UNKNOWN_PLAYER } });
+            }
+            else if (add)
+            {
+                list.Add(id);
+                added(other.ToPlayer(other.Id));
+            }
+            else
+            {
+                list.Remove(id);
+                removed(id);
+            }
         }
     }
 }

@@ -52,14 +52,9 @@ namespace GameServer
                 }
                 return true;
             }
-            if (m.game_outcome_confirmation_request != null || m.game_aborted_confirmation_request != null)
+            // The game confirms that it showed a game's outcome; nothing answers it.
+            if (m.game_outcome_confirmation_request != null)
             {
-                long id = m.game_outcome_confirmation_request?.game_id ?? m.game_aborted_confirmation_request.game_id;
-                var seat = Games.TryGetValue(id, out Game confirmed) ? confirmed.SeatOf(me) : null;
-                if (seat != null)
-                {
-                    seat.OutcomeConfirmed = true;
-                }
                 return true;
             }
             long gameId = m.answer_invitation_request?.game_id ?? m.commit_action_request?.game_id ?? m.multicast_data_request?.game_id

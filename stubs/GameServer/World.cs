@@ -20,7 +20,6 @@ namespace GameServer
         public int Rank;
         public float RankScore;
         public int NbGames;
-        public byte[] DeviceToken;
         public readonly HashSet<int> Buddies = new HashSet<int>();
         public readonly HashSet<int> Ignores = new HashSet<int>();
         public Conn Conn;
@@ -39,7 +38,6 @@ namespace GameServer
         public bool Armed;
         public DateTime ArmedAt;
         public bool? Accepted; // invitation answer; the inviter's seat is accepted from the start
-        public bool OutcomeConfirmed;
 
         public long RemainingNow()
         {

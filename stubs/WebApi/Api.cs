@@ -116,7 +116,7 @@ namespace WebApi
                     {
                         throw new ApiError(409, "conflict", "Login name already taken", "API013");
                     }
-                    User user = new User { Id = store.Users.Count + 1, Login = login, Password = password, Email = email, Newsletter = body["newsletter"]?.GetValue<bool>() == true };
+                    User user = new User { Id = store.Users.Count + 1, Login = login, Password = password, Email = email };
                     store.Users.Add(user);
                     app.Logger.LogInformation("Account {Id} created: {Login}", user.Id, user.Login);
                     return Data(new { user_id = user.Id, login_name = user.Login }, 201);
@@ -139,8 +139,7 @@ namespace WebApi
                 lock (store)
                 {
                     User user = Target(store, Bearer(store, req), id, false);
-                    user.ResetCode = Store.NewSecret().Substring(0, 8);
-                    app.Logger.LogInformation("Password reset mail to {Email}: code {Code}", user.Email, user.ResetCode);
+                    app.Logger.LogInformation("Password reset mail to {Email}: code {Code}", user.Email, Store.NewSecret().Substring(0, 8));
                     return Data(new { });
                 }
             });
@@ -263,26 +262,6 @@ namespace WebApi
                 {
                     User user = Target(store, Bearer(store, req), id, false);
                     return Data(new JsonObject { [game] = CloudData(store, game, user.Id).DeepClone() });
-                }
-            });
-
-            // Deletes the keys of the body's object, or all of the game's data without a body.
-            app.MapDelete("/main/v1/user/{id}/data/{game}", async (HttpRequest req, string id, string game) =>
-            {
-                JsonObject body = await Body(req) as JsonObject;
-                lock (store)
-                {
-                    User user = Target(store, Bearer(store, req), id, true);
-                    JsonObject data = CloudData(store, game, user.Id);
-                    if (body == null || body.Count == 0)
-                    {
-                        data.Clear();
-                    }
-                    foreach (string key in body?.Select(e => e.Key).ToList() ?? new List<string>())
-                    {
-                        data.Remove(key);
-                    }
-                    return Data(new JsonObject { [game] = data.DeepClone() });
                 }
             });
 

@@ -5,21 +5,10 @@ namespace WebApi
 {
     public static class Files
     {
-        public static void Map(WebApplication app, IConfigurationSection settings, Store store)
+        public static void Map(WebApplication app, IConfigurationSection settings)
         {
-            // Lost password: the page asks for a login or e-mail; the reset code goes to the account's address (here: the log).
-            app.MapGet("/reset", () => Results.Content("<form method=\"post\"><input name=\"login\"><button>Reset</button></form>", "text/html"));
-            app.MapPost("/reset", async (HttpRequest req) =>
-            {
-                IFormCollection form = await req.ReadFormAsync();
-                lock (store)
-                {
-                    User user = store.FindUser(form["login"]) ?? throw new ApiError(404, "not_found", "User not found", "API404");
-                    user.ResetCode = Store.NewSecret().Substring(0, 8);
-                    app.Logger.LogInformation("Password reset mail to {Email}: code {Code}", user.Email, user.ResetCode);
-                    return Results.Text("A reset code was sent to the account's address.");
-                }
-            });
+            // Lost password: the page that the game opens in the browser.
+            app.MapGet("/reset", () => Results.Text("Lost password"));
             app.MapGet("/", () => Results.Text("ok"));
             app.MapGet("/OnlineVersion.json", () => Results.Json(new { OnlineVersion = settings.GetValue<int>("OnlineVersion") }));
             app.MapGet("/images/avatars/{file}", (string file) => Image(file));

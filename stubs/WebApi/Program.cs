@@ -33,6 +33,6 @@ app.Use(async (context, next) =>
     }
 });
 Store store = new Store();
-Files.Map(app, settings, store);
+Files.Map(app, settings);
 Api.Map(app, store, settings, new Showcase(Path.Combine(AppContext.BaseDirectory, "showcase.json")));
 app.Run();

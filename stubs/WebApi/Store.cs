@@ -10,9 +10,7 @@ namespace WebApi
         public string Login;
         public string Email;
         public string Password;
-        public bool Newsletter;
         public string Avatar = "avatar-neutral.jpg";
-        public string ResetCode;
     }
 
     public class Token
