@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Host;
 
 namespace Tests
@@ -23,8 +25,37 @@ namespace Tests
         {
             m_Host?.Shutdown();
             m_Host = new GameHost(m_Data);
+            ResetSingletons();
             m_Host.Start();
             m_Host.RunFor(5f);
+        }
+
+        // A new program starts with the game's singletons unset, as a fresh process has them; the tests start one
+        // program after another in one process.
+        public static void ResetSingletons()
+        {
+            Type[] types;
+            try { types = typeof(allalor.screenmanager.ScreenManager).Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            // Plain singletons keep themselves in a static field of their own type (EventManager's queue runner dies with the old objects).
+            foreach (Type t in types.Where(t => !t.IsGenericTypeDefinition && t.IsClass))
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(f => f.FieldType == t && !f.IsInitOnly && !f.IsLiteral))
+                {
+                    f.SetValue(null, null);
+                }
+            }
+            Type[] singletons = { typeof(global::MonoSingleton<>), typeof(LorvaTor.MonoSingleton<>), typeof(Allalor.Igloo.PoolManager.MonoExtension.MonoSingleton<>), typeof(Allalor.Igloo.CheatManager.MonoExtention.MonoSingleton<>) };
+            foreach (Type t in singletons)
+            {
+                foreach (Type sub in types.Where(x => !x.IsGenericTypeDefinition && x.BaseType != null && x.BaseType.IsGenericType && x.BaseType.GetGenericTypeDefinition() == t))
+                {
+                    foreach (FieldInfo f in sub.BaseType.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+                    {
+                        if (f.FieldType == typeof(bool) || !f.FieldType.IsValueType && f.FieldType != typeof(object)) f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
+                    }
+                }
+            }
         }
 
         public void Dispose()

@@ -18,6 +18,7 @@ namespace Tests
         public LocalGameTests()
         {
             m_Host = new GameHost(m_Data, 1f / 30f);
+            BootedHost.ResetSingletons();
             m_Host.Start();
             m_Host.RunFor(5f);
         }

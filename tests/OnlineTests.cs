@@ -24,6 +24,7 @@ namespace Tests
         public OnlineTests(WebApiServer server)
         {
             m_Host = new GameHost(m_Data);
+            BootedHost.ResetSingletons();
             server.PointSettingsAtIt();
             m_Host.Start();
             m_Host.RunFor(3f);

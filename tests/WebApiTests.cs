@@ -119,6 +119,7 @@ namespace Tests
             m_Host?.Shutdown();
             m_Data.Add(Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N")));
             m_Host = new GameHost(m_Data[m_Data.Count - 1]) { RealTime = true };
+            BootedHost.ResetSingletons();
             m_Host.Start();
             m_Server.PointSettingsAtIt();
         }
