@@ -9,10 +9,7 @@ namespace TMPro
         [SerializeField] protected string m_text = string.Empty;
         [SerializeField] protected TMP_FontAsset m_fontAsset;
         [SerializeField] protected float m_fontSize = 36f;
-        [SerializeField] protected FontStyles m_fontStyle = FontStyles.Normal;
         [SerializeField] protected TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
-        [SerializeField] protected VertexGradient m_fontColorGradient = new VertexGradient(Color.white);
-        [SerializeField] protected bool m_isRichText = true;
 
         public virtual string text { get { return m_text; } set { m_text = value ?? string.Empty; } }
         public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }

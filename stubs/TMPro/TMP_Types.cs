@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro: TMP_FontAsset, VertexGradient, TextAlignmentOptions, FontStyles.
+// Stand-in for TextMeshPro: TMP_FontAsset, VertexGradient, TextAlignmentOptions.
 using System;
 using UnityEngine;
 
@@ -13,11 +13,6 @@ namespace TMPro
         public Color topRight;
         public Color bottomLeft;
         public Color bottomRight;
-
-        public VertexGradient(Color color)
-        {
-            topLeft = topRight = bottomLeft = bottomRight = color;
-        }
     }
 
     public enum TextAlignmentOptions
@@ -29,7 +24,4 @@ namespace TMPro
         MidlineLeft = 4097, Midline = 4098, MidlineRight = 4100,
         CaplineLeft = 8193, Capline = 8194, CaplineRight = 8196
     }
-
-    [Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64, Superscript = 128, Subscript = 256, Highlight = 512 }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine.Internal
         private static float s_FixedAccumulator;
 
         public static int MainThreadId { get; private set; } = Environment.CurrentManagedThreadId;
-        internal static float LevelLoadTime { get; set; }
 
         // Claims the calling thread as the game's main thread (the host calls this once).
         public static void SetMainThread() { MainThreadId = Environment.CurrentManagedThreadId; }

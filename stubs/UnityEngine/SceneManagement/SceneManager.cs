@@ -94,7 +94,6 @@ namespace UnityEngine.SceneManagement
             try { SceneLoader?.Invoke(sceneName); }
             catch (Exception e) { Debug.LogException(e); }
             if (mode == LoadSceneMode.Additive && Info(previous) != null && Info(previous).Loaded) s_Active = previous;
-            else Internal.PlayerLoop.LevelLoadTime = Time.time;
             Scene scene = new Scene { m_Handle = handle };
             sceneLoaded?.Invoke(scene, mode);
             if (s_Active == handle && previous != handle) activeSceneChanged?.Invoke(new Scene { m_Handle = previous }, scene);

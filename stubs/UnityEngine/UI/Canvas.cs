@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         [SerializeField] private RenderMode m_RenderMode;
         [SerializeField] private Camera m_Camera;
-        [SerializeField] private float m_PlaneDistance = 100f;
         [SerializeField] private int m_SortingOrder;
         [SerializeField] private float m_ScaleFactor = 1f;
 
