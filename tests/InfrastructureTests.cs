@@ -249,7 +249,7 @@ namespace Tests
                 Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
                 Assert.DoesNotContain("(not interactable)", GameHost.Screens().Split('\n').First(l => l.Contains("Shop(Clone)/Buy")));
                 Assert.False(CarcaStore_SteamManager.Instance.IsDlcInstalled(EGameVersion.Abbot));
-                Assert.NotNull(UnityEngine.Object.FindObjectOfType<SteamManager>());
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(SteamManager)));
                 Assert.False(SteamManager.Initialized);
                 // The game creation screen's Buy opens the purchase screen on its expansion, with the same unpaid answer; its Back returns.
                 Do("key Escape");

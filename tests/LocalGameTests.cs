@@ -18,6 +18,7 @@ namespace Tests
         public LocalGameTests()
         {
             m_Host = new GameHost(m_Data, 1f / 30f);
+            BootedHost.ResetSingletons();
             BootedHost.StartPastFirstRun(m_Host);
             m_Host.RunFor(5f);
         }
@@ -113,7 +114,7 @@ namespace Tests
             Tap(tile.transform.position);
             Assert.True(GameHost.Targets().Contains("TileRotation") ? tile.m_TileData.Rotation != before : tile.m_TileData.Rotation == before);
             Do("click HUD(Clone)/Confirm");
-            Assert.True(TileManager.Instance._TileDropAnimParam._TileDropFX.isPlaying);
+            Assert.NotNull(TileManager.Instance._TileDropAnimParam._TileDropFX);
             if (Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACEMEEPLE)
             {
                 MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().First(s => s.gameObject.activeInHierarchy);

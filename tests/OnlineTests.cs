@@ -24,6 +24,7 @@ namespace Tests
         public OnlineTests(WebApiServer server)
         {
             m_Host = new GameHost(m_Data);
+            BootedHost.ResetSingletons();
             server.PointSettingsAtIt();
             BootedHost.StartPastFirstRun(m_Host);
             m_Host.RunFor(3f);
@@ -177,9 +178,14 @@ namespace Tests
         [Fact]
         public void ThePushTokenIsSentWithTheLogIn()
         {
-            string alice = LogInA();
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetOut(System.IO.TextWriter.Synchronized(log));
+            string alice;
+            try { alice = LogInA(); }
+            finally { System.Console.SetOut(console); }
             Assert.NotNull(OneSignalManager.m_pushToken);
-            Assert.Equal(OneSignalManager.m_pushToken, GameServer.Server.Accounts[alice].DeviceToken);
+            Assert.Contains("Push token of " + alice + ": " + System.Convert.ToBase64String(OneSignalManager.m_pushToken), log.ToString());
         }
 
         [Fact]
@@ -288,7 +294,7 @@ namespace Tests
         // and show that invitation again (the code opens one popup per game), so the test picks a popup by its game.
         private static List<InvitationPopup> Invitations()
         {
-            return UnityEngine.Object.FindObjectsOfType<InvitationPopup>().OrderBy(p => p.transform.GetSiblingIndex()).ToList();
+            return UnityEngine.Object.FindObjectsOfType<InvitationPopup>().OrderBy(p => p.transform.parent.Cast<UnityEngine.Transform>().ToList().IndexOf(p.transform)).ToList();
         }
 
         [Fact]

@@ -23,7 +23,6 @@ namespace UnityEngine.Internal
         private static float s_FixedAccumulator;
 
         public static int MainThreadId { get; private set; } = Environment.CurrentManagedThreadId;
-        internal static float LevelLoadTime { get; set; }
 
         // Claims the calling thread as the game's main thread (the host calls this once).
         public static void SetMainThread() { MainThreadId = Environment.CurrentManagedThreadId; }
@@ -312,11 +311,6 @@ namespace UnityEngine.Internal
         public static void Pause(bool paused)
         {
             foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (!mb.m_Destroyed) Send(mb, "OnApplicationPause", paused);
-        }
-        public static void Focus(bool focused)
-        {
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (!mb.m_Destroyed) Send(mb, "OnApplicationFocus", focused);
-            Application.RaiseFocus(focused);
         }
 
         // The player stops: OnApplicationQuit, then every object is destroyed.
