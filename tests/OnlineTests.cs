@@ -282,6 +282,46 @@ namespace Tests
                 Until(() => popup == null);
                 Until(() => accept || echoes >= 1); // the decline's echo reaches Alice too before the next invitation
             }
+            // Alice invites her friend Bob from the screens: a private game, Bob picked in the seat picker; he declines
+            // once, then accepts.
+            A.QuitLobbyOrGame();
+            A.AddFriend(bob.Me.w_w_w_id);
+            Until(() => Info.GetFriend(bob.Me.w_w_w_id) != null);
+            foreach (bool accept in new[] { false, true })
+            {
+                MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
+                UntilShown("GameListScreen(Clone)/CreateGame");
+                m_Host.RunFor(0.2f); // the list's first frames close the other screens
+                Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
+                UntilShown("CreateGamePopup(Clone)/Private");
+                Assert.Equal("", Do("click CreateGamePopup(Clone)/Private"));
+                UntilShown("CreateGameOnline(Clone)/Go");
+                if (!accept)
+                {
+                    // The invitation screen lists her friends; one picked takes a free seat there.
+                    Assert.Equal("", Do("click CreateGameOnline(Clone)/Invite"));
+                    UntilShown("\"bob" + m_Tag + "\"  (InviteFriendScreen(Clone)/Friends/InviteFriendElement(Clone)/Name)");
+                    Assert.Equal("", Do("click InviteFriendScreen(Clone)/Friends/InviteFriendElement(Clone)"));
+                    UntilShown("\"bob" + m_Tag + "\"  (InviteFriendScreen(Clone)/Slots/InviteFriendSlot(Clone)#0/Name)");
+                    Assert.Equal("", Do("click InviteFriendScreen(Clone)/Back"));
+                    Until(() => !GameHost.Screens().Contains("InviteFriendScreen"));
+                }
+                Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#1"));
+                UntilShown("\"bob" + m_Tag + "\"  (CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)/Name");
+                Assert.Equal("", Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)"));
+                UntilShown("\"bob" + m_Tag + "\"  (CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#1/Name");
+                int made = bob.Got.OfType<GameCreatedRequest>().Count();
+                Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
+                Until(() => bob.Got.OfType<GameCreatedRequest>().Count() > made);
+                var invited = bob.Got.OfType<GameCreatedRequest>().Last();
+                Assert.NotEqual(0, invited.invited_by);
+                Until(() => A.Persistence.CurrentGameDetails != null && A.Persistence.CurrentGameDetails.game_id == invited.details.game_id);
+                UntilShown("MatchmakingLobby(Clone)");
+                if (accept) bob.Conn.AcceptInvitation(invited.details.game_id); else bob.Conn.DeclineInvitation(invited.details.game_id);
+                Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == invited.details.game_id && a.accept == accept));
+                // A decline: the lobby tells Alice so; an acceptance: her friend's seat shows him there.
+                UntilShown(accept ? "\"bob" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat2/Name)" : "\"The invitation was declined.\"  (GenericPopup");
+            }
         }
 
         // The open invitation popups. A game list that Alice asked for before she answered may come after the answer
