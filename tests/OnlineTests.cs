@@ -182,24 +182,45 @@ namespace Tests
             Assert.Equal(OneSignalManager.m_pushToken, GameServer.Server.Accounts[alice].DeviceToken);
         }
 
+        // Alice, in the lobby's chat screen, clicks Bob in a player list and, in his detail panel, ignores him, lets
+        // him back, makes him a friend and drops him; the ignored and favourites tabs show him meanwhile, the
+        // favourite with his presence.
         [Fact]
         public void FriendsAndIgnoredPlayersWithPresence()
         {
             var bob = LogInB();
+            bob.Conn.EnterLobbyRequest();
             LogInA();
             int id = bob.Me.w_w_w_id;
-            A.AddFriend(id);
+            Until(() => A.IsInMainLobby && Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == id));
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/Chat");
+            Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+            UntilShown("MatchmakingLobby(Clone)/Tabs/Players");
+            // Bob's entry in the open tab, clicked; then a button of his detail panel.
+            Action<string, string> onBob = (tab, button) =>
+            {
+                Assert.Equal("", Do("click MatchmakingLobby(Clone)/Tabs/" + tab));
+                string entry = "\"bob" + m_Tag + "\"  \\((MatchmakingLobby\\(Clone\\)/PlayerList/Players/LobbyPlayer\\(Clone\\)(#\\d+)?)/Name\\)";
+                Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), entry));
+                Assert.Equal("", Do("click " + System.Text.RegularExpressions.Regex.Match(GameHost.Screens(), entry).Groups[1].Value));
+                UntilShown("MatchmakingLobby(Clone)/PlayerList/PlayerDetail(Clone)/Bottom/" + button);
+                Assert.Equal("", Do("click MatchmakingLobby(Clone)/PlayerList/PlayerDetail(Clone)/Bottom/" + button));
+            };
+            onBob("Players", "Ignore");
+            Until(() => Info.GetIgnore(id) != null);
+            onBob("Ignored", "UnIgnore");
+            Until(() => Info.GetIgnore(id) == null);
+            onBob("Players", "Friend");
             Until(() => Info.GetFriend(id) != null);
-            A.UpdateFriends_Ignores();
+            A.UpdateFriends_Ignores(); // as the main menu does when it opens: the friends' presence is watched
             Until(() => Info.GetFriend(id) != null && Info.GetFriend(id).Presence == EPlayerPresence.Present);
             bob.Conn.Disconnect();
             Until(() => Info.GetFriend(id).Presence == EPlayerPresence.Absent);
-            A.RemoveFriend(id);
+            onBob("Favorites", "UnFriend");
             Until(() => Info.GetFriend(id) == null);
-            A.AddIgnore(id);
-            Until(() => Info.GetIgnore(id) != null);
-            A.RemoveIgnore(id);
-            Until(() => Info.GetIgnore(id) == null);
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Tabs/Favorites"));
+            Assert.DoesNotContain("\"bob" + m_Tag + "\"", GameHost.Screens());
         }
 
         private static GameDetails Listed(Peer peer, Func<GameDetails, bool> which)
