@@ -192,7 +192,8 @@ namespace Tests
             bob.Conn.EnterLobbyRequest();
             LogInA();
             int id = bob.Me.w_w_w_id;
-            Until(() => A.IsInMainLobby && Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == id));
+            // The lobby's list names a player once his details have come (the screen shows the names it has when it opens).
+            Until(() => A.IsInMainLobby && Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == id && p.Name == "bob" + m_Tag));
             Assert.Equal("", Do("click MainMenu(Clone)/Online"));
             UntilShown("GameListScreen(Clone)/Chat");
             Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
@@ -310,20 +311,26 @@ namespace Tests
             Until(() => Info.GetFriend(bob.Me.w_w_w_id) != null);
             foreach (bool accept in new[] { false, true })
             {
-                MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
+                MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.MainMenuScreen);
+                UntilShown("MainMenu(Clone)/Online");
+                m_Host.RunFor(0.2f); // a screen's first frames close the other screens
+                Assert.Equal("", Do("click MainMenu(Clone)/Online"));
                 UntilShown("GameListScreen(Clone)/CreateGame");
-                m_Host.RunFor(0.2f); // the list's first frames close the other screens
+                m_Host.RunFor(0.2f);
                 Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
                 UntilShown("CreateGamePopup(Clone)/Private");
                 Assert.Equal("", Do("click CreateGamePopup(Clone)/Private"));
                 UntilShown("CreateGameOnline(Clone)/Go");
                 if (!accept)
                 {
-                    // The invitation screen lists her friends; one picked takes a free seat there.
+                    // The invitation screen lists her friends; one picked takes a free seat there, and leaves it when kicked.
                     Assert.Equal("", Do("click CreateGameOnline(Clone)/Invite"));
                     UntilShown("\"bob" + m_Tag + "\"  (InviteFriendScreen(Clone)/Friends/InviteFriendElement(Clone)/Name)");
                     Assert.Equal("", Do("click InviteFriendScreen(Clone)/Friends/InviteFriendElement(Clone)"));
-                    UntilShown("\"bob" + m_Tag + "\"  (InviteFriendScreen(Clone)/Slots/InviteFriendSlot(Clone)#0/Name)");
+                    var seat = System.Text.RegularExpressions.Regex.Match(GameHost.Screens(), "\"bob" + m_Tag + "\"  \\((InviteFriendScreen\\(Clone\\)/Slots/InviteFriendSlot\\(Clone\\)#\\d)/Name\\)");
+                    Assert.True(seat.Success, GameHost.Screens());
+                    Assert.Equal("", Do("click " + seat.Groups[1].Value + "/Kick"));
+                    Until(() => Info.GetPlayerWithWWWId(bob.Me.w_w_w_id) == null);
                     Assert.Equal("", Do("click InviteFriendScreen(Clone)/Back"));
                     Until(() => !GameHost.Screens().Contains("InviteFriendScreen"));
                 }
@@ -338,6 +345,7 @@ namespace Tests
                 Assert.NotEqual(0, invited.invited_by);
                 Until(() => A.Persistence.CurrentGameDetails != null && A.Persistence.CurrentGameDetails.game_id == invited.details.game_id);
                 UntilShown("MatchmakingLobby(Clone)");
+                m_Host.RunFor(0.2f); // the lobby's first frames close the other screens (a popup too)
                 if (accept) bob.Conn.AcceptInvitation(invited.details.game_id); else bob.Conn.DeclineInvitation(invited.details.game_id);
                 Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == invited.details.game_id && a.accept == accept));
                 // A decline: the lobby tells Alice so; an acceptance: her friend's seat shows him there.
