@@ -188,24 +188,46 @@ namespace Tests
             Assert.Contains("Push token of " + alice + ": " + System.Convert.ToBase64String(OneSignalManager.m_pushToken), log.ToString());
         }
 
+        // Alice, in the lobby's chat screen, clicks Bob in a player list and, in his detail panel, ignores him, lets
+        // him back, makes him a friend and drops him; the ignored and favourites tabs show him meanwhile, the
+        // favourite with his presence.
         [Fact]
         public void FriendsAndIgnoredPlayersWithPresence()
         {
             var bob = LogInB();
+            bob.Conn.EnterLobbyRequest();
             LogInA();
             int id = bob.Me.w_w_w_id;
-            A.AddFriend(id);
+            // The lobby's list names a player once his details have come (the screen shows the names it has when it opens).
+            Until(() => A.IsInMainLobby && Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == id && p.Name == "bob" + m_Tag));
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/Chat");
+            Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+            UntilShown("MatchmakingLobby(Clone)/Tabs/Players");
+            // Bob's entry in the open tab, clicked; then a button of his detail panel.
+            Action<string, string> onBob = (tab, button) =>
+            {
+                Assert.Equal("", Do("click MatchmakingLobby(Clone)/Tabs/" + tab));
+                string entry = "\"bob" + m_Tag + "\"  \\((MatchmakingLobby\\(Clone\\)/PlayerList/Players/LobbyPlayer\\(Clone\\)(#\\d+)?)/Name\\)";
+                Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), entry));
+                Assert.Equal("", Do("click " + System.Text.RegularExpressions.Regex.Match(GameHost.Screens(), entry).Groups[1].Value));
+                UntilShown("MatchmakingLobby(Clone)/PlayerList/PlayerDetail(Clone)/Bottom/" + button);
+                Assert.Equal("", Do("click MatchmakingLobby(Clone)/PlayerList/PlayerDetail(Clone)/Bottom/" + button));
+            };
+            onBob("Players", "Ignore");
+            Until(() => Info.GetIgnore(id) != null);
+            onBob("Ignored", "UnIgnore");
+            Until(() => Info.GetIgnore(id) == null);
+            onBob("Players", "Friend");
             Until(() => Info.GetFriend(id) != null);
-            A.UpdateFriends_Ignores();
+            A.UpdateFriends_Ignores(); // as the main menu does when it opens: the friends' presence is watched
             Until(() => Info.GetFriend(id) != null && Info.GetFriend(id).Presence == EPlayerPresence.Present);
             bob.Conn.Disconnect();
             Until(() => Info.GetFriend(id).Presence == EPlayerPresence.Absent);
-            A.RemoveFriend(id);
+            onBob("Favorites", "UnFriend");
             Until(() => Info.GetFriend(id) == null);
-            A.AddIgnore(id);
-            Until(() => Info.GetIgnore(id) != null);
-            A.RemoveIgnore(id);
-            Until(() => Info.GetIgnore(id) == null);
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Tabs/Favorites"));
+            Assert.DoesNotContain("\"bob" + m_Tag + "\"", GameHost.Screens());
         }
 
         private static GameDetails Listed(Peer peer, Func<GameDetails, bool> which)
@@ -287,6 +309,53 @@ namespace Tests
                 Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == game && a.accept == accept));
                 Until(() => popup == null);
                 Until(() => accept || echoes >= 1); // the decline's echo reaches Alice too before the next invitation
+            }
+            // Alice invites her friend Bob from the screens: a private game, Bob picked in the seat picker; he declines
+            // once, then accepts.
+            A.QuitLobbyOrGame();
+            A.AddFriend(bob.Me.w_w_w_id);
+            Until(() => Info.GetFriend(bob.Me.w_w_w_id) != null);
+            foreach (bool accept in new[] { false, true })
+            {
+                MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.MainMenuScreen);
+                UntilShown("MainMenu(Clone)/Online");
+                m_Host.RunFor(0.2f); // a screen's first frames close the other screens
+                Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+                UntilShown("GameListScreen(Clone)/CreateGame");
+                m_Host.RunFor(0.2f);
+                Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
+                UntilShown("CreateGamePopup(Clone)/Private");
+                Assert.Equal("", Do("click CreateGamePopup(Clone)/Private"));
+                UntilShown("CreateGameOnline(Clone)/Go");
+                if (!accept)
+                {
+                    // The invitation screen lists her friends; one picked takes a free seat there, and leaves it when kicked.
+                    Assert.Equal("", Do("click CreateGameOnline(Clone)/Invite"));
+                    UntilShown("\"bob" + m_Tag + "\"  (InviteFriendScreen(Clone)/Friends/InviteFriendElement(Clone)/Name)");
+                    Assert.Equal("", Do("click InviteFriendScreen(Clone)/Friends/InviteFriendElement(Clone)"));
+                    var seat = System.Text.RegularExpressions.Regex.Match(GameHost.Screens(), "\"bob" + m_Tag + "\"  \\((InviteFriendScreen\\(Clone\\)/Slots/InviteFriendSlot\\(Clone\\)#\\d)/Name\\)");
+                    Assert.True(seat.Success, GameHost.Screens());
+                    Assert.Equal("", Do("click " + seat.Groups[1].Value + "/Kick"));
+                    Until(() => Info.GetPlayerWithWWWId(bob.Me.w_w_w_id) == null);
+                    Assert.Equal("", Do("click InviteFriendScreen(Clone)/Back"));
+                    Until(() => !GameHost.Screens().Contains("InviteFriendScreen"));
+                }
+                Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#1"));
+                UntilShown("\"bob" + m_Tag + "\"  (CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)/Name");
+                Assert.Equal("", Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)"));
+                UntilShown("\"bob" + m_Tag + "\"  (CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#1/Name");
+                int made = bob.Got.OfType<GameCreatedRequest>().Count();
+                Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
+                Until(() => bob.Got.OfType<GameCreatedRequest>().Count() > made);
+                var invited = bob.Got.OfType<GameCreatedRequest>().Last();
+                Assert.NotEqual(0, invited.invited_by);
+                Until(() => A.Persistence.CurrentGameDetails != null && A.Persistence.CurrentGameDetails.game_id == invited.details.game_id);
+                UntilShown("MatchmakingLobby(Clone)");
+                m_Host.RunFor(0.2f); // the lobby's first frames close the other screens (a popup too)
+                if (accept) bob.Conn.AcceptInvitation(invited.details.game_id); else bob.Conn.DeclineInvitation(invited.details.game_id);
+                Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == invited.details.game_id && a.accept == accept));
+                // A decline: the lobby tells Alice so; an acceptance: her friend's seat shows him there.
+                UntilShown(accept ? "\"bob" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat2/Name)" : "\"The invitation was declined.\"  (GenericPopup");
             }
         }
 
