@@ -390,11 +390,25 @@ namespace Tests
         [Fact]
         public void CrossPromotionShowsTheShowcaseProducts()
         {
-            UntilShown("MainMenu(Clone)/Profile");
-            UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Screens/CrossPromo"));
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected && ConnectionManager.Instance.Connected);
+            UntilShown("MainMenu(Clone)/MoreGames");
+            Assert.Equal("", Do("click MainMenu(Clone)/MoreGames"));
             Func<RentaBex.CrossPromo.Plugin.UI.TileContainer[]> tiles = () => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content")
                 .GetComponentsInChildren<RentaBex.CrossPromo.Plugin.UI.TileContainer>();
-            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null));
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null), () => GameHost.Screens());
+
+            // A tile opens its product's details with its pictures; a picture zooms, Back returns to the tiles.
+            Assert.Equal("", Do("click CrossPromo(Clone)/MoreGames/Content/Tile(Clone)#0"));
+            UntilShown("\"Harbor Lanterns\"  (CrossPromo(Clone)/GameDetails/Name)");
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Images/Image(Clone)#1/Picture") != null);
+            Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/MoreGames"));
+            Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Images/Image(Clone)#0"));
+            Assert.NotNull(GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Zoom"));
+            Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Zoom"));
+            Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Zoom"));
+            Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Back"));
+            Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/GameDetails"));
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3);
         }
     }
 }

@@ -125,6 +125,7 @@ public enum EScreen
     VictoryScreen,
     Waiting,
     WhatsNewScreen,
+    CrossPromoScreen = WhatsNewScreen,
     YesButton,
     // Aliases that do not follow their screen stand last, so that the numbering of the others is not restarted.
     CreateOfflineGameScreen = CreateLocalGame,
