@@ -279,12 +279,26 @@ namespace Tests
             OpenLoginFromTheMenu();
             LogIn(Account("out"), "secret1");
             UntilShown("Profile(Clone)/LoginLogout");
-            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected && AchievementManager.Instance.mIsAchievementReady);
+            // The profile's Back, after the achievements and back, leads to the menu (EScreen.MenuNav).
+            Do("click Profile(Clone)/Achievements");
+            UntilShown("Achievement(Clone)/Back");
+            Do("click Achievement(Clone)/Back");
+            UntilShown("Profile(Clone)/Back");
+            Do("click Profile(Clone)/Back");
+            UntilShown("MainMenu(Clone)/Profile");
+            Do("click MainMenu(Clone)/Profile");
+            UntilShown("Profile(Clone)/LoginLogout");
             Do("click Profile(Clone)/LoginLogout");
             UntilShown("GenericPopup(Clone)/Button1");
             Do("click GenericPopup(Clone)/Button1");
             Until(() => !MonoSingleton<NordadexManager>.Instance.UserConnected);
             Assert.False(Velsavik.IsLoggedIn);
+            // Logged out, the menu is back and its back key asks whether to quit.
+            UntilShown("MainMenu(Clone)/Profile");
+            Assert.DoesNotContain("Profile(Clone)", GameHost.Screens());
+            Do("key Escape");
+            UntilShown("GenericPopup(Clone)/Button1");
         }
 
         [Fact]
