@@ -180,6 +180,9 @@ namespace Tests
             Assert.All(unlocked, a => Assert.True(AchievementManager.Instance.GetData(a).IsDone));
             Assert.Contains(unlocked, a => GameHost.Screens().Contains("\"" + AchievementManager.Instance.GetData(a).m_Name + "\"  (AchievementNotification(Clone)/Name)"));
             Assert.True(RunUntil(() => GameManager.Instance.Game.EndGameSequenceStarted, 3000f)); // the game done: a win over the easy AI counts
+            Assert.True(RunUntil(() => GameManager.Instance.Game.IsResultScreenShown(), 10f)); // a whole game counts once in the profile
+            Assert.Equal(1, Saves.DataProfile.m_GamePlayed);
+            Assert.Equal(GameManager.Instance.Game.ScoreSystem.GetMyTotalScore(), Saves.DataProfile.m_LifeTimePts);
             var scores = GameManager.Instance.Game.ScoreSystem.GetAllPlayerScore().ToDictionary(p => p.Key.LocalPlayerID, p => p.Value.TotalScore);
             Assert.Equal(scores[0] > scores[1] ? 1 : 0, Saves.DataAchievements.GetAchievementGoal(AchievementList.WELCOME_WAGON));
             Assert.Equal(0, Saves.DataAchievements.GetAchievementGoal(AchievementList.BED_AND_BREAKFAST));

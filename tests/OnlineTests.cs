@@ -348,8 +348,8 @@ namespace Tests
             bob.Conn.CreateOnlineGame(config, "");
             Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
             long game = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
-            GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 100;
             string alice = LogInA();
+            GameServer.Server.Accounts[alice].RankScore = 100;
             A.JoinLobby(game);
             Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
             // A short game of the base set: the starting tile and three more, so that Alice's second tile is the last.
@@ -368,11 +368,15 @@ namespace Tests
                     new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
             bob.Conn.CommitAction(game, 1, start.NextPlayers, start);
-            // Alice's turn waits in the resume list (the main menu opens it by itself, or its Resume button).
+            // Alice's turn waits in the resume list (the main menu opens it by itself, maybe before the list came: its Online tab; or the menu's Resume button).
             MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
-            Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game) && GameHost.Screens().Contains("MainMenu(Clone)/ResumeCount") || GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
-            if (!GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) Assert.Equal("", m_Host.Command("click MainMenu(Clone)/Resume"));
-            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
+            Until(() =>
+            {
+                if (GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) return true;
+                if (A.CurrentInProgressUserGameList.Any(r => r.game_id == game))
+                    m_Host.Command(GameHost.FindByPath("ResumeGame(Clone)/Online") != null ? "click ResumeGame(Clone)/Online" : "click MainMenu(Clone)/Resume");
+                return false;
+            }, 20f);
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
             Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), "\"59m\\d+s\"  \\(HUD\\(Clone\\)/Players/HUDPlayer\\(Clone\\)#0/Clock/Text\\)"));
@@ -396,10 +400,24 @@ namespace Tests
             Until(() => GameManager.Instance.GameInfo.GetPlayerByLocalId(1).Agent.PlayerType == EPlayerType.AI);
             AliceLaysATile(true);
             Until(() => GameHost.Screens().Contains("ResultScreen(Clone)"), 20f);
+            // The game counts once in her profile.
+            int score = GameManager.Instance.Game.ScoreSystem.GetMyTotalScore();
+            Assert.Equal(1, IglooSaveGameManager.Instance.DataProfile.m_GamePlayed);
+            Assert.Equal(score, IglooSaveGameManager.Instance.DataProfile.m_LifeTimePts);
             Until(() => bob.Got.OfType<GameOutcomeRequest>().Any(o => o.game_id == game));
             var mine = bob.Got.OfType<GameOutcomeRequest>().Single(o => o.game_id == game).ranking_update.Single(r => r.player_id == 2);
             Assert.NotEqual(mine.old_rank_score, mine.new_rank_score);
             Assert.Equal(mine.new_rank_score, GameServer.Server.Accounts[alice].RankScore);
+            // From the scoreboard to the menu, the game list and its leaderboard: her score, sent once.
+            UntilShown("ScoreboardScreen(Clone)/MainMenu");
+            Assert.Equal("", Do("click ScoreboardScreen(Clone)/MainMenu"));
+            UntilShown("MainMenu(Clone)/Online");
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/Leaderboard");
+            Assert.Equal("", Do("click GameListScreen(Clone)/Leaderboard"));
+            UntilShown("\"" + alice + "\"  (Leaderboard(Clone)/MyInfo/Name)");
+            Assert.Contains("\"" + score + "\"  (Leaderboard(Clone)/MyInfo/Score)", GameHost.Screens());
+            Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", GameHost.Screens());
         }
 
         // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or

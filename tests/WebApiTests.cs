@@ -384,13 +384,18 @@ namespace Tests
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
             SendScoreAfterAGame(80);
 
+            // The second account opens the leaderboard from the game list (the menu's Online, then the login popup).
             Boot();
-            OpenLoginFromTheMenu();
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected && ConnectionManager.Instance.Connected);
+            UntilShown("MainMenu(Clone)/Online");
+            Do("click MainMenu(Clone)/Online");
+            UntilShown("LoginPopup(Clone)/Ok");
             string name = Account("rank");
             LogIn(name, "secret1");
+            UntilShown("GameListScreen(Clone)/Leaderboard");
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
             SendScoreAfterAGame(57);
-            allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.LeaderboardScreen);
+            Assert.Equal("", Do("click GameListScreen(Clone)/Leaderboard"));
             UntilShown("\"" + best + "\"");
             string screens = GameHost.Screens();
             Assert.Contains("\"" + name + "\"  (Leaderboard(Clone)/MyInfo/Name)", screens);
@@ -399,6 +404,12 @@ namespace Tests
             Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", screens);
             Assert.Contains("\"1\"  (Leaderboard(Clone)/Content/LeaderboardElement", screens);
             Assert.Contains("GenericPopup(Clone)/Button1", screens);
+            // Its Info tells how many more games give a rank.
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.Equal("", Do("click Leaderboard(Clone)/Info"));
+            UntilShown("\"Play 19 more games to be ranked.\"  (Tooltip(Clone)/Box/Message)");
+            Do("click Tooltip(Clone)/Close");
+            Until(() => !GameHost.Screens().Contains("Tooltip(Clone)"));
         }
 
         [Fact]

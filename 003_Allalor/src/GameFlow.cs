@@ -454,6 +454,16 @@ public class GameFlow
 		//profile update
 		MonoSingleton<IglooSaveGameManager>.Instance.AddProfileGamePlayed(MonoSingleton<GameManager>.Instance.Game.ScoreSystem.IWon());
 		MonoSingleton<IglooSaveGameManager>.Instance.AddProfileLifeTimePts(MonoSingleton<GameManager>.Instance.Game.ScoreSystem.GetMyTotalScore());
+		if (MonoSingleton<GameManager>.Instance.GameInfo.IsOnline)
+		{
+			// The leaderboard takes the players by their web ids (the game over list above has their ids in the game).
+			List<RentaBex.Common.Plugin.Utils.Tuple<int, int>> aLeaderboardScores = new List<RentaBex.Common.Plugin.Utils.Tuple<int, int>>();
+			foreach (KeyValuePair<CarcPlayer, Score> aPlayerScore in MonoSingleton<GameManager>.Instance.Game.ScoreSystem.GetAllPlayerScore())
+			{
+				aLeaderboardScores.Add(new RentaBex.Common.Plugin.Utils.Tuple<int, int>(aPlayerScore.Key.WWWPlayerID, aPlayerScore.Value.TotalScore));
+			}
+			MonoSingleton<NordadexManager>.Instance.VelsavikManager.SendScoreToLeaderboard(aLeaderboardScores);
+		}
 
 		return true;
 	}
