@@ -404,6 +404,18 @@ namespace Tests
             int score = GameManager.Instance.Game.ScoreSystem.GetMyTotalScore();
             Assert.Equal(1, IglooSaveGameManager.Instance.DataProfile.m_GamePlayed);
             Assert.Equal(score, IglooSaveGameManager.Instance.DataProfile.m_LifeTimePts);
+            // Her cloud copy, read through the game's client, holds the same counts.
+            Func<string, string> cloud = key =>
+            {
+                Dictionary<string, object> got = null;
+                Action<Dictionary<string, object>> read = d => got = (Dictionary<string, object>)((Dictionary<string, object>)d["data"])["Carcassonne"];
+                MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnGetGameDataSuccess, read);
+                A.GetGameData();
+                Until(() => got != null);
+                MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnGetGameDataSuccess, read);
+                return got.TryGetValue(key, out object v) ? v.ToString() : null;
+            };
+            Until(() => cloud("PROFILE_GAME_PLAYED") == "1" && cloud("PROFILE_LIFE_TIME_PTS") == score.ToString());
             Until(() => bob.Got.OfType<GameOutcomeRequest>().Any(o => o.game_id == game));
             var mine = bob.Got.OfType<GameOutcomeRequest>().Single(o => o.game_id == game).ranking_update.Single(r => r.player_id == 2);
             Assert.NotEqual(mine.old_rank_score, mine.new_rank_score);
