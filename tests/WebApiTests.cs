@@ -273,12 +273,26 @@ namespace Tests
             OpenLoginFromTheMenu();
             LogIn(Account("out"), "secret1");
             UntilShown("Profile(Clone)/LoginLogout");
-            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected && AchievementManager.Instance.mIsAchievementReady);
+            // The profile's Back, after the achievements and back, leads to the menu (EScreen.MenuNav).
+            Do("click Profile(Clone)/Achievements");
+            UntilShown("Achievement(Clone)/Back");
+            Do("click Achievement(Clone)/Back");
+            UntilShown("Profile(Clone)/Back");
+            Do("click Profile(Clone)/Back");
+            UntilShown("MainMenu(Clone)/Profile");
+            Do("click MainMenu(Clone)/Profile");
+            UntilShown("Profile(Clone)/LoginLogout");
             Do("click Profile(Clone)/LoginLogout");
             UntilShown("GenericPopup(Clone)/Button1");
             Do("click GenericPopup(Clone)/Button1");
             Until(() => !MonoSingleton<NordadexManager>.Instance.UserConnected);
             Assert.False(Velsavik.IsLoggedIn);
+            // Logged out, the menu is back and its back key asks whether to quit.
+            UntilShown("MainMenu(Clone)/Profile");
+            Assert.DoesNotContain("Profile(Clone)", GameHost.Screens());
+            Do("key Escape");
+            UntilShown("GenericPopup(Clone)/Button1");
         }
 
         [Fact]
@@ -364,13 +378,18 @@ namespace Tests
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
             SendScoreAfterAGame(80);
 
+            // The second account opens the leaderboard from the game list (the menu's Online, then the login popup).
             Boot();
-            OpenLoginFromTheMenu();
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected && ConnectionManager.Instance.Connected);
+            UntilShown("MainMenu(Clone)/Online");
+            Do("click MainMenu(Clone)/Online");
+            UntilShown("LoginPopup(Clone)/Ok");
             string name = Account("rank");
             LogIn(name, "secret1");
+            UntilShown("GameListScreen(Clone)/Leaderboard");
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
             SendScoreAfterAGame(57);
-            allalor.screenmanager.ScreenManager.Instance.AttachScreen(EScreen.LeaderboardScreen);
+            Assert.Equal("", Do("click GameListScreen(Clone)/Leaderboard"));
             UntilShown("\"" + best + "\"");
             string screens = GameHost.Screens();
             Assert.Contains("\"" + name + "\"  (Leaderboard(Clone)/MyInfo/Name)", screens);
@@ -379,16 +398,36 @@ namespace Tests
             Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", screens);
             Assert.Contains("\"1\"  (Leaderboard(Clone)/Content/LeaderboardElement", screens);
             Assert.Contains("GenericPopup(Clone)/Button1", screens);
+            // Its Info tells how many more games give a rank.
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.Equal("", Do("click Leaderboard(Clone)/Info"));
+            UntilShown("\"Play 19 more games to be ranked.\"  (Tooltip(Clone)/Box/Message)");
+            Do("click Tooltip(Clone)/Close");
+            Until(() => !GameHost.Screens().Contains("Tooltip(Clone)"));
         }
 
         [Fact]
         public void CrossPromotionShowsTheShowcaseProducts()
         {
-            UntilShown("MainMenu(Clone)/Profile");
-            UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("Screens/CrossPromo"));
+            Until(() => MonoSingleton<NordadexManager>.IsInstantiated && MonoSingleton<NordadexManager>.Instance.AppIsConnected && ConnectionManager.Instance.Connected);
+            UntilShown("MainMenu(Clone)/MoreGames");
+            Assert.Equal("", Do("click MainMenu(Clone)/MoreGames"));
             Func<RentaBex.CrossPromo.Plugin.UI.TileContainer[]> tiles = () => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content")
                 .GetComponentsInChildren<RentaBex.CrossPromo.Plugin.UI.TileContainer>();
-            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null));
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null), () => GameHost.Screens());
+
+            // A tile opens its product's details with its pictures; a picture zooms, Back returns to the tiles.
+            Assert.Equal("", Do("click CrossPromo(Clone)/MoreGames/Content/Tile(Clone)#0"));
+            UntilShown("\"Harbor Lanterns\"  (CrossPromo(Clone)/GameDetails/Name)");
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Images/Image(Clone)#1/Picture") != null);
+            Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/MoreGames"));
+            Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Images/Image(Clone)#0"));
+            Assert.NotNull(GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Zoom"));
+            Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Zoom"));
+            Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Zoom"));
+            Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Back"));
+            Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/GameDetails"));
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3);
         }
     }
 }

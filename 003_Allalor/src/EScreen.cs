@@ -11,6 +11,7 @@ public enum EScreen
     e_MainMenuScreen = MainMenu,
     // The start screen that the resume list's back opens.
     Start = MainMenu,
+    MenuNav = MainMenu,
     Achievement,
     e_AchievementScreen = Achievement,
     AchievementNotification,
@@ -77,7 +78,6 @@ public enum EScreen
     LoginPopup,
     Screen_LoginPopup = LoginPopup,
     MatchmakingLobbyScreen,
-    MenuNav,
     MenuScreen,
     MyLobbyScreen_Private,
     NewDLC,
@@ -128,6 +128,7 @@ public enum EScreen
     VictoryScreen,
     Waiting,
     WhatsNewScreen,
+    CrossPromoScreen = WhatsNewScreen,
     YesButton,
     // Aliases that do not follow their screen stand last, so that the numbering of the others is not restarted.
     CreateOfflineGameScreen = CreateLocalGame,
