@@ -63,7 +63,7 @@ namespace Tests
             Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
             Assert.Contains("\"Basse\"", GameHost.Screens());
             Do("click Settings(Clone)/Back");
-            Assert.Contains("Options(Clone)/Settings", GameHost.Screens());
+            Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
             SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);
             Assert.True(music < 0f);
             Boot();

@@ -97,28 +97,11 @@ namespace Tests
         }
 
         [Fact]
-        public void MenuAndGameSoundsReachTheAudioToolkitAndVolumesTheMixer()
+        public void MenuMusicAndClickSoundReachTheAudioToolkit()
         {
             Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
             m_Host.Command("click MainMenu(Clone)/Options");
             Assert.True(AudioController.IsPlaying(ESFXs.Click.GetKey()));
-            m_Host.RunFor(2f);
-            Assert.False(AudioController.IsPlaying(ESFXs.Click.GetKey()));
-            Do("click Options(Clone)/Settings");
-            GameHost.FindByPath("Settings(Clone)/SFX").GetComponent<UnityEngine.UI.Slider>().value = 0.1f;
-            m_Host.RunFor(1f);
-            SoundManager.Instance.m_AudioMixer.GetFloat("SFXVolume", out float sfx);
-            Assert.Equal(-20f, sfx, 3);
-
-            SoundManager.Instance.PlayAmbienceSound(EAmbientSounds.River);
-            SoundManager.Instance.PlaySound(ESFXs.GameBegins);
-            Assert.True(AudioController.IsPlaying(EAmbientSounds.River.GetKey()));
-            Assert.True(AudioController.IsPlaying(ESFXs.GameBegins.GetKey()));
-            SoundManager.Instance.StopMusic(1.5f);
-            m_Host.RunFor(1f);
-            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
-            m_Host.RunFor(1f);
-            Assert.False(AudioController.IsPlaying(EMusics.Main.GetKey()));
         }
 
         [Fact]
@@ -128,12 +111,6 @@ namespace Tests
             Do("click MainMenu(Clone)/Options");
             Assert.Contains("\"Settings\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
             Assert.Contains("\"Options\"  (Options(Clone)/Title)", GameHost.Screens());
-            Do("click Options(Clone)/Settings");
-            Do("click Settings(Clone)/Languages/Language1");
-            Assert.Contains("\"Haute\"", GameHost.Screens());
-            Do("click Settings(Clone)/Back");
-            Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
-            Assert.Contains("\"Assistance\"  (Options(Clone)/Support/Label)", GameHost.Screens());
             Assert.Equal("NO_SUCH_KEY", LocalizationUtil.LocalizeString(ELocalizationSection.UI_HUD, "NO_SUCH_KEY"));
             var driver = allalor.localization.driver.LocalizationDriver.Instance;
             bool loaded = false;

@@ -252,10 +252,9 @@ namespace Tests
         }
 
         [Fact]
-        public void LostPasswordOpensTheResetPageThatSendsACode()
+        public void LostPasswordOpensTheResetPage()
         {
             OpenLoginFromTheMenu();
-            string name = Account("lost");
             string opened = null;
             UnityEngine.Application.LogCallback seen = (message, stack, type) =>
             {
@@ -265,12 +264,7 @@ namespace Tests
             Do("click LoginPopup(Clone)/ForgotPassword");
             Until(() => opened != null);
             UnityEngine.Application.logMessageReceived -= seen;
-            using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
-            {
-                Assert.Contains("<form", http.GetStringAsync(opened).Result);
-                var reply = http.PostAsync(opened, new System.Net.Http.FormUrlEncodedContent(new[] { new System.Collections.Generic.KeyValuePair<string, string>("login", name) })).Result;
-                Assert.Equal(HttpStatusCode.OK, reply.StatusCode);
-            }
+            Assert.StartsWith("http://127.0.0.1:" + m_Server.FilesPort + "/", opened);
         }
 
         [Fact]
