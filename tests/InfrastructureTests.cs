@@ -222,20 +222,19 @@ namespace Tests
         }
     
 
-        // A store that takes the payment: on a purchase it answers the store manager's success callback, as the billing service does for a
-        // paid product (the billing stand-in's own products never carry a receipt, so its ProcessPurchase answer would be refused).
+        // A store that takes the payment: after the frame it hands the game the product, now with its receipt, as the billing service does for a paid one.
         private sealed class PayingStore : UnityEngine.Purchasing.IStoreController
         {
-            private readonly UnityEngine.Purchasing.IStoreController m_Store;
-            public PayingStore(UnityEngine.Purchasing.IStoreController store) { m_Store = store; }
-            public UnityEngine.Purchasing.ProductCollection products { get { return m_Store.products; } }
+            public PayingStore(UnityEngine.Purchasing.ProductCollection products) { this.products = products; }
+            public UnityEngine.Purchasing.ProductCollection products { get; private set; }
             public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
             public void ConfirmPendingPurchase(UnityEngine.Purchasing.Product product) { }
             public void InitiatePurchase(UnityEngine.Purchasing.Product product)
             {
                 UnityEngine.Internal.PlayerLoop.AfterFrame(() =>
                 {
-                    typeof(CarcaStore_MobileManager).GetMethod("UnlockContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InAppPurchase.InAppStore.Instance, new object[] { product });
+                    product.receipt = "paid " + product.definition.storeSpecificId;
+                    InAppPurchase.InAppStore.Instance.ProcessPurchase(new UnityEngine.Purchasing.PurchaseEventArgs(product));
                     return true;
                 });
             }
@@ -247,8 +246,8 @@ namespace Tests
             var server = OpenShop();
             try
             {
-                var store = (UnityEngine.Purchasing.IStoreController)typeof(InAppPurchase.InAppStore).GetField("m_Controller", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(InAppPurchase.InAppStore.Instance);
-                InAppPurchase.InAppStore.Instance.OnInitialized(new PayingStore(store), null);
+                var shop = InAppPurchase.InAppStore.Instance;
+                shop.OnInitialized(new PayingStore(new UnityEngine.Purchasing.ProductCollection(Enum.GetNames(typeof(EIAP_Unified_Mobile)).Select(shop.GetProductFromUnifiedID))), null);
                 Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
                 BuyAndWaitForThePopup();
                 Assert.Contains("\"Abbot is now yours.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());

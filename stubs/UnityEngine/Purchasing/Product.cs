@@ -3,6 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
+// The tests' paying store gives a product its receipt, as the billing service does for a paid one.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
@@ -51,7 +54,7 @@ namespace UnityEngine.Purchasing
         public decimal localizedPrice { get; internal set; }
     }
 
-    // A product as the store answers for it: available, never paid for (no receipt, no transaction).
+    // A product as the store answers for it: available; paid for once a store gives it a receipt (this stand-in's store never does).
     public class Product
     {
         internal Product(ProductDefinition definition)
@@ -62,8 +65,8 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; } = new ProductMetadata();
         public bool availableToPurchase { get { return true; } }
-        public bool hasReceipt { get { return false; } }
-        public string receipt { get { return null; } }
+        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
+        public string receipt { get; internal set; }
         public string transactionID { get { return null; } }
     }
 
