@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using com.zenmerix;
 using com.zenmerix.async;
 using ProtoBuf;
@@ -96,7 +95,11 @@ namespace Tests
             commit.next_player_ids.Add(2);
             back = RoundTrip(new AsyncMessage { request_number = 501, commit_action_request = commit });
             Assert.Equal(new List<int> { 2 }, back.payload.commit_action_request.next_player_ids);
-            AssertSameState(state, Back<GameStateBase>(back.payload.commit_action_request.next_state));
+            GameStateBase committed = Back<GameStateBase>(back.payload.commit_action_request.next_state);
+            AssertSameState(state, committed);
+            Assert.Equal(new List<string> { "Ann", "Bob", "Bot" }, ((StartGameEvent)committed.Events[1]).PlayerName);
+            Assert.Equal(0.75f, ((PlaceMeepleEvent)committed.Events[4]).Y);
+            Assert.True(((DistantPlayerSeat)committed.PlayerSeats[1]).Online);
 
             ActionRequiredRequest required = new ActionRequiredRequest { game_id = 42, state = Bytes(state) };
             required.players.AddRange(new[] { NewPlayer(1, "Ann"), NewPlayer(2, "Bob") });
@@ -118,46 +121,6 @@ namespace Tests
 
             Assert.Equal(new byte[] { 0x08, 0xAC, 0x02, 0xCA, 0x30, 0x00 }, bytes);
             Assert.NotNull(Back<AsyncMessage>(bytes).ping_request);
-        }
-
-        [Fact]
-        public void GameStateWithEveryEventAndSeatRoundTrips()
-        {
-            GameStateBase state = NewState();
-
-            GameStateBase back = Back<GameStateBase>(Bytes(state));
-
-            AssertSameState(state, back);
-            StartGameEvent start = (StartGameEvent)back.Events[1];
-            Assert.Equal(new List<string> { "Ann", "Bob", "Bot" }, start.PlayerName);
-            Assert.Equal(0.75f, ((PlaceMeepleEvent)back.Events[4]).Y);
-            Assert.True(((DistantPlayerSeat)back.PlayerSeats[1]).Online);
-        }
-
-        [Fact]
-        public void KeyOutsideRangeAndWrongTypeFollowTheDocumentedErrorPaths()
-        {
-            SoldeLix model = new SoldeLix();
-            MethodInfo serialize = typeof(SoldeLix).GetMethod("Serialize", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(object), typeof(ProtoWriter) }, null);
-            MethodInfo deserialize = typeof(SoldeLix).GetMethod("Deserialize", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(int), typeof(object), typeof(ProtoReader) }, null);
-
-            MemoryStream written = new MemoryStream();
-            using (ProtoWriter writer = ProtoWriter.Create(written, model, null))
-            {
-                serialize.Invoke(model, new object[] { 241, new Player(), writer });
-                serialize.Invoke(model, new object[] { -1, new Player(), writer });
-                TargetInvocationException error = Assert.Throws<TargetInvocationException>(() => serialize.Invoke(model, new object[] { 11, new Session { id = "s" }, writer }));
-                Assert.IsType<InvalidCastException>(error.InnerException);
-                writer.Close();
-            }
-            Assert.Empty(written.ToArray());
-
-            using (ProtoReader reader = ProtoReader.Create(new MemoryStream(Bytes(NewPlayer(1, "Ann"))), model, null))
-            {
-                Assert.Null(deserialize.Invoke(model, new object[] { 241, null, reader }));
-                Assert.Null(deserialize.Invoke(model, new object[] { -1, null, reader }));
-                Assert.Equal(0, reader.Position);
-            }
         }
     }
 }

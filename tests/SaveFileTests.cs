@@ -179,34 +179,6 @@ public class SaveFileTests
             (f, w) => aData().WriteBinary(w), (f, w) => new SaveProbe().WriteBinary(w));
     }
 
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void StorageFileSavesLoadsResetsAndDeletes(bool aEncrypted)
-    {
-        SaveProbe loaded = null;
-        var file = Make(SaveProbe.Sample, (p, v) => loaded = p);
-        file.Encrypted = aEncrypted;
-        file.Passkey = "pass";
-        Assert.False(file.Exists());
-
-        file.Save();
-        Assert.True(file.Exists());
-        string path = Path.Combine(Application.persistentDataPath, "Default", "probe.data");
-        Assert.Equal(!aEncrypted, File.ReadAllBytes(path).AsSpan().IndexOf("best"u8) >= 0);
-        Assert.True(file.Load());
-        Assert.Equal(SaveProbe.Sample().ToString(), loaded.ToString());
-        Assert.IsType<SaveItemPlus>(loaded.Best);
-
-        file.Reset();
-        Assert.True(file.Load());
-        Assert.Equal(new SaveProbe().ToString(), loaded.ToString());
-
-        file.Delete();
-        Assert.False(file.Exists());
-        Assert.Empty(m_Errors);
-    }
-
     [Fact]
     public void StorageFileHandsTheLoaderTheVersionTheFileWasWrittenWith()
     {

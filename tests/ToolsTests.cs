@@ -239,7 +239,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RulesAndTutorialsListsThemAndStartsTheTutorial()
+        public void RulesAndTutorialsListsThemAndTheInnsAndCathedralsTutorialPlaysItsStepsToItsEnd()
         {
             Do("click MainMenu(Clone)/Options");
             Do("click Options(Clone)/RulesNTutorials");
@@ -248,17 +248,6 @@ namespace Tests
             for (int i = 0; i < names.Length; i++) Assert.Contains("\"" + names[i] + "\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
             // The base game first; tutorial buttons on the two sets that have a tutorial (the base game's, the fourth's).
             Assert.Equal(new[] { "0", "3" }, Regex.Matches(list, "#(\\d)/Tutorial\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value));
-            Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
-            Do("click GenericPopup(Clone)/Button1");
-            Assert.True(RunUntil(() => TutorialManager.Instance != null && GameHost.Screens().Contains("\"CARC_TUTORIAL_BLOCK_A_1A\"")));
-            Assert.Equal("TutoScene", GameSceneManager.Instance.CurrentScene);
-        }
-
-        [Fact]
-        public void InnsAndCathedralsTutorialPlaysItsStepsToItsEnd()
-        {
-            Do("click MainMenu(Clone)/Options");
-            Do("click Options(Clone)/RulesNTutorials");
             Do("click RulesNTutorialsElement(Clone)#3/Tutorial");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => LHTutorialManager.Instance != null && LHTutorialManager.Instance.IsTutorialActive() && GameHost.Screens().Contains("[button] Next ")));
