@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Host;
+using Xunit;
 
 namespace Tests
 {
@@ -10,11 +11,18 @@ namespace Tests
         protected readonly string m_Data;
         protected GameHost m_Host;
         private readonly float m_AfterCommand;
+        private readonly float m_Step;
+        private readonly bool m_RealTime;
+        private readonly Action m_BeforeStart;
 
-        protected BootedHost(string name, float afterCommand = 2f)
+        // step: game seconds a frame; realTime: frames keep the clock's pace; beforeStart: runs on each new host before its first scene (settings it reads).
+        protected BootedHost(string name, float afterCommand = 2f, float step = 1f / 60f, bool realTime = false, Action beforeStart = null)
         {
             m_Data = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid().ToString("N"));
             m_AfterCommand = afterCommand;
+            m_Step = step;
+            m_RealTime = realTime;
+            m_BeforeStart = beforeStart;
             Boot();
         }
 
@@ -22,12 +30,13 @@ namespace Tests
         protected void Boot()
         {
             m_Host?.Shutdown();
-            m_Host = new GameHost(m_Data);
+            m_Host = new GameHost(m_Data, m_Step) { RealTime = m_RealTime };
+            m_BeforeStart?.Invoke();
             m_Host.Start();
             m_Host.RunFor(5f);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             m_Host.Shutdown();
             Directory.Delete(m_Data, true);
@@ -39,6 +48,34 @@ namespace Tests
             string r = m_Host.Command(command);
             m_Host.RunFor(m_AfterCommand);
             return r;
+        }
+
+        // Runs frames until the condition holds, for at most the given seconds of game time; whether it held.
+        protected bool RunUntil(Func<bool> done, float seconds)
+        {
+            for (float t = 0f; t < seconds; t += m_Host.Step)
+            {
+                if (done()) return true;
+                m_Host.Frame();
+            }
+            return done();
+        }
+
+        // Runs frames until what other threads or processes answer has come, for at most the given seconds of real time; fails the test if it did not.
+        protected void Until(Func<bool> condition, float seconds = 30f)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds && !condition())
+            {
+                m_Host.RunFor(0.05f);
+                if (!m_Host.RealTime) System.Threading.Thread.Sleep(10);
+            }
+            Assert.True(condition(), GameHost.Screens());
+        }
+
+        protected void UntilShown(string what)
+        {
+            Until(() => GameHost.Screens().Contains(what));
         }
     }
 }

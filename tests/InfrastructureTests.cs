@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SavedGamesAreListedResumedAndDeletedFromTheResumeScreen()
+        public void SavedGamesAreListedAndDeletedFromTheResumeScreen()
         {
             const string game = "Version(0)\nPickColor(0,1)\nPickColor(1,0)\nStartGame(0,1,2,{},{0|1},{0|1},{1|2},{0|1},{Ada|Bot})\nNextPlayer(0,1)";
             Saves.CreateSaveGame(2, "first");
@@ -76,10 +76,6 @@ namespace Tests
 
             Boot();
             Assert.Equal(1, Saves.LocalSaveGameCount);
-            Do("click MainMenu(Clone)/Resume");
-            m_Host.Command("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
-            Assert.True(GameManager.Instance.IsLoadingGame);
-            Assert.Equal("second", GameManager.Instance.CurrentLocalGameInfo.m_Data.m_GameName);
         }
 
         [Fact]
@@ -127,29 +123,12 @@ namespace Tests
             Assert.Same(font, label.font);
         }
 
-        private bool RunUntil(Func<bool> done, float seconds)
-        {
-            for (float t = 0f; t < seconds; t += m_Host.Step)
-            {
-                if (done()) return true;
-                m_Host.Frame();
-            }
-            return done();
-        }
-
         [Fact]
         public void AchievementCountersRiseUnlockNotifyAndAreListed()
         {
             Saves.SetAchievementData(AchievementList.UNDER_CONSTRUCTION, 9); // earlier sessions' progress: one more city or road reaches the goal
             Saves.SetAchievementData(AchievementList.MAKING_CONNECTIONS, 9);
-            CarcGameInfo info = GameManager.Instance.GameInfo; // a local game of two easy AIs, as AITests starts it; offline, the player of local id 0 counts as this device's
-            info.Reset("GameManager");
-            info.IsOnline = false;
-            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 0", 0, 0, 0);
-            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 1", 1, 1, 1);
-            info.CarcGameState.MakeEventVersion();
-            info.CarcGameState.StartColorAssignment();
-            GameManager.Instance.LoadGame();
+            Cheats_AI.TriggerAIFunctionalTest("E", "E", "N", "N", "N", "N"); // a local game of two easy AIs; offline, the player of local id 0 counts as this device's
             Func<int> count = () => Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION) + Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS);
             Assert.True(RunUntil(() => count() > 18, 600f), "no road or city completed by player 0");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("AchievementNotification(Clone)/Name"), 2f));

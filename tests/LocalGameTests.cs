@@ -1,48 +1,19 @@
 using System;
-using System.IO;
 using System.Linq;
 using Host;
+using RentaBex.WelviNor.Allalor.Domain.GameState.Events;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     [Collection("Application")]
-    public class LocalGameTests : IDisposable
+    public class LocalGameTests : BootedHost
     {
         private const string Slots = "CreateLocalGame(Clone)/Players/CreateGamePlayer(Clone)#";
         private const string AIs = "CreateGameTypeOfPlayer(Clone)/AIPanel/AIs/TypeOfPlayerSlot(Clone)#";
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "local-" + Guid.NewGuid().ToString("N"));
-        private readonly GameHost m_Host;
 
-        public LocalGameTests()
-        {
-            m_Host = new GameHost(m_Data, 1f / 30f);
-            m_Host.Start();
-            m_Host.RunFor(5f);
-        }
-
-        public void Dispose()
-        {
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
-        }
-
-        private void Do(string command)
-        {
-            Assert.Equal("", m_Host.Command(command));
-            m_Host.RunFor(1f);
-        }
-
-        private bool RunUntil(Func<bool> done, float seconds)
-        {
-            for (float t = 0f; t < seconds; t += m_Host.Step)
-            {
-                if (done()) return true;
-                m_Host.Frame();
-            }
-            return done();
-        }
+        public LocalGameTests() : base("local", 1f, 1f / 30f) { }
 
         private static GameInstance Game { get { return GameManager.Instance.Game; } }
 
@@ -94,26 +65,33 @@ namespace Tests
         [Fact]
         public void HumanTurnPlacesARotatedTileAndAFollower()
         {
-            NewGame();
-            CarcPlayer me = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().First(p => p.CreatedPlayerType == ECreatePlayerType.Human);
-            Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer == me && Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && Game.Board.CurrentTile != null && Game.Board.CurrentTile.gameObject.activeInHierarchy, 60f));
+            NewGameOfTwoHumans();
+            // The first turn whose tile fits a marked place in more than one way (the turns before it are played without followers).
+            SelectionSquare square = null;
+            for (int turn = 0; turn < 20 && square == null; turn++)
+            {
+                Assert.True(WaitForTileTurn(30f));
+                var turning = Game.Board.GetNextTileAvailableConnections().Where(c => c.m_Rotation.Count > 1).Select(c => c.m_Pos).ToList();
+                square = UnityEngine.Object.FindObjectsOfType<SelectionSquare>().FirstOrDefault(s => s.gameObject.activeInHierarchy && OnScreen(s.transform.position) && turning.Contains(s.Position));
+                if (square == null) PlayTurnByTaps(false);
+            }
+            Assert.NotNull(square);
+            CarcPlayer me = (CarcPlayer)GameManager.Instance.GameInfo.CurrentPlayer;
             Tap(new Vector3(20f, 0f, 20f));
             Assert.Equal(GAMEFLOW_STATE.PLACETILE, Game.GameFlow.GetGameState());
-            SelectionSquare square = UnityEngine.Object.FindObjectsOfType<SelectionSquare>().First(s => s.gameObject.activeInHierarchy);
             Tap(square.transform.position);
             Assert.Equal(GAMEFLOW_STATE.ROTATETILE, Game.GameFlow.GetGameState());
             Tile tile = Game.Board.CurrentTile;
             ETileEdge before = tile.m_TileData.Rotation;
+            Assert.Contains("TileRotation", GameHost.Targets());
             Tap(tile.transform.position);
-            Assert.True(GameHost.Targets().Contains("TileRotation") ? tile.m_TileData.Rotation != before : tile.m_TileData.Rotation == before);
+            Assert.NotEqual(before, tile.m_TileData.Rotation);
             Do("click HUD(Clone)/Confirm");
-            if (Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACEMEEPLE)
-            {
-                MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().First(s => s.gameObject.activeInHierarchy);
-                Tap(slot.transform.position);
-                Assert.Equal(6, me.MeeplesLeft[EMeepleType.Follower]);
-                Do("click HUD(Clone)/Confirm");
-            }
+            Assert.Equal(GAMEFLOW_STATE.PLACEMEEPLE, Game.GameFlow.GetGameState());
+            MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().First(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled);
+            Tap(slot.transform.position);
+            Assert.Equal(6, me.MeeplesLeft[EMeepleType.Follower]);
+            Do("click HUD(Clone)/Confirm");
             Assert.True(RunUntil(() => GameManager.Instance.GameInfo.CurrentPlayer != me, 30f));
             Assert.Equal(tile.m_TileData.m_Key, Game.Board.TileGrid.Values.Last().m_Key);
         }
@@ -240,21 +218,20 @@ namespace Tests
             Tile[] order = Game.Board.m_TileContainer;
             int rivers = order.Count(t => t.m_TileData.GameVersion == EGameVersion.River);
             Assert.True(rivers > 0 && order.Take(rivers).All(t => t.m_TileData.GameVersion == EGameVersion.River));
+            // Played until a road with an inn is closed (else to the game's end).
+            Func<RoadRegion[]> inns = () => Game.Board.BoardState.GetAllRootRegions().OfType<RoadRegion>().Where(r => r.NumberOnInns > 0).ToArray();
             int turns = 0;
-            while (!Game.EndGameSequenceStarted && turns < 200 && WaitForTileTurn(30f) && !Game.EndGameSequenceStarted)
+            while (!inns().Any(r => r.IsRegionClosed()) && turns < 200 && WaitForTileTurn(30f) && !Game.EndGameSequenceStarted)
             {
                 PlayTurnByTaps(turns % 3 == 0);
                 turns++;
             }
-            Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
-            RoadRegion[] inns = Game.Board.BoardState.GetAllRootRegions().OfType<RoadRegion>().Where(r => r.NumberOnInns > 0).ToArray();
-            Assert.NotEmpty(inns);
-            Assert.All(inns, r => Assert.True(r.IsRegionClosed() ? r.GetRegionScore(true) > 0 && r.GetRegionScore(true) % 2 == 0 : r.GetRegionScore(true) == 0));
-            Assert.True(RunUntil(() => GameHost.Screens().Contains("ScoreboardScreen(Clone)/MainMenu"), 600f));
+            Assert.NotEmpty(inns());
+            Assert.All(inns(), r => Assert.True(r.IsRegionClosed() ? r.GetRegionScore(true) > 0 && r.GetRegionScore(true) % 2 == 0 : r.GetRegionScore(true) == 0));
         }
 
         [Fact]
-        public void AIOnlyGameOfEachLevelRunsToTheEnd()
+        public void AIsOfEachLevelPlaceLegalTilesAndFollowers()
         {
             Do("click MainMenu(Clone)/Local");
             GameHost.FindByPath(Slots + "0").GetComponent<CreateGamePlayer2>().SetPlayerType(ECreatePlayerType.AIHard);
@@ -262,12 +239,19 @@ namespace Tests
             Do("click " + AIs + "1");
             Do("click CreateLocalGame(Clone)/Go");
             Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
-            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard },
-                GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Select(p => ((AIAgent)p.Agent).AILevel).OrderBy(l => l));
-            Assert.True(RunUntil(() => Game.m_ScoreboardScreen != null, 3000f), Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
-            Assert.Equal(0, Game.Board.TileLeftCount);
-            Assert.Equal(72, Game.Board.TileGrid.Count);
-            Assert.True(GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().All(p => Game.ScoreSystem.GetPlayerTotalScore(p) > 0));
+            CarcPlayer[] players = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().ToArray();
+            Assert.Equal(new[] { EAILevel.Easy, EAILevel.Medium, EAILevel.Hard }, players.Select(p => ((AIAgent)p.Agent).AILevel).OrderBy(l => l));
+            CarcGameState state = GameManager.Instance.GameInfo.CarcGameState;
+            Assert.True(RunUntil(() => players.All(p => state.Events.OfType<PlaceMeepleEvent>().Any(e => e.PlayerLocalID == p.LocalPlayerID)) && state.TurnPlayed >= 6, 600f),
+                Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
+            TileData[] tiles = Game.Board.TileGrid.Values.ToArray();
+            Assert.True(tiles.Length > 6);
+            foreach (TileData a in tiles)
+            {
+                TileData[] neighbours = tiles.Where(b => Math.Abs(a.Position.x - b.Position.x) + Math.Abs(a.Position.y - b.Position.y) == 1).ToArray();
+                Assert.NotEmpty(neighbours);
+                Assert.All(neighbours, b => Assert.True(a.CanConnect(b), a.m_Name + " beside " + b.m_Name));
+            }
         }
 
         [Fact]

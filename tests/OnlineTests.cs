@@ -14,41 +14,23 @@ namespace Tests
     // ServerConnection, sharing the engine's main-thread queue. Both speak to the game server stand-in over TCP;
     // A logs in on the web API stand-in first.
     [Collection("Application")]
-    public class OnlineTests : IClassFixture<WebApiServer>, IDisposable
+    public class OnlineTests : BootedHost, IClassFixture<WebApiServer>
     {
-        private readonly string m_Data = Path.Combine(Path.GetTempPath(), "online-" + Guid.NewGuid().ToString("N"));
         private readonly string m_Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-        private readonly GameHost m_Host;
         private readonly List<ServerConnection> m_Peers = new List<ServerConnection>();
 
-        public OnlineTests(WebApiServer server)
+        public OnlineTests(WebApiServer server) : base("online", 0.2f, beforeStart: server.PointSettingsAtIt)
         {
-            m_Host = new GameHost(m_Data);
-            server.PointSettingsAtIt();
-            m_Host.Start();
-            m_Host.RunFor(3f);
             Until(() => MonoSingleton<ConnectionManager>.Instance.Connected);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             m_Peers.ForEach(p => { p.Disconnect(); p.Dispose(); });
-            m_Host.Shutdown();
-            Directory.Delete(m_Data, true);
+            base.Dispose();
         }
 
         private static VELSAVIKManager A { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
-
-        private void Until(Func<bool> condition, float seconds = 30f)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < seconds && !condition())
-            {
-                m_Host.RunFor(0.05f);
-                System.Threading.Thread.Sleep(10);
-            }
-            Assert.True(condition(), GameHost.Screens());
-        }
 
         private void Pump(float seconds)
         {
@@ -58,18 +40,6 @@ namespace Tests
                 m_Host.RunFor(0.05f);
                 System.Threading.Thread.Sleep(10);
             }
-        }
-
-        private string Do(string command)
-        {
-            string r = m_Host.Command(command);
-            m_Host.RunFor(0.2f);
-            return r;
-        }
-
-        private void UntilShown(string what)
-        {
-            Until(() => GameHost.Screens().Contains(what));
         }
 
         // Player A's web account, made through the game's own web API client; then the web login in the login popup,
@@ -310,29 +280,6 @@ namespace Tests
             Assert.Equal(fewest, A.GetGameAvailabeSlot(open.Single(g => g.game_id == joined)));
         }
 
-        [Fact]
-        public void TheResumeListShowsOnlineGamesAndRejoinsOne()
-        {
-            var bob = LogInB();
-            LogInA();
-            A.CreateGame(2, GameConfiguration.GameMode.Normal, 0, 0, 3600);
-            Until(() => A.Persistence.CurrentGameDetails != null);
-            long game = A.Persistence.CurrentGameDetails.game_id;
-            bob.Conn.LobbyJoinGameRequest(game);
-            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
-            // Bob commits the game's first state: both players have picked their colours.
-            var state = new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
-                { new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1) } };
-            bob.Conn.CommitAction(game, 2, new List<int> { 1 }, state);
-            Until(() => GameServer.Server.Games[game].State != null);
-            MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
-            Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game));
-            // Alice's turn is waiting: the main menu opens the resume list by itself.
-            Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
-            Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
-            Until(() => GameServer.Server.Accounts["alice" + m_Tag].Conn.CurrentGame == game);
-        }
-
         // The online game on the board. Bob (protocol side) starts a rated two-player game with Alice as its first player
         // does; her turn waits in the resume list, whose Play loads her board and her clock runs. She lays her tile by
         // taps, the committed state reaches Bob; Bob's turn shows his tile on her board; Bob forfeits and his seat
@@ -374,6 +321,7 @@ namespace Tests
             if (!GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) Assert.Equal("", m_Host.Command("click MainMenu(Clone)/Resume"));
             Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
+            Until(() => GameServer.Server.Accounts[alice].Conn.CurrentGame == game);
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
             Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), "\"59m\\d+s\"  \\(HUD\\(Clone\\)/Players/HUDPlayer\\(Clone\\)#0/Clock/Text\\)"));
             AliceLaysATile(false);

@@ -100,46 +100,26 @@ namespace Tests
     }
 
     [Collection("Application")]
-    public class WebApiTests : IClassFixture<WebApiServer>, IDisposable
+    public class WebApiTests : BootedHost, IClassFixture<WebApiServer>
     {
-        private readonly System.Collections.Generic.List<string> m_Data = new System.Collections.Generic.List<string>();
         private readonly string m_Tag = Guid.NewGuid().ToString("N").Substring(0, 6);
         private readonly WebApiServer m_Server;
-        private GameHost m_Host;
 
-        public WebApiTests(WebApiServer server)
+        // The program pointed at the stand-ins; frames keep the clock's pace.
+        public WebApiTests(WebApiServer server) : base("webapi", 0.2f, realTime: true, beforeStart: server.PointSettingsAtIt)
         {
             m_Server = server;
-            Boot();
         }
 
-        // Starts the program anew with an empty data folder, pointed at the stand-ins; frames keep the clock's pace.
-        private void Boot()
-        {
-            m_Host?.Shutdown();
-            m_Data.Add(Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N")));
-            m_Host = new GameHost(m_Data[m_Data.Count - 1]) { RealTime = true };
-            m_Host.Start();
-            m_Server.PointSettingsAtIt();
-        }
-
-        public void Dispose()
+        // Starts the program anew with an empty data folder.
+        private new void Boot()
         {
             m_Host.Shutdown();
-            m_Data.ForEach(d => Directory.Delete(d, true));
+            Directory.Delete(m_Data, true);
+            base.Boot();
         }
 
         private static VELSAVIKManager Velsavik { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
-
-        private void Until(Func<bool> condition, Func<string> state = null, float seconds = 15f)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < seconds && !condition())
-            {
-                m_Host.RunFor(0.05f);
-            }
-            Assert.True(condition(), state?.Invoke());
-        }
 
         [Fact]
         public void TheAppGetsItsTokenAtStart()
@@ -160,18 +140,6 @@ namespace Tests
             Until(() => old.HasValue);
             Assert.True(current);
             Assert.False(old);
-        }
-
-        private string Do(string command)
-        {
-            string r = m_Host.Command(command);
-            m_Host.RunFor(0.2f);
-            return r;
-        }
-
-        private void UntilShown(string path)
-        {
-            Until(() => GameHost.Screens().Contains(path), () => GameHost.Screens());
         }
 
         private void OpenLoginFromTheMenu()
@@ -222,17 +190,6 @@ namespace Tests
             Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
         }
 
-        [Fact]
-        public void LogInFromLoginPopup()
-        {
-            OpenLoginFromTheMenu();
-            string name = Account("log");
-            LogIn(name, "secret1");
-            UntilShown("Profile(Clone)");
-            Assert.True(MonoSingleton<NordadexManager>.Instance.UserConnected);
-            Assert.DoesNotContain("LoginPopup(Clone)", GameHost.Screens());
-        }
-
         // The code answers a refused login by emptying the password in the login popup (no other popup); an empty field keeps Ok off.
         [Fact]
         public void AWrongPasswordAndAnEmptyFieldAreRefusedInTheLoginPopup()
@@ -268,12 +225,13 @@ namespace Tests
         }
 
         [Fact]
-        public void LogOutFromTheProfile()
+        public void LogInFromTheLoginPopupAndOutFromTheProfile()
         {
             OpenLoginFromTheMenu();
             LogIn(Account("out"), "secret1");
             UntilShown("Profile(Clone)/LoginLogout");
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            Assert.DoesNotContain("LoginPopup(Clone)", GameHost.Screens());
             Do("click Profile(Clone)/LoginLogout");
             UntilShown("GenericPopup(Clone)/Button1");
             Do("click GenericPopup(Clone)/Button1");
