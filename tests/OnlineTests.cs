@@ -318,7 +318,7 @@ namespace Tests
             // Alice's turn waits in the resume list (the main menu opens it by itself, or its Resume button).
             MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
             Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game) && GameHost.Screens().Contains("MainMenu(Clone)/ResumeCount") || GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"), 20f);
-            if (!GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) Assert.Equal("", m_Host.Command("click MainMenu(Clone)/Resume"));
+            if (!GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) m_Host.Command("click MainMenu(Clone)/Resume"); // unless the menu opens the list in the click's frame
             Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameServer.Server.Accounts[alice].Conn.CurrentGame == game);
