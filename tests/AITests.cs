@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Host;
 using NodeEditorFramework;
-using RentaBex.WelviNor.Allalor.Domain.GameState.Events;
 using UnityEngine.Internal;
 using Xunit;
 
