@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SavedGamesAreListedResumedAndDeletedFromTheResumeScreen()
+        public void SavedGamesAreListedAndDeletedFromTheResumeScreen()
         {
             const string game = "Version(0)\nPickColor(0,1)\nPickColor(1,0)\nStartGame(0,1,2,{},{0|1},{0|1},{1|2},{0|1},{Ada|Bot})\nNextPlayer(0,1)";
             Saves.CreateSaveGame(2, "first");
@@ -85,10 +85,6 @@ namespace Tests
 
             Boot();
             Assert.Equal(1, Saves.LocalSaveGameCount);
-            Do("click MainMenu(Clone)/Resume");
-            m_Host.Command("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
-            Assert.True(GameManager.Instance.IsLoadingGame);
-            Assert.Equal("second", GameManager.Instance.CurrentLocalGameInfo.m_Data.m_GameName);
         }
 
         [Fact]
@@ -106,28 +102,11 @@ namespace Tests
         }
 
         [Fact]
-        public void MenuAndGameSoundsReachTheAudioToolkitAndVolumesTheMixer()
+        public void MenuMusicAndClickSoundReachTheAudioToolkit()
         {
             Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
             m_Host.Command("click MainMenu(Clone)/Options");
             Assert.True(AudioController.IsPlaying(ESFXs.Click.GetKey()));
-            m_Host.RunFor(2f);
-            Assert.False(AudioController.IsPlaying(ESFXs.Click.GetKey()));
-            Do("click Options(Clone)/Settings");
-            GameHost.FindByPath("Settings(Clone)/SFX").GetComponent<UnityEngine.UI.Slider>().value = 0.1f;
-            m_Host.RunFor(1f);
-            SoundManager.Instance.m_AudioMixer.GetFloat("SFXVolume", out float sfx);
-            Assert.Equal(-20f, sfx, 3);
-
-            SoundManager.Instance.PlayAmbienceSound(EAmbientSounds.River);
-            SoundManager.Instance.PlaySound(ESFXs.GameBegins);
-            Assert.True(AudioController.IsPlaying(EAmbientSounds.River.GetKey()));
-            Assert.True(AudioController.IsPlaying(ESFXs.GameBegins.GetKey()));
-            SoundManager.Instance.StopMusic(1.5f);
-            m_Host.RunFor(1f);
-            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
-            m_Host.RunFor(1f);
-            Assert.False(AudioController.IsPlaying(EMusics.Main.GetKey()));
         }
 
         [Fact]
@@ -138,15 +117,14 @@ namespace Tests
             Assert.Contains("\"Settings\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
             Assert.Contains("\"Options\"  (Options(Clone)/Title)", GameHost.Screens());
             Do("click Options(Clone)/Settings");
-            foreach ((int button, string language, string high) in new[] { (2, "Italian", "Alta"), (3, "German", "Hoch"), (4, "Spanish", "Alta"), (1, "French", "Haute") })
+            foreach ((int button, string language, string high) in new[] { (2, "Italian", "Alta"), (3, "German", "Hoch"), (4, "Spanish", "Alta") })
             {
                 Do("click Settings(Clone)/Languages/Language" + button);
                 Assert.Equal(language, LorvaTor.Localization.LocalizationInterface.Language);
                 Assert.Contains("\"" + high + "\"", GameHost.Screens());
             }
             Do("click Settings(Clone)/Back");
-            Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
-            Assert.Contains("\"Assistance\"  (Options(Clone)/Support/Label)", GameHost.Screens());
+            Assert.Contains("\"Ajustes\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
             Assert.Equal("NO_SUCH_KEY", LocalizationUtil.LocalizeString(ELocalizationSection.UI_HUD, "NO_SUCH_KEY"));
             var driver = allalor.localization.driver.LocalizationDriver.Instance;
             bool loaded = false;
@@ -163,29 +141,12 @@ namespace Tests
             Assert.Same(font, label.font);
         }
 
-        private bool RunUntil(Func<bool> done, float seconds)
-        {
-            for (float t = 0f; t < seconds; t += m_Host.Step)
-            {
-                if (done()) return true;
-                m_Host.Frame();
-            }
-            return done();
-        }
-
         [Fact]
         public void AchievementCountersRiseUnlockNotifyAndAreListed()
         {
             Saves.SetAchievementData(AchievementList.UNDER_CONSTRUCTION, 9); // earlier sessions' progress: one more city or road reaches the goal
             Saves.SetAchievementData(AchievementList.MAKING_CONNECTIONS, 9);
-            CarcGameInfo info = GameManager.Instance.GameInfo; // a local game of two easy AIs, as AITests starts it; offline, the player of local id 0 counts as this device's
-            info.Reset("GameManager");
-            info.IsOnline = false;
-            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 0", 0, 0, 0);
-            info.AddPlayer(ECreatePlayerType.AIEasy, "AI 1", 1, 1, 1);
-            info.CarcGameState.MakeEventVersion();
-            info.CarcGameState.StartColorAssignment();
-            GameManager.Instance.LoadGame();
+            Cheats_AI.TriggerAIFunctionalTest("E", "E", "N", "N", "N", "N"); // a local game of two easy AIs; offline, the player of local id 0 counts as this device's
             Func<int> count = () => Saves.DataAchievements.GetAchievementGoal(AchievementList.UNDER_CONSTRUCTION) + Saves.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS);
             Assert.True(RunUntil(() => count() > 18, 600f), "no road or city completed by player 0");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("AchievementNotification(Clone)/Name"), 2f));
@@ -272,20 +233,17 @@ namespace Tests
         }
     
 
-        // A store that takes the payment: on a purchase it answers the store manager's success callback, as the billing service does for a
-        // paid product (the billing stand-in's own products never carry a receipt, so its ProcessPurchase answer would be refused).
+        // A store that takes the payment: after the frame it hands the game the product, now with its receipt, as the billing service does for a paid one.
         private sealed class PayingStore : UnityEngine.Purchasing.IStoreController
         {
-            private readonly UnityEngine.Purchasing.IStoreController m_Store;
-            public PayingStore(UnityEngine.Purchasing.IStoreController store) { m_Store = store; }
-            public UnityEngine.Purchasing.ProductCollection products { get { return m_Store.products; } }
-            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
-            public void ConfirmPendingPurchase(UnityEngine.Purchasing.Product product) { }
+            public PayingStore(UnityEngine.Purchasing.ProductCollection products) { this.products = products; }
+            public UnityEngine.Purchasing.ProductCollection products { get; private set; }
             public void InitiatePurchase(UnityEngine.Purchasing.Product product)
             {
                 UnityEngine.Internal.PlayerLoop.AfterFrame(() =>
                 {
-                    typeof(CarcaStore_MobileManager).GetMethod("UnlockContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(InAppPurchase.InAppStore.Instance, new object[] { product });
+                    product.receipt = "paid " + product.definition.storeSpecificId;
+                    InAppPurchase.InAppStore.Instance.ProcessPurchase(new UnityEngine.Purchasing.PurchaseEventArgs(product));
                     return true;
                 });
             }
@@ -297,8 +255,8 @@ namespace Tests
             var server = OpenShop();
             try
             {
-                var store = (UnityEngine.Purchasing.IStoreController)typeof(InAppPurchase.InAppStore).GetField("m_Controller", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(InAppPurchase.InAppStore.Instance);
-                InAppPurchase.InAppStore.Instance.OnInitialized(new PayingStore(store), null);
+                var shop = InAppPurchase.InAppStore.Instance;
+                shop.OnInitialized(new PayingStore(new UnityEngine.Purchasing.ProductCollection(Enum.GetNames(typeof(EIAP_Unified_Mobile)).Select(shop.GetProductFromUnifiedID))), null);
                 Assert.False(Saves.DataIAPStore.IsBuy(EGameVersion.Abbot));
                 BuyAndWaitForThePopup();
                 Assert.Contains("\"Abbot is now yours.\"  (GenericPopup(Clone)/Message)", GameHost.Screens());

@@ -32,6 +32,11 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
         public Product purchasedProduct { get; private set; }
     }
 
