@@ -58,6 +58,16 @@ namespace Tests
             Assert.Equal(30, GameManager.Instance.Cheat_NbMaxTileInGame);
             Do("key F12");
             Assert.DoesNotContain("CheatConsole", GameHost.Screens());
+
+            // The shipped build (not a development build) loads no development managers: F12 opens nothing.
+            m_Host.Shutdown();
+            m_Host = new GameHost(m_Data);
+            UnityEngine.Debug.isDebugBuild = false;
+            m_Host.Start();
+            m_Host.RunFor(5f);
+            Do("key F12");
+            Assert.DoesNotContain("CheatConsole", GameHost.Screens());
+            Assert.False(CheatManager.IsInstantiated);
         }
 
         [Fact]

@@ -219,6 +219,15 @@ public class ApplicationManager : MonoSingleton<ApplicationManager>
             }
             yield return new WaitForEndOfFrame();
         }
+        // A development build (the engine's debug build) also loads the development tools (the cheat console).
+        if (Debug.isDebugBuild)
+        {
+            foreach (GameObject managerObj in DevelopmentManagers)
+            {
+                Instantiate(managerObj);
+                yield return new WaitForEndOfFrame();
+            }
+        }
     }
 
 

@@ -415,7 +415,7 @@ public class GameFlow
 			Debug.Log(Time.frameCount + MonoSingleton<GameManager>.Instance.GetGameID() + " DEBUG GameFlow::CheckEndGame aSendGameOver:" + aSendGameOver);
 		}
 
-		if(((CarcCheatManager)MonoSingleton<Allalor.Igloo.CheatManager.CheatManager>.Instance).IsShortGame)
+		if(Debug.isDebugBuild && ((CarcCheatManager)MonoSingleton<Allalor.Igloo.CheatManager.CheatManager>.Instance).IsShortGame)
 		{
 			if (MonoSingleton<GameManager>.Instance.Game.Board.TotalGameTiles - MonoSingleton<GameManager>.Instance.Game.Board.TileLeftCount <= ((CarcCheatManager)MonoSingleton<Allalor.Igloo.CheatManager.CheatManager>.Instance).ShortGame || MonoSingleton<GameManager>.Instance.Game.IsResultScreenShown())
 			{

@@ -1,3 +1,4 @@
+#if DEBUG || DEVELOPMENT_BUILD || UNITY_INTERNAL
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -348,3 +349,4 @@ namespace Allalor.Igloo.CheatManager
     }
   }
 }
+#endif

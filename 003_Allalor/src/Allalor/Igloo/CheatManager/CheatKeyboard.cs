@@ -1,3 +1,4 @@
+#if DEBUG || DEVELOPMENT_BUILD || UNITY_INTERNAL
 using UnityEngine;
 using System.Collections.Generic;
 using System;
@@ -189,3 +190,4 @@ namespace Allalor.Igloo.CheatManager
     #endregion Properties
   }
 }
+#endif

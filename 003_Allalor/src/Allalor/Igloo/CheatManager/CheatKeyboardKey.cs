@@ -1,3 +1,4 @@
+#if DEBUG || DEVELOPMENT_BUILD || UNITY_INTERNAL
 using UnityEngine;
 using UnityEngine.UI;
 using Allalor.Igloo.CheatManager.MonoExtention;
@@ -103,3 +104,4 @@ namespace Allalor.Igloo.CheatManager
     #endregion Properties
   }
 }
+#endif

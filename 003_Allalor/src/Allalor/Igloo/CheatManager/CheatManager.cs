@@ -117,7 +117,8 @@ namespace Allalor.Igloo.CheatManager
 
         public void ShowCheats()
         {
-            if (IsScreenShowed)
+#if DEBUG || DEVELOPMENT_BUILD || UNITY_INTERNAL
+            if (IsScreenShowed || !ApplicationManager.Instance.Configuration.IsUsingCheatConsole)
             {
                 return;
             }
@@ -126,6 +127,7 @@ namespace Allalor.Igloo.CheatManager
             m_Display.SetCategories(m_Categories);
             m_Display.SetContent(m_Methods);
             m_Display.ShowContent();
+#endif
         }
 
         public void HideCheats()

@@ -1,3 +1,4 @@
+#if DEBUG || DEVELOPMENT_BUILD || UNITY_INTERNAL
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -579,3 +580,4 @@ namespace Allalor.Igloo.CheatManager {
         }
     }
 }
+#endif
