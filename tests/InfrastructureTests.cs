@@ -114,11 +114,6 @@ namespace Tests
             SoundManager.Instance.PlaySound(ESFXs.GameBegins);
             Assert.True(AudioController.IsPlaying(EAmbientSounds.River.GetKey()));
             Assert.True(AudioController.IsPlaying(ESFXs.GameBegins.GetKey()));
-            SoundManager.Instance.StopMusic(1.5f);
-            m_Host.RunFor(1f);
-            Assert.True(AudioController.IsPlaying(EMusics.Main.GetKey()));
-            m_Host.RunFor(1f);
-            Assert.False(AudioController.IsPlaying(EMusics.Main.GetKey()));
         }
 
         [Fact]

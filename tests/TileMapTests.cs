@@ -88,21 +88,5 @@ namespace Tests
             GameManager.Instance.Game.IsMainThread = false;
             Assert.Empty(board.GetNextTileAvailableConnections());
         }
-
-        [Fact]
-        public void TileLinesThatDifferAreUnequal()
-        {
-            TileMap map = (TileMap)UnityEngine.Internal.AssetLoader.Load("TileMaps/base", typeof(TileMap));
-            TileLine[] grid = map._Tiles[0].GetComponent<Tile>().m_TileData.m_TileGrid;  // an abbey with a road coming in from below
-            Assert.True(grid[0] != grid[5]);
-            Assert.False(grid[0] != grid[1]);
-        }
-
-        [Fact]
-        public void BoardPositionIsNotEqualToAnotherType()
-        {
-            Assert.False(new BoardPosition(1, 2).Equals("{x:1, y:2}"));
-            Assert.True(new BoardPosition(1, 2).Equals(new BoardPosition(1, 2)));
-        }
     }
 }

@@ -576,7 +576,7 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
     }
 
     private AchievementList GetAchievementListId(string aAward) {
-        var maxCount = (int)AchievementList.LAST;
+        var maxCount = 26;
         for (int i = 0; i < maxCount; ++i)
         {
             if (((AchievementList)i).ToString() == aAward)

@@ -15,7 +15,7 @@ public class BoardPosition
 
     public override bool Equals(object aPos)
     {
-        if (!(aPos is BoardPosition))
+        if (aPos == null)
         {
             return false;
         }

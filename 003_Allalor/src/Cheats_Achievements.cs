@@ -14,7 +14,7 @@ public class Cheats_Achievements
 		MonoSingleton<IglooSaveGameManager>.Instance.SaveAchievement();
 		MonoSingleton<IglooSaveGameManager>.Instance.SaveAchievementCloudData();
 
-		for (int i = 0; i < (int)AchievementList.LAST; i++)
+		for (int i = 0; i < 26; i++)
 		{
 			MonoSingleton<AchievementManager>.Instance.RemoveAchievement((AchievementList)i);
 		}

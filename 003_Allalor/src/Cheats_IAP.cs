@@ -37,7 +37,7 @@ public class Cheats_IAP
         IglooSaveGameManager.Instance.DataIAPStore.m_Steam_Buy_Abbot = false;
         IglooSaveGameManager.Instance.DataIAPStore.m_Steam_Buy_River = false;
         IglooSaveGameManager.Instance.DataIAPStore.m_Steam_Buy_InnsNCath = false;
-        IglooSaveGameManager.Instance.DataIAPStore.m_Steam_Buy_TradersNBuilders = false;
+        IglooSaveGameManager.Instance.DataIAPStore.m_IOS_Buy_TradersNBuilders = false;
         IglooSaveGameManager.Instance.DataIAPStore.m_Steam_Buy_PrincessNDrangon = false;
         IglooSaveGameManager.Instance.SaveIAPStore();
     }

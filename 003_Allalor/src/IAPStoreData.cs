@@ -1,7 +1,8 @@
 /*
  * The store save data: one bought flag per expansion and platform, and the last known USD rate.
  * IsBuy is the one purchase check: it reads the flags of the running platform (Android, iOS, or
- * the Steam flags on desktop). The base game needs no purchase.
+ * the Steam flags on desktop, whose Traders & Builders flag is the iOS one, as the store resets name it).
+ * The base game needs no purchase.
  */
 using System.IO;
 
@@ -24,7 +25,6 @@ public class IAPStoreData : ISerializable<IAPStoreData>
     public bool m_Steam_Buy_Abbot;
     public bool m_Steam_Buy_River;
     public bool m_Steam_Buy_InnsNCath;
-    public bool m_Steam_Buy_TradersNBuilders;
     public bool m_Steam_Buy_PrincessNDrangon;
     public double m_USD_CurrencyRate;
 
@@ -41,7 +41,7 @@ public class IAPStoreData : ISerializable<IAPStoreData>
             case RuntimePlatform.IPhonePlayer:
                 return Flag(aVersion, m_IOS_Buy_Abbot, m_IOS_Buy_River, m_IOS_Buy_InnsNCath, m_IOS_Buy_TradersNBuilders, m_IOS_Buy_PrincessNDrangon);
             default:
-                return Flag(aVersion, m_Steam_Buy_Abbot, m_Steam_Buy_River, m_Steam_Buy_InnsNCath, m_Steam_Buy_TradersNBuilders, m_Steam_Buy_PrincessNDrangon);
+                return Flag(aVersion, m_Steam_Buy_Abbot, m_Steam_Buy_River, m_Steam_Buy_InnsNCath, m_IOS_Buy_TradersNBuilders, m_Steam_Buy_PrincessNDrangon);
         }
     }
 
@@ -77,7 +77,7 @@ public class IAPStoreData : ISerializable<IAPStoreData>
                 if (android) m_Android_Buy_InnsNCath = true; else if (ios) m_IOS_Buy_InnsNCath = true; else m_Steam_Buy_InnsNCath = true;
                 break;
             case EGameVersion.TradersAndBuilders:
-                if (android) m_Android_Buy_TradersNBuilders = true; else if (ios) m_IOS_Buy_TradersNBuilders = true; else m_Steam_Buy_TradersNBuilders = true;
+                if (android) m_Android_Buy_TradersNBuilders = true; else m_IOS_Buy_TradersNBuilders = true;
                 break;
             case EGameVersion.PrincessNDrangon:
                 if (android) m_Android_Buy_PrincessNDrangon = true; else if (ios) m_IOS_Buy_PrincessNDrangon = true; else m_Steam_Buy_PrincessNDrangon = true;
@@ -103,7 +103,6 @@ public class IAPStoreData : ISerializable<IAPStoreData>
         SerializerValue<bool>.Read(aBinReader, out m_Steam_Buy_Abbot);
         SerializerValue<bool>.Read(aBinReader, out m_Steam_Buy_River);
         SerializerValue<bool>.Read(aBinReader, out m_Steam_Buy_InnsNCath);
-        SerializerValue<bool>.Read(aBinReader, out m_Steam_Buy_TradersNBuilders);
         SerializerValue<bool>.Read(aBinReader, out m_Steam_Buy_PrincessNDrangon);
         SerializerValue<double>.Read(aBinReader, out m_USD_CurrencyRate);
 
@@ -125,7 +124,6 @@ public class IAPStoreData : ISerializable<IAPStoreData>
         SerializerValue<bool>.Write(aBinWriter, m_Steam_Buy_Abbot);
         SerializerValue<bool>.Write(aBinWriter, m_Steam_Buy_River);
         SerializerValue<bool>.Write(aBinWriter, m_Steam_Buy_InnsNCath);
-        SerializerValue<bool>.Write(aBinWriter, m_Steam_Buy_TradersNBuilders);
         SerializerValue<bool>.Write(aBinWriter, m_Steam_Buy_PrincessNDrangon);
         SerializerValue<double>.Write(aBinWriter, m_USD_CurrencyRate);
     }

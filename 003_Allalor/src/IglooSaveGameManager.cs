@@ -666,7 +666,7 @@ public class IglooSaveGameManager : MonoSingleton<IglooSaveGameManager>
         m_IAPStoreData.m_Steam_Buy_Abbot                 = false;
         m_IAPStoreData.m_Steam_Buy_River                 = false;
         m_IAPStoreData.m_Steam_Buy_InnsNCath             = false;
-        m_IAPStoreData.m_Steam_Buy_TradersNBuilders      = false;
+        m_IAPStoreData.m_IOS_Buy_TradersNBuilders        = false;
         m_IAPStoreData.m_Steam_Buy_PrincessNDrangon      = false;
 
         m_IAPStoreData.WriteBinary(binWriter);

@@ -68,8 +68,8 @@ public class LHTutorialGameInstance : GameInstance
 
     protected override void OnSetupCompleted()
     {
-        const int PLAYER_ZERO = 0;
-        const int PLAYER_ONE = 1;
+        const int PLAYER_ZERO = 1;
+        const int PLAYER_ONE = 0;
 
         Tutorial currentTuto = LHTutorialManager.Instance.CurrentTutorial;
 

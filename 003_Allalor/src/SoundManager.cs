@@ -16,7 +16,6 @@ public class SoundManager : MonoSingleton<SoundManager>
     private float m_AmbianceDBStart = 0;
     private float m_sfxVolume = 1.0f;
     private float m_musicVolume = 1.0f;
-    private float m_ambianceVolume = 0f;
     public AudioController MusicController
     {
         get
@@ -50,7 +49,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         set
         {
             m_AmbientSoundController = value;
-            SetAmbianceVolume(m_ambianceVolume);
+            SetAmbianceVolume(m_sfxVolume);
         }
     }
 
@@ -251,7 +250,6 @@ public class SoundManager : MonoSingleton<SoundManager>
 
     public void SetAmbianceVolume(float aVolume)
     {
-        m_ambianceVolume = aVolume;
         float lCurrentVolume = Mathf.Clamp01(aVolume);
         float lStepValue = m_AmbianceDBStart - m_MinAmbianceDB ;
         float lNewValue = (lCurrentVolume * lStepValue)*-1;
@@ -303,7 +301,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         {
             return;
         }
-        AudioController.StopMusic(fadeOut);
+        AudioController.StopMusic();
     }
 
     protected virtual bool CanPlaySound()

@@ -29,11 +29,11 @@ public class TutorialAgent : CarcAgent
 			GameManager.Instance.Game.Board.SetCurrentTilePos(lTile.m_Pos , lTile.m_Rotation[aRotation], StepDone, true);
 		}
 		GameManager.Instance.CamTarget.StartAutoZoomMove(TileManager.Instance.GetTileInstance(GameManager.Instance.Game.Board.CurrentTile.m_TileData.m_Key).transform.position, null, true);
+		StepDone();
 		GameManager.Instance.CamTarget.StartAutoZoomMove(TileManager.Instance.GetTileInstance(GameManager.Instance.Game.Board.CurrentTile.m_TileData.m_Key).transform.position, null, false);
     }
     public override void EnterRotateTile()
 	{
-		StepDone();
     }
 
 	public void StepDoneTuto()

@@ -71,19 +71,6 @@ public class AudioController : MonoBehaviour
         return PlayMusic(playlistName);
     }
 
-    // A fade ends the music after fadeOut seconds of the engine's clock.
-    public static bool StopMusic(float fadeOut)
-    {
-        if (s_music == null || fadeOut <= 0f)
-        {
-            return StopMusic();
-        }
-        s_music.loop = false;
-        s_music.remaining = fadeOut;
-        s_music = null;
-        return true;
-    }
-
     public static bool StopMusic()
     {
         bool wasPlaying = s_music != null && Stop(s_music);

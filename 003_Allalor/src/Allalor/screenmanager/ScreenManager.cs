@@ -417,7 +417,7 @@ namespace allalor.screenmanager
                 {
                     if (ApplicationManager.useDebugLog)
                     {
-                        string tempMessage = string.Format("Screen '{0}' is already exist and can stack it", aScreenData.m_Type);
+                        string tempMessage = string.Format("Screen '{0}' is already exist and can stack it", aScreenData.m_Layer);
                         Debug.LogError(tempMessage);
                     }
 

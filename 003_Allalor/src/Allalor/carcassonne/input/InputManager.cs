@@ -288,7 +288,7 @@ namespace allalor.carcassonne.input
                         touchInfo.m_NGUIUnderInput = GetUIUnderInputPosition(touchInfo.m_ScreenPosCur);
                     }
 
-                    TagTouchUIObject(Camera.allCameras, touchInfo, isNewTouch, i);
+                    TagTouchUIObject(Camera.allCameras, touchInfo, isNewTouch, touchID);
 
                     Ray ray = Camera.main.ScreenPointToRay(touchInfo.m_ScreenPosCur);
 
@@ -529,9 +529,9 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsDown(TouchInfo touchInfo)
         {
-            foreach (Touch t in Input.touches)
+            if (Input.touchCount > touchInfo.m_TouchID)
             {
-                if (t.fingerId != touchInfo.m_TouchID) continue;
+                Touch t = Input.GetTouch(touchInfo.m_TouchID);
                 return (t.phase == TouchPhase.Began);
             }
             return false;
@@ -542,9 +542,9 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsHeldDown(TouchInfo touchInfo)
         {
-            foreach (Touch t in Input.touches)
+            if (Input.touchCount > touchInfo.m_TouchID)
             {
-                if (t.fingerId != touchInfo.m_TouchID) continue;
+                Touch t = Input.GetTouch(touchInfo.m_TouchID);
                 return ((t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved) && (touchInfo.m_TimeTouch > HeldTouchDetectionDelay) && (touchInfo.m_ScreenDistanceTraveled < 90f));
             }
             return false;
@@ -555,9 +555,9 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsUp(TouchInfo touchInfo)
         {
-            foreach (Touch t in Input.touches)
+            if (Input.touchCount > touchInfo.m_TouchID)
             {
-                if (t.fingerId != touchInfo.m_TouchID) continue;
+                Touch t = Input.GetTouch(touchInfo.m_TouchID);
                 return (t.phase == TouchPhase.Ended);
             }
             return false;
@@ -568,9 +568,9 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsMove(TouchInfo touchInfo)
         {
-            foreach (Touch t in Input.touches)
+            if (Input.touchCount > touchInfo.m_TouchID)
             {
-                if (t.fingerId != touchInfo.m_TouchID) continue;
+                Touch t = Input.GetTouch(touchInfo.m_TouchID);
 
                 return (t.phase == TouchPhase.Moved && touchInfo.m_ScreenPosDelta != Vector3.zero);
             }

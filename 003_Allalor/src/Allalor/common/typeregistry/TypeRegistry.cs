@@ -8,7 +8,7 @@ namespace allalor.common.typeregistry
 {
   public static class TypeRegistry
   {
-    private static readonly HashSet<AssemblyName> RegisteredAssemblies = new HashSet<AssemblyName>(EqualityComparer<AssemblyName>.Create((a, b) => a.FullName == b.FullName, a => a.FullName.GetHashCode()));
+    private static readonly HashSet<string> RegisteredAssemblies = new HashSet<string>();
     private static readonly Dictionary<string, Type> TypesByName= new Dictionary<string, Type>();
     private static readonly Dictionary<Type,string> NamesByType = new Dictionary<Type, string>();
 
@@ -21,7 +21,7 @@ namespace allalor.common.typeregistry
     }
 
     public static void RegisterAssembly( Assembly assembly ) {
-      if ( !RegisteredAssemblies.Add( assembly.GetNameSafe() ) ) {
+      if ( !RegisteredAssemblies.Add( assembly.GetNameSafe().FullName ) ) {
         return;
       }
 

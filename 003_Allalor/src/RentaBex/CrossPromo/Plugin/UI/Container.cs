@@ -23,5 +23,9 @@ namespace RentaBex.CrossPromo.Plugin.UI
         {
             _popup = popup;
         }
+
+        protected virtual void OnDisable()
+        {
+        }
     }
 }

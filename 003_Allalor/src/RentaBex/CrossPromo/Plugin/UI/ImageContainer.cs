@@ -64,7 +64,7 @@ namespace RentaBex.CrossPromo.Plugin.UI
             this._popup.Zoom(this);
         }
 
-		protected void OnDisable()
+		protected override void OnDisable()
         {
             // With the flag cleared, the container survives being hidden and can be enabled again.
             if (this.CanDestroyAfterClosing)

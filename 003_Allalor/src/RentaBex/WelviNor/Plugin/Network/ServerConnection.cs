@@ -158,11 +158,13 @@ namespace RentaBex.WelviNor.Plugin.Network
                 ipHostInfo = Dns.GetHostEntry(_networkParameters.HostName);
                 if(ipHostInfo == null)
                 {
+                    ConnectCallback(null);
                     return;
                 }
                 ipAddress = ipHostInfo.AddressList[0];
                 if(ipAddress == null)
                 {
+                    ConnectCallback(null);
                     return;
                 }
             }
