@@ -222,24 +222,38 @@ namespace Tests
             Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
             UntilShown("CreateGameOnline(Clone)/Go");
             Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#2"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/OptionsTab"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Options/HotBotSwap"));
             Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
             Until(() => A.Persistence.CurrentGameDetails != null);
             long mine = A.Persistence.CurrentGameDetails.game_id;
             Assert.Equal(3, A.Persistence.CurrentGameDetails.configuration.max_players);
+            Assert.Equal(GameConfiguration.GameMode.RESUMABLE, A.Persistence.CurrentGameDetails.configuration.game_mode);
             UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
             Until(() => Listed(bob, g => g.game_id == mine) != null);
             bob.Conn.LobbyJoinGameRequest(mine);
             Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
             bob.Conn.LobbyLeaveGameRequest(mine);
             Until(() => A.Persistence.CurrentGameDetails.players.Count == 1);
+            // Full, the game starts; with the bot hot swap it is resumable: Alice's leave (below) and her rejoin (at the
+            // end, as the resume list's Play does) each reach the server with the mode's requests, as the log shows.
+            var carol = LogInB("carol");
+            bob.Conn.LobbyJoinGameRequest(mine);
+            carol.Conn.LobbyJoinGameRequest(mine);
+            var server = GameServer.Server.Accounts["alice" + m_Tag].Conn;
+            Until(() => server.CurrentGame == mine);
+            var sent = new List<string>();
+            UnityEngine.Application.LogCallback log = (text, stack, type) => sent.Add(System.Text.RegularExpressions.Regex.Match(text, "^\\[AsyncServer.sender\\] Request \\d+-(\\w+)").Groups[1].Value);
+            UnityEngine.Application.logMessageReceived += log;
+            RentaBex.Common.Plugin.Utils.AsmoLogger.LogLevel = RentaBex.Common.Plugin.Utils.AsmoLogger.Severity.Info;
 
             // Bob's games that Alice may not join, each for the code's own reason; the server refuses them too.
             bob.Conn.CreateOnlineGame(Config(3, karma: 1000), "");
-            var carol = LogInB("carol");
             carol.Conn.CreateOnlineGame(Config(3, rank: 500), "");
             var dave = LogInB("dave");
             dave.Conn.CreateOnlineGame(Config(3, rank: 10), "");
             A.QuitLobbyOrGame();
+            Until(() => server.CurrentGame == 0);
             Func<GameDetails, bool> others = g => g.players.Any(p => p.name.EndsWith(m_Tag) && !p.name.StartsWith("alice"));
             Until(() => A.GameList.games.Count(others) == 3);
             var reasons = A.GameList.games.Where(others)
@@ -258,6 +272,10 @@ namespace Tests
             MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
             A.JoinLobby(details.game_id);
             Until(() => denied);
+            MonoSingleton<GameManager>.Instance.ResumeOnlineGame(mine);
+            Until(() => server.CurrentGame == mine);
+            UnityEngine.Application.logMessageReceived -= log;
+            Assert.Equal(new[] { "SwitchedToGameRequest", "LeaveSyncGameRequest", "SwitchedToGameRequest", "ResumeSyncGameRequest" }, sent.Where(r => r.Contains("Sync") || r.StartsWith("Switched")));
         }
 
         [Fact]

@@ -59,22 +59,17 @@ namespace com.zenmerix.async
       SYNCHRONOUS = 1,
       [global::ProtoBuf.ProtoEnum(Name=@"RESUMABLE", Value=2)]
       RESUMABLE = 2,
-      [global::ProtoBuf.ProtoEnum(Name=@"REAL_TIME", Value=3)]
-      REAL_TIME = 3,
-      [global::ProtoBuf.ProtoEnum(Name=@"SWAP_AI", Value=4)]
-      SWAP_AI = 4,
-      [global::ProtoBuf.ProtoEnum(Name=@"HOT_SWAP", Value=5)]
-      HOT_SWAP = 5,
-      [global::ProtoBuf.ProtoEnum(Name=@"HotSwappable", Value=6)]
-      HotSwappable = 6,
-      [global::ProtoBuf.ProtoEnum(Name=@"RobotsOnly", Value=7)]
-      RobotsOnly = 7,
-      [global::ProtoBuf.ProtoEnum(Name=@"Normal", Value=8)]
-      Normal = 8,
-      [global::ProtoBuf.ProtoEnum(Name=@"Remixed", Value=9)]
-      Remixed = 9,
-      [global::ProtoBuf.ProtoEnum(Name=@"synchronous_round_based", Value=10)]
-      synchronous_round_based = 10
+      // The other spellings of the game's code name one of the two modes, as their readers take them: a game
+      // without the bot hot swap (the creation screen's Normal, every private game) is SYNCHRONOUS; one with it
+      // (Remixed: a robot plays the seat of a player who leaves it, LeaveSyncGame, until ResumeSyncGame) is RESUMABLE.
+      synchronous_round_based = SYNCHRONOUS,
+      Normal = SYNCHRONOUS,
+      SWAP_AI = SYNCHRONOUS,
+      HotSwappable = SYNCHRONOUS,
+      Remixed = RESUMABLE,
+      HOT_SWAP = RESUMABLE,
+      REAL_TIME = RESUMABLE,
+      RobotsOnly = RESUMABLE
     }
     [global::ProtoBuf.ProtoContract(Name=@"Observers")]
     public enum Observers

@@ -55,7 +55,7 @@ namespace RentaBex.WelviNor.Plugin.Logic.Gameplay
 
         public void LeaveGame()
         {
-            if (Persistence.CurrentGameDetails.configuration.game_mode == com.zenmerix.async.GameConfiguration.GameMode.SYNCHRONOUS)
+            if (Persistence.CurrentGameDetails.configuration.game_mode == com.zenmerix.async.GameConfiguration.GameMode.synchronous_round_based)
             {
                 ServerConnection.SwitchedToGameRequest(null);
             }
