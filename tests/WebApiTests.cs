@@ -112,7 +112,7 @@ namespace Tests
         }
 
         // Starts the program anew with an empty data folder.
-        private new void Boot()
+        private void Boot()
         {
             m_Host.Shutdown();
             Directory.Delete(m_Data, true);
