@@ -159,7 +159,9 @@ namespace Tests
             // The menu's online button opens the game list, whose chat button opens the lobby screen on its chat.
             Assert.Equal("", Do("click MainMenu(Clone)/Online"));
             UntilShown("GameListScreen(Clone)/Chat");
-            Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+            // A fault in a click's handler (one more listener on the button) is logged and the program goes on.
+            GameHost.FindByPath("GameListScreen(Clone)/Chat").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => throw new InvalidOperationException("fault " + m_Tag));
+            Assert.Contains("fault " + m_Tag, Do("click GameListScreen(Clone)/Chat"));
             UntilShown("MatchmakingLobby(Clone)/Chat/Send");
             Do("type MatchmakingLobby(Clone)/Chat/Input hello " + m_Tag);
             Assert.Equal("", Do("click MatchmakingLobby(Clone)/Chat/Send"));
@@ -172,6 +174,18 @@ namespace Tests
             UntilShown("GenericPopup");
             m_Host.RunFor(0.5f);
             Assert.DoesNotContain(bob.Got.OfType<ClientChatRequest>(), c => c.text.Contains("darn"));
+            // Leaving the lobby with lines in its chat and opening it again: its new lines come from the pool, and it is left again.
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal("", Do("click MatchmakingLobby(Clone)/Back"));
+                UntilShown("GameListScreen(Clone)/Chat");
+                Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+                UntilShown("MatchmakingLobby(Clone)/Chat/Send");
+                bob.Conn.MultiCastChatRequest("again" + i + " " + m_Tag);
+                UntilShown("\"again" + i + " " + m_Tag + "\"  (MatchmakingLobby(Clone)/Chat/Messages/Content/ChatMessage");
+            }
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Back"));
+            UntilShown("GameListScreen(Clone)/Chat");
         }
 
         [Fact]

@@ -26,7 +26,10 @@ namespace Allalor.Igloo.PoolManager
         public GameObject GetObjectInstance(GameObject aPrefab)
         {
             Queue<GameObject> pool;
-            GameObject instance = m_Pools.TryGetValue(aPrefab, out pool) && pool.Count > 0 ? pool.Dequeue() : CreateInstance(aPrefab);
+            GameObject instance = null;
+            // An instance that was destroyed while kept (returned from an object on its way out) is dropped, not handed out.
+            while (instance == null && m_Pools.TryGetValue(aPrefab, out pool) && pool.Count > 0) instance = pool.Dequeue();
+            if (instance == null) instance = CreateInstance(aPrefab);
             instance.SetActive(true);
             return instance;
         }
