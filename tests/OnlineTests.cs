@@ -228,7 +228,7 @@ namespace Tests
             bob.Conn.EnterLobbyRequest();
             GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 50;
             LogInA();
-            // The game list's create button, the public choice, a third seat, then the creation screen's go.
+            // The game list's create button, the public choice, a third and a fourth seat, then the creation screen's go.
             Assert.Equal("", Do("click MainMenu(Clone)/Online"));
             UntilShown("GameListScreen(Clone)/CreateGame");
             Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
@@ -236,15 +236,31 @@ namespace Tests
             Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
             UntilShown("CreateGameOnline(Clone)/Go");
             Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#2"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#3"));
             Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
             Until(() => A.Persistence.CurrentGameDetails != null);
             long mine = A.Persistence.CurrentGameDetails.game_id;
-            Assert.Equal(3, A.Persistence.CurrentGameDetails.configuration.max_players);
+            Assert.Equal(4, A.Persistence.CurrentGameDetails.configuration.max_players);
             UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
             Until(() => Listed(bob, g => g.game_id == mine) != null);
-            bob.Conn.LobbyJoinGameRequest(mine);
-            Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
+            // Bob and Frank join, Bob leaves: each one who stays keeps one seat. Frank's web id is the number of Bob's
+            // seat (and not Alice's), which the lobby once took for the leaver's web id.
+            int aliceId = A.Persistence.ConnectedPlayer.w_w_w_id;
+            GameServer.Server.NewAccount("frank" + m_Tag, aliceId == 2 ? 1 : 2);
+            var frank = LogInB("frank");
+            foreach (var p in aliceId == 2 ? new[] { bob, frank } : new[] { frank, bob })
+            {
+                int seated = A.Persistence.CurrentGameDetails.players.Count;
+                p.Conn.LobbyJoinGameRequest(mine);
+                Until(() => A.Persistence.CurrentGameDetails.players.Count == seated + 1);
+            }
+            UntilShown("\"frank" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
             bob.Conn.LobbyLeaveGameRequest(mine);
+            Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
+            m_Host.RunFor(0.5f);
+            Func<string, int> seats = who => System.Text.RegularExpressions.Regex.Matches(GameHost.Screens(), "\"" + who + m_Tag + "\"  \\(MatchmakingLobby\\(Clone\\)/Lobby/Seat").Count;
+            Assert.True(seats("alice") == 1 && seats("frank") == 1 && seats("bob") == 0, GameHost.Screens());
+            frank.Conn.LobbyLeaveGameRequest(mine);
             Until(() => A.Persistence.CurrentGameDetails.players.Count == 1);
 
             // Bob's games that Alice may not join, each for the code's own reason; the server refuses them too.

@@ -401,7 +401,7 @@ public class GameInfo : System.IDisposable
 			if (PlayersBySlotIndex.ContainsKey(playerIndex))
 			{
 				PlayersBySlotIndex[playerIndex].SetVELSAVIKPlayer(null);
-				this.RemovePlayerWithWWWId(playerIndex);
+				this.RemovePlayerWithWWWId(aWWWPlayerId);
 			}
 		}
 	}
