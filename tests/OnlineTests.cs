@@ -331,6 +331,27 @@ namespace Tests
             Until(() => A.GameList != null && A.GameList.games.Count > 0);
             MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
             Until(() => GameHost.Screens().Contains("GameListScreen(Clone)/Games/GameListGame(Clone)") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
+            // Bob's game joined by its own Join in the list: Alice waits on a seat of its lobby; she leaves it.
+            Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
+            long bobs = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
+            var rows = UnityEngine.Object.FindObjectsOfType<GameListGame>().Where(r => r.gameObject.activeInHierarchy).OrderBy(r => r.transform.GetSiblingIndex()).ToList();
+            int row = rows.FindIndex(r => r.GameDetail.game_id == bobs);
+            Assert.Equal("", m_Host.Command("click GameListScreen(Clone)/Games/GameListGame(Clone)" + (rows.Count > 1 ? "#" + row : "") + "/Join"));
+            UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            Assert.DoesNotContain("GameListScreen(Clone)", GameHost.Screens());
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Back"));
+            Until(() => A.Persistence.CurrentGameDetails == null && !GameHost.Screens().Contains("MatchmakingLobby(Clone)"));
+            // The game list's Back goes to the main menu, whose online button opens the list again.
+            if (!GameHost.Screens().Contains("GameListScreen(Clone)/Back"))
+            {
+                UntilShown("MainMenu(Clone)/Online");
+                Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            }
+            UntilShown("GameListScreen(Clone)/Back");
+            Assert.Equal("", Do("click GameListScreen(Clone)/Back"));
+            Until(() => GameHost.Screens().Contains("MainMenu(Clone)/Online") && !GameHost.Screens().Contains("GameListScreen(Clone)"));
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            Until(() => GameHost.Screens().Contains("GameListScreen(Clone)/Games/GameListGame(Clone)") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
             // The code picks, among the games Alice may join, one with the fewest free seats.
             var open = A.GameList.games.Where(g => A.CanJoin(g) == ECannotJoinReason.None).ToList();
             int fewest = open.Min(g => A.GetGameAvailabeSlot(g));

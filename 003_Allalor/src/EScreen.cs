@@ -9,6 +9,9 @@ public enum EScreen
     MainMenuScreen = MainMenu,
     MAIN_MENU_SCREEN = MainMenu,
     e_MainMenuScreen = MainMenu,
+    // The menu that the game list's back and a cancelled invitation go to.
+    Home = MainMenu,
+    HomeScreen = MainMenu,
     Achievement,
     e_AchievementScreen = Achievement,
     AchievementNotification,
@@ -42,14 +45,11 @@ public enum EScreen
     GameListScreen,
     GameRulesScreen,
     GameSelectionScreen,
-    GameWaitingScreen,
     GenericInfoPopup,
     GenericNotificationPopup,
     GenericPopup,
     Global,
     HandyClamp,
-    Home,
-    HomeScreen = Home,
     HUDScreen,
     HUD = HUDScreen,
     GameLoader = HUDScreen,
@@ -82,7 +82,6 @@ public enum EScreen
     NoticePopup,
     OfflineMenuScreen,
     OnlineLoadingScreen,
-    OnlineMenuScreen,
     OptionScreen,
     OptionsScreen = OptionScreen,
     ContentQuickAccess = OptionScreen,
@@ -130,14 +129,17 @@ public enum EScreen
     CreateOfflineGameScreen = CreateLocalGame,
     LocalMatchmaking = CreateLocalGame,
     ModeChoiceScreen = MainMenu,
-    // The lobby screen: its own name, the chat that the menus open, and where a game's creator waits for players
+    // The lobby screen: its own name, the chat that the menus open, and where a game's players wait for the others
     // (its own clean-up keeps MatchMakingScreen, and only it starts a full lobby's game).
     MatchMakingScreen = MatchmakingLobbyScreen,
     ChatLobby = MatchmakingLobbyScreen,
     WaitingScreen = MatchmakingLobbyScreen,
+    GameWaitingScreen = MatchmakingLobbyScreen,
     // The online game's creation screen (its own clean-up keeps CreateOnlineGameScreen) and its public/private choice.
     CreateGameLobbyScreen = CreateOnlineGame,
-    // The game list that the menu's online button opens (its own clean-up keeps GameListScreen).
+    // The game list that the menu's online button opens (its own clean-up keeps GameListScreen), and where a lobby
+    // whose invitation was declined goes back to.
     OnlineMatchmaking = GameListScreen,
+    OnlineMenuScreen = GameListScreen,
     CreateMatchPopup = CreateGamePopup
 }
