@@ -376,9 +376,13 @@ namespace Tests
                 { new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1) } };
             bob.Conn.CommitAction(game, 2, new List<int> { 1 }, state);
             Until(() => GameServer.Server.Games[game].State != null);
-            MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
+            // Alice's turn is waiting. Back from the game list on a new main menu (her avatar already loaded), the menu
+            // asks for her games and opens the resume list by itself.
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/Back");
+            Until(() => AvatarSpriteManager.Instance.GetAvatarSpriteByWWWId(A.Persistence.ConnectedPlayer.w_w_w_id) != null);
+            Assert.Equal("", Do("click GameListScreen(Clone)/Back"));
             Until(() => A.CurrentInProgressUserGameList.Any(r => r.game_id == game));
-            // Alice's turn is waiting: the main menu opens the resume list by itself.
             Until(() => GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play"));
             Assert.Equal("", m_Host.Command("click ResumeListGameOnline(Clone)/Play"));
             Until(() => GameServer.Server.Accounts["alice" + m_Tag].Conn.CurrentGame == game);
