@@ -142,6 +142,8 @@ namespace Tests
             Assert.Equal(A.TokensRestAPI.access_token.Split('.')[0], A.GetMyPlayer().w_w_w_id.ToString());
             Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
             Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
+            // The menu's online line counts the players online.
+            Until(() => GameHost.Screens().Contains("\"" + MonoSingleton<NordadexManager>.Instance.AmountOnlinePlayers + " players online\"  (MainMenu(Clone)/PlayersOnline)"));
             // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
             bool dropped = false;
             MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnDisconnectedFromServerEvent, () => dropped = true);
