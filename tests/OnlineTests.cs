@@ -116,6 +116,7 @@ namespace Tests
             c.GameForfeitedEvent += peer.Got.Add;
             c.LobbyGameCreatedEvent += peer.Got.Add;
             c.GameOutcomeEvent += peer.Got.Add;
+            c.ClientDataEvent += peer.Got.Add;
             c.Connect();
             Until(() => peer.Me != null);
             return peer;
@@ -230,6 +231,31 @@ namespace Tests
             bob.Conn.EnterLobbyRequest();
             GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 50;
             LogInA();
+            // Bob's games that Alice may not join, each for the code's own reason; the server refuses them too.
+            bob.Conn.CreateOnlineGame(Config(3, karma: 1000), "");
+            var carol = LogInB("carol");
+            carol.Conn.CreateOnlineGame(Config(3, rank: 500), "");
+            var dave = LogInB("dave");
+            dave.Conn.CreateOnlineGame(Config(3, rank: 10), "");
+            Func<GameDetails, bool> others = g => g.players.Any(p => p.name.EndsWith(m_Tag) && !p.name.StartsWith("alice"));
+            Until(() => A.GameList.games.Count(others) == 3);
+            var reasons = A.GameList.games.Where(others)
+                .Select(g => A.CanJoin(g)).OrderBy(r => r).ToList();
+            Assert.Equal(new[] { ECannotJoinReason.NotEnoughKarma, ECannotJoinReason.NotEnoughRank, ECannotJoinReason.NotEnoughGamePlayed }, reasons);
+            var full = Config(2);
+            var erin = LogInB("erin");
+            erin.Conn.CreateOnlineGame(full, "");
+            Until(() => Listed(bob, g => g.players.Any(p => p.name == "erin" + m_Tag)) != null);
+            var details = Listed(bob, g => g.players.Any(p => p.name == "erin" + m_Tag));
+            details.players.Add(new com.zenmerix.Player());
+            Assert.Equal(ECannotJoinReason.GameFull, A.CanJoin(details));
+            bob.Conn.LobbyJoinGameRequest(details.game_id);
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == details.game_id));
+            bool denied = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
+            A.JoinLobby(details.game_id);
+            Until(() => denied);
+
             // The game list's create button, the public choice, a third and a fourth seat, then the creation screen's go.
             Assert.Equal("", Do("click MainMenu(Clone)/Online"));
             UntilShown("GameListScreen(Clone)/CreateGame");
@@ -262,34 +288,19 @@ namespace Tests
             m_Host.RunFor(0.5f);
             Func<string, int> seats = who => System.Text.RegularExpressions.Regex.Matches(GameHost.Screens(), "\"" + who + m_Tag + "\"  \\(MatchmakingLobby\\(Clone\\)/Lobby/Seat").Count;
             Assert.True(seats("alice") == 1 && seats("frank") == 1 && seats("bob") == 0, GameHost.Screens());
-            frank.Conn.LobbyLeaveGameRequest(mine);
-            Until(() => A.Persistence.CurrentGameDetails.players.Count == 1);
 
-            // Bob's games that Alice may not join, each for the code's own reason; the server refuses them too.
-            bob.Conn.CreateOnlineGame(Config(3, karma: 1000), "");
-            var carol = LogInB("carol");
-            carol.Conn.CreateOnlineGame(Config(3, rank: 500), "");
-            var dave = LogInB("dave");
-            dave.Conn.CreateOnlineGame(Config(3, rank: 10), "");
-            A.QuitLobbyOrGame();
-            Func<GameDetails, bool> others = g => g.players.Any(p => p.name.EndsWith(m_Tag) && !p.name.StartsWith("alice"));
-            Until(() => A.GameList.games.Count(others) == 3);
-            var reasons = A.GameList.games.Where(others)
-                .Select(g => A.CanJoin(g)).OrderBy(r => r).ToList();
-            Assert.Equal(new[] { ECannotJoinReason.NotEnoughKarma, ECannotJoinReason.NotEnoughRank, ECannotJoinReason.NotEnoughGamePlayed }, reasons);
-            var full = Config(2);
-            var erin = LogInB("erin");
-            erin.Conn.CreateOnlineGame(full, "");
-            Until(() => Listed(bob, g => g.players.Any(p => p.name == "erin" + m_Tag)) != null);
-            var details = Listed(bob, g => g.players.Any(p => p.name == "erin" + m_Tag));
-            details.players.Add(new com.zenmerix.Player());
-            Assert.Equal(ECannotJoinReason.GameFull, A.CanJoin(details));
-            bob.Conn.LobbyJoinGameRequest(details.game_id);
-            Until(() => bob.Got.OfType<GameCreatedRequest>().Any());
-            bool denied = false;
-            MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
-            A.JoinLobby(details.game_id);
-            Until(() => denied);
+            // Bob and Gina join too: the full lobby counts down and Alice's game goes to the board; every player is told
+            // to load it.
+            var gina = LogInB("gina");
+            bob.Conn.LobbyJoinGameRequest(mine);
+            gina.Conn.LobbyJoinGameRequest(mine);
+            Func<Peer, bool> toldToLoad = p => p.Got.OfType<ClientDataRequest>().Any(d => d.game_id == mine && ((RentaBex.WelviNor.Allalor.Domain.Message.Message)p.Conn.GameDataModel.Deserialize(new MemoryStream(d.data), null, typeof(RentaBex.WelviNor.Allalor.Domain.Message.Message))).MessageType == RentaBex.WelviNor.Allalor.Domain.Message.MessageType.LoadGameNow);
+            Until(() => new[] { bob, frank, gina }.All(toldToLoad));
+            UntilShown("CountdownPopup(Clone)");
+            // The HUD closes the other screens three frames after the starting tile is laid and the next one shown.
+            Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameManager.Instance.Game.Board.CurrentTile != null
+                && GameManager.Instance.Game.Board.TileGrid.Count == 1 && !GameManager.Instance.Game.Board.TileGrid.Values.Contains(GameManager.Instance.Game.Board.CurrentTile.m_TileData));
+            m_Host.RunFor(0.1f);
         }
 
         [Fact]

@@ -1,10 +1,16 @@
 // Stand-in for the online game server: private games and invitations, committed states and action-required,
-// multicast data, presence in games, status reports, clocks and timeouts, forfeits, game over, outcome and ranks.
+// multicast data, the load-game-now message when a game starts, presence in games, status reports, clocks and timeouts, forfeits, game over, outcome and ranks.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using com.zenmerix;
 using com.zenmerix.@async;
+using RentaBex.WelviNor.Allalor.Domain.GameState.Events;
+using RentaBex.WelviNor.Allalor.Domain.Message;
+using RentaBex.WelviNor.Plugin.Domain.GameState;
+using GameMessage = RentaBex.WelviNor.Allalor.Domain.Message.Message;
+using Message = com.zenmerix.@async.Message;
 
 namespace GameServer
 {
@@ -110,8 +116,14 @@ namespace GameServer
                     Error(conn, ErrorCode.NOT_YOUR_TURN);
                     return true;
                 }
+                bool starting = !game.Loaded && Starts(commit.next_state);
                 game.State = commit.next_state;
                 game.SetTurn(commit.next_player_ids);
+                if (starting)
+                {
+                    game.Loaded = true;
+                    SendLoadGameNow(game);
+                }
                 SendActionRequired(game);
             }
             else if (m.multicast_data_request != null)
@@ -174,6 +186,26 @@ namespace GameServer
             }
             var details = game.Details();
             game.SendAll(404, () => new Message { game_created_request = new GameCreatedRequest { details = details, invited_by = game.InvitedBy } });
+        }
+
+        // A committed state that holds the game's start event: the game starts.
+        private static bool Starts(byte[] state)
+        {
+            var events = state == null ? null : ((GameStateBase)Model.Deserialize(new MemoryStream(state), null, typeof(GameStateBase))).Events;
+            return events != null && events.OfType<StartGameEvent>().Any();
+        }
+
+        // When a game starts, every connected player of it gets the game message that tells it to load the game now,
+        // with the start state, as the players' own game messages come (client data).
+        private static void SendLoadGameNow(Game game)
+        {
+            var stream = new MemoryStream();
+            Model.Serialize(stream, new GameMessage((GameStateBase)Model.Deserialize(new MemoryStream(game.State), null, typeof(GameStateBase)), MessageType.LoadGameNow));
+            byte[] data = stream.ToArray();
+            foreach (var seat in game.Seats.Where(s => s.Account?.Conn != null))
+            {
+                seat.Account.Conn.Send(503, new Message { client_data_request = new ClientDataRequest { game_id = game.Id, data = data } });
+            }
         }
 
         // Action-required goes to the player to act; where that seat is unmanned, to every connected player, whose

@@ -55,6 +55,8 @@ namespace GameServer
         public GameStatus Status = GameStatus.NOT_STARTED;
         public readonly List<Seat> Seats = new List<Seat>();
         public byte[] State;
+        // Told to load the game now: its start state came in.
+        public bool Loaded;
         public readonly List<int> NextPlayers = new List<int>();
         // The client sends the turn order with the player to act first: that player's action is required and its clock runs.
         public int Active { get { return NextPlayers.Count > 0 ? NextPlayers[0] : 0; } }

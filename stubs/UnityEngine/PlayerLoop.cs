@@ -73,6 +73,18 @@ namespace UnityEngine.Internal
             return true;
         }
 
+        // An animation event: its method on each script of the object, given the event (or its int) when it takes one.
+        internal static void SendAnimationEvent(GameObject go, AnimationEvent e)
+        {
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = Find(mb.GetType(), e.functionName, 1) ?? Find(mb.GetType(), e.functionName, 0);
+                if (m == null) continue;
+                object[] args = m.GetParameters().Length == 0 ? null : new object[] { m.GetParameters()[0].ParameterType == typeof(int) ? (object)e.intParameter : e };
+                Invoke(m, mb, args);
+            }
+        }
+
         internal static object CallByName(MonoBehaviour target, string method, object value)
         {
             MethodInfo m = value == null ? Find(target.GetType(), method, 0) ?? Find(target.GetType(), method, 1) : Find(target.GetType(), method, 1);
@@ -118,9 +130,10 @@ namespace UnityEngine.Internal
             return go;
         }
 
-        // Awake (once) and OnEnable of a component whose object is active.
+        // Awake (once) and OnEnable of a component whose object is active; an animator starts playing.
         internal static void Awaken(Component c)
         {
+            if (c is Animator animator && !animator.transform.root.gameObject.m_IsAsset && animator.isActiveAndEnabled) animator.Play();
             if (!(c is MonoBehaviour mb) || mb.m_Destroyed || mb.transform.root.gameObject.m_IsAsset) return;
             if (!mb.m_Awoken)
             {

@@ -7,8 +7,10 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         [SerializeField] private float m_Length;
+        [SerializeField] private List<AnimationEvent> m_Events = new List<AnimationEvent>();
 
         public float length { get { return m_Length; } set { m_Length = value; } }
+        public AnimationEvent[] events { get { return m_Events.ToArray(); } }
     }
 
     public sealed class AnimationState
@@ -99,13 +101,19 @@ namespace UnityEngine
         }
     }
 
+    // An event of a clip: at its time, the named method of the scripts on the animated object is called.
+    [Serializable]
     public sealed class AnimationEvent
     {
-        public string functionName { get; set; }
+        [SerializeField] private string m_FunctionName;
+        [SerializeField] private int m_IntParameter;
+        [SerializeField] private float m_Time;
+
+        public string functionName { get { return m_FunctionName; } set { m_FunctionName = value; } }
         public string stringParameter { get; set; }
         public float floatParameter { get; set; }
-        public int intParameter { get; set; }
+        public int intParameter { get { return m_IntParameter; } set { m_IntParameter = value; } }
         public Object objectReferenceParameter { get; set; }
-        public float time { get; set; }
+        public float time { get { return m_Time; } set { m_Time = value; } }
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for the engine's Animator: keeps its parameters (bools, floats, ints, triggers) and its speed.
+// Stand-in for the engine's Animator: keeps its parameters (bools, floats, ints, triggers) and its speed; plays the
+// clip of its controller's first state from each activation, calling the clip's events at their times.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -7,6 +9,8 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         private readonly HashSet<string> m_Triggers = new HashSet<string>();
+        [SerializeField] private AnimationClip m_Clip;
+        private int m_Plays;
 
         public float speed { get; set; } = 1f;
         public bool isInitialized { get { return isActiveAndEnabled; } }
@@ -32,5 +36,24 @@ namespace UnityEngine
         public void SetTrigger(string name) { m_Triggers.Add(name); }
         public void ResetTrigger(string name) { m_Triggers.Remove(name); }
         internal bool IsTriggerSet(string name) { return m_Triggers.Contains(name); }
+
+        // From its activation, each frame calls the clip's events whose time has come, until the last one or until
+        // the animator is disabled, deactivated or destroyed.
+        internal void Play()
+        {
+            if (m_Clip == null) return;
+            AnimationEvent[] events = m_Clip.events.OrderBy(e => e.time).ToArray();
+            int play = ++m_Plays, next = 0;
+            float start = Time.time;
+            Internal.PlayerLoop.AfterFrame(() =>
+            {
+                if (!this || play != m_Plays || !isActiveAndEnabled) return true;
+                while (next < events.Length && events[next].time <= (Time.time - start) * speed)
+                {
+                    Internal.PlayerLoop.SendAnimationEvent(gameObject, events[next++]);
+                }
+                return next >= events.Length;
+            });
+        }
     }
 }
