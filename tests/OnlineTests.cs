@@ -290,7 +290,7 @@ namespace Tests
             Assert.True(seats("alice") == 1 && seats("frank") == 1 && seats("bob") == 0, GameHost.Screens());
 
             // Bob and Gina join too: the full lobby counts down and Alice's game goes to the board; every player is told
-            // to load it.
+            // to load it. On the board, the pause screen's forfeit, confirmed, gives the game up.
             var gina = LogInB("gina");
             bob.Conn.LobbyJoinGameRequest(mine);
             gina.Conn.LobbyJoinGameRequest(mine);
@@ -301,6 +301,12 @@ namespace Tests
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameManager.Instance.Game.Board.CurrentTile != null
                 && GameManager.Instance.Game.Board.TileGrid.Count == 1 && !GameManager.Instance.Game.Board.TileGrid.Values.Contains(GameManager.Instance.Game.Board.CurrentTile.m_TileData));
             m_Host.RunFor(0.1f);
+            Assert.Equal("", Do("click HUD(Clone)/Pause"));
+            UntilShown("PauseScreen(Clone)/Forfeit");
+            Assert.Equal("", Do("click PauseScreen(Clone)/Forfeit"));
+            UntilShown("GenericPopup(Clone)/Button1");
+            Assert.Equal("", Do("click GenericPopup(Clone)/Button1"));
+            Until(() => bob.Got.OfType<GameForfeitedRequest>().Any(f => f.game_id == mine));
         }
 
         [Fact]
