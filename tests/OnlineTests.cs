@@ -76,6 +76,7 @@ namespace Tests
             c.GameForfeitedEvent += peer.Got.Add;
             c.LobbyGameCreatedEvent += peer.Got.Add;
             c.GameOutcomeEvent += peer.Got.Add;
+            c.ClientDataEvent += peer.Got.Add;
             c.Connect();
             Until(() => peer.Me != null);
             return peer;
@@ -102,6 +103,8 @@ namespace Tests
             Assert.Equal(A.TokensRestAPI.access_token.Split('.')[0], A.GetMyPlayer().w_w_w_id.ToString());
             Until(() => A.IsInMainLobby && A.GameList != null && A.GameList.games.Any(g => g.game_id == game));
             Until(() => Info.MainLobbyPlayers.Any(p => p.WWWPlayerID == bob.Me.w_w_w_id));
+            // The menu's online line counts the players online.
+            Until(() => GameHost.Screens().Contains("\"" + MonoSingleton<NordadexManager>.Instance.AmountOnlinePlayers + " players online\"  (MainMenu(Clone)/PlayersOnline)"));
             // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
             bool dropped = false;
             MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnDisconnectedFromServerEvent, () => dropped = true);
@@ -119,7 +122,9 @@ namespace Tests
             // The menu's online button opens the game list, whose chat button opens the lobby screen on its chat.
             Assert.Equal("", Do("click MainMenu(Clone)/Online"));
             UntilShown("GameListScreen(Clone)/Chat");
-            Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+            // A fault in a click's handler (one more listener on the button) is logged and the program goes on.
+            GameHost.FindByPath("GameListScreen(Clone)/Chat").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => throw new InvalidOperationException("fault " + m_Tag));
+            Assert.Contains("fault " + m_Tag, Do("click GameListScreen(Clone)/Chat"));
             UntilShown("MatchmakingLobby(Clone)/Chat/Send");
             Do("type MatchmakingLobby(Clone)/Chat/Input hello " + m_Tag);
             Assert.Equal("", Do("click MatchmakingLobby(Clone)/Chat/Send"));
@@ -132,6 +137,18 @@ namespace Tests
             UntilShown("GenericPopup");
             m_Host.RunFor(0.5f);
             Assert.DoesNotContain(bob.Got.OfType<ClientChatRequest>(), c => c.text.Contains("darn"));
+            // Leaving the lobby with lines in its chat and opening it again: its new lines come from the pool, and it is left again.
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal("", Do("click MatchmakingLobby(Clone)/Back"));
+                UntilShown("GameListScreen(Clone)/Chat");
+                Assert.Equal("", Do("click GameListScreen(Clone)/Chat"));
+                UntilShown("MatchmakingLobby(Clone)/Chat/Send");
+                bob.Conn.MultiCastChatRequest("again" + i + " " + m_Tag);
+                UntilShown("\"again" + i + " " + m_Tag + "\"  (MatchmakingLobby(Clone)/Chat/Messages/Content/ChatMessage");
+            }
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Back"));
+            UntilShown("GameListScreen(Clone)/Chat");
         }
 
         [Fact]
@@ -201,46 +218,12 @@ namespace Tests
             bob.Conn.EnterLobbyRequest();
             GameServer.Server.NewAccount("alice" + m_Tag).RankScore = 50;
             LogInA();
-            // The game list's create button, the public choice, a third seat, then the creation screen's go.
-            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
-            UntilShown("GameListScreen(Clone)/CreateGame");
-            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
-            UntilShown("CreateGamePopup(Clone)/Public");
-            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
-            UntilShown("CreateGameOnline(Clone)/Go");
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#2"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/OptionsTab"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Options/HotBotSwap"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
-            Until(() => A.Persistence.CurrentGameDetails != null);
-            long mine = A.Persistence.CurrentGameDetails.game_id;
-            Assert.Equal(3, A.Persistence.CurrentGameDetails.configuration.max_players);
-            Assert.Equal(GameConfiguration.GameMode.RESUMABLE, A.Persistence.CurrentGameDetails.configuration.game_mode);
-            UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
-            Until(() => Listed(bob, g => g.game_id == mine) != null);
-            bob.Conn.LobbyJoinGameRequest(mine);
-            Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
-            bob.Conn.LobbyLeaveGameRequest(mine);
-            Until(() => A.Persistence.CurrentGameDetails.players.Count == 1);
-            // Full, the game starts; with the bot hot swap it is resumable: Alice's leave (below) and her rejoin (at the
-            // end, as the resume list's Play does) each reach the server with the mode's requests, as the log shows.
-            var carol = LogInB("carol");
-            bob.Conn.LobbyJoinGameRequest(mine);
-            carol.Conn.LobbyJoinGameRequest(mine);
-            var server = GameServer.Server.Accounts["alice" + m_Tag].Conn;
-            Until(() => server.CurrentGame == mine);
-            var sent = new List<string>();
-            UnityEngine.Application.LogCallback log = (text, stack, type) => sent.Add(System.Text.RegularExpressions.Regex.Match(text, "^\\[AsyncServer.sender\\] Request \\d+-(\\w+)").Groups[1].Value);
-            UnityEngine.Application.logMessageReceived += log;
-            RentaBex.Common.Plugin.Utils.AsmoLogger.LogLevel = RentaBex.Common.Plugin.Utils.AsmoLogger.Severity.Info;
-
             // Bob's games that Alice may not join, each for the code's own reason; the server refuses them too.
             bob.Conn.CreateOnlineGame(Config(3, karma: 1000), "");
+            var carol = LogInB("carol");
             carol.Conn.CreateOnlineGame(Config(3, rank: 500), "");
             var dave = LogInB("dave");
             dave.Conn.CreateOnlineGame(Config(3, rank: 10), "");
-            A.QuitLobbyOrGame();
-            Until(() => server.CurrentGame == 0);
             Func<GameDetails, bool> others = g => g.players.Any(p => p.name.EndsWith(m_Tag) && !p.name.StartsWith("alice"));
             Until(() => A.GameList.games.Count(others) == 3);
             var reasons = A.GameList.games.Where(others)
@@ -254,15 +237,85 @@ namespace Tests
             details.players.Add(new com.zenmerix.Player());
             Assert.Equal(ECannotJoinReason.GameFull, A.CanJoin(details));
             bob.Conn.LobbyJoinGameRequest(details.game_id);
-            Until(() => bob.Got.OfType<GameCreatedRequest>().Any());
+            Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == details.game_id));
             bool denied = false;
             MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, e => denied = true);
             A.JoinLobby(details.game_id);
             Until(() => denied);
+
+            // The game list's create button, the public choice, a third and a fourth seat, then the creation screen's go.
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/CreateGame");
+            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
+            UntilShown("CreateGamePopup(Clone)/Public");
+            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
+            UntilShown("CreateGameOnline(Clone)/Go");
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#2"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#3"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/OptionsTab"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Options/HotBotSwap"));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
+            Until(() => A.Persistence.CurrentGameDetails != null);
+            long mine = A.Persistence.CurrentGameDetails.game_id;
+            Assert.Equal(4, A.Persistence.CurrentGameDetails.configuration.max_players);
+            Assert.Equal(GameConfiguration.GameMode.RESUMABLE, A.Persistence.CurrentGameDetails.configuration.game_mode);
+            UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            Until(() => Listed(bob, g => g.game_id == mine) != null);
+            // Bob and Frank join, Bob leaves: each one who stays keeps one seat. Frank's web id is the number of Bob's
+            // seat (and not Alice's), which the lobby once took for the leaver's web id.
+            int aliceId = A.Persistence.ConnectedPlayer.w_w_w_id;
+            GameServer.Server.NewAccount("frank" + m_Tag, aliceId == 2 ? 1 : 2);
+            var frank = LogInB("frank");
+            foreach (var p in aliceId == 2 ? new[] { bob, frank } : new[] { frank, bob })
+            {
+                int seated = A.Persistence.CurrentGameDetails.players.Count;
+                p.Conn.LobbyJoinGameRequest(mine);
+                Until(() => A.Persistence.CurrentGameDetails.players.Count == seated + 1);
+            }
+            UntilShown("\"frank" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            bob.Conn.LobbyLeaveGameRequest(mine);
+            Until(() => A.Persistence.CurrentGameDetails.players.Count == 2);
+            m_Host.RunFor(0.5f);
+            Func<string, int> seats = who => System.Text.RegularExpressions.Regex.Matches(GameHost.Screens(), "\"" + who + m_Tag + "\"  \\(MatchmakingLobby\\(Clone\\)/Lobby/Seat").Count;
+            Assert.True(seats("alice") == 1 && seats("frank") == 1 && seats("bob") == 0, GameHost.Screens());
+
+            // Bob and Gina join too: the full lobby counts down and Alice's game goes to the board; every player is told
+            // to load it. On the board, the pause screen's forfeit, confirmed, gives the game up.
+            var gina = LogInB("gina");
+            // With the bot hot swap the game is resumable: its start, Alice's leave and her rejoin (as the resume list's Play
+            // does) each reach the server with the mode's requests, as the log shows.
+            var server = GameServer.Server.Accounts["alice" + m_Tag].Conn;
+            var sent = new List<string>();
+            UnityEngine.Application.LogCallback log = (text, stack, type) => sent.Add(System.Text.RegularExpressions.Regex.Match(text, "^\\[AsyncServer.sender\\] Request \\d+-(\\w+)").Groups[1].Value);
+            UnityEngine.Application.logMessageReceived += log;
+            RentaBex.Common.Plugin.Utils.AsmoLogger.LogLevel = RentaBex.Common.Plugin.Utils.AsmoLogger.Severity.Info;
+            bob.Conn.LobbyJoinGameRequest(mine);
+            gina.Conn.LobbyJoinGameRequest(mine);
+            Func<Peer, bool> toldToLoad = p => p.Got.OfType<ClientDataRequest>().Any(d => d.game_id == mine && ((RentaBex.WelviNor.Allalor.Domain.Message.Message)p.Conn.GameDataModel.Deserialize(new MemoryStream(d.data), null, typeof(RentaBex.WelviNor.Allalor.Domain.Message.Message))).MessageType == RentaBex.WelviNor.Allalor.Domain.Message.MessageType.LoadGameNow);
+            Until(() => new[] { bob, frank, gina }.All(toldToLoad));
+            UntilShown("CountdownPopup(Clone)");
+            // The HUD closes the other screens three frames after the starting tile is laid and the next one shown.
+            Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameManager.Instance.Game.Board.CurrentTile != null
+                && GameManager.Instance.Game.Board.TileGrid.Count == 1 && !GameManager.Instance.Game.Board.TileGrid.Values.Contains(GameManager.Instance.Game.Board.CurrentTile.m_TileData));
+            Until(() => server.CurrentGame == mine);
+            A.QuitLobbyOrGame();
+            Until(() => server.CurrentGame == 0);
             MonoSingleton<GameManager>.Instance.ResumeOnlineGame(mine);
             Until(() => server.CurrentGame == mine);
             UnityEngine.Application.logMessageReceived -= log;
-            Assert.Equal(new[] { "SwitchedToGameRequest", "LeaveSyncGameRequest", "SwitchedToGameRequest", "ResumeSyncGameRequest" }, sent.Where(r => r.Contains("Sync") || r.StartsWith("Switched")));
+            List<string> modeRequests = sent.Where(r => r.Contains("Sync") || r.StartsWith("Switched")).ToList();
+            Assert.Equal("SwitchedToGameRequest", modeRequests[0]);
+            Assert.Equal(new[] { "LeaveSyncGameRequest", "SwitchedToGameRequest", "ResumeSyncGameRequest" }, modeRequests.SkipWhile(r => r == "SwitchedToGameRequest"));
+            Until(() => !GameManager.Instance.IsLoadingGame);
+            Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameManager.Instance.Game.Board.CurrentTile != null
+                && GameManager.Instance.Game.Board.TileGrid.Count == 1 && !GameManager.Instance.Game.Board.TileGrid.Values.Contains(GameManager.Instance.Game.Board.CurrentTile.m_TileData));
+            m_Host.RunFor(0.1f);
+            Assert.Equal("", Do("click HUD(Clone)/Pause"));
+            UntilShown("PauseScreen(Clone)/Forfeit");
+            Assert.Equal("", Do("click PauseScreen(Clone)/Forfeit"));
+            UntilShown("GenericPopup(Clone)/Button1");
+            Assert.Equal("", Do("click GenericPopup(Clone)/Button1"));
+            Until(() => bob.Got.OfType<GameForfeitedRequest>().Any(f => f.game_id == mine));
         }
 
         [Fact]
@@ -353,6 +406,27 @@ namespace Tests
             Until(() => A.GameList != null && A.GameList.games.Count > 0);
             MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.AttachScreen(EScreen.GameListScreen);
             Until(() => GameHost.Screens().Contains("GameListScreen(Clone)/Games/GameListGame(Clone)") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
+            // Bob's game joined by its own Join in the list: Alice waits on a seat of its lobby; she leaves it.
+            Until(() => bob.Got.OfType<LobbyGameCreatedRequest>().Any());
+            long bobs = bob.Got.OfType<LobbyGameCreatedRequest>().Single().game.game_id;
+            var rows = UnityEngine.Object.FindObjectsOfType<GameListGame>().Where(r => r.gameObject.activeInHierarchy).OrderBy(r => r.transform.parent.Cast<UnityEngine.Transform>().ToList().IndexOf(r.transform)).ToList();
+            int row = rows.FindIndex(r => r.GameDetail.game_id == bobs);
+            Assert.Equal("", m_Host.Command("click GameListScreen(Clone)/Games/GameListGame(Clone)" + (rows.Count > 1 ? "#" + row : "") + "/Join"));
+            UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            Assert.DoesNotContain("GameListScreen(Clone)", GameHost.Screens());
+            Assert.Equal("", Do("click MatchmakingLobby(Clone)/Back"));
+            Until(() => A.Persistence.CurrentGameDetails == null && !GameHost.Screens().Contains("MatchmakingLobby(Clone)"));
+            // The game list's Back goes to the main menu, whose online button opens the list again.
+            if (!GameHost.Screens().Contains("GameListScreen(Clone)/Back"))
+            {
+                UntilShown("MainMenu(Clone)/Online");
+                Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            }
+            UntilShown("GameListScreen(Clone)/Back");
+            Assert.Equal("", Do("click GameListScreen(Clone)/Back"));
+            Until(() => GameHost.Screens().Contains("MainMenu(Clone)/Online") && !GameHost.Screens().Contains("GameListScreen(Clone)"));
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            Until(() => GameHost.Screens().Contains("GameListScreen(Clone)/Games/GameListGame(Clone)") && !GameHost.Screens().Contains("QuickMatch (not interactable)"));
             // The code picks, among the games Alice may join, one with the fewest free seats.
             var open = A.GameList.games.Where(g => A.CanJoin(g) == ECannotJoinReason.None).ToList();
             int fewest = open.Min(g => A.GetGameAvailabeSlot(g));
@@ -397,8 +471,12 @@ namespace Tests
                     new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
             bob.Conn.CommitAction(game, 1, start.NextPlayers, start);
-            // Alice's turn waits in the resume list (the main menu opens it by itself, maybe before the list came: its Online tab; or the menu's Resume button).
-            MonoSingleton<NordadexManager>.Instance.ForceRefreshResumeGameList();
+            // Alice's turn waits in the resume list. Back from the game list on a new main menu (her avatar already loaded), the
+            // menu asks for her games and opens the list by itself (maybe before the list came: its Online tab; or the menu's Resume button).
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/Back");
+            Until(() => AvatarSpriteManager.Instance.GetAvatarSpriteByWWWId(A.Persistence.ConnectedPlayer.w_w_w_id) != null);
+            Assert.Equal("", Do("click GameListScreen(Clone)/Back"));
             Until(() =>
             {
                 if (GameHost.Screens().Contains("ResumeListGameOnline(Clone)/Play")) return true;

@@ -12,6 +12,9 @@ public enum EScreen
     // The start screen that the resume list's back opens.
     Start = MainMenu,
     MenuNav = MainMenu,
+    // The menu that the game list's back and a cancelled invitation go to.
+    Home = MainMenu,
+    HomeScreen = MainMenu,
     Achievement,
     e_AchievementScreen = Achievement,
     AchievementNotification,
@@ -44,7 +47,6 @@ public enum EScreen
     GameListScreen,
     GameRulesScreen,
     GameSelectionScreen,
-    GameWaitingScreen,
     GenericInfoPopup,
     GenericNotificationPopup,
     GenericPopup,
@@ -52,8 +54,6 @@ public enum EScreen
     Overlay = GenericPopup,
     Global,
     HandyClamp,
-    Home,
-    HomeScreen = Home,
     HUDScreen,
     HUD = HUDScreen,
     GameLoader = HUDScreen,
@@ -85,7 +85,6 @@ public enum EScreen
     NoticePopup,
     OfflineMenuScreen,
     OnlineLoadingScreen,
-    OnlineMenuScreen,
     OptionScreen,
     OptionsScreen = OptionScreen,
     ContentQuickAccess = OptionScreen,
@@ -134,14 +133,17 @@ public enum EScreen
     CreateOfflineGameScreen = CreateLocalGame,
     LocalMatchmaking = CreateLocalGame,
     ModeChoiceScreen = MainMenu,
-    // The lobby screen: its own name, the chat that the menus open, and where a game's creator waits for players
+    // The lobby screen: its own name, the chat that the menus open, and where a game's players wait for the others
     // (its own clean-up keeps MatchMakingScreen, and only it starts a full lobby's game).
     MatchMakingScreen = MatchmakingLobbyScreen,
     ChatLobby = MatchmakingLobbyScreen,
     WaitingScreen = MatchmakingLobbyScreen,
+    GameWaitingScreen = MatchmakingLobbyScreen,
     // The online game's creation screen (its own clean-up keeps CreateOnlineGameScreen) and its public/private choice.
     CreateGameLobbyScreen = CreateOnlineGame,
-    // The game list that the menu's online button opens (its own clean-up keeps GameListScreen).
+    // The game list that the menu's online button opens (its own clean-up keeps GameListScreen), and where a lobby
+    // whose invitation was declined goes back to.
     OnlineMatchmaking = GameListScreen,
+    OnlineMenuScreen = GameListScreen,
     CreateMatchPopup = CreateGamePopup
 }

@@ -27,15 +27,9 @@ namespace Allalor.Igloo.PoolManager
         {
             Queue<GameObject> pool;
             GameObject instance = null;
-            // An instance given back while the object it was lent to is destroyed goes with that object.
-            while (instance == null && m_Pools.TryGetValue(aPrefab, out pool) && pool.Count > 0)
-            {
-                instance = pool.Dequeue();
-            }
-            if (instance == null)
-            {
-                instance = CreateInstance(aPrefab);
-            }
+            // An instance that was destroyed while kept (returned from an object on its way out) is dropped, not handed out.
+            while (instance == null && m_Pools.TryGetValue(aPrefab, out pool) && pool.Count > 0) instance = pool.Dequeue();
+            if (instance == null) instance = CreateInstance(aPrefab);
             instance.SetActive(true);
             return instance;
         }
