@@ -147,7 +147,9 @@ namespace Tests
             Tap(square.transform.position);
             Do("click HUD(Clone)/Confirm");
             if (Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
-            MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().FirstOrDefault(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled);
+            // A road's slot first, a field's last: a follower on a field never comes back during the game.
+            MeepleSlotObj slot = UnityEngine.Object.FindObjectsOfType<MeepleSlotObj>().Where(s => s.gameObject.activeInHierarchy && s.m_Mesh[0].enabled)
+                .OrderBy(s => s.transform.parent.GetComponent<MeepleSlot>().MeepleSlotType switch { EMeepleSlotType.Road => 0, EMeepleSlotType.Field => 2, _ => 1 }).FirstOrDefault();
             if (follower && slot != null) Tap(slot.transform.position);
             Do("click HUD(Clone)/Confirm");
         }
@@ -159,11 +161,12 @@ namespace Tests
             CarcPlayer[] players = GameManager.Instance.GameInfo.PlayersBySlotIndex.Values.Cast<CarcPlayer>().ToArray();
             int turns = 0;
             bool returned = false;
-            int[] left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
+            // A follower came back when those in hand and those placed so far outnumber the followers the players started with.
+            int start = players.Sum(p => p.MeeplesLeft[EMeepleType.Follower]);
+            CarcGameState state = GameManager.Instance.GameInfo.CarcGameState;
             while (!Game.EndGameSequenceStarted && turns < 200)
             {
-                returned |= players.Where((p, i) => p.MeeplesLeft[EMeepleType.Follower] > left[i]).Any();
-                left = players.Select(p => p.MeeplesLeft[EMeepleType.Follower]).ToArray();
+                returned |= players.Sum(p => p.MeeplesLeft[EMeepleType.Follower]) + state.Events.OfType<PlaceMeepleEvent>().Count() > start;
                 if (!WaitForTileTurn(30f)) break;
                 if (Game.EndGameSequenceStarted) break;
                 PlayTurnByTaps(true);
@@ -171,7 +174,7 @@ namespace Tests
             }
             Assert.True(Game.EndGameSequenceStarted, "turns " + turns + " left " + Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
             Assert.True(players.Sum(p => Game.ScoreSystem.GetPlayerTotalScore(p)) > 0);
-            Assert.True(returned);
+            Assert.True(returned, "turns " + turns + " placed " + state.Events.OfType<PlaceMeepleEvent>().Count() + " in hand " + string.Join(",", Followers()));
             // The profile counts the regions that scored for the player the code takes for this device's own.
             ProfileData profile = IglooSaveGameManager.Instance.DataProfile;
             int mine = players.Where(p => p.IsMeReally()).Sum(p => Game.ScoreSystem.GetPlayerTotalScoreBeforeEndOfGame(p));
@@ -241,7 +244,9 @@ namespace Tests
             CarcGameState state = GameManager.Instance.GameInfo.CarcGameState;
             Assert.True(RunUntil(() => players.All(p => state.Events.OfType<PlaceMeepleEvent>().Any(e => e.PlayerLocalID == p.LocalPlayerID)) && state.TurnPlayed >= 6, 600f),
                 Game.Board.TileLeftCount + " " + Game.GameFlow.GetGameState());
-            TileData[] tiles = Game.Board.TileGrid.Values.ToArray();
+            // The laid tiles: a tile that fits nowhere is set aside at 9999,9999 (Board.GetNextTileAvailableConnections), and the
+            // turn's tile may stand on the grid before it is laid.
+            TileData[] tiles = Game.Board.TileGrid.Values.Where(t => t.Position.x != 9999 && (Game.Board.CurrentTile == null || t != Game.Board.CurrentTile.m_TileData)).ToArray();
             Assert.True(tiles.Length > 6);
             foreach (TileData a in tiles)
             {
