@@ -111,13 +111,13 @@ namespace GameServer
                     Error(conn, ErrorCode.NOT_YOUR_TURN);
                     return true;
                 }
-                bool starting = !game.Loaded && Starts(commit.next_state);
+                GameStateBase start = game.Loaded ? null : StartState(commit.next_state);
                 game.State = commit.next_state;
                 game.SetTurn(commit.next_player_ids);
-                if (starting)
+                if (start != null)
                 {
                     game.Loaded = true;
-                    SendLoadGameNow(game);
+                    SendLoadGameNow(game, start);
                 }
                 SendActionRequired(game);
             }
@@ -183,19 +183,19 @@ namespace GameServer
             game.SendAll(404, () => new Message { game_created_request = new GameCreatedRequest { details = details, invited_by = game.InvitedBy } });
         }
 
-        // A committed state that holds the game's start event: the game starts.
-        private static bool Starts(byte[] state)
+        // A committed state that holds the game's start event (the game starts), or null.
+        private static GameStateBase StartState(byte[] state)
         {
-            var events = state == null ? null : ((GameStateBase)Model.Deserialize(new MemoryStream(state), null, typeof(GameStateBase))).Events;
-            return events != null && events.OfType<StartGameEvent>().Any();
+            var parsed = state == null ? null : (GameStateBase)Model.Deserialize(new MemoryStream(state), null, typeof(GameStateBase));
+            return parsed?.Events != null && parsed.Events.OfType<StartGameEvent>().Any() ? parsed : null;
         }
 
         // When a game starts, every connected player of it gets the game message that tells it to load the game now,
         // with the start state, as the players' own game messages come (client data).
-        private static void SendLoadGameNow(Game game)
+        private static void SendLoadGameNow(Game game, GameStateBase start)
         {
             var stream = new MemoryStream();
-            Model.Serialize(stream, new GameMessage((GameStateBase)Model.Deserialize(new MemoryStream(game.State), null, typeof(GameStateBase)), MessageType.LoadGameNow));
+            Model.Serialize(stream, new GameMessage(start, MessageType.LoadGameNow));
             byte[] data = stream.ToArray();
             foreach (var seat in game.Seats.Where(s => s.Account?.Conn != null))
             {
