@@ -28,11 +28,13 @@ namespace Tests
             Boot();
         }
 
-        // A new start of the program on the same data folder; unless aFirstRun, as a returning player's (see StartPastFirstRun).
-        protected void Boot(bool aFirstRun = false)
+        // A new start of the program on the same data folder; unless aFirstRun, as a returning player's (see StartPastFirstRun);
+        // aShipped: as the shipped build (Release), not a development build.
+        protected void Boot(bool aFirstRun = false, bool aShipped = false)
         {
             m_Host?.Shutdown();
             m_Host = new GameHost(m_Data, m_Step) { RealTime = m_RealTime };
+            if (aShipped) UnityEngine.Debug.isDebugBuild = false;
             ResetSingletons();
             m_BeforeStart?.Invoke();
             if (aFirstRun) m_Host.Start();

@@ -85,6 +85,15 @@ namespace Tests
         }
 
         [Fact]
+        public void ShippedBuildHasNoConsolePanel()
+        {
+            Boot(aShipped: true);
+            Assert.StartsWith("unknown command: scene", Do("scene ConsoleScene"));
+            Assert.Equal("no active object at Input", Do("type Input GameManager.BuyNewContentSucess(2,True)"));
+            Assert.False(IglooSaveGameManager.Instance.DataIAPStore.IsBuy(EGameVersion.River));
+        }
+
+        [Fact]
         public void DebugConsoleKeepsTheLog()
         {
             DebugConsole console = (DebugConsole)UnityEngine.Object.FindObjectOfType(typeof(DebugConsole));
