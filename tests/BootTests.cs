@@ -72,21 +72,38 @@ namespace Tests
             Do("click Options(Clone)/Settings");
             Do("click Settings(Clone)/Languages/Language1");
             Do("click Settings(Clone)/Quality");
-            GameHost.FindByPath("Settings(Clone)/Music").GetComponent<UnityEngine.UI.Slider>().value = 0.5f;
-            m_Host.RunFor(1f);
             Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
             Assert.Contains("\"Basse\"", GameHost.Screens());
             Do("click Settings(Clone)/Back");
             Assert.Contains("\"Paramètres\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
-            SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);
-            Assert.True(music < 0f);
             Boot();
-            SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float kept);
-            Assert.Equal(music, kept);
             Assert.Equal(1, IglooSaveGameManager.Instance.DataSettings.m_Language);
             Assert.Equal("French", LorvaTor.Localization.LocalizationInterface.Language);
             Assert.Equal(0, IglooSaveGameManager.Instance.DataSettings.m_Quality);
             Assert.Equal(0, UnityEngine.QualitySettings.GetQualityLevel());
+        }
+
+        [Fact]
+        public void SlidersAndVolumeButtonsChangeTheSettingsOfTheShippedBuild()
+        {
+            Boot(aShipped: true);
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/Settings");
+            Do("slide Settings(Clone)/Music 0.5");
+            Do("click Settings(Clone)/MusicPlus");
+            Do("slide Settings(Clone)/SFX 0.5");
+            Do("click Settings(Clone)/SFXMinus");
+            Do("slide Settings(Clone)/MeepleBounce 0");
+            Do("slide Settings(Clone)/SpeedUp 0");
+            Assert.Contains("[slider] Settings(Clone)/Music = 0.6", GameHost.Screens());
+            Do("click Settings(Clone)/Back");
+            Boot(aShipped: true);
+            SoundManager.Instance.m_AudioMixer.GetFloat("MusicVolume", out float music);
+            SoundManager.Instance.m_AudioMixer.GetFloat("SFXVolume", out float sfx);
+            Assert.Equal(20f * (float)Math.Log10(0.6), music, 3);
+            Assert.Equal(20f * (float)Math.Log10(0.4), sfx, 3);
+            Assert.False(IglooSaveGameManager.Instance.DataSettings.m_MeepleBounce);
+            Assert.False(IglooSaveGameManager.Instance.DataSettings.m_FullInGameAnim);
         }
     }
 }
