@@ -21,8 +21,7 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             if (other == null) return IsNull(this);
-            Object o = other as Object;
-            return o != null && ReferenceEquals(this, o);
+            return ReferenceEquals(this, other);
         }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
