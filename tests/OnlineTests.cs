@@ -389,6 +389,38 @@ namespace Tests
             }
         }
 
+        // Bob invites Alice to a game of the base set and Inns & Cathedrals with fields: her popup shows its sets and
+        // options; she accepts, waits in its lobby beside Bob, and when Bob's lobby starts the game she reaches the board.
+        [Fact]
+        public void AnAcceptedInvitationLeadsToTheLobbyAndTheBoard()
+        {
+            var bob = LogInB();
+            string alice = LogInA();
+            var errors = new List<string>();
+            UnityEngine.Application.LogCallback log = (text, stack, type) => { if (type == UnityEngine.LogType.Exception || text.Contains("Invalid Screen")) errors.Add(text); };
+            UnityEngine.Application.logMessageReceived += log;
+            int sets = 1 << (int)EGameVersion.Classic | 1 << (int)EGameVersion.InnsAndCathedrals;
+            var config = Config(2);
+            config.data = ByteConverter.ObjectToByteArray(new CarcGameConfigurationData { GameVersions = sets, GameOptions = 1 << (int)EOptionCarcassone.RealFarmer });
+            bob.Conn.CreateInvitationGame(config, new List<int> { A.Persistence.ConnectedPlayer.w_w_w_id });
+            Until(() => Invitations().Count == 1);
+            var popup = Invitations()[0];
+            var shown = popup.m_ExpansionParent.GetComponentsInChildren<ExpansionIcon>().Where(i => i.gameObject.activeInHierarchy).Select(i => i.m_ExpansionImage.sprite).ToList();
+            Assert.Equal(new[] { EGameVersion.Classic, EGameVersion.InnsAndCathedrals }.Select(v => GameManager.Instance.GetExpansionData(v).m_ShieldSprite), shown);
+            Func<string, UnityEngine.Color> option = name => popup.transform.Find(name).GetComponent<UnityEngine.UI.Image>().color;
+            Assert.True(option("Fields") == GameManager.Instance.m_RobotSwapActiveColor && option("DeadTile") == GameManager.Instance.m_RobotSwapInactiveColor);
+            Assert.Equal("", m_Host.Command("click InvitationPopup(Clone)/Ok"));
+            UntilShown("\"bob" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            UntilShown("\"" + alice + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            long game = A.Persistence.CurrentGameDetails.game_id;
+            var start = ShortStart(bob, alice, sets);
+            bob.Conn.CommitAction(game, 1, start.NextPlayers, start);
+            UntilShown("CountdownPopup(Clone)");
+            Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameHost.Screens().Contains("\"bob" + m_Tag + "\"  (HUD(Clone)/Players/HUDPlayer"));
+            UnityEngine.Application.logMessageReceived -= log;
+            Assert.Empty(errors);
+        }
+
         // The open invitation popups. A game list that Alice asked for before she answered may come after the answer
         // and show that invitation again (the code opens one popup per game), so the test picks a popup by its game.
         private static List<InvitationPopup> Invitations()
@@ -456,20 +488,7 @@ namespace Tests
             A.JoinLobby(game);
             Until(() => bob.Got.OfType<GameCreatedRequest>().Any(g => g.details.game_id == game));
             // A short game of the base set: the starting tile and three more, so that Alice's second tile is the last.
-            var versions = new MaskFlag();
-            versions.AddFlag((int)EGameVersion.Classic);
-            var order = MonoSingleton<TileManager>.Instance.GetRandomTileOrder(versions);
-            var starting = MonoSingleton<TileManager>.Instance.GetTileMaps(EGameVersion.Classic)[0]._Tiles
-                .Where(t => t.GetComponent<Tile>().m_TileData.IsStartingTile).Select(t => TileManager.GetUniqueTileId(t.name)).ToList();
-            var tiles = order.Where(starting.Contains).Concat(order.Where(t => !starting.Contains(t)).Take(3)).ToList();
-            var start = new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { NextPlayers = new List<int> { 2, 1 }, Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
-            {
-                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.VersionEvent(MonoSingleton<ApplicationManager>.Instance.Configuration.EventVersion),
-                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1),
-                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.StartGameEvent(2, versions.FlagValue, 0, tiles, new List<int> { 1, 2 },
-                    new List<int> { bob.Me.w_w_w_id, A.Persistence.ConnectedPlayer.w_w_w_id }, new List<int> { (int)ECreatePlayerType.Human, (int)ECreatePlayerType.Human },
-                    new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
-                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
+            var start = ShortStart(bob, alice, 1 << (int)EGameVersion.Classic);
             bob.Conn.CommitAction(game, 1, start.NextPlayers, start);
             // Alice's turn waits in the resume list. Back from the game list on a new main menu (her avatar already loaded), the
             // menu asks for her games and opens the list by itself (maybe before the list came: its Online tab; or the menu's Resume button).
@@ -538,6 +557,25 @@ namespace Tests
             UntilShown("\"" + alice + "\"  (Leaderboard(Clone)/MyInfo/Name)");
             Assert.Contains("\"" + score + "\"  (Leaderboard(Clone)/MyInfo/Score)", GameHost.Screens());
             Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", GameHost.Screens());
+        }
+
+        // The start state of a short two-player game (the first player's lobby sends it when full): Bob's and Alice's
+        // colours, the starting tile of the base set and three more of the sets, Alice first.
+        private RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase ShortStart(Peer bob, string alice, int sets)
+        {
+            var versions = new MaskFlag { FlagValue = sets };
+            var order = MonoSingleton<TileManager>.Instance.GetRandomTileOrder(versions);
+            var starting = MonoSingleton<TileManager>.Instance.GetTileMaps(EGameVersion.Classic)[0]._Tiles
+                .Where(t => t.GetComponent<Tile>().m_TileData.IsStartingTile).Select(t => TileManager.GetUniqueTileId(t.name)).ToList();
+            var tiles = order.Where(starting.Contains).Concat(order.Where(t => !starting.Contains(t)).Take(3)).ToList();
+            return new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { NextPlayers = new List<int> { 2, 1 }, Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
+            {
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.VersionEvent(MonoSingleton<ApplicationManager>.Instance.Configuration.EventVersion),
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(1, 0), new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PickedColorEvent(2, 1),
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.StartGameEvent(2, versions.FlagValue, 0, tiles, new List<int> { 1, 2 },
+                    new List<int> { bob.Me.w_w_w_id, A.Persistence.ConnectedPlayer.w_w_w_id }, new List<int> { (int)ECreatePlayerType.Human, (int)ECreatePlayerType.Human },
+                    new List<string> { "bob" + m_Tag, alice }, new List<int> { 2, 1 }),
+                new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(2, -1) } };
         }
 
         // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or

@@ -79,7 +79,6 @@ public enum EScreen
     Screen_LoginPopup = LoginPopup,
     MatchmakingLobbyScreen,
     MenuScreen,
-    MyLobbyScreen_Private,
     NewDLC,
     NoButton,
     NoticePopup,
@@ -139,6 +138,7 @@ public enum EScreen
     ChatLobby = MatchmakingLobbyScreen,
     WaitingScreen = MatchmakingLobbyScreen,
     GameWaitingScreen = MatchmakingLobbyScreen,
+    MyLobbyScreen_Private = MatchmakingLobbyScreen,
     // The online game's creation screen (its own clean-up keeps CreateOnlineGameScreen) and its public/private choice.
     CreateGameLobbyScreen = CreateOnlineGame,
     // The game list that the menu's online button opens (its own clean-up keeps GameListScreen), and where a lobby
