@@ -249,16 +249,9 @@ namespace Tests
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
         }
 
-        [Fact]
-        public void RulesAndTutorialsListsThemAndTheInnsAndCathedralsTutorialPlaysItsStepsToItsEnd()
+        // From the rules and tutorials list: starts the Inns & Cathedrals tutorial and plays it to its end panel; each step's text.
+        private List<string> PlayTheInnsAndCathedralsTutorial()
         {
-            Do("click MainMenu(Clone)/Options");
-            Do("click Options(Clone)/RulesNTutorials");
-            string list = GameHost.Screens();
-            string[] names = { "Base game", "Abbot", "River", "Inns and Cathedrals" };
-            for (int i = 0; i < names.Length; i++) Assert.Contains("\"" + names[i] + "\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
-            // The base game first; tutorial buttons on the two sets that have a tutorial (the base game's, the fourth's).
-            Assert.Equal(new[] { "0", "3" }, Regex.Matches(list, "#(\\d)/Tutorial\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value));
             Do("click RulesNTutorialsElement(Clone)#3/Tutorial");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => LHTutorialManager.Instance != null && LHTutorialManager.Instance.IsTutorialActive() && GameHost.Screens().Contains("[button] Next ")));
@@ -286,7 +279,20 @@ namespace Tests
             reach(4);
             reach(5);
             Do("click ToolTip/Next");
-            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }.Select(n => "Teach fields" + n), texts);
+            return texts;
+        }
+
+        [Fact]
+        public void RulesAndTutorialsListsThemAndTheInnsAndCathedralsTutorialPlaysItsStepsToItsEnd()
+        {
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/RulesNTutorials");
+            string list = GameHost.Screens();
+            string[] names = { "Base game", "Abbot", "River", "Inns and Cathedrals" };
+            for (int i = 0; i < names.Length; i++) Assert.Contains("\"" + names[i] + "\"  (RulesNTutorials(Clone)/Content/RulesNTutorialsElement(Clone)#" + i + "/Name)", list);
+            // The base game first; tutorial buttons on the two sets that have a tutorial (the base game's, the fourth's).
+            Assert.Equal(new[] { "0", "3" }, Regex.Matches(list, "#(\\d)/Tutorial\r?$", RegexOptions.Multiline).Select(m => m.Groups[1].Value));
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }.Select(n => "Teach fields" + n), PlayTheInnsAndCathedralsTutorial());
             Assert.True(LHTutorialManager.Instance.IsTutorialDone());
             // The end panel: its text and its buttons' labels.
             string end = GameHost.Screens();
@@ -296,6 +302,24 @@ namespace Tests
             Do("click TutorialPopup/End/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
             Assert.Null(LHTutorialManager.Instance);
+        }
+
+        [Fact]
+        public void TheInnsAndCathedralsTutorialsEndPanelOpensTheRules()
+        {
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/RulesNTutorials");
+            PlayTheInnsAndCathedralsTutorial();
+            List<string> exceptions = new List<string>();
+            UnityEngine.Application.LogCallback log = (text, stack, type) => { if (type == UnityEngine.LogType.Exception) exceptions.Add(text); };
+            UnityEngine.Application.logMessageReceived += log;
+            Do("click TutorialPopup/End/Rules");
+            Assert.True(RunUntil(() => !GameHost.Screens().Contains("LoadingScreen(Clone)")));
+            UnityEngine.Application.logMessageReceived -= log;
+            Assert.Empty(exceptions);
+            Assert.Contains("\"How to play base game overview title\"  (Rules(Clone)/Content/RuleTitleElement(Clone)#0)", GameHost.Screens());
+            Do("click Rules(Clone)/Back");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] Options(Clone)/Settings") && !GameHost.Screens().Contains("Rules(Clone)")));
         }
 
         [Fact]

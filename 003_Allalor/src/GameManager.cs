@@ -804,7 +804,7 @@ public class GameManager : MonoSingleton<GameManager>
         if (aScreenToLoad != EScreen.None)
         {
             MonoSingleton<ScreenManager>.Instance.AttachScreen(EScreen.FriendListScreen);
-            MonoSingleton<ScreenManager>.Instance.AttachScreen(aScreenToLoad);
+            MonoSingleton<ScreenManager>.Instance.AttachScreen(aScreenToLoad, EScreen.None, aScreenToLoad == EScreen.RulesScreen ? new RuleScreenInfos() : null);
         }
 
         if (MonoSingleton<ScreenManager>.Instance.ScreenExist(EScreen.LoadingScreen))
