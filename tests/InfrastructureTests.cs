@@ -125,6 +125,7 @@ namespace Tests
             }
             Do("click Settings(Clone)/Back");
             Assert.Contains("\"Ajustes\"  (Options(Clone)/Settings/Label)", GameHost.Screens());
+            Assert.Contains("\"Opciones\"  (Options(Clone)/Title)", GameHost.Screens());
             Assert.Equal("NO_SUCH_KEY", LocalizationUtil.LocalizeString(ELocalizationSection.UI_HUD, "NO_SUCH_KEY"));
             var driver = allalor.localization.driver.LocalizationDriver.Instance;
             bool loaded = false;
