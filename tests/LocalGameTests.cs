@@ -123,6 +123,8 @@ namespace Tests
             string[] board = Game.Board.TileGrid.Select(p => p.Key + ":" + p.Value.m_Key + ":" + p.Value.Rotation).OrderBy(x => x).ToArray();
             string[] followers = Followers();
             Do("click HUD(Clone)/Pause");
+            string pause = GameHost.Screens();
+            Assert.All(new[] { "Title", "Resume/Label", "Leave/Label", "Forfeit/Label", "Rules/Label" }, l => Assert.Matches("\"Pause menu [a-z ]+\"  \\(PauseScreen\\(Clone\\)/" + l, pause));
             Do("click PauseScreen(Clone)/Leave");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
