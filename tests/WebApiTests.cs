@@ -208,6 +208,28 @@ namespace Tests
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
         }
 
+        // A refused registration (the name is taken) is an answer: the account creation's 15 s wait ends with it, so a login after it stays.
+        [Fact]
+        public void ARefusedRegistrationLeavesALaterLoginLoggedIn()
+        {
+            OpenLoginFromTheMenu();
+            string name = Account("taken");
+            Do("click LoginPopup(Clone)/Register");
+            UntilShown("RegisterPopup(Clone)/Ok");
+            Do("type RegisterPopup(Clone)/Name " + name);
+            Do("type RegisterPopup(Clone)/Mail other" + name + "@example.org");
+            Do("type RegisterPopup(Clone)/Password secret1");
+            Do("type RegisterPopup(Clone)/ConfirmPassword secret1");
+            Do("click RegisterPopup(Clone)/Ok");
+            Until(() => GameHost.FindByPath("RegisterPopup(Clone)/Name").GetComponent<TMPro.TMP_InputField>().text == "");
+            Do("click RegisterPopup(Clone)/Cancel");
+            UntilShown("LoginPopup(Clone)/Ok");
+            LogIn(name, "secret1");
+            Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+            m_Host.RunFor(20f);
+            Assert.True(MonoSingleton<NordadexManager>.Instance.UserConnected);
+        }
+
         [Fact]
         public void LostPasswordOpensTheResetPage()
         {

@@ -638,6 +638,7 @@ public class NordadexManager : MonoSingleton<NordadexManager>
     {
         if (ApplicationManager.useDebugLog == true)
             UnityEngine.Debug.LogWarning("NordadexManager::Error ne plus utiliser cette methode pour le dispatch, ils sont faite dnas le VELSAVIKManager");
+        m_UserIsAccountCreationProcess = false;
         if (aError >= EErrorNordadex.RestAccount_GeneralError)
             m_VELSAVIKManager.OnRestAPIAccountCreationSucess -= VELSAVIKManager_OnRestAPIAccountCreationSucess;
 
