@@ -489,7 +489,7 @@ namespace Tests
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted, 30f);
             Until(() => System.Text.RegularExpressions.Regex.IsMatch(GameHost.Screens(), "\"59m\\d+s\"  \\(HUD\\(Clone\\)/Players/HUDPlayer\\(Clone\\)#0/Clock/Text\\)"));
             AliceLaysATile(false);
-            Until(() => states.Count > 0);
+            Until(() => states.Count > 1); // the first answered Bob's own commit of the start
             var got = (RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase)bob.Conn.GameDataModel.Deserialize(new MemoryStream(states.Last()), null, typeof(RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase));
             Assert.Contains(got.Events, e => e is RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent p && p.PlayerLocalID == 2);
             Assert.Equal(1, got.NextPlayers[0]);

@@ -119,7 +119,7 @@ namespace GameServer
                     game.Loaded = true;
                     SendLoadGameNow(game, start);
                 }
-                SendActionRequired(game);
+                SendActionRequired(game, start != null ? conn : null);
             }
             else if (m.multicast_data_request != null)
             {
@@ -204,18 +204,19 @@ namespace GameServer
         }
 
         // Action-required goes to the player to act; where that seat is unmanned, to every connected player, whose
-        // clients play for it.
-        private static void SendActionRequired(Game game)
+        // clients play for it. The committer of a game's start state (the game's SendStateToServer) first gets one of
+        // its own, the answer to that commit, which its client takes as such and drops.
+        private static void SendActionRequired(Game game, Conn committer = null)
         {
             var next = game.Seats.Where(s => s.LocalId == game.Active).ToList();
             var to = next.Any(s => Unmanned(game, s)) ? game.Seats.Where(s => !Unmanned(game, s)) : next;
             var players = game.Seats.Select(game.PlayerOf).ToList();
-            foreach (var seat in to.Where(s => s.Account?.Conn != null))
+            foreach (var conn in new[] { committer }.Concat(to.Select(s => s.Account?.Conn)).Where(c => c != null))
             {
                 var required = new ActionRequiredRequest { game_id = game.Id, state = game.State };
                 required.players.AddRange(players);
                 required.next_player_ids.AddRange(game.NextPlayers);
-                seat.Account.Conn.Send(500, new Message { action_required_request = required });
+                conn.Send(500, new Message { action_required_request = required });
             }
         }
 
