@@ -540,6 +540,66 @@ namespace Tests
             Assert.Contains("\"1\"  (Leaderboard(Clone)/MyInfo/Games)", GameHost.Screens());
         }
 
+        // A two-seat public game made through the screens, cut short by the development build's Max Tile cheat: Bob (protocol
+        // side) joins and the full lobby loads Alice's board. Without leaving it they take turns, each one's tiles reaching
+        // the other; then Bob forfeits on his own turn, and Alice's program plays her turns and his robot's to the game's end.
+        [Fact]
+        public void TheFullLobbysBoardIsPlayedToTheEnd()
+        {
+            var bob = LogInB();
+            var required = new List<ActionRequiredRequest>();
+            bob.Conn.ActionRequiredEvent += required.Add;
+            LogInA();
+            Do("key F12");
+            while (!GameHost.Screens().Contains("\"QA\"  (SectionBg/SectionNameLabel)")) Do("click NextSectionButton");
+            Func<string, string> line = title => System.Text.RegularExpressions.Regex.Match(GameHost.Screens(), "\"" + title + "\"  \\((\\S*/)?Title\\)").Groups[1].Value;
+            Do("type " + line("    aMaxTile") + "Value 10");
+            Assert.Equal("", Do("click " + line("Max Tile \\(0 default\\)") + "OkButton"));
+            Do("key F12");
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/CreateGame");
+            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
+            UntilShown("CreateGamePopup(Clone)/Public");
+            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
+            UntilShown("CreateGameOnline(Clone)/Go");
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
+            Until(() => A.Persistence.CurrentGameDetails != null);
+            long mine = A.Persistence.CurrentGameDetails.game_id;
+            bob.Conn.LobbyJoinGameRequest(mine);
+            Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameManager.Instance.Game.Board.CurrentTile != null, 60f);
+            var board = GameManager.Instance.Game.Board;
+            var events = GameManager.Instance.GameInfo.CarcGameState;
+            int bobId = A.Persistence.CurrentGameDetails.players.Single(p => p.w_w_w_id == bob.Me.w_w_w_id).id, turns = 0;
+            var bobsTiles = new Dictionary<(int, int), int>();
+            // Bob acts on each action-required for him: two turns (his tile where Alice's board lets it fit), then the forfeit.
+            Until(() =>
+            {
+                if (m_Host.Command("targets").Contains("TilePlacement")) AliceLaysATile(false);
+                else if (turns < 3 && required.Count > 0 && required.Last().next_player_ids[0] == bobId)
+                {
+                    var got = (RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase)bob.Conn.GameDataModel.Deserialize(new MemoryStream(required.Last().state), null, typeof(RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase));
+                    required.Clear();
+                    Assert.Equal(turns + 1, got.Events.OfType<RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent>().Count(e => e.PlayerLocalID != bobId));
+                    if (++turns == 3)
+                    {
+                        bob.Conn.GameForfeitRequest(mine);
+                        return false;
+                    }
+                    Until(() => board.CurrentTile != null && !board.TileGrid.Values.Contains(board.CurrentTile.m_TileData));
+                    var fit = board.GetNextTileAvailableConnections().First(c => c.m_Rotation.Count > 0);
+                    bobsTiles[(fit.m_Pos.x, fit.m_Pos.y)] = board.CurrentTile.m_TileData.m_Key;
+                    got.Events.Add(new RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent(bobId, bobId, fit.m_Pos.x, fit.m_Pos.y, (int)fit.m_Rotation[0]));
+                    got.NextPlayers.Reverse();
+                    got.Events.Add(new RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent(got.NextPlayers[0], bobId));
+                    bob.Conn.MultiCastDataRequest(mine, got.NextPlayers, new RentaBex.WelviNor.Allalor.Domain.Message.Message(got, RentaBex.WelviNor.Allalor.Domain.Message.MessageType.END_OF_TURN));
+                    bob.Conn.CommitAction(mine, bobId, got.NextPlayers, got);
+                }
+                return GameHost.Screens().Contains("ResultScreen(Clone)");
+            }, 120f);
+            Assert.All(bobsTiles, t => Assert.Equal(t.Value, board.TileGrid[new BoardPosition(t.Key.Item1, t.Key.Item2)].m_Key));
+            Assert.True(events.Events.OfType<RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent>().Count(e => e.PlayerLocalID == bobId) > 2);
+        }
+
         // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or
         // castle slot (else the first one) when asked for, confirmed.
         private void AliceLaysATile(bool follower)

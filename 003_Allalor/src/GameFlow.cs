@@ -540,6 +540,11 @@ public class GameFlow
 		{
 			MonoSingleton<GameManager>.Instance.GameInfo.CarcGameState.SetCurrentPlayer((RentaBex.WelviNor.Allalor.Domain.GameState.Events.NextPlayerEvent)MonoSingleton<GameManager>.Instance.GameInfo.GameState.GetLastEvent(), mIsForPlayerTimeOut);
 		}
+		// Else, with no event running, the events of the last turn this program played (no message brings them back) run now: their NextPlayerEvent gives the turn
+		else if (MonoSingleton<GameManager>.Instance.GameInfo.GameState.AllGameEventDone)
+		{
+			MonoSingleton<GameManager>.Instance.GameInfo.GameState.StartExecution();
+		}
 	}
 
 	public void PlayTurn()

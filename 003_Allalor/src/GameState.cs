@@ -215,7 +215,7 @@ return Events.Last() == aEvent;
         ExecuteNextEvent();
     }
 
-    void StartExecution()
+    public void StartExecution()
     {
         if (ApplicationManager.useDebugLog && ApplicationManager.Instance.Configuration.UseDebugLogGameState)
         {
