@@ -27,7 +27,9 @@ namespace Tests
         public override void Dispose()
         {
             m_Peers.ForEach(p => { p.Disconnect(); p.Dispose(); });
+            var own = A.ServerConnection;
             base.Dispose();
+            own.Dispose(); // where the shut-down stopped early (a reconnecting connection's lobby exit throws), its reconnection would tell the next program the server is lost
         }
 
         private static VELSAVIKManager A { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
@@ -565,10 +567,11 @@ namespace Tests
             Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
             Until(() => A.Persistence.CurrentGameDetails != null);
             long mine = A.Persistence.CurrentGameDetails.game_id;
+            UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
+            m_Host.RunFor(0.2f); // the lobby screen listens for the full lobby from its first frame
             bob.Conn.LobbyJoinGameRequest(mine);
             Until(() => GameManager.Instance.Game != null && GameManager.Instance.Game.GameStarted && GameManager.Instance.Game.Board.CurrentTile != null, 60f);
             var board = GameManager.Instance.Game.Board;
-            var events = GameManager.Instance.GameInfo.CarcGameState;
             int bobId = A.Persistence.CurrentGameDetails.players.Single(p => p.w_w_w_id == bob.Me.w_w_w_id).id, turns = 0;
             var bobsTiles = new Dictionary<(int, int), int>();
             // Bob acts on each action-required for him: two turns (his tile where Alice's board lets it fit), then the forfeit.
@@ -597,7 +600,7 @@ namespace Tests
                 return GameHost.Screens().Contains("ResultScreen(Clone)");
             }, 120f);
             Assert.All(bobsTiles, t => Assert.Equal(t.Value, board.TileGrid[new BoardPosition(t.Key.Item1, t.Key.Item2)].m_Key));
-            Assert.True(events.Events.OfType<RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent>().Count(e => e.PlayerLocalID == bobId) > 2);
+            Assert.True(GameManager.Instance.GameInfo.CarcGameState.Events.OfType<RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent>().Count(e => e.PlayerLocalID == bobId) > 2);
         }
 
         // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or
