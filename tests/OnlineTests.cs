@@ -245,20 +245,8 @@ namespace Tests
             A.JoinLobby(details.game_id);
             Until(() => denied);
 
-            // The game list's create button, the public choice, a third and a fourth seat, then the creation screen's go.
-            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
-            UntilShown("GameListScreen(Clone)/CreateGame");
-            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
-            UntilShown("CreateGamePopup(Clone)/Public");
-            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
-            UntilShown("CreateGameOnline(Clone)/Go");
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#2"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Players/CreateGamePlayer(Clone)#3"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/OptionsTab"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Options/HotBotSwap"));
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
-            Until(() => A.Persistence.CurrentGameDetails != null);
-            long mine = A.Persistence.CurrentGameDetails.game_id;
+            // A public game with a third and a fourth seat and the bot hot swap.
+            long mine = CreatePublicGame("Players/CreateGamePlayer(Clone)#2", "Players/CreateGamePlayer(Clone)#3", "OptionsTab", "Options/HotBotSwap");
             Assert.Equal(4, A.Persistence.CurrentGameDetails.configuration.max_players);
             Assert.Equal(GameConfiguration.GameMode.RESUMABLE, A.Persistence.CurrentGameDetails.configuration.game_mode);
             UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
@@ -596,15 +584,7 @@ namespace Tests
             Do("type " + line("    aMaxTile") + "Value 10");
             Assert.Equal("", Do("click " + line("Max Tile \\(0 default\\)") + "OkButton"));
             Do("key F12");
-            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
-            UntilShown("GameListScreen(Clone)/CreateGame");
-            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
-            UntilShown("CreateGamePopup(Clone)/Public");
-            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
-            UntilShown("CreateGameOnline(Clone)/Go");
-            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
-            Until(() => A.Persistence.CurrentGameDetails != null);
-            long mine = A.Persistence.CurrentGameDetails.game_id;
+            long mine = CreatePublicGame();
             UntilShown("\"alice" + m_Tag + "\"  (MatchmakingLobby(Clone)/Lobby/Seat");
             m_Host.RunFor(0.2f); // the lobby screen listens for the full lobby from its first frame
             bob.Conn.LobbyJoinGameRequest(mine);
@@ -639,6 +619,22 @@ namespace Tests
             }, 120f);
             Assert.All(bobsTiles, t => Assert.Equal(t.Value, board.TileGrid[new BoardPosition(t.Key.Item1, t.Key.Item2)].m_Key));
             Assert.True(GameManager.Instance.GameInfo.CarcGameState.Events.OfType<RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent>().Count(e => e.PlayerLocalID == bobId) > 2);
+        }
+
+        // The game list's create button, the public choice, the creation screen's clicks (under CreateGameOnline(Clone)/), then
+        // its go: the game's id.
+        private long CreatePublicGame(params string[] aSetup)
+        {
+            Assert.Equal("", Do("click MainMenu(Clone)/Online"));
+            UntilShown("GameListScreen(Clone)/CreateGame");
+            Assert.Equal("", Do("click GameListScreen(Clone)/CreateGame"));
+            UntilShown("CreateGamePopup(Clone)/Public");
+            Assert.Equal("", Do("click CreateGamePopup(Clone)/Public"));
+            UntilShown("CreateGameOnline(Clone)/Go");
+            foreach (string click in aSetup) Assert.Equal("", Do("click CreateGameOnline(Clone)/" + click));
+            Assert.Equal("", Do("click CreateGameOnline(Clone)/Go"));
+            Until(() => A.Persistence.CurrentGameDetails != null);
+            return A.Persistence.CurrentGameDetails.game_id;
         }
 
         // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or
