@@ -124,7 +124,8 @@ namespace Tests
             string[] followers = Followers();
             Do("click HUD(Clone)/Pause");
             string pause = GameHost.Screens();
-            Assert.All(new[] { "Title", "Resume/Label", "Leave/Label", "Forfeit/Label", "Rules/Label" }, l => Assert.Matches("\"Pause menu [a-z ]+\"  \\(PauseScreen\\(Clone\\)/" + l, pause));
+            Assert.All(new[] { "Pause\"  (PauseScreen(Clone)/Title", "Resume\"  (PauseScreen(Clone)/Resume/Label", "Return to menu\"  (PauseScreen(Clone)/Leave/Label",
+                "Forfeit\"  (PauseScreen(Clone)/Forfeit/Label", "Rules\"  (PauseScreen(Clone)/Rules/Label" }, l => Assert.Contains("\"" + l, pause));
             Do("click PauseScreen(Clone)/Leave");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));

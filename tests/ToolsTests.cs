@@ -306,7 +306,7 @@ namespace Tests
             // The end panel: its text and its buttons' labels.
             string end = GameHost.Screens();
             Assert.Contains("\"New image end\"  (End/Text)", end);
-            Assert.Contains("MainMenu \"Pause menu return to menu\"", end);
+            Assert.Contains("MainMenu \"Return to menu\"", end);
             Assert.Contains("Rules \"Generic rules\"", end);
             Do("click TutorialPopup/End/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
