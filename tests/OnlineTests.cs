@@ -328,7 +328,8 @@ namespace Tests
                 Assert.Equal("", m_Host.Command("click " + path + "/" + (accept ? "Ok" : "Cancel")));
                 Until(() => bob.Got.OfType<InvitationAnsweredRequest>().Any(a => a.game_id == game && a.accept == accept));
                 Until(() => popup == null);
-                Until(() => accept || echoes >= 1); // the decline's echo reaches Alice too before the next invitation
+                if (accept) { UntilShown("MatchmakingLobby(Clone)"); m_Host.RunFor(0.2f); } // an acceptance takes Alice to the lobby, whose first frames close the other screens
+                else Until(() => echoes >= 1); // the decline's echo reaches Alice too before the next invitation
             }
             // Alice invites her friend Bob from the screens: a private game, Bob picked in the seat picker; he declines
             // once, then accepts.
