@@ -94,7 +94,10 @@ namespace Tests
             Do("slide Settings(Clone)/SFX 0.5");
             Do("click Settings(Clone)/SFXMinus");
             Do("slide Settings(Clone)/MeepleBounce 0");
-            Do("slide Settings(Clone)/SpeedUp 0");
+            // An on/off slider: a drag through 0.6 keeps it on, through 0.4 switches it off.
+            Do("slide Settings(Clone)/SpeedUp 0.6");
+            Do("slide Settings(Clone)/SpeedUp 0.4");
+            Assert.Contains("[slider] Settings(Clone)/SpeedUp = 0\n", GameHost.Screens());
             Assert.Contains("[slider] Settings(Clone)/Music = 0.6", GameHost.Screens());
             Do("click Settings(Clone)/Back");
             Boot(aShipped: true);
@@ -104,6 +107,26 @@ namespace Tests
             Assert.Equal(20f * (float)Math.Log10(0.4), sfx, 3);
             Assert.False(IglooSaveGameManager.Instance.DataSettings.m_MeepleBounce);
             Assert.False(IglooSaveGameManager.Instance.DataSettings.m_FullInGameAnim);
+        }
+
+        [Fact]
+        public void TwoOverlaysOfOneNameAreToldApartInScreensAndClick()
+        {
+            int clicked = -1;
+            for (int i = 0; i < 2; i++)
+            {
+                int n = i;
+                UnityEngine.GameObject overlay = new UnityEngine.GameObject("Overlay");
+                overlay.AddComponent<UnityEngine.Canvas>();
+                UnityEngine.GameObject button = new UnityEngine.GameObject("Button");
+                button.transform.SetParent(overlay.transform);
+                button.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => clicked = n);
+            }
+            string screens = GameHost.Screens();
+            Assert.Contains("[button] Overlay#0/Button", screens);
+            Assert.Contains("[button] Overlay#1/Button", screens);
+            Assert.Equal("", Do("click Overlay#1/Button"));
+            Assert.Equal(1, clicked);
         }
     }
 }

@@ -120,5 +120,11 @@ namespace Tests
         {
             Until(() => GameHost.Screens().Contains(what));
         }
+
+        // Back on the menu, nothing of a game's scene is left: every root object is the menu scene's or kept across scenes.
+        protected static void OnlyTheMenusObjectsAreLeft()
+        {
+            Assert.All(UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>().Where(t => t.parent == null), t => Assert.Contains(t.gameObject.scene.name, new[] { "MenuScene", "DontDestroyOnLoad" }));
+        }
     }
 }

@@ -129,6 +129,7 @@ namespace Tests
             Do("click PauseScreen(Clone)/Leave");
             Do("click GenericPopup(Clone)/Button1");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("MainMenu(Clone)/Resume") && !GameHost.Screens().Contains("Resume (not interactable)"), 30f));
+            OnlyTheMenusObjectsAreLeft();
             Do("click MainMenu(Clone)/Resume");
             Do("click ResumeGame(Clone)/List/ResumeListGameOffline(Clone)/Play");
             Assert.True(RunUntil(() => Game != null && Game.GameStarted && !GameManager.Instance.GameInfo.GameState.IsLoading, 60f));

@@ -620,6 +620,10 @@ namespace Tests
             }, 120f);
             Assert.All(bobsTiles, t => Assert.Equal(t.Value, board.TileGrid[new BoardPosition(t.Key.Item1, t.Key.Item2)].m_Key));
             Assert.True(GameManager.Instance.GameInfo.CarcGameState.Events.OfType<RentaBex.WelviNor.Allalor.Domain.GameState.Events.PlaceTileEvent>().Count(e => e.PlayerLocalID == bobId) > 2);
+            UntilShown("ScoreboardScreen(Clone)/MainMenu");
+            Do("click ScoreboardScreen(Clone)/MainMenu");
+            UntilShown("MainMenu(Clone)/Online");
+            OnlyTheMenusObjectsAreLeft();
         }
 
         // The game list's create button, the public choice, the creation screen's clicks (under CreateGameOnline(Clone)/), then

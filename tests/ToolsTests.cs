@@ -220,9 +220,28 @@ namespace Tests
             Assert.Equal(TutorialManager.ETutorialStep.STEP_PLACE_FIRST_TILE, TutorialManager.Instance.TutorialStep);
             Assert.Contains("\"Block a 2a\"", GameHost.Screens());
             Assert.Single(Regex.Matches(m_Host.Command("targets"), "^TilePlacement ", RegexOptions.Multiline));
-            Do("tap " + Target("TilePlacement"));
-            // Then as a player would: a popup's Next, else one turn of the first tile, the place the script offers (the first of
-            // the abbey's three), the shown follower slot, the Confirm button; the opponent plays its script, then the AI the rest of the game.
+            (List<string> texts, List<TutorialManager.ETutorialStep> steps) = PlayTheBaseTutorial();
+            string[] script = { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" };
+            Assert.Equal(script, steps.Select(st => st.ToString()).Where(script.Contains).Distinct());
+            Assert.Empty(new[] { "Block a 3a", "Block a 4a", "Block a 6a", "Opponent turn1", "Block b 2a", "Block b 4a", "Block b 3a", "Block b 5a", "Block b 6a", "Block b2 3a", "Block b2 5a", "Block b2 4a" }.Except(texts));
+            Assert.DoesNotContain(texts, t => t.StartsWith("CARC_"));
+            // Its popup goes with its scene, and the tutorial plays again from the rules and tutorials list.
+            Assert.DoesNotContain("TutorialPopup", GameHost.Screens());
+            OnlyTheMenusObjectsAreLeft();
+            Do("click MainMenu(Clone)/Options");
+            Do("click Options(Clone)/RulesNTutorials");
+            Do("click RulesNTutorialsElement(Clone)#0/Tutorial");
+            Do("click GenericPopup(Clone)/Button1");
+            Assert.True(RunUntil(() => GameHost.Screens().Contains("\"Block a 1a\"")));
+            Assert.Single(Regex.Matches(GameHost.Screens(), "^overlay / TutorialPopup", RegexOptions.Multiline));
+            Assert.Equal(script, PlayTheBaseTutorial().steps.Select(st => st.ToString()).Where(script.Contains).Distinct());
+        }
+
+        // Plays the base game's tutorial from its first tip as a player would, to its scoreboard and back to the menu; its
+        // tips' texts and its steps. A popup's Next, else one turn of the first tile, the place the script offers (the first of
+        // the abbey's three), the shown follower slot, the Confirm button; the opponent plays its script, then the AI the rest of the game.
+        private (List<string> texts, List<TutorialManager.ETutorialStep> steps) PlayTheBaseTutorial()
+        {
             List<string> texts = new List<string>();
             ETileEdge? turned = null;
             List<TutorialManager.ETutorialStep> steps = new List<TutorialManager.ETutorialStep>();
@@ -234,7 +253,7 @@ namespace Tests
                 string tip = GameHost.FindByPath("TutorialPopup(Clone)/ToolTip/Text")?.GetComponent<TMPro.TextMeshProUGUI>().text;
                 if (tip != null && !texts.Contains(tip)) texts.Add(tip);
                 MatchCollection places = Regex.Matches(targets, "^TilePlacement .* at (\\d+ \\d+)$", RegexOptions.Multiline);
-                bool toPlace = GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && (step == TutorialManager.ETutorialStep.STEP_PLACETILE2 || step >= TutorialManager.ETutorialStep.STEP_MONASTERY_TILE);
+                bool toPlace = GameManager.Instance.Game.GameFlow.GetGameState() == GAMEFLOW_STATE.PLACETILE && (step == TutorialManager.ETutorialStep.STEP_PLACE_FIRST_TILE || step == TutorialManager.ETutorialStep.STEP_PLACETILE2 || step >= TutorialManager.ETutorialStep.STEP_MONASTERY_TILE);
                 if (Regex.IsMatch(screens, "\\[button\\] Next ")) Do("click ToolTip/Next");
                 else if (step == TutorialManager.ETutorialStep.STEP_TILEPLACEMENT && turned == null)
                 {
@@ -248,14 +267,11 @@ namespace Tests
                 else m_Host.RunFor(1f);
             }
             Assert.True(RunUntil(() => GameHost.Screens().Contains("\"Block d 2a\"  (ScoreboardScreen(Clone)/ToolTips/Text)"), 5f));
-            string[] script = { "STEP_TILEPLACEMENT", "STEP_PLACEMEEPLE", "STEP_PLACEMEEPLEDONE", "STEP_BOT_START1", "STEP_BOT_PLACETILE1", "STEP_BOT_MEEPLEBACK", "STEP_SHOWSCORE", "STEP_SHOW_MEEPLECOUNTER", "STEP_PLACETILE2", "STEP_CONFIRMTILE2", "STEP_PLACEMEEPLE2", "STEP_TUTOBOT_LASTTILE2", "STEP_MONASTERY_TILE", "STEP_MONASTERY_ROTATE", "STEP_MONASTERY_MEEPLE", "STEP_DONE", "STEP_DONE2", "STEP_WAITENDGAME", "STEP_WAIT_RESULT_ROAD_CLICK", "STEP_WAIT_RESULT_CITY_CLICK", "STEP_WAIT_RESULT_MONASTERY_CLICK" };
-            Assert.Equal(script, steps.Select(st => st.ToString()).Where(script.Contains).Distinct());
-            Assert.Empty(new[] { "Block a 3a", "Block a 4a", "Block a 6a", "Opponent turn1", "Block b 2a", "Block b 4a", "Block b 3a", "Block b 5a", "Block b 6a", "Block b2 3a", "Block b2 5a", "Block b2 4a" }.Except(texts));
-            Assert.DoesNotContain(texts, t => t.StartsWith("CARC_"));
             Assert.Equal(0, GameManager.Instance.Game.Board.TileLeftCount);
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] ScoreboardScreen(Clone)/MainMenu\n")));
             Do("click ScoreboardScreen(Clone)/MainMenu");
             Assert.True(RunUntil(() => GameHost.Screens().Contains("[button] MainMenu(Clone)/Local")));
+            return (texts, steps);
         }
 
         // From the rules and tutorials list: starts the Inns & Cathedrals tutorial and plays it to its end panel; each step's text.

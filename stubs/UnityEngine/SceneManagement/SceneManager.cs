@@ -84,12 +84,14 @@ namespace UnityEngine.SceneManagement
         private static void Load(string sceneName, LoadSceneMode mode)
         {
             if (string.IsNullOrEmpty(sceneName)) { Debug.LogError("Scene couldn't be loaded: no name"); return; }
+            int previous = s_Active;
+            // A single load replaces every loaded scene: no other scene becomes the active one meanwhile.
             if (mode == LoadSceneMode.Single)
             {
+                s_Active = 0;
                 foreach (int h in s_Scenes.Where(p => p.Value.Loaded && p.Key != DontDestroyOnLoadHandle.m_Handle).Select(p => p.Key).ToArray()) Unload(h);
             }
             int handle = NewScene(sceneName);
-            int previous = s_Active;
             s_Active = handle;
             try { SceneLoader?.Invoke(sceneName); }
             catch (Exception e) { Debug.LogException(e); }
