@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using com.zenmerix.@async;
 using Host;
 using RentaBex.Common.Plugin.Network;
@@ -27,12 +29,21 @@ namespace Tests
         public override void Dispose()
         {
             m_Peers.ForEach(p => { p.Disconnect(); p.Dispose(); });
-            var own = A.ServerConnection;
             base.Dispose();
-            own.Dispose(); // where the shut-down stopped early (a reconnecting connection's lobby exit throws), its reconnection would tell the next program the server is lost
         }
 
         private static VELSAVIKManager A { get { return MonoSingleton<NordadexManager>.Instance.VelsavikManager; } }
+
+        // What a program's connection raises after its shut-down (a late packet, a failed reconnection) reaches none of that program's handlers.
+        [Fact]
+        public void AShutDownProgramsConnectionKeepsNoHandlerOfIt()
+        {
+            ServerConnection old = A.ServerConnection;
+            Boot();
+            var kept = typeof(ServerConnection).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType))
+                .SelectMany(f => ((Delegate)f.GetValue(old))?.GetInvocationList() ?? new Delegate[0]).Where(d => d.Target != old);
+            Assert.Empty(kept.Select(d => d.Method.Name));
+        }
 
         // Player A's web account, made through the game's own web API client; then the web login in the login popup,
         // after which the game signs in to the game server with the user's web token.
@@ -642,21 +653,21 @@ namespace Tests
             return A.Persistence.CurrentGameDetails.game_id;
         }
 
-        // Alice's turn by host commands: a tap on the first place marked for the tile, confirmed; a follower on a road or
-        // castle slot (else the first one) when asked for, confirmed.
+        // Alice's turn by host commands: once the camera shows a place marked for the tile, a tap on the first one on the screen,
+        // confirmed; a follower on a road or castle slot (else the first one) when asked for, confirmed.
         private void AliceLaysATile(bool follower)
         {
-            Func<string, System.Text.RegularExpressions.Match> target = kind => System.Text.RegularExpressions.Regex.Match(m_Host.Command("targets"), "^" + kind + " .* at (\\d+ \\d+)$", System.Text.RegularExpressions.RegexOptions.Multiline);
-            var place = target("TilePlacement");
-            Assert.True(place.Success, m_Host.Command("targets"));
-            Assert.Equal("", m_Host.Command("tap " + place.Groups[1].Value));
+            Func<string, Match> target = kind => Regex.Matches(m_Host.Command("targets"), "^" + kind + " .* at (?<at>(?<x>\\d+) (?<y>\\d+))$", RegexOptions.Multiline)
+                .FirstOrDefault(m => int.Parse(m.Groups["x"].Value) < UnityEngine.Screen.width && int.Parse(m.Groups["y"].Value) < UnityEngine.Screen.height);
+            Match place = null;
+            Until(() => (place = target("TilePlacement")) != null);
+            Assert.Equal("", m_Host.Command("tap " + place.Groups["at"].Value));
             m_Host.RunFor(0.5f);
             Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
             m_Host.RunFor(1f);
             if (GameManager.Instance.Game.GameFlow.GetGameState() != GAMEFLOW_STATE.PLACEMEEPLE) return;
-            var slot = target("PlaceMeeple .*_(Road|Castle)/");
-            slot = slot.Success ? slot : target("PlaceMeeple");
-            if (follower && slot.Success) Assert.Equal("", m_Host.Command("tap " + slot.Groups[slot.Groups.Count - 1].Value));
+            var slot = target("PlaceMeeple .*_(Road|Castle)/") ?? target("PlaceMeeple");
+            if (follower && slot != null) Assert.Equal("", m_Host.Command("tap " + slot.Groups["at"].Value));
             m_Host.RunFor(0.5f);
             Assert.Equal("", m_Host.Command("click HUD(Clone)/Confirm"));
         }

@@ -516,6 +516,7 @@ public class VELSAVIKManager : IDisposable
 				
             m_ServerConnection.AsyncConnectedEvent -= AsyncConnectedEvent;
             m_ServerConnection.AsyncConnectionErrorEvent -= AsyncConnectionErrorEvent;
+            m_ServerConnection.CantReconnectToServerEvent -= CantReconnectToServerEvent;
 
             m_ServerConnection.GameStatusReportEvent -= GameStatusReportEvent;
             m_ServerConnection.ActionRequiredEvent -= ActionRequiredEvent;
