@@ -562,14 +562,17 @@ namespace Tests
         }
 
         // The start state of a short two-player game (the first player's lobby sends it when full): Bob's and Alice's
-        // colours, the starting tile of the base set and three more of the sets, Alice first.
+        // colours, the starting tile of the base set and three more of the sets, Alice first. Each of the three has a city, a
+        // road and a field side, so that it fits beside a board of up to three tiles (a tile that fits nowhere is put aside).
         private RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase ShortStart(Peer bob, string alice, int sets)
         {
             var versions = new MaskFlag { FlagValue = sets };
             var order = MonoSingleton<TileManager>.Instance.GetRandomTileOrder(versions);
             var starting = MonoSingleton<TileManager>.Instance.GetTileMaps(EGameVersion.Classic)[0]._Tiles
                 .Where(t => t.GetComponent<Tile>().m_TileData.IsStartingTile).Select(t => TileManager.GetUniqueTileId(t.name)).ToList();
-            var tiles = order.Where(starting.Contains).Concat(order.Where(t => !starting.Contains(t)).Take(3)).ToList();
+            var sides = Enumerable.Range(0, 6).Where(versions.HasFlag).SelectMany(v => MonoSingleton<TileManager>.Instance.GetTileMaps((EGameVersion)v)).SelectMany(m => m._Tiles)
+                .GroupBy(t => TileManager.GetUniqueTileId(t.name)).ToDictionary(g => g.Key, g => g.First().GetComponent<Tile>().m_TileData.m_EdgeConnections.Distinct().Count());
+            var tiles = order.Where(starting.Contains).Concat(order.Where(t => !starting.Contains(t) && sides[t] == 3).Take(3)).ToList();
             return new RentaBex.WelviNor.Plugin.Domain.GameState.GameStateBase { NextPlayers = new List<int> { 2, 1 }, Events = new List<RentaBex.WelviNor.Plugin.Domain.GameState.IEvent>
             {
                 new RentaBex.WelviNor.Allalor.Domain.GameState.Events.VersionEvent(MonoSingleton<ApplicationManager>.Instance.Configuration.EventVersion),
