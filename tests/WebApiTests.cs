@@ -322,6 +322,9 @@ namespace Tests
             string name = Account("cloud");
             LogIn(name, "secret1");
             UntilShown("Profile(Clone)");
+            // The login reads the cloud and a new account's reading posts the whole set; the player scores after that, once its posts have landed.
+            Until(() => Value(Cloud(), "PROFILE_LIFE_TIME_PTS") == "0");
+            m_Host.RunFor(1f);
             IglooSaveGameManager.Instance.AddProfileLifeTimePts(120);
             AchievementManager.Instance.CompleteRoad(new System.Collections.Generic.List<CarcPlayer> { new CarcPlayer(ECreatePlayerType.Human, 0, 0, name) }, 3, false);
             Until(() => Value(Cloud(), "PROFILE_LIFE_TIME_PTS") == "120" && Value(Cloud(), "A_MAKING_CONNECTIONS") == "1");
