@@ -175,7 +175,9 @@ public class AchievementManager : MonoSingleton<AchievementManager> {
                             m_AchievementNotificationToShow.Add(m_Data[i].m_Type);
                         }
                     }   else {
-                        m_NewAchievement.Add(m_Data[i]);
+                        if (!m_NewAchievement.Contains(m_Data[i])) {
+                            m_NewAchievement.Add(m_Data[i]);
+                        }
                     }
                 }   else {
                     if (GetCurrentAchievementValue(m_Data[i].m_Type) < m_Data[i].m_Goal) {
