@@ -48,6 +48,10 @@ public class AchievementScreen : BaseScreen
 				lElement.transform.localPosition = Vector3.zero;
 				mElemenDict[lData.m_CategoryType].Add(lAchievementElement);
 			}
+			else
+			{
+				Destroy(lElement);
+			}
 		}
 		base.Awake();
 	}
