@@ -56,7 +56,7 @@ namespace Allalor.Igloo.CheatManager
       }
       else if (m_Text != null)
       {
-        m_Text.text = m_Keyboard.IsUpper ? m_Char.ToString() : ((char)(m_Char + 32)).ToString();
+        m_Text.text = (m_Keyboard.IsUpper || !IsLetter) ? m_Char.ToString() : ((char)(m_Char + 32)).ToString();
       }
     }
 
