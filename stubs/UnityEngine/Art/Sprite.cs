@@ -12,6 +12,7 @@ namespace UnityEngine
         [SerializeField] private Vector4 m_Border;
 
         public Rect rect { get { return m_Rect; } }
+        public Texture2D texture { get { return m_Texture; } }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {

@@ -134,6 +134,13 @@ namespace Allalor.Igloo.CheatManager {
         public void HideContent() {
             m_MainParent.SetActive(false);
             Destroy(m_MainParent);
+            if (m_SelectionImage != null && m_SelectionImage.sprite != null) {
+                Destroy(m_SelectionImage.sprite.texture);
+                Destroy(m_SelectionImage.sprite);
+            }
+            Destroy(m_MainSprite.texture);
+            Destroy(m_MainSprite);
+            Destroy(m_MainMaterial);
         }
 
         public void ShowContent() {
@@ -354,6 +361,7 @@ namespace Allalor.Igloo.CheatManager {
                 return;
 
             int tPreviousSectionIndexBackup = m_CurrentSectionIndex;
+            int tTries = 0;
             do {
                 m_CurrentSectionIndex += aDirection;
                 if (m_CurrentSectionIndex >= m_Category.Count) {
@@ -361,7 +369,7 @@ namespace Allalor.Igloo.CheatManager {
                 } else if (m_CurrentSectionIndex < 0) {
                     m_CurrentSectionIndex = m_Category.Count - 1;
                 }
-            } while (!ShowCategory(m_Category[m_CurrentSectionIndex]));
+            } while (!ShowCategory(m_Category[m_CurrentSectionIndex]) && ++tTries < m_Category.Count);
 
             if (tPreviousSectionIndexBackup != m_CurrentSectionIndex) {
                 UpdateSectionPage();
