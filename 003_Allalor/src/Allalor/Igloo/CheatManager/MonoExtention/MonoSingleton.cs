@@ -72,7 +72,10 @@ namespace Allalor.Igloo.CheatManager.MonoExtention
                     var lInstance = new GameObject(typeof(T).Name).AddComponent<T>();
                     if (lInstance != null)
                     {
-                        lInstance.Init();
+                        if (m_Instance != lInstance)
+                        {
+                            lInstance.Init();
+                        }
                     }
                     else
                     {
