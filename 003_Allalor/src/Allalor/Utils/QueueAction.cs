@@ -21,6 +21,7 @@ namespace Allalor.Utils
         {
             m_Actions = aActions;
             m_ArgActions = aArgActions;
+            m_RunUpdate = true;
         }
 
         public void Dispose()
@@ -54,6 +55,12 @@ namespace Allalor.Utils
 
         private void CurrentActionEnded()
         {
+            if (m_Actions == null || m_ArgActions == null)
+            {
+                m_ActionIsRunning = false;
+                return;
+            }
+
             if (m_Actions.Count > 0)
             {
                 m_Actions.RemoveAt(0);
