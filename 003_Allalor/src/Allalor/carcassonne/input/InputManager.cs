@@ -288,7 +288,7 @@ namespace allalor.carcassonne.input
                         touchInfo.m_NGUIUnderInput = GetUIUnderInputPosition(touchInfo.m_ScreenPosCur);
                     }
 
-                    TagTouchUIObject(Camera.allCameras, touchInfo, isNewTouch, touchID);
+                    TagTouchUIObject(Camera.allCameras, touchInfo, isNewTouch, i);
 
                     Ray ray = Camera.main.ScreenPointToRay(touchInfo.m_ScreenPosCur);
 
@@ -450,7 +450,7 @@ namespace allalor.carcassonne.input
                         highestSelectionOrderIndexFound = currentSelectionOrderIndex;
                         mHighestOrderObjects.Clear();
                         mFoundClickDetectors.Clear();
-                        mHighestOrderObjects.Add(touchInfo.m_ObjectsHit[i].collider.gameObject);
+                        mHighestOrderObjects.Add(clickDetector && clickDetector.TargetObject != null ? clickDetector.TargetObject : touchInfo.m_ObjectsHit[i].collider.gameObject);
                         if (clickDetector)
                         {
                             mFoundClickDetectors.Add(clickDetector);
@@ -529,10 +529,13 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsDown(TouchInfo touchInfo)
         {
-            if (Input.touchCount > touchInfo.m_TouchID)
+            for (int i = 0; i < Input.touchCount; ++i)
             {
-                Touch t = Input.GetTouch(touchInfo.m_TouchID);
-                return (t.phase == TouchPhase.Began);
+                Touch t = Input.GetTouch(i);
+                if (t.fingerId == touchInfo.m_TouchID)
+                {
+                    return (t.phase == TouchPhase.Began);
+                }
             }
             return false;
         }
@@ -542,10 +545,13 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsHeldDown(TouchInfo touchInfo)
         {
-            if (Input.touchCount > touchInfo.m_TouchID)
+            for (int i = 0; i < Input.touchCount; ++i)
             {
-                Touch t = Input.GetTouch(touchInfo.m_TouchID);
-                return ((t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved) && (touchInfo.m_TimeTouch > HeldTouchDetectionDelay) && (touchInfo.m_ScreenDistanceTraveled < 90f));
+                Touch t = Input.GetTouch(i);
+                if (t.fingerId == touchInfo.m_TouchID)
+                {
+                    return ((t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved) && (touchInfo.m_TimeTouch > HeldTouchDetectionDelay) && (touchInfo.m_ScreenDistanceTraveled < 90f));
+                }
             }
             return false;
         }
@@ -555,10 +561,13 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsUp(TouchInfo touchInfo)
         {
-            if (Input.touchCount > touchInfo.m_TouchID)
+            for (int i = 0; i < Input.touchCount; ++i)
             {
-                Touch t = Input.GetTouch(touchInfo.m_TouchID);
-                return (t.phase == TouchPhase.Ended);
+                Touch t = Input.GetTouch(i);
+                if (t.fingerId == touchInfo.m_TouchID)
+                {
+                    return (t.phase == TouchPhase.Ended);
+                }
             }
             return false;
         }
@@ -568,11 +577,14 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsMove(TouchInfo touchInfo)
         {
-            if (Input.touchCount > touchInfo.m_TouchID)
+            for (int i = 0; i < Input.touchCount; ++i)
             {
-                Touch t = Input.GetTouch(touchInfo.m_TouchID);
+                Touch t = Input.GetTouch(i);
+                if (t.fingerId == touchInfo.m_TouchID)
+                {
 
-                return (t.phase == TouchPhase.Moved && touchInfo.m_ScreenPosDelta != Vector3.zero);
+                    return (t.phase == TouchPhase.Moved && touchInfo.m_ScreenPosDelta != Vector3.zero);
+                }
             }
 
             return false;
