@@ -10,8 +10,11 @@ namespace allalor.common.id
 
 		public static int Next {
 			get {
-				Interlocked.CompareExchange(ref currentId, 0, MAX_ID);
-				int newId = Interlocked.Increment(ref currentId);
+				int oldId, newId;
+				do {
+					oldId = Volatile.Read(ref currentId);
+					newId = oldId == MAX_ID ? 1 : oldId + 1;
+				} while (Interlocked.CompareExchange(ref currentId, newId, oldId) != oldId);
 				return newId;
 			}
 		}
