@@ -26,7 +26,7 @@ namespace allalor.common.objectutils
           fromMembers.Add( fieldInfoFrom.Name, fromValue );
         } else if (memberFrom is PropertyInfo) {
           var propertyInfoFrom = (PropertyInfo) memberFrom;
-          if ( propertyInfoFrom.CanRead ) {
+          if ( propertyInfoFrom.CanRead && propertyInfoFrom.GetIndexParameters().Length == 0 ) {
             var fromValue = propertyInfoFrom.GetGetMethod().Invoke( from, null );
             fromMembers.Add( propertyInfoFrom.Name, fromValue );
           }
