@@ -118,5 +118,6 @@ public class CommonTests
         TypeRegistry.RebaseClass(typeof(RebasedProbe), "probe.Rebased");
         TypeRegistry.RegisterAssembly(typeof(RebasedProbe).Assembly);
         Assert.Equal(typeof(RebasedProbe), TypeRegistry.GetTypeFromClassName("probe.Rebased"));
+        Assert.Equal("probe.Rebased", TypeRegistry.RegisterType(typeof(RebasedProbe)));
     }
 }

@@ -52,6 +52,12 @@ namespace allalor.common.typeregistry
         }
       }
 
+      string registeredName;
+      if (NamesByType.TryGetValue(type, out registeredName))
+      {
+        return registeredName;
+      }
+
       if (TypesByName.ContainsKey(canonicalName))
       {
         return canonicalName;
