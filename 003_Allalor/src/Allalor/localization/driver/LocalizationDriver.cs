@@ -317,6 +317,10 @@ namespace allalor.localization.driver
 
 			if (_loadedSectionsByName.ContainsKey(sectionAdapter.SectionName)) {
 				Log.Warning("Replacing existing LocalizationSection with name '{0}'.", sectionAdapter.SectionName);
+				var existing = _loadedSectionsByName[sectionAdapter.SectionName];
+				if (!ReferenceEquals(existing, sectionAdapter)) {
+					existing.Dispose();
+				}
 				_loadedSectionsByName.Remove(sectionAdapter.SectionName);
 			}
 
@@ -341,8 +345,10 @@ namespace allalor.localization.driver
 				throw new InvalidOperationException("Cannot remove a section while a language change is in progress.");
 			}
 
-			var success = _loadedSectionsByName.Remove(sectionName);
+			AbstractSectionAdapter removed;
+			var success = _loadedSectionsByName.TryGetValue(sectionName, out removed) && _loadedSectionsByName.Remove(sectionName);
 			if (success) {
+				removed.Dispose();
 				OnSectionRemoved(sectionName);
 			}
 			Log.Info("Removed '{0}' section.", sectionName);
