@@ -51,7 +51,7 @@ namespace allalor.screenmanager
         /// <returns>The result.</returns>
         public static bool operator !=(ScreenResponse aScreenResponse, EScreenResponse aUserResponse)
         {
-            return aScreenResponse != null && aScreenResponse.UserResponse != aUserResponse;
+            return aScreenResponse == null || aScreenResponse.UserResponse != aUserResponse;
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace allalor.screenmanager
         /// <returns>The result.</returns>
         public static bool operator !=(EScreenResponse aUserResponse, ScreenResponse aScreenResponse)
         {
-            return aScreenResponse != null && aScreenResponse.UserResponse != aUserResponse;
+            return aScreenResponse == null || aScreenResponse.UserResponse != aUserResponse;
         }
 
         /// <summary>
