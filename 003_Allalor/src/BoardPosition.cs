@@ -21,7 +21,7 @@ public class BoardPosition
         }
 
         BoardPosition l_Pos = aPos as BoardPosition;
-        return (x == l_Pos.x && y == l_Pos.y);
+        return (l_Pos != null && x == l_Pos.x && y == l_Pos.y);
     }
 
     public override int GetHashCode()
