@@ -356,6 +356,11 @@ public class BoardState
             }
         }
 
+        if (lRegionsToMerge.Count == 0)
+        {
+            return null;
+        }
+
         // Check if they are all of the same type
         Type regionsType = lRegionsToMerge[0].GetType();
         if (!lRegionsToMerge.TrueForAll(r => r.GetType() == regionsType))
