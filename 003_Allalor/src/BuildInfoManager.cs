@@ -55,6 +55,11 @@ public class BuildInfoManager : MonoSingleton<BuildInfoManager>
 			Debug.LogError("BuildInfoManager::ToString::Null m_BuildInfoData");
 			return ( "BuildInfoManager::ToString::Null m_BuildInfoData" );
 		}
+		if ( Version == null )
+		{
+			Debug.LogError("BuildInfoManager::ToString::Null version");
+			return ( "BuildInfoManager::ToString::Null version" );
+		}
 		// The version needs at least three dot-separated parts. Version 1.2.3 with revision 45
 		// gives "Build #3-Alpha, 1.2-rev45 at" followed by the timestamp.
 		string[] lVersionArray = Version.Split(new char[] {'.'});
