@@ -190,10 +190,17 @@ public class CameraController : MonoBehaviour
 
 	public void MoveTo(CamMoveTo aData, CAM_PRIORITY aPriority = CAM_PRIORITY.LOW)
 	{
-		// Position is checked first and sets m_CurrentPriority to its own data's priority, so the
-		// orientation request is checked against that new value.
+		// Both parts are checked against the level stored before the call; the stored level then
+		// becomes the higher of the two data priorities.
+		CAM_PRIORITY lPrevious = m_CurrentPriority;
 		MoveToPos(aData.m_Pos, aPriority);
+		CAM_PRIORITY lPosPriority = m_CurrentPriority;
+		m_CurrentPriority = lPrevious;
 		MoveToOri(aData.m_Ori, aPriority);
+		if (lPosPriority > m_CurrentPriority)
+		{
+			m_CurrentPriority = lPosPriority;
+		}
 	}
 
 	public void MoveToOri(CamMoveToBase aData, CAM_PRIORITY aPriority = CAM_PRIORITY.LOW)
