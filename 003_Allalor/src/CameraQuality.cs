@@ -28,6 +28,7 @@ public class CameraQuality : MonoBehaviour {
 			}
 
 			EnableComponents(m_DeactivateOnLow);
+			EnableComponents(m_DeactivateOnMedium);
 			DisableComponents(aQualityList);
 		}
 	}
