@@ -269,7 +269,9 @@ namespace Tests
             Func<float> distance = () => Vector3.Distance(cam.CameraGamePlay.transform.position, cam.transform.position);
             Vector3 at = cam.transform.position;
             Do("drag 960 540 1300 700");
-            Assert.True(Vector3.Distance(at, cam.transform.position) > 0.5f);
+            // Let go, the pan slows down and stops near where the fingers left it, far from the board's edges (40 away).
+            m_Host.RunFor(2f);
+            Assert.InRange(Vector3.Distance(at, cam.transform.position), 0.5f, 20f);
             float far = distance();
             Do("pinch 960 540 200 800");
             Assert.True(distance() < far - 0.1f);

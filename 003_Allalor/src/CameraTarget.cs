@@ -325,7 +325,7 @@ public class CameraTarget : MonoBehaviour
             return;
         }
 
-        m_Velocity *= m_Damping;
+        m_Velocity = Vector3.Lerp(m_Velocity, Vector3.zero, Mathf.Clamp01(m_Damping * Time.deltaTime));
         SetPos(transform.position + m_Velocity);
     }
 
@@ -409,12 +409,12 @@ public class CameraTarget : MonoBehaviour
 
     private void OnFingerUp(allalor.carcassonne.input.TouchInfo aTouch)
     {
-        if (CameraInputIsLocked)
+        if (CameraInputIsLocked && !m_FingerTouch.ContainsKey(aTouch.m_TouchID))
         {
             return;
         }
 
-        if (aTouch.m_IsOverGUI)
+        if (aTouch.m_IsOverGUI && !m_FingerTouch.ContainsKey(aTouch.m_TouchID))
         {
             return;
         }
@@ -817,6 +817,7 @@ public class CameraTarget : MonoBehaviour
     {
         m_QueuActions.CleanActions();
         m_NoAutoMoveTime = -1.0f;
+        m_AutoMoveTime = -1.0f;
         m_AutoZoomTime = -1.0f;
 
         if (aFireCallback)
