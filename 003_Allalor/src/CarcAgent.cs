@@ -183,10 +183,11 @@ public abstract class CarcAgent : Agent
                     return;
                 }
             }
-            if (m_CurMeeple.MeepleType != aMeepleType)
+            if (m_CurMeeple != null && m_CurMeeple.MeepleType != aMeepleType)
             {
                 if (ApplicationManager.useDebugLog) Debug.Log("DEBUG BUG_DESYNC_MEEPLE CarcAgent::PlaceMeeple curMeeple is now null for player: " + m_Player.LocalPlayerID);
                 ((CarcPlayer)m_Player).ReturnMeepleToPlayer(m_CurMeeple);
+                MonoSingleton<GameManager>.Instance.PoolCreatorGame.ReturnObject(m_CurMeeple.MeepleObject.gameObject);
                 m_CurMeeple = null;
                 m_CurMeepleSlot = null;
             }
