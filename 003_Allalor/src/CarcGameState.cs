@@ -1348,7 +1348,7 @@ public class CarcGameState : GameState
             else if(l_EventNameData[0] == "PlaceMeeple")
             {
                 string[] l_EventData = l_EventNameData[1].Split(',');
-                AddPlaceMeepleEvent(int.Parse(l_EventData[0]), int.Parse(l_EventData[1]), int.Parse(l_EventData[2]), int.Parse(l_EventData[3]), (EMeepleType) int.Parse(l_EventData[4]), false );
+                AddPlaceMeepleEvent(int.Parse(l_EventData[0]), int.Parse(l_EventData[1]), float.Parse(l_EventData[2]), float.Parse(l_EventData[3]), (EMeepleType) int.Parse(l_EventData[4]), false );
             }
             else if(l_EventNameData[0] == "PlaceTile")
             {
