@@ -85,6 +85,11 @@ public class CarcaLogger : MonoBehaviour
 
     static bool CanLog(LogType aType)
     {
+        if (m_Instance == null)
+        {
+            return false;
+        }
+
         for (int i = 0; i < m_Instance.m_EnabledLogType.Count; ++i)
         {
             if (m_Instance.m_EnabledLogType[i].Type == aType)
