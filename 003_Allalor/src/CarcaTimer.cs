@@ -14,14 +14,15 @@ public class CarcaTimer
 
 	public void Start()
 	{
-		m_PreviousFrameTime = DateTime.Now.TimeOfDay.TotalMilliseconds;
-		m_RealFrameTime = DateTime.Now.TimeOfDay.TotalMilliseconds;
+		m_PreviousFrameTime = DateTime.Now.Ticks / (double)TimeSpan.TicksPerMillisecond;
+		m_RealFrameTime = 0.0;
 	}
 
 	public void Update()
 	{
-		m_RealFrameTime = DateTime.Now.TimeOfDay.TotalMilliseconds - m_PreviousFrameTime;
-		m_PreviousFrameTime = DateTime.Now.TimeOfDay.TotalMilliseconds;
+		double now = DateTime.Now.Ticks / (double)TimeSpan.TicksPerMillisecond;
+		m_RealFrameTime = now - m_PreviousFrameTime;
+		m_PreviousFrameTime = now;
 	}
 
 	public double GetTime()
