@@ -59,6 +59,8 @@ public class Cheats_AI
 			lAIName += " (Hard)";
 			lType = ECreatePlayerType.AIHard;
 		}
+		if (lType == ECreatePlayerType.None)
+			return lId;
 		MonoSingleton<GameManager>.Instance.GameInfo.AddPlayer(lType, lAIName, lId, lId, lId);
 		return lId + 1;
 
