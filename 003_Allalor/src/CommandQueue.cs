@@ -117,11 +117,13 @@ public class CommandQueue : IDisposable
     else
     {
       List<Command> listToRemove = new List<Command>();
+      bool commandFound = false;
       for (int i = 0; i < queueCount; ++i)
       {
         Command currentCommand = m_CommandList[i];
         if (currentCommand.CommandCondition.Invoke())
         {
+          commandFound = true;
           m_CommandList.Remove(currentCommand);
           m_CurrentCommand = currentCommand;
           m_CurrentCommand.OnCommandCompleted += Command_OnCommandCompleted;
@@ -143,6 +145,11 @@ public class CommandQueue : IDisposable
       }
 
       listToRemove.Clear();
+
+      if (!commandFound)
+      {
+        DispatchQueueCompleted(true);
+      }
     }
   }
 
