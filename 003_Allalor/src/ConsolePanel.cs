@@ -54,7 +54,7 @@ public class ConsolePanel : MonoBehaviour
 
     public void Execute()
     {
-        string[] splitedText = m_Input.text.Split(new char[] { '.', '(' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] splitedText = m_Input.text.Split(new char[] { '.', '(' }, 3, StringSplitOptions.RemoveEmptyEntries);
 
         switch (splitedText.Length)
         {
@@ -72,12 +72,37 @@ public class ConsolePanel : MonoBehaviour
 
             case 3:
                
-                CheckCommand(splitedText[0], splitedText[1], splitedText[2].Split(new char[] { ',', ')' }, StringSplitOptions.RemoveEmptyEntries));
+                CheckCommand(splitedText[0], splitedText[1], SplitParameters(splitedText[2]));
 
                 break;
         }
 
         ActivateOutput(true);
+    }
+
+    private static string[] SplitParameters(string aText)
+    {
+        List<string> parameters = new List<string>();
+        int depth = 0;
+        int start = 0;
+
+        for (int i = 0; i <= aText.Length; ++i)
+        {
+            char c = i < aText.Length ? aText[i] : ',';
+
+            if (c == '(')
+                depth++;
+            else if (c == ')' && depth > 0)
+                depth--;
+            else if ((c == ',' || c == ')') && depth == 0)
+            {
+                if (i > start)
+                    parameters.Add(aText.Substring(start, i - start));
+                start = i + 1;
+            }
+        }
+
+        return parameters.ToArray();
     }
 
     private void ActivateOutput(bool aActivate)
@@ -392,6 +417,12 @@ public class ConsolePanel : MonoBehaviour
 
     private Type FindAvailableType(string aType)
     {
+        for (int i = 0; i < m_AvailableType.Count; ++i)
+        {
+            if (m_AvailableType[i].ToString() == aType)
+                return m_AvailableType[i];
+        }
+
         for (int i = 0; i < m_AvailableType.Count; ++i)
         {
             if (!m_AvailableType[i].ToString().Contains(aType))
