@@ -211,9 +211,10 @@ namespace Tests
         {
             IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.River);
             IglooSaveGameManager.Instance.DataIAPStore.BuyItem(EGameVersion.InnsAndCathedrals);
+            IglooSaveGameManager.Instance.DataGamePrefs.m_ExpansionsSelected.Add((int)EGameVersion.InnsAndCathedrals); // chosen in an earlier game: selected on opening
             Do("click MainMenu(Clone)/Local");
+            Assert.True(GameManager.Instance.GameInfo.GameVersions.HasFlag((int)EGameVersion.InnsAndCathedrals));
             Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#1/Activation");
-            Do("click CreateLocalGame(Clone)/Expansions/List/CreateGameExpansion(Clone)#2/Activation");
             Do("click " + Slots + "1");
             Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
             Do("click CreateLocalGame(Clone)/Go");

@@ -83,7 +83,7 @@ public class CreateGameExpansion : MonoBehaviour
 
         MonoSingleton<SoundManager>.Instance.PlaySound(ESFXs.Click);
 
-        if (m_ActivationSlider.value == 0)
+        if (!aSelected)
         {
             m_ActivationAnimator.SetBool("Active", false);
             if( MonoSingleton<allalor.screenmanager.ScreenManager>.Instance.ScreenExist(EScreen.GameFilterScreen))
