@@ -396,7 +396,7 @@ public class CreateGameOnlineScreen2 : CreateGameScreen2
         {
             return TimeSpan.FromMilliseconds(ONE_DAY_IN_MILISECOND);
         }
-        else if (aTimeSpan.Hours > 1 || (aTimeSpan.Hours == 0 && aTimeSpan.Days == 1))
+        else if (aTimeSpan.Hours > 1 || aTimeSpan.Days == 1)
         {
             return TimeSpan.FromMilliseconds(ONE_HOUR_IN_MILISECOND);
         }
