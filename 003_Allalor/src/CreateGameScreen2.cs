@@ -276,7 +276,7 @@ public class CreateGameScreen2 : BaseScreen
         {
             case EGameVersion.Abbot:
                 {
-                    m_TutoBtn.gameObject.SetActive(false);
+                    m_TutoBtn.gameObject.SetActive(true);
                 }
                 break;
             case EGameVersion.River:
@@ -296,7 +296,7 @@ public class CreateGameScreen2 : BaseScreen
                 break;
             default:
                 {
-                    m_TutoBtn.gameObject.SetActive(true);
+                    m_TutoBtn.gameObject.SetActive(false);
                 }
                 break;
         }
@@ -343,7 +343,7 @@ public class CreateGameScreen2 : BaseScreen
             }
 
             int aKarmaLevel = MonoSingleton<IglooSaveGameManager>.Instance.DataGamePrefs.m_OnlineKarmaLevel;
-            if ( aKarmaLevel >= m_KarmaLevel.Count || m_KarmaLevel[aKarmaLevel] > aVelsavikPlayer.karma )
+            if ( m_KarmaLevel == null || aKarmaLevel >= m_KarmaLevel.Count || m_KarmaLevel[aKarmaLevel] > aVelsavikPlayer.karma )
             {
                 aKarmaLevel = karmaLevel;
             }
