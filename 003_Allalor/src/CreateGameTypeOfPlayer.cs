@@ -60,9 +60,9 @@ public class CreateGameTypeOfPlayer : BaseScreen
 		List<NordadexPlayer> vFriends = MonoSingleton<NordadexManager>.Instance.GameInfo.Friends;
 		for (int i=0; i<vFriends.Count; ++i)
 		{
-			if (CurrentFriendSelected.Contains(vFriends[i].WWWPlayerID) && CurrentPlayerSelected != null)
+			if (CurrentFriendSelected.Contains(vFriends[i].WWWPlayerID))
 			{
-				if (CurrentPlayerSelected.WWWPlayerID != vFriends[i].WWWPlayerID)
+				if (CurrentPlayerSelected == null || CurrentPlayerSelected.WWWPlayerID != vFriends[i].WWWPlayerID)
 			   {
 					continue;
 				}
