@@ -18,7 +18,7 @@ public class CustomEvent
 
 		public override bool IsNull()
 		{
-			return mCallback.Target.Equals(null);
+			return mCallback.Target != null && mCallback.Target.Equals(null);
 		}
 
 		public void Dispatch()
@@ -41,7 +41,7 @@ public class CustomEvent
 
 		public override bool IsNull()
 		{
-			return mCallback.Target.Equals(null);
+			return mCallback.Target != null && mCallback.Target.Equals(null);
 		}
 
 		public void Dispatch(T1 p1)
@@ -69,7 +69,7 @@ public class CustomEvent
 
 		public override bool IsNull()
 		{
-			return mCallback.Target.Equals(null);
+			return mCallback.Target != null && mCallback.Target.Equals(null);
 		}
 
 		public void Dispatch(T1 p1, T2 p2)
@@ -92,7 +92,7 @@ public class CustomEvent
 
 		public override bool IsNull()
 		{
-			return mCallback.Target.Equals(null);
+			return mCallback.Target != null && mCallback.Target.Equals(null);
 		}
 
 		public void Dispatch(T1 p1, T2 p2, T3 p3)
@@ -115,7 +115,7 @@ public class CustomEvent
 
 		public override bool IsNull()
 		{
-			return mCallback.Target.Equals(null);
+			return mCallback.Target != null && mCallback.Target.Equals(null);
 		}
 
 		public void Dispatch(T1 p1, T2 p2, T3 p3, T4 p4)
@@ -229,20 +229,26 @@ public class CustomEvent
 		if (!mInsideDispatch)
 		{
 			mInsideDispatch = true;
-			for (int count = mListeners.Count, i = 0; i < count; i++)
+			try
 			{
-				BaseListener baseListener = mListeners[i];
-				if (!baseListener.IsNull())
+				for (int count = mListeners.Count, i = 0; i < count; i++)
 				{
-					MethodInfo method = baseListener.GetType().GetMethod("Dispatch");
-					method.Invoke(baseListener, aParams);
-				}
-				else
-				{
-					mDeletedListener.Add(baseListener);
+					BaseListener baseListener = mListeners[i];
+					if (!baseListener.IsNull())
+					{
+						MethodInfo method = baseListener.GetType().GetMethod("Dispatch");
+						method.Invoke(baseListener, aParams);
+					}
+					else
+					{
+						mDeletedListener.Add(baseListener);
+					}
 				}
 			}
-			mInsideDispatch = false;
+			finally
+			{
+				mInsideDispatch = false;
+			}
 			if (mDeletedListener.Count > 0)
 			{
 				foreach (BaseListener deletedListener in mDeletedListener)
