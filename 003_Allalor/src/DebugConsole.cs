@@ -10,8 +10,8 @@ public class DebugConsole : MonoBehaviour
   public bool m_ShowStack;
   public bool m_DontDestroyOnLoad;
 
-  public float m_WindowWidth = Screen.width - 40;
-  public float m_WindowHeight = Screen.height - 40;
+  public float m_WindowWidth;
+  public float m_WindowHeight;
   public Vector2 m_WindowPosition;
 
   private bool mHideWindow;
@@ -27,6 +27,16 @@ public class DebugConsole : MonoBehaviour
 
     mHideWindow = true;
     mLogEntries = new List<string>();
+
+    if (m_WindowWidth <= 0)
+    {
+      m_WindowWidth = Screen.width - 40;
+    }
+
+    if (m_WindowHeight <= 0)
+    {
+      m_WindowHeight = Screen.height - 40;
+    }
   }
 
   private void ConsoleWindow(int windowID)
@@ -55,8 +65,6 @@ public class DebugConsole : MonoBehaviour
   {
     string messageToShow = "<color=white><b>[!]</b></color> ";
     string stackToShow = "\n";
-
-    m_ShowStack = true;
 
     if (aLogType == LogType.Error || aLogType == LogType.Exception)
     {
