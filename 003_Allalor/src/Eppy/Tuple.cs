@@ -43,7 +43,7 @@ namespace Eppy
         public override bool Equals(object o)
         {
             // Only another Tuple with the same four type arguments can be equal.
-            if (o.GetType() != typeof(Tuple<T1, T2, T3, T4>))
+            if (o == null || o.GetType() != typeof(Tuple<T1, T2, T3, T4>))
             {
                 return false;
             }
@@ -60,13 +60,18 @@ namespace Eppy
 				return object.ReferenceEquals(b, null);
 			}
 
+			if (object.ReferenceEquals(b, null))
+			{
+				return false;
+			}
+
 			// Ensure items are not null or else a.Equals() will throw a null reference exception
 			if (a.item1 == null && b.item1 != null) return false;
 			if (a.item2 == null && b.item2 != null) return false;
 			if (a.item3 == null && b.item3 != null) return false;
 			if (a.item4 == null && b.item4 != null) return false;
 
-			return a.item1.Equals(b.item1) && a.item2.Equals(b.item2) && a.item3.Equals(b.item3) && a.item4.Equals(b.item4);
+			return object.Equals(a.item1, b.item1) && object.Equals(a.item2, b.item2) && object.Equals(a.item3, b.item3) && object.Equals(a.item4, b.item4);
 		}
 
 		public static bool operator !=(Tuple<T1, T2, T3, T4> a, Tuple<T1, T2, T3, T4> b)
