@@ -123,10 +123,12 @@ public class FieldRegion : MergeableRegion
                     
                 
 
-                if (ParentRegion != null && ParentRegion.GUID != GUID) {
+                aVisitedRegionList.Add(this);
+                if (ParentRegion != null && ParentRegion.GUID != GUID && !aVisitedRegionList.Contains(ParentRegion)) {
                     if (ApplicationManager.useDebugLog && ApplicationManager.Instance.Configuration.UseDebugLogRegion) {
                         Debug.Log(Time.frameCount + GameManager.Instance.GetGameID() + " FieldRegion::AddCastleToField " + "Parent Guid:" + ParentRegion.GUID);
                     }
+                    aVisitedRegionList.Remove(aFinishedCastleToAdd);
                     ((FieldRegion)ParentRegion).AddCastleToField(aFinishedCastleToAdd, aVisitedRegionList, aRecursiveCall++);
                 }
             }
@@ -270,8 +272,8 @@ public class FieldRegion : MergeableRegion
                         MergeableRegion _castle = _tmpReg.GetRootRegion();
                         if (!aGuidCastleVisited.Contains(_castle.GUID)) {
                             if (_castle.IsRegionClosed() && aOwners != null && aOwners.Count > 0) {
-                                int points = CLOSE_CASTLE_IN_FIELD_PTS;
                                 for (int j = 0; j < aOwners.Count; j++) {
+                                    int points = CLOSE_CASTLE_IN_FIELD_PTS;
                                     if (this.HasPigMeepleInField(aOwners[j])) {
                                         points = CLOSE_CASTLE_IN_FIELD_PTS_WITH_PIG;
                                     }
