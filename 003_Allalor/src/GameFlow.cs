@@ -646,6 +646,7 @@ public class GameFlow
 				break;
 			}
 		}
+		mWaitingForGameStatusUpdate = false;
 	}
 
 	public void WaitForOtherPlayer()
