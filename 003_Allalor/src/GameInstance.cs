@@ -547,8 +547,9 @@ public class GameInstance : MonoBehaviour
 			GameFlow.Update();
 		}
 
-		if (m_GameStarted == true && GameManager.Instance.GameInfo.IsOnline && ConnectionManager.Instance.Connected == true)
+		if (m_GameStarted == true && GameManager.Instance.GameInfo.IsOnline && ConnectionManager.Instance.Connected == true && NordadexManager.Instance.VelsavikManager.Persistence.ConnectedPlayer != null)
 		{
+			m_DelayOnlineGameBrokenBackToMenu = WAIT_IN_ONLINE_GAME_BROKEN;
 			if (m_DelayUpdatePlayerClock < 0.0f)
 			{
 				NordadexManager.Instance.VelsavikManager.UpdatePlayerClock();
