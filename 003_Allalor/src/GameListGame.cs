@@ -119,7 +119,7 @@ public class GameListGame : MonoBehaviour
 		}
 		else
 		{
-			m_JoinBtn.interactable = true;
+			m_JoinBtn.interactable = (m_CannotJoinReason == ECannotJoinReason.None);
 		}
 	}
 
