@@ -82,8 +82,6 @@ public class GameListScreen : BaseScreen
 			}
 
 			MonoSingleton<AmplitudeManager>.Instance.ScreenDisplay(AmplitudeContext.menu, EScreen.GameListScreen, EScreen.MatchmakingLobbyScreen, AmplitudeNavAction.quickplay);
-			MonoSingleton<GenericEventManager>.Instance.AddListener<Player>(EGlobalEvent.OnPlayerJoinedLobby, PlayerJoinSuccess);
-			MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, PlayerJoinFailed);
 
 			List<GameDetails> lGameList = new List<GameDetails>();
 
@@ -105,6 +103,10 @@ public class GameListScreen : BaseScreen
 
 			lGameList = lGameList.OrderBy(g => MonoSingleton<NordadexManager>.Instance.VelsavikManager.GetGameAvailabeSlot(g)).ToList();
 
+			MonoSingleton<GenericEventManager>.Instance.RemoveListener<Player>(EGlobalEvent.OnPlayerJoinedLobby, PlayerJoinSuccess);
+			MonoSingleton<GenericEventManager>.Instance.RemoveListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, PlayerJoinFailed);
+			MonoSingleton<GenericEventManager>.Instance.AddListener<Player>(EGlobalEvent.OnPlayerJoinedLobby, PlayerJoinSuccess);
+			MonoSingleton<GenericEventManager>.Instance.AddListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, PlayerJoinFailed);
 			MonoSingleton<NordadexManager>.Instance.VelsavikManager.JoinLobby(lGameList[0].game_id);
 		}
 		else
@@ -425,6 +427,8 @@ public class GameListScreen : BaseScreen
 	private void PlayerJoinFailed(LobbyJoinDeniedRequest.JoinError aCause)
 	{
 		Debug.LogError("JOIN FAILED :" + aCause);
+		MonoSingleton<GenericEventManager>.Instance.RemoveListener<Player>(EGlobalEvent.OnPlayerJoinedLobby, PlayerJoinSuccess);
+		MonoSingleton<GenericEventManager>.Instance.RemoveListener<LobbyJoinDeniedRequest.JoinError>(EGlobalEvent.OnPlayerJoinLobbyDenied, PlayerJoinFailed);
 	}
 
 	public override void LostConnection()
