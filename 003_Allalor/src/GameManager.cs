@@ -832,7 +832,7 @@ public class GameManager : MonoSingleton<GameManager>
         {
             if (GameInfo.IsOnline)
             {
-                if (!m_ErrorReloadPopupDisplayed || IsLoadingGame == false)
+                if (!m_ErrorReloadPopupDisplayed)
                 {
                     if (ApplicationManager.useDebugLog)
                     {
