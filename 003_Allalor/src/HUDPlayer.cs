@@ -208,7 +208,7 @@ public class HUDPlayer : MonoBehaviour
 	{
 		if (int.Parse(PointsNumberTxt.text) < aNumbPoints)
 		{
-			MeepleAnimator.SetTrigger("ShineTrigger");
+			PointsAnimator.SetTrigger("ShineTrigger");
 		}
         
 		PointsNumberTxt.text = string.Empty + aNumbPoints;
