@@ -114,7 +114,6 @@ public class HudResumeGame : MonoBehaviour
         if(MonoSingleton<IglooSaveGameManager>.Instance.CurrentSaveGame != saveStruct.m_StorageFile.FileName)
         {
           AddElement(saveStruct);
-        }else{
           localGameFound = true;
         }
       }
