@@ -179,8 +179,8 @@ public class InvitationPopup : BaseScreen
                                                                                           OnOpponentDeclinedInvite);
     var invitationText = string.Format(LocalizationUtil.LocalizeString(ELocalizationSection.Error_msg,
                                                                        "CARC_ERROR_GENERIC_DECLINE_INVITE"));
-    GenericPopup.Show(invitationText,
-                      ELocalizationSection.UI_HUD,
+    GenericPopup.Show("CARC_ERROR_GENERIC_DECLINE_INVITE",
+                      ELocalizationSection.Error_msg,
                       GenericPopup.EPopupButtons.Ok);
 
     MonoSingleton<ScreenManager>.Instance.RemoveScreen(this);
