@@ -87,7 +87,7 @@ public class InviteFriendScreen : BaseScreen
     public void KickPlayer(int aPlayerSlotIndex)
     {
         NordadexPlayer kickedPlayer = MonoSingleton<GameManager>.Instance.GameInfo.GetPlayerAtIndex(aPlayerSlotIndex);
-        int playerFriendListIndex = 0;
+        int playerFriendListIndex = -1;
         
         for(int i = 0 ; i < m_FriendObj.Count ; ++i)
         {
@@ -100,7 +100,10 @@ public class InviteFriendScreen : BaseScreen
             break;
         }
 
-        m_FriendObj[playerFriendListIndex].OnPlayerKicked();
+        if(playerFriendListIndex >= 0)
+        {
+            m_FriendObj[playerFriendListIndex].OnPlayerKicked();
+        }
     }
 
     private InviteFriendSlot GetNextAvailableSlot()
