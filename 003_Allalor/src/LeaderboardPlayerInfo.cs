@@ -27,6 +27,7 @@ public class LeaderboardPlayerInfo : MonoBehaviour
         }
         else
         { 
+            m_RankPosition = aData.m_Rank;
             m_RankPosText.text = aData.m_Rank.ToString();
             m_MatchesPlayedText.text = aData.m_NbGames.ToString();
             m_RankingText.text=aData.m_Score.ToString();
