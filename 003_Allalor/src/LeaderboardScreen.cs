@@ -40,6 +40,10 @@ public class LeaderboardScreen : BaseScreen
     {
         base.OnDestroy();
         MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnDisconnectedFromServerEvent, OnDisconnectedFromServerEvent);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener<OnlineRankData.PlayerRank>(EGlobalEvent.OnUserRankSuccess, OnUserRankSuccess);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnUserRankFail, OnUserRankFail);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener<OnlineRankData>(EGlobalEvent.OnGameRanksSuccess, OnGameRanksSuccess);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnGameRanksFail, OnGameRanksFail);
     }
 
     public void OnBackClick()
