@@ -206,6 +206,18 @@ namespace Tests
             Do("type LoginPopup(Clone)/UserName " + name);
             Assert.Equal("", Do("click LoginPopup(Clone)/Ok"));
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
+
+            // Logged out, another account on this device: its warning cancelled, the password is emptied and an empty field keeps Ok off again.
+            UntilShown("Profile(Clone)/LoginLogout");
+            Do("click Profile(Clone)/LoginLogout");
+            UntilShown("GenericPopup(Clone)/Button1");
+            Do("click GenericPopup(Clone)/Button1");
+            Until(() => !MonoSingleton<NordadexManager>.Instance.UserConnected);
+            OpenLoginFromTheMenu();
+            LogIn(Account("other"), "secret1");
+            UntilShown("GenericPopup(Clone)/Button2");
+            Do("click GenericPopup(Clone)/Button2");
+            Assert.Contains("LoginPopup(Clone)/Ok (not interactable)", GameHost.Screens());
         }
 
         // A refused registration (the name is taken) is an answer: the account creation's 15 s wait ends with it, so a login after it stays.

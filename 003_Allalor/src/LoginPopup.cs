@@ -247,6 +247,7 @@ public class LoginPopup : BaseScreen
                                        else
                                        {
                                            Input_Password.text = string.Empty;
+                                           m_TryToConnect = false;
                                            Btn_Ok.interactable = true;
                                            Btn_Cancel.interactable = true;
                                            Btn_Register.interactable = true;
