@@ -22,8 +22,14 @@ public class MatchmakingLobbyPlayer : MonoBehaviour
 	public void Reset ()
 	{
 		m_MeepleImg.gameObject.SetActive (true);
+		if (m_Player != null) {
+			m_Player.OnPlayerColorChanged -= UpdateColor;
+		}
 		m_Player = null;
 		UpdatePresence (null);
+		m_WaitingText.gameObject.SetActive (true);
+		m_NameText.gameObject.SetActive (false);
+		m_PlayerAvatar.InitAvatar (null, false);
 		UpdateColor ();
 	}
 
@@ -38,9 +44,11 @@ public class MatchmakingLobbyPlayer : MonoBehaviour
 		m_Player = aPlayer;
 
 		MonoSingleton<GenericEventManager>.Instance.AddListener<com.zenmerix.Player> (EGlobalEvent.OnVELSAVIKPlayerChanged, UpdatePresence);
-		m_Player.OnPlayerColorChanged += UpdateColor;
+		if (m_Player != null) {
+			m_Player.OnPlayerColorChanged += UpdateColor;
+		}
 
-		UpdatePresence (aPlayer.VELSAVIKPlayer);
+		UpdatePresence (aPlayer != null ? aPlayer.VELSAVIKPlayer : null);
 		UpdateColor ();
 	}
 
