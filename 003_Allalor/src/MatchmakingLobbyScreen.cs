@@ -222,7 +222,7 @@ public class MatchmakingLobbyScreen : BaseScreen
 
     public void OnBackClick()
     {
-        if (!m_IsChatScreen && MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.CurrentGameDetails.configuration.@private)
+        if (!m_IsChatScreen && MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.CurrentGameDetails != null && MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.CurrentGameDetails.configuration.@private)
         {
 
             if (!m_IsShowingLobbyLeaveConfirmPopup)
