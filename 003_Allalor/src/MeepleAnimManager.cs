@@ -65,6 +65,11 @@ public class MeepleAnimManager : MonoBehaviour
             m_StateMachineBounce.SMUpdate();
     }
 
+    void OnDestroy()
+    {
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener<bool>(EGlobalEvent.OnBirdViewClick, SetBirdView);
+    }
+
     void EnterIdle()
     {
         m_TimerStartBounceLoop = 0.0f;
