@@ -133,6 +133,13 @@ public abstract class MergeableRegion : Region
                 return false;
             }
         }
+        foreach (var childRegion in aOtherRegion._ChildRegions)
+        {
+            if (!_ChildRegions.Contains(childRegion))
+            {
+                return false;
+            }
+        }
         return true;
     }
 
