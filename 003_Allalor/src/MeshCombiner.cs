@@ -43,7 +43,7 @@ public class MeshCombiner : MonoBehaviour {
 		transform.gameObject.SetActive(true);
 		transform.GetComponent<MeshRenderer>().enabled = true;
 		Mesh mesh = transform.gameObject.GetComponent<MeshFilter>().mesh;
-		Vector2[] uv2s = mesh.uv2;
+		Vector2[] uv2s = new Vector2[mesh.vertexCount];
 		for(int i=0; i<uv2s.Length; i++) {
 			uv2s[i] = allVertUvs[i];
 		}
