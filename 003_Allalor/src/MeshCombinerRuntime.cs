@@ -131,7 +131,7 @@ public class MeshCombinerRuntime : MonoBehaviour
         if (!isFirstTime)
         {
             m_CombineInstance[currentindex].mesh = currentMeshFilter.mesh;
-            m_CombineInstance[currentindex].transform = currentMeshFilter.transform.localToWorldMatrix;
+            m_CombineInstance[currentindex].transform = Matrix4x4.identity;
             currentindex++;
         }
 
@@ -139,7 +139,7 @@ public class MeshCombinerRuntime : MonoBehaviour
         {
 
             filters[i].GetComponent<MeshRenderer>().enabled = false;
-            m_CombineInstance[currentindex].mesh = filters[i].mesh;
+            m_CombineInstance[currentindex].mesh = filters[i].sharedMesh;
             m_CombineInstance[currentindex].transform = filters[i].transform.localToWorldMatrix;
             currentindex++; 
         }
