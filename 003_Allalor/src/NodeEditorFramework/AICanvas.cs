@@ -438,6 +438,7 @@ public class AICanvas : NodeCanvas
     public void CalculateAllPlayerPoints(Board aBoard, Dictionary<NordadexPlayer, float> aPlayerPoints)
     {
         aPlayerPoints.Clear();
+        m_CurrentPlayerFieldScore = 0;
 
         List<Region> playerRegions = null;
         Region aRegion = null;
@@ -608,7 +609,7 @@ public class AICanvas : NodeCanvas
 
         if (totalChance <= 0)
         {
-            return 0;
+            return 1.0f;
         }
         return 1.0f - totalChance;
     }
