@@ -17,6 +17,8 @@ namespace NodeEditorFramework.Standard
         private const string m_GetNextNode_OutputMissing = "Action node does not have an output connection.";
         public EAIActionNodeType AIActionNodeType = EAIActionNodeType.None;
 
+        private static Texture2D s_HoverBackground;
+
 
 
 
@@ -90,7 +92,11 @@ namespace NodeEditorFramework.Standard
 
             GUIStyle style = new GUIStyle();
             style.normal.textColor = Color.white;
-            style.onHover.background = style.hover.background = new Texture2D(2, 2);
+            if (s_HoverBackground == null)
+            {
+                s_HoverBackground = new Texture2D(2, 2);
+            }
+            style.onHover.background = style.hover.background = s_HoverBackground;
             style.padding.left = style.padding.right = style.padding.top = style.padding.bottom = 4;
             currentIndex = m_NodeEditorPopup_NodeType.List(new Rect(25, 80, 150, 20), "Change Condition", contents, style);
             AIActionNodeType = (EAIActionNodeType)intList[currentIndex];
@@ -447,11 +453,11 @@ namespace NodeEditorFramework.Standard
 
                 for (int i = openEdgeCount; i <= tileLeftPerPlayerCount; i++)
                 {
-                    int allPossibilities = Combinaison(tileLeftCount, tileLeftPerPlayerCount);
-                    int desiredTilesProbability = Combinaison(sharedEdgeCount, openEdgeCount);
-                    int otherTilesProbability = Combinaison((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
+                    double allPossibilities = CombinaisonValue(tileLeftCount, tileLeftPerPlayerCount);
+                    double desiredTilesProbability = CombinaisonValue(sharedEdgeCount, openEdgeCount);
+                    double otherTilesProbability = CombinaisonValue((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
 
-                    chanceToCompleteRegion += (desiredTilesProbability * otherTilesProbability) / (float)allPossibilities;
+                    chanceToCompleteRegion += (float)((desiredTilesProbability * otherTilesProbability) / allPossibilities);
                 }
                 if (chanceToCompleteRegion < 0.95f && castleRegion.IsOwner(AICanvasProxy.AIPlayer))
                 {
@@ -494,6 +500,20 @@ namespace NodeEditorFramework.Standard
             return Factorial(n) / (Factorial(r) * Factorial(n - r));
         }
 
+        private static double CombinaisonValue(int n, int r)
+        {
+            if (r == 0)
+                return 1d;
+            if (r < 0 || r > n)
+                return 0d;
+            double result = 1d;
+            for (int k = 1; k <= r; k++)
+            {
+                result = result * (n - r + k) / k;
+            }
+            return result;
+        }
+
         private void InnsAdjustmentNode()
         {
             List<Region> regions = new List<Region>();
@@ -519,6 +539,14 @@ namespace NodeEditorFramework.Standard
             foreach (EdgeData ed in roadRegion._OpenEdges)
             {
                 List<TileData> possibleTiles = AICanvasProxy.Board.GetPossibleTilesList(ed.FreePosition);
+                if (possibleTiles == null || possibleTiles.Count == 0)
+                {
+                    if (roadRegion.IsOwner(AICanvasProxy.AIPlayer))
+                    {
+                        AICanvasProxy.CurrentAction.SetScore(0f);
+                    }
+                    return;
+                }
                 for (int i = possibleTiles.Count - 1; i >= 0; i--)
                 {
                     Vector2 startPos = new Vector2();
@@ -587,11 +615,11 @@ namespace NodeEditorFramework.Standard
 
                 for (int i = openEdgeCount; i <= tileLeftPerPlayerCount; i++)
                 {
-                    int allPossibilities = Combinaison(tileLeftCount, tileLeftPerPlayerCount);
-                    int desiredTilesProbability = Combinaison(sharedEdgeCount, openEdgeCount);
-                    int otherTilesProbability = Combinaison((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
+                    double allPossibilities = CombinaisonValue(tileLeftCount, tileLeftPerPlayerCount);
+                    double desiredTilesProbability = CombinaisonValue(sharedEdgeCount, openEdgeCount);
+                    double otherTilesProbability = CombinaisonValue((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
 
-                    chanceToCompleteRegion += (desiredTilesProbability * otherTilesProbability) / (float)allPossibilities;
+                    chanceToCompleteRegion += (float)((desiredTilesProbability * otherTilesProbability) / allPossibilities);
                 }
                 if (chanceToCompleteRegion < 0.95f && roadRegion.IsOwner(AICanvasProxy.AIPlayer))
                 {
@@ -768,7 +796,8 @@ namespace NodeEditorFramework.Standard
                             if (region._TileRegionData.Count > regionToMerge[i]._TileRegionData.Count)
                             {
                                 mergedPositions.Add(posToTry[iPos]);
-                                continue;
+                                Tile.RemoveTile(testedTile, tempBoard);
+                                break;
                             }
 
                             Tile.RemoveTile(testedTile, tempBoard);
@@ -930,7 +959,7 @@ namespace NodeEditorFramework.Standard
             float tempScore = AICanvasProxy.ClosedRegionsByAction.Where((Region r) =>
             {
                 List<CarcPlayer> owners = r.GetRegionOwners();
-                return owners.Contains(AICanvasProxy.AIPlayer) && owners.Contains(AICanvasProxy.AIPlayer);
+                return owners.Contains(AICanvasProxy.AIPlayer) && owners.Count > 1;
             }).Sum((Region r) => r.EvaluateMinimumAdditionalPoints()) + ((AICanvasProxy.AIPlayer.InitialMeepleCount - AICanvasProxy.AIPlayer.MeepleCountLeft));
 
             AICanvasProxy.CurrentAction.IncScore(tempScore * AICanvasProxy.CloseShared * AICanvasProxy.Aggressiveness);
