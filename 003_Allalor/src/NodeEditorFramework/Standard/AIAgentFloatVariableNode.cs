@@ -27,6 +27,9 @@ namespace NodeEditorFramework.Standard
 		[SerializeField]
 		public EAIAgentVariable VariableType;
 		
+		// Shared hover background for the popup style, created once and reused on every draw.
+		private static Texture2D s_PopupHoverTexture;
+
 		public AIAgentFloatVariableNode () { }
 
 		public NodeOutput Output { get { return this.Outputs [0]; } }
@@ -103,7 +106,9 @@ namespace NodeEditorFramework.Standard
             }
 			var style = new GUIStyle();
 			style.normal.textColor = UnityEngine.Color.white;
-			style.onHover.background = style.hover.background = new Texture2D(2, 2);
+			if (s_PopupHoverTexture == null)
+				s_PopupHoverTexture = new Texture2D(2, 2);
+			style.onHover.background = style.hover.background = s_PopupHoverTexture;
 			style.padding.left = style.padding.right = style.padding.top = style.padding.bottom = 4;
 			// The popup sits at a fixed spot below the label box. Its returned index points into
 			// enumsContent, which is built from nameValues.
