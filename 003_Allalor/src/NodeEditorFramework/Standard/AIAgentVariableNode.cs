@@ -21,6 +21,8 @@ namespace NodeEditorFramework.Standard
 		// Built only by Create. NodeGUI asks it each draw whether its list is open.
 		[SerializeField]
 		private NodeEditorPopup m_NodeEditorPopup_NodeType;
+		// Hover background shared by every draw of every instance of this node.
+		private static Texture2D s_HoverTexture;
 		// Selects which canvas score GetIntValue converts, and is replaced from the popup on every
 		// draw.
 		[SerializeField]
@@ -101,7 +103,8 @@ namespace NodeEditorFramework.Standard
             }
 			var style = new GUIStyle();
 			style.normal.textColor = UnityEngine.Color.white;
-			style.onHover.background = style.hover.background = new Texture2D(2, 2);
+			if (s_HoverTexture == null) s_HoverTexture = new Texture2D(2, 2);
+			style.onHover.background = style.hover.background = s_HoverTexture;
 			style.padding.left = style.padding.right = style.padding.top = style.padding.bottom = 4;
 			// The index picked from the name list is translated through enumValues below, keeping
 			// stored value and shown name in step.
