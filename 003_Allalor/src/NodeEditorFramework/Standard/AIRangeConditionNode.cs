@@ -47,8 +47,8 @@ namespace NodeEditorFramework.Standard
 
             for (int i = 0; i < Ranges.Count; i++)
             {
-                if (value > (Ranges[i].MinInclusive ? (Ranges[i].Min - 1f) : Ranges[i].Min))
-                    if (value < (Ranges[i].MaxInclusive ? (Ranges[i].Max + 1f) : Ranges[i].Max))
+                if (Ranges[i].MinInclusive ? value >= Ranges[i].Min : value > Ranges[i].Min)
+                    if (Ranges[i].MaxInclusive ? value <= Ranges[i].Max : value < Ranges[i].Max)
                     {
                         if (Outputs[i + 1].connections.Count > 0)
                             return Outputs[i + 1].GetNodeAcrossConnection() as AIGraphNode;
@@ -140,6 +140,8 @@ namespace NodeEditorFramework.Standard
                 {
                     Ranges.RemoveAt(aIndex);
                     DeleteNodeOutput(Outputs[aIndex + 1]);
+                    GUI.color = Color.white;
+                    GUILayout.EndHorizontal();
                     return;
                 }
                 GUI.color = Color.white;
