@@ -14,6 +14,8 @@ namespace NodeEditorFramework.Standard
         [SerializeField]
         private NodeEditorPopup m_NodeEditorPopup_NodeType = null;
 
+        private static Texture2D s_HoverBackground = null;
+
         public enum AIYesNoConditionType
         {
             TestAlwaysTrue,                      // 0
@@ -138,7 +140,9 @@ namespace NodeEditorFramework.Standard
 
                 GUIStyle style = new GUIStyle();
                 style.normal.textColor = Color.white;
-                style.onHover.background = style.hover.background = new Texture2D(2, 2);
+                if (s_HoverBackground == null)
+                    s_HoverBackground = new Texture2D(2, 2);
+                style.onHover.background = style.hover.background = s_HoverBackground;
                 style.padding.left = style.padding.right = style.padding.top = style.padding.bottom = 4;
                 _CurrentNodeTypeVal = m_NodeEditorPopup_NodeType.List(new Rect(25, 108, 150, 20), "Change Condition", nodeTypeNames2, style);
                 if (nodeTypeVals != null)
@@ -316,7 +320,17 @@ namespace NodeEditorFramework.Standard
             if (opponentsRegion == null)
                 return false;
 
-            return true;
+            foreach (Region aRegion in opponentsRegion)
+            {
+                foreach (TileRegionData aTileData in aRegion._TileRegionData)
+                {
+                    TileData aRegionTileData = aRegion.Board.GetTileDataByID(aTileData.m_TileDataKey);
+                    if (TileData.Distance(aRegionTileData.Position, AICanvasProxy.CurrentAction.Position) < AICanvasProxy.CloseFeatureDistance)
+                        return true;
+                }
+            }
+
+            return false;
         }
 
         private bool AreSharingBoardPosition(List<BoardPosition> aList1, List<BoardPosition> aList2)
