@@ -434,7 +434,14 @@ public class NordadexManager : MonoSingleton<NordadexManager>
 
         lResult = lData.Split('\n');
 
+        if (lResult.Length < 2)
+        {
+            Debug.LogWarning("Invalid login file " + lFilePathName);
+            return;
+        }
+
         lResult[0] = lResult[0].TrimEnd('\r');
+        lResult[1] = lResult[1].TrimEnd('\r');
 
         m_VELSAVIKManager.SetUserInfos(lResult[0], lResult[1]);
     }
@@ -487,6 +494,7 @@ public class NordadexManager : MonoSingleton<NordadexManager>
         MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnRestAPIConnected, Internal_ConectUser);
         if (m_VELSAVIKManager.HasUserLoginInfos)
         {
+            m_VELSAVIKManager.OnRestAPIAuthenticationSucess -= OnAuthentificationUserToAccount;
             m_VELSAVIKManager.OnRestAPIAuthenticationSucess += OnAuthentificationUserToAccount;
             m_VELSAVIKManager.ConnectUserToAccount();
         }
