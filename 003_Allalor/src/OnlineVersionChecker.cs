@@ -67,6 +67,8 @@ public class OnlineVersionChecker
             
         }
 
+        www.Dispose();
+
         if (callback != null)
         {
             callback(m_dataAcquired, m_dataAcquired ? m_serverVersion : -1);
