@@ -148,18 +148,22 @@ public class OptionScreen : BaseScreen
     /// </summary>
     private bool CheckPackageAppIsPresent(string package)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        using (AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager"))
 
-        AndroidJavaObject appList = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
+        using (AndroidJavaObject appList = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0))
+        {
         int num =  appList.Call<int>("size");
         for (int i = 0; i < num; i++) {
-            AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
+            using (AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i))
+            {
             string packageNew = appInfo.Get<string>("packageName");
             if (packageNew.CompareTo(package) == 0) {
                 return true;
             }
+            }
+        }
         }
         return false;
     }
