@@ -64,7 +64,7 @@ public class PlayerAvatar : MonoBehaviour
             ActiveOnlineDot(aUseOnlineDot);
             Reset();
 
-            PlayerAvatarLoader lPlayerImg = gameObject.GetComponent<PlayerAvatarLoader>();
+            PlayerAvatarLoader lPlayerImg = gameObject.AddComponent<PlayerAvatarLoader>();
             if (lPlayerImg == null)
             {
                 lPlayerImg = gameObject.AddComponent<PlayerAvatarLoader>();
