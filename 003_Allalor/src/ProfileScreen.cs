@@ -237,7 +237,7 @@ public class ProfileScreen : BaseScreen
         PlayerAvatarLoader request = this.gameObject.GetComponent<PlayerAvatarLoader>();
         if (request != null)
         {
-            GameObject.Destroy(request);
+            GameObject.DestroyImmediate(request);
         }
     }
 
