@@ -97,6 +97,7 @@ public class RegisterPopup : GenericPopup
         MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnRestAPINoResponse, OnRestAPIFailConnection);
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<EErrorNordadex>(EGlobalEvent.OnNordadexError, NordadexManager_OnError);
         MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnUserIsConnected, NordadexManager_OnUserIsConnected);
+        MonoSingleton<GenericEventManager>.Instance.RemoveListener<AuthenticationTokens>(EGlobalEvent.OnConnectedToRestAPI, OnConnectedToRestAPI);
 
         base.OnDestroy();
 
