@@ -147,7 +147,7 @@ namespace RentaBex.Common.Plugin.Network
         /// </summary>
         public PlayerLeaderboard GetPlayer(int wwwID)
         {
-            for (int i = 0; i < m_Count; ++i)
+            for (int i = 0; i < m_Players.Count; ++i)
             {
                 if (m_Players[i].m_wwwID == wwwID)
                 {
@@ -167,7 +167,7 @@ namespace RentaBex.Common.Plugin.Network
         {
             OnlineLeaderboardData leaderboard = new OnlineLeaderboardData();
 
-            for (int i = 0; i < m_Count; ++i)
+            for (int i = 0; i < m_Players.Count; ++i)
             {
 				if( m_Players[i].m_Score > 0 )
 				{
@@ -186,7 +186,7 @@ namespace RentaBex.Common.Plugin.Network
         /// </summary>
         public PlayerLeaderboard GetPlayerByRank(int aRank)
         {
-            for (int i = 0; i < m_Count; ++i)
+            for (int i = 0; i < m_Players.Count; ++i)
             {
                 if (m_Players[i].m_Rank == aRank)
                 {
