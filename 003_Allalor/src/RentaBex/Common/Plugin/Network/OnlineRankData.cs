@@ -154,7 +154,9 @@ namespace RentaBex.Common.Plugin.Network {
                             (dico_rank["name"] != null) ? dico_rank["name"].ToString() : string.Empty,
                             nbgames,
                             rank,
-                            score
+                            score,
+                            karma,
+                            string.Empty
                             );
 
                         if (player != null) {
@@ -176,7 +178,7 @@ namespace RentaBex.Common.Plugin.Network {
         }
 
         public PlayerRank GetPlayer(int wwwID) {
-            for (int i = 0; i < m_Count; i++) {
+            for (int i = 0; i < m_Players.Count; i++) {
                 if (m_Players[i].m_wwwID == wwwID) {
                     return m_Players[i];
                 }
@@ -189,7 +191,7 @@ namespace RentaBex.Common.Plugin.Network {
         public OnlineRankData GetRank_WithoutZeroScore()
         {
             OnlineRankData filteredRank = new OnlineRankData();
-            for(int i = 0; i < m_Count; i++)
+            for(int i = 0; i < m_Players.Count; i++)
             {
                 if(m_Players[i].m_Score > 0)
                 {
@@ -200,7 +202,7 @@ namespace RentaBex.Common.Plugin.Network {
             return filteredRank;
         }
         public PlayerRank GetPlayerByRank(int aRank) {
-            for (int i = 0; i < m_Count; i++) {
+            for (int i = 0; i < m_Players.Count; i++) {
                 if (m_Players[i].m_Rank == aRank) {
                     return m_Players[i];
                 }
