@@ -43,7 +43,7 @@ namespace RentaBex.Common.Plugin.Utils.Extensions
 			int max = -1;
 			if (items != null && items.Count > 0)
 				for (int i = 0; i < items.Count; i++)
-					if (items[i] > max)
+					if (i == 0 || items[i] > max)
 						max = items[i];
 			return max;
 		}
