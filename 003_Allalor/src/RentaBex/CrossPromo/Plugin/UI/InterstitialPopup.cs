@@ -46,10 +46,10 @@ namespace RentaBex.CrossPromo.Plugin.UI
 
         void Update()
         {
-            // The cast truncates toward zero. With DelayBeforeSkip 3 and 0.4 s elapsed, 2.6
-            // becomes 2 and the label reads "Close (2)". At 2.5 s, 0.5 becomes 0 and the button
+            // The remainder is rounded up. With DelayBeforeSkip 3 and 0.4 s elapsed, 2.6
+            // becomes 3 and the label reads "Close (3)". At 3 s, 0 remains and the button
             // unlocks.
-            int countdown = (int)(this.DelayBeforeSkip - (Time.time - this._startTime));
+            int countdown = Mathf.CeilToInt(this.DelayBeforeSkip - (Time.time - this._startTime));
             if (countdown > 0)
             {
                 this.uiInterstitial.SkipButton.interactable = false;
