@@ -409,7 +409,8 @@ namespace Tests
             Assert.Equal("", Do("click MainMenu(Clone)/MoreGames"));
             Func<RentaBex.CrossPromo.Plugin.UI.TileContainer[]> tiles = () => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content")
                 .GetComponentsInChildren<RentaBex.CrossPromo.Plugin.UI.TileContainer>();
-            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3 && Array.TrueForAll(tiles(), t => t.Image.sprite != null));
+            // The first opening shows the featured products (the steam ones tagged so: two of the four).
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 2 && Array.TrueForAll(tiles(), t => t.Image.sprite != null));
 
             // A tile opens its product's details with its pictures; a picture zooms, Back returns to the tiles.
             Assert.Equal("", Do("click CrossPromo(Clone)/MoreGames/Content/Tile(Clone)#0"));
@@ -422,7 +423,7 @@ namespace Tests
             Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/GameDetails/Zoom"));
             Assert.Equal("", Do("click CrossPromo(Clone)/GameDetails/Back"));
             Assert.Null(GameHost.FindByPath("CrossPromo(Clone)/GameDetails"));
-            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 3);
+            Until(() => GameHost.FindByPath("CrossPromo(Clone)/MoreGames/Content") != null && tiles().Length == 2);
         }
     }
 }

@@ -225,9 +225,9 @@ namespace RentaBex.CrossPromo.Plugin.UI
             }
             MonoSingleton<AmplitudeManager>.Instance.ScreenDisplay(AmplitudeContext.cross_promo, AmplitudeScreen.not_applicable, AmplitudeScreenFamilly.cross_promo, AmplitudeNavAction.crosspromo_filter_featured, AmplitudeOtherAction.not_applicable);
 
-            // Starting from None, the filter stays None and no current screen is set, so the
-            // request still uses None. From any other filter it switches to Featured.
-            if (this._currentFilter != MoreGamesFilters.None)
+            // The analytics current screen changes only when the filter actually changes to
+            // Featured.
+            if (this._currentFilter != MoreGamesFilters.Featured)
             {
                 CoreApplication.Instance.AnalyticsManager.SetCurrentScreen(this.PopupName, "click_filter_featured");
                 this._currentFilter = MoreGamesFilters.Featured;
