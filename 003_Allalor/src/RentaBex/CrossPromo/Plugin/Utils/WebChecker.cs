@@ -18,8 +18,11 @@ namespace RentaBex.CrossPromo.Plugin.Utils
 
             yield return request;
 
+            var failed = request.error != null;
+            request.Dispose();
+
             // Any transport or HTTP error reported by the request counts as no connection.
-            if(request.error != null || _forceNoConnection)
+            if(failed || _forceNoConnection)
             {
                 // Yielding the enumerator makes Unity run it as a nested coroutine, so the caller
                 // resumes only after it finishes.
@@ -37,7 +40,10 @@ namespace RentaBex.CrossPromo.Plugin.Utils
 
             yield return request;
 
-            if (request.error != null || _forceNoConnection)
+            var failed = request.error != null;
+            request.Dispose();
+
+            if (failed || _forceNoConnection)
             {
                 connectionError();
             }
