@@ -39,7 +39,7 @@ namespace RentaBex.WelviNor.Plugin.Manager.Save
             T returnedObject = default(T);
             try
             {
-                using (Stream stream = File.Open(filePath, FileMode.OpenOrCreate))
+                using (Stream stream = File.Open(filePath, FileMode.Open))
                 {
                     SoldeLix serializer = new SoldeLix();
 
@@ -63,7 +63,10 @@ namespace RentaBex.WelviNor.Plugin.Manager.Save
             foreach (string file in files)
             {
                 T savedObject = Deserialize<T>(file);
-                savedState.Add(savedObject);
+                if (savedObject != null)
+                {
+                    savedState.Add(savedObject);
+                }
             }
 
             return savedState;
