@@ -39,6 +39,8 @@ namespace RentaBex.WelviNor.Plugin.Manager
 
         void OnApplicationQuit()
         {
+            if (ServerConnection == null)
+                return;
             ServerConnection.Disconnect();
             ServerConnection.Dispose();
             ServerConnection = null;
@@ -46,7 +48,7 @@ namespace RentaBex.WelviNor.Plugin.Manager
 
         void OnApplicationPause(bool pauseStatus)
         {
-            if (ServerConnection.ConnectionState != ConnectionState.NotInitialized)
+            if (ServerConnection != null && ServerConnection.ConnectionState != ConnectionState.NotInitialized)
             {
                 if (pauseStatus == true && ServerConnection.ConnectionState >= ConnectionState.InitializingConnection)
                 {
