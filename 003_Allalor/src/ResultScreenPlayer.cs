@@ -83,7 +83,7 @@ public class ResultScreenPlayer : MonoBehaviour
         }
 
         const float animationTime = 0.75f;
-		float flagTargetPosX =  Mathf.Lerp(ResultScreenPlayer.MIN_FLAG_POLE_X, ResultScreenPlayer.MAX_FLAG_POLE_X, _PlayerPoints/ m_HighestScore);
+		float flagTargetPosX =  Mathf.Lerp(ResultScreenPlayer.MIN_FLAG_POLE_X, ResultScreenPlayer.MAX_FLAG_POLE_X, m_HighestScore > 0f ? _PlayerPoints/ m_HighestScore : (_PlayerPoints > 0 ? 1f : 0f));
 		LeanTween.move(flagRT, new Vector3(flagTargetPosX,flagRT.anchoredPosition3D.y,flagRT.anchoredPosition3D.z), animationTime).setEase(_TweenAnimationCurve);
 		
 		LeanTween.value(PointsTxt.gameObject, _PointsBeforeIncrease, _PlayerPoints, animationTime)
