@@ -225,6 +225,7 @@ public class RulesScreen : BaseScreen
             {
                 m_ScreenInfos.m_CallbackClose.SafeInvoke();
                 MonoSingleton<ScreenManager>.Instance.RemoveScreen(this);
+                return;
             }
 
             if (CanComeBackToLastScreen())
