@@ -204,9 +204,9 @@ public class SaveGameCloud
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<Dictionary<string, object>>(EGlobalEvent.OnGetGameDataSuccess, OnGetGameDataSuccess);
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnGetGameDataFail, OnGetGameDataFail);
         Dictionary<string, object> test = aGameData["data"] as Dictionary<string, object>;
-        if (test.ContainsKey("Carcassonne"))
+        if (test != null)
         {
-            Dictionary<string, object> carc = test["Carcassonne"] as Dictionary<string, object>;
+            Dictionary<string, object> carc = test.ContainsKey("Carcassonne") ? test["Carcassonne"] as Dictionary<string, object> : null;
             //we have nothing => post
             if (carc == null || carc.Count < (int)SaveGameCloudKey.LAST)
             {
@@ -324,7 +324,19 @@ public class SaveGameCloud
 
     void DataCheck(ref bool aLocal, SaveGameCloudKey aKey, Dictionary<string,object> aDict)
     {
-        aLocal = bool.Parse(aDict[aKey.ToString()].ToString());
+        bool remoteData = bool.Parse(aDict[aKey.ToString()].ToString());
+        if (aLocal == remoteData)
+            return;
+
+        //local is set, send the data again
+        if (aLocal)
+            m_ToSend += MakeCloudData(aKey, aLocal);
+        //remote is set => Save
+        else
+        {
+            m_ToSave = true;
+            aLocal = remoteData;
+        }
     }
 
     void DataCheck(ref int aLocal, SaveGameCloudKey aKey, Dictionary<string, object> aDict)
