@@ -18,7 +18,7 @@ namespace Snowstorm.Serialization.Json
 		public static string ToJson<T>(T obj, bool prettyPrint = false, bool stripMetaData = true) where T : class
 		{
 			fsData data;
-			Serializer.TrySerialize(obj, out data);
+			Serializer.TrySerialize(obj, out data).AssertSuccess();
 
 			if (stripMetaData)
 				fsSerializer.StripDeserializationMetadata(ref data);
