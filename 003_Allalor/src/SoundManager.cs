@@ -252,7 +252,7 @@ public class SoundManager : MonoSingleton<SoundManager>
     {
         float lCurrentVolume = Mathf.Clamp01(aVolume);
         float lStepValue = m_AmbianceDBStart - m_MinAmbianceDB ;
-        float lNewValue = (lCurrentVolume * lStepValue)*-1;
+        float lNewValue = m_MinAmbianceDB + (lCurrentVolume * lStepValue);
         m_AudioMixer.SetFloat("AmbianceVolume", lNewValue);
     }
 
@@ -301,7 +301,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         {
             return;
         }
-        AudioController.StopMusic();
+        AudioController.StopMusic(fadeOut);
     }
 
     protected virtual bool CanPlaySound()

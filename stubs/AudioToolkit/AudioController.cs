@@ -78,6 +78,12 @@ public class AudioController : MonoBehaviour
         return wasPlaying;
     }
 
+    // Nothing is heard here, so the fade-out has no volume to lower: the music stops at once.
+    public static bool StopMusic(float fadeOut)
+    {
+        return StopMusic();
+    }
+
     public static AudioObject GetCurrentMusic()
     {
         return s_music;
