@@ -54,6 +54,7 @@ public class StateMachineGame
     /// </summary>
     private bool m_SMInit;
     private bool m_SetStateNextFrame;
+    private bool m_PendingChange;
     private bool m_LogActive = true;
     private float m_StateTimer;
     private Action m_TmpCall;
@@ -79,6 +80,7 @@ public class StateMachineGame
         m_SMInit = false;
         m_CurrentState = -1;
         m_ChangeState = -1;
+        m_PendingChange = false;
         m_StateTimer = 0;
     }
 
@@ -156,6 +158,7 @@ public class StateMachineGame
         if (aForceChangeState || a_NewState != CurrentState)
         {
             m_ChangeState = a_NewState;
+            m_PendingChange = true;
             if (!m_SetStateNextFrame)
             {
                 ChangeState();
@@ -178,6 +181,7 @@ public class StateMachineGame
     {
         if (m_LogActive)
             Debug.Log(Time.frameCount + " <color=blue>StateMachineGame::ChangeState</color>");
+        m_PendingChange = false;
         CallUnloadState();
         m_CurrentState = m_ChangeState;
         CallLoadState();
@@ -200,7 +204,7 @@ public class StateMachineGame
 
     public void SMUpdate()
     {
-        if (m_SetStateNextFrame) // do not update state Timer if state has changed this frame
+        if (m_SetStateNextFrame && m_PendingChange) // do not update state Timer if state has changed this frame
         {
             ChangeState();
         }
