@@ -86,6 +86,11 @@ public class SteamManager : MonoBehaviour
             Destroy(gameObject);
             return;
         }
+        if (s_instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         s_instance = this;
 
         if (s_EverInialized)
@@ -187,7 +192,10 @@ public class SteamManager : MonoBehaviour
             // Set up our callback to recieve warning messages from Steam.
             // You must launch with "-debug_steamapi" in the launch args to recieve warnings.
             m_SteamAPIWarningMessageHook = new SteamAPIWarningMessageHook_t(SteamAPIDebugTextHook);
-            m_GameOverlayActivated = Callback<GameOverlayActivated_t>.Create(OnGameOverlayActivated);
+            if (m_GameOverlayActivated == null)
+            {
+                m_GameOverlayActivated = Callback<GameOverlayActivated_t>.Create(OnGameOverlayActivated);
+            }
             SteamClient.SetWarningMessageHook(m_SteamAPIWarningMessageHook);
         }
 
