@@ -735,7 +735,7 @@ public class Tile : MonoBehaviour
             if (!IglooSaveGameManager.Instance.DataSettings.m_FullInGameAnim) {
                 anim ["a_cityrise"].time = anim ["a_cityrise"].length;
             }
-			StartCoroutine(WaitAndHide(anim.gameObject, anim["a_cityrise"].time));
+			StartCoroutine(WaitAndHide(anim.gameObject, anim["a_cityrise"].length));
         }
 
 
@@ -890,6 +890,7 @@ public class Tile : MonoBehaviour
             curve = TileManager.Instance._TileDropAnimParam._TileDropCurve;
         }
         LTDescr result = LeanTween.move (gameObject, endPos, time).setEase (curve);
+        m_dropTileAnimId = result.id;
         m_isFirstDrop = false;
         return result;
     }
@@ -1291,7 +1292,7 @@ public class Tile : MonoBehaviour
                 }
                 if (isAdjacantTended) {
                     if (IsPosInCorner (sectionLocalPosition)) {
-                        return;
+                        continue;
                     }
                     adjacantLocalPosition = RotateToWorldPos (aTileData, adjacantLocalPosition);
                     ETileEdge adjacantSide = GetSide (adjacantLocalPosition);
