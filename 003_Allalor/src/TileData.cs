@@ -522,7 +522,7 @@ public class TileData  {
 
     public static void RotateSection(TileData aData, ETileEdge aRotation)
     {
-        if (aRotation <= ETileEdge.Left)
+        if (aRotation <= ETileEdge.Top)
             return;
         int l_RotatedOnce = aData.m_TileGrid.Length;
 
@@ -532,8 +532,13 @@ public class TileData  {
             rotate90.m_TileGrid[i] = new TileLine();
         }
         //For each rotation
-        for (int i = (int)aRotation; i >= 0 ; i--)
+        for (int i = (int)aRotation; i > 0 ; i--)
         {
+            rotate90 = new TileData();
+            for (int k = 0; k < TileData.GRIDLENGTH; k++)
+            {
+                rotate90.m_TileGrid[k] = new TileLine();
+            }
             //Rotate this TileData
             for (int m = 0; m < l_RotatedOnce; m++)
             {
@@ -542,6 +547,7 @@ public class TileData  {
                     rotate90.m_TileGrid[m].m_TileLine[n] = aData.m_TileGrid[l_RotatedOnce - n - 1].m_TileLine[m];
                 }
             }
+            aData.m_TileGrid = rotate90.m_TileGrid;
         }
         aData.m_TileGrid = rotate90.m_TileGrid;
         return;
@@ -576,6 +582,7 @@ public class TileData  {
             case ERegion.Castle: lType = ETileSectionType.Castle; break;
             case ERegion.Field: lType = ETileSectionType.Field; break;
             case ERegion.Abbey: lType = ETileSectionType.Abbey; break;
+            case ERegion.Garden: lType = ETileSectionType.Garden; break;
         }
 
         //Only count correct meepleslot
