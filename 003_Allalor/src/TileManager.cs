@@ -96,7 +96,7 @@ public class TileManager : MonoSingleton<TileManager>
 			for (int j = 0; j < _tileMapsFound[i]._Tiles.Count; j++)
 			{
 				GameObject tileInfo = _tileMapsFound[i]._Tiles[j];
-				int tileUniqueId = TileManager.GetUniqueTileId(tileInfo.name);
+				int tileUniqueId = (tileInfo != null) ? TileManager.GetUniqueTileId(tileInfo.name) : 0;
 				if (tileInfo != null && !this._TileInstances.ContainsKey(tileUniqueId))
 				{
 					this.m_StopWatch.Start();
@@ -145,7 +145,7 @@ public class TileManager : MonoSingleton<TileManager>
 		for (int j = 0; j < tileMap._Tiles.Count; j++)
 		{
 			GameObject tileInfo = tileMap._Tiles[j];
-			int tileUniqueId = TileManager.GetUniqueTileId(tileInfo.name);
+			int tileUniqueId = (tileInfo != null) ? TileManager.GetUniqueTileId(tileInfo.name) : 0;
 			if (tileInfo != null && !this._TileInstances.ContainsKey(tileUniqueId))
 			{
 				this.m_StopWatch.Start();
@@ -210,7 +210,7 @@ public class TileManager : MonoSingleton<TileManager>
 			for (int j = 0; j < _tileMapsFound[i]._Tiles.Count; j++)
 			{
 				GameObject tileInfo = _tileMapsFound[i]._Tiles[j];
-				int tileUniqueId = TileManager.GetUniqueTileId(tileInfo.name);
+				int tileUniqueId = (tileInfo != null) ? TileManager.GetUniqueTileId(tileInfo.name) : 0;
 				if (tileInfo != null && !this._UITileInstances.ContainsKey(tileUniqueId))
 				{
 					this.m_StopWatch.Start();
