@@ -32,6 +32,7 @@ public class TileRemaining : MonoBehaviour
 	private Color m_ColorImgBgAtStart;
 	private ETileType m_TileType;
 	private int m_CurrentTileName;
+	private Coroutine m_CheckTileActiveRoutine;
 
 	public void SetTile(ETileType aTileType, int aNbRemaining, int aAmountTile)
 	{
@@ -84,7 +85,9 @@ public class TileRemaining : MonoBehaviour
 				m_PnlLoading.SetActive(false);
 				m_PnlTile.SetActive(true);
 
-				StartCoroutine(CheckTileActive());
+				if (m_CheckTileActiveRoutine != null)
+					StopCoroutine(m_CheckTileActiveRoutine);
+				m_CheckTileActiveRoutine = StartCoroutine(CheckTileActive());
 			}
 			SetShield(m_TileType);
 		}
@@ -114,7 +117,7 @@ public class TileRemaining : MonoBehaviour
 		}
 		else
 		{
-			_sameVersionForAll = _tiles[0].m_TileData.GameVersion != EGameVersion.Classic;
+			_sameVersionForAll = false;
 		}
 
 		if (_sameVersionForAll)
@@ -157,7 +160,11 @@ public class TileRemaining : MonoBehaviour
 		m_Darker.SetActive(false);
 		m_TextTileLeft.text = string.Empty;
 		m_CurrentTileName = 0;
-		StopCoroutine(CheckTileActive());
+		if (m_CheckTileActiveRoutine != null)
+		{
+			StopCoroutine(m_CheckTileActiveRoutine);
+			m_CheckTileActiveRoutine = null;
+		}
 		MonoSingleton<GenericEventManager>.Instance.RemoveListener<int>(EGlobalEvent.OnNewUIHudTile, TileManager_OnNewUIHudTile);
 	}
 
