@@ -28,7 +28,7 @@ public class TileSection
         lNewSection.m_TileSectionType = this.m_TileSectionType;
         lNewSection.RegionId = this.RegionId;
         lNewSection.Owner = aModel.m_Key;
-        this.IsCopy = true;
+        lNewSection.IsCopy = true;
         return lNewSection;
     }
 
@@ -52,7 +52,7 @@ public class TileSection
                 lResult += ((ETileSectionType)i).ToString() + "|";
             }
         }
-        return lResult.Substring(0, lResult.Length - 1);
+        return lResult.Length > 0 ? lResult.Substring(0, lResult.Length - 1) : lResult;
     }
 
     public bool HasType(ETileSectionType aSectionType)
