@@ -192,6 +192,8 @@ public class TutorialManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnTutorialRotateTile, OnRotate);
+		MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnTutorialEndGame, OnEndGame);
 		m_Instance=null;
 	}
 
@@ -238,6 +240,7 @@ public class TutorialManager : MonoBehaviour
       {
          if (mPopupTemporaryHidden)
          {
+            mPopupTemporaryHidden = false;
             m_Popup.gameObject.SetActive(true);
          }
       }
@@ -762,7 +765,7 @@ public class TutorialManager : MonoBehaviour
       Debug.Log("TutorialManager::OnMeeplePlaced " + mTutorialStep.ToString() + " " + mCurrentTutorialStep);
       if (mTutorialStep == ETutorialStep.STEP_WAITENDGAME && MonoSingleton<GameManager>.Instance.GameInfo.CurrentPlayer.Agent.PlayerType == EPlayerType.Human)
       {
-         if (!((CarcPlayer)MonoSingleton<GameManager>.Instance.GameInfo.CurrentPlayer).HasMeepleTypeAvailable(EMeepleType.Follower))
+         if (!((CarcPlayer)MonoSingleton<GameManager>.Instance.GameInfo.CurrentPlayer).HasMeepleTypeAvailable(EMeepleType.Follower) && !mContextualTutorialCompleted.Contains(EContextualTutorial.TUTO_LAST_MEEPLE_PLACED))
          {
             mContextualTutorialWaiting.Add(EContextualTutorial.TUTO_LAST_MEEPLE_PLACED);
          }
