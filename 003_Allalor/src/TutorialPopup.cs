@@ -147,6 +147,7 @@ public class TutorialPopup : allalor.screenmanager.BaseScreen
     {
         m_CloseButtonCallback = null;
         m_SimpleToolTip.gameObject.SetActive(false);
+        m_OpaqueBlocker.SetActive(false);
         m_TransparentBlocker.SetActive(false);
         ResetInput();
     }
