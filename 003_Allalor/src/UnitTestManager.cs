@@ -170,6 +170,10 @@ public class UnitTestManager : MonoSingleton<UnitTestManager>
         if (this.m_GameConfiguration.m_RandomNbPlayer)
         {
             rNbPlayer = UnityEngine.Random.Range(2, 6); // max 5 and min 2
+            for (int i = 0; i < rNbPlayer; ++i)
+            {
+                rCurrentAIList.Add(ECreatePlayerType.AIEasy);
+            }
         }
         else if (!this.m_GameConfiguration.m_RandomAI)
         {
@@ -189,6 +193,7 @@ public class UnitTestManager : MonoSingleton<UnitTestManager>
 
         if (this.m_GameConfiguration.m_RandomAI)
         {
+            rCurrentAIList.Clear();
             for (int i = 0; i < rNbPlayer; ++i)
             {
                 ECreatePlayerType r = (ECreatePlayerType)UnityEngine.Random.Range(2, 5); // [Easy-Medium-Hard]
