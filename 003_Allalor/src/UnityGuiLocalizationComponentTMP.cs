@@ -9,6 +9,6 @@ public abstract class UnityGuiLocalizationComponentTMP : LocalizationComponentBa
 
 	protected override void SetText(string text)
 	{
-		m_TextMeshPro.text = Text;
+		m_TextMeshPro.text = text;
 	}
 }
