@@ -89,18 +89,18 @@ public class WindowMessages : MonoBehaviour
 
     void onSysCommandEvent(IntPtr wParam, IntPtr lParam)
     {
-        if (wParam.ToInt32() == SC_MINIMIZE)
+        if ((wParam.ToInt32() & 0xFFF0) == SC_MINIMIZE)
         {
 			// Events with no subscribers are null, hence the checks.
 			if (Minimize != null)
 				Minimize();
         }
-        else if (wParam.ToInt32() == SC_MAXIMIZE)
+        else if ((wParam.ToInt32() & 0xFFF0) == SC_MAXIMIZE)
         {
 			if (Maximize != null)
 				Maximize();
         }
-        else if (wParam.ToInt32() == SC_RESTORE)
+        else if ((wParam.ToInt32() & 0xFFF0) == SC_RESTORE)
         {
 			if (Restore != null)
 				Restore();
