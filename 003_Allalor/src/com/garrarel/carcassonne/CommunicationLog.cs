@@ -108,7 +108,7 @@ namespace com.garrarel.carcassonne
       if (m_TimerTimeMessageSent > m_TimerTimeMessageSentMax)
       {
         m_TimerTimeMessageSent = 0f;
-        if (m_FileSentIndex < m_FilesToSendByEmail.Count)
+        if (m_FileSentIndex + 1 < m_FilesToSendByEmail.Count)
         {
           try
           {
