@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public sealed partial class Resources
     {
-        // Providers, asked in order: (path, type) -> asset or null. Step 6 adds the JSON assets.
+        // Providers, asked in order: (path, type) -> asset or null. The asset loader adds the JSON assets.
         public static readonly List<Func<string, Type, Object>> Providers = new List<Func<string, Type, Object>>();
         // Providers for LoadAll: (folder path, type) -> assets.
         public static readonly List<Func<string, Type, IEnumerable<Object>>> FolderProviders = new List<Func<string, Type, IEnumerable<Object>>>();
