@@ -177,8 +177,6 @@ public class InvitationPopup : BaseScreen
     mBlockInputs = false;
     MonoSingleton<GenericEventManager>.Instance.RemoveListener<InvitationAnsweredRequest>(EGlobalEvent.OnDeclineInvite,
                                                                                           OnOpponentDeclinedInvite);
-    var invitationText = string.Format(LocalizationUtil.LocalizeString(ELocalizationSection.Error_msg,
-                                                                       "CARC_ERROR_GENERIC_DECLINE_INVITE"));
     GenericPopup.Show("CARC_ERROR_GENERIC_DECLINE_INVITE",
                       ELocalizationSection.Error_msg,
                       GenericPopup.EPopupButtons.Ok);
