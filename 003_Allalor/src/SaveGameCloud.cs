@@ -203,10 +203,10 @@ public class SaveGameCloud
             Debug.Log("SaveGameCloud::OnGetGameDataSuccess");
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<Dictionary<string, object>>(EGlobalEvent.OnGetGameDataSuccess, OnGetGameDataSuccess);
         MonoSingleton<GenericEventManager>.Instance.RemoveListener<string>(EGlobalEvent.OnGetGameDataFail, OnGetGameDataFail);
-        Dictionary<string, object> test = aGameData["data"] as Dictionary<string, object>;
-        if (test != null)
+        Dictionary<string, object> data = aGameData["data"] as Dictionary<string, object>;
+        if (data != null)
         {
-            Dictionary<string, object> carc = test.ContainsKey("Carcassonne") ? test["Carcassonne"] as Dictionary<string, object> : null;
+            Dictionary<string, object> carc = data.ContainsKey("Carcassonne") ? data["Carcassonne"] as Dictionary<string, object> : null;
             //we have nothing => post
             if (carc == null || carc.Count < (int)SaveGameCloudKey.LAST)
             {
