@@ -100,7 +100,7 @@ public partial class CastleRegion : MergeableRegion
                 _TileRegionData[i].m_MeepleSlot.CastleFlags[j].SetActive(false);
             }
 
-            if (QualitySettings.GetQualityLevel() == 2) //only felt that the towers added enough quality for HIGH QUALITY
+            if (QualitySettings.GetQualityLevel() == (int)EGraphicsQuality.High) //only felt that the towers added enough quality for HIGH QUALITY
             {
                 List<TileSection> tileSections;
                 tileInstance.GetTileRegionAdjacentCorner(Tile.GetSection(tileInstance.m_TileData, _TileRegionData[i].m_MeepleSlot.m_AssociatedRegion), out tileSections);

@@ -48,7 +48,7 @@ using UnityEngine;
                 GameObject.Destroy(list[i]);
                 if (renderer != null)
                 {
-                    int lod = 2 - QualitySettings.GetQualityLevel();
+                    int lod = (int)EGraphicsQuality.High - QualitySettings.GetQualityLevel();
                     if (lod == 0)
                         lod = 1;
                     string lodf = "LOD" + (lod);
