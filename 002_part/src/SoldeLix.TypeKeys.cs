@@ -1,7 +1,8 @@
 /*
- * The parts of the precompiled model that SoldeLix.cs and SoldeLix.2.cs call: the key of each type
- * and the typed Write and Read that their cases pick. protobuf-net's runtime model does the
- * per-type work, with the same keys, so nested objects come back through the switches here.
+ * The parts of the precompiled model that SoldeLix.Serialize.cs and SoldeLix.Deserialize.cs call:
+ * the key of each type and the typed Write and Read that their cases pick. protobuf-net's runtime
+ * model does the per-type work, with the same keys, so nested objects come back through the switches
+ * here.
  */
 using System;
 using System.Reflection;
