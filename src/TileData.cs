@@ -526,15 +526,10 @@ public class TileData  {
             return;
         int l_RotatedOnce = aData.m_TileGrid.Length;
 
-        TileData rotate90 = new TileData();
-        for(int i = 0; i < TileData.GRIDLENGTH; i++)
-        {
-            rotate90.m_TileGrid[i] = new TileLine();
-        }
         //For each rotation
         for (int i = (int)aRotation; i > 0 ; i--)
         {
-            rotate90 = new TileData();
+            TileData rotate90 = new TileData();
             for (int k = 0; k < TileData.GRIDLENGTH; k++)
             {
                 rotate90.m_TileGrid[k] = new TileLine();
@@ -549,7 +544,6 @@ public class TileData  {
             }
             aData.m_TileGrid = rotate90.m_TileGrid;
         }
-        aData.m_TileGrid = rotate90.m_TileGrid;
         return;
     }
 
