@@ -453,9 +453,9 @@ namespace NodeEditorFramework.Standard
 
                 for (int i = openEdgeCount; i <= tileLeftPerPlayerCount; i++)
                 {
-                    double allPossibilities = CombinaisonValue(tileLeftCount, tileLeftPerPlayerCount);
-                    double desiredTilesProbability = CombinaisonValue(sharedEdgeCount, openEdgeCount);
-                    double otherTilesProbability = CombinaisonValue((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
+                    double allPossibilities = Combinaison(tileLeftCount, tileLeftPerPlayerCount);
+                    double desiredTilesProbability = Combinaison(sharedEdgeCount, openEdgeCount);
+                    double otherTilesProbability = Combinaison((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
 
                     chanceToCompleteRegion += (float)((desiredTilesProbability * otherTilesProbability) / allPossibilities);
                 }
@@ -485,22 +485,7 @@ namespace NodeEditorFramework.Standard
             }
         }
 
-        public int Factorial(int n)
-        {
-            int result = 1;
-            for (int i = n; i >= 1; i--)
-            {
-                result = result * i;
-            }
-            return result;
-        }
-
-        public int Combinaison(int n, int r)
-        {
-            return Factorial(n) / (Factorial(r) * Factorial(n - r));
-        }
-
-        private static double CombinaisonValue(int n, int r)
+        public double Combinaison(int n, int r)
         {
             if (r == 0)
                 return 1d;
@@ -615,9 +600,9 @@ namespace NodeEditorFramework.Standard
 
                 for (int i = openEdgeCount; i <= tileLeftPerPlayerCount; i++)
                 {
-                    double allPossibilities = CombinaisonValue(tileLeftCount, tileLeftPerPlayerCount);
-                    double desiredTilesProbability = CombinaisonValue(sharedEdgeCount, openEdgeCount);
-                    double otherTilesProbability = CombinaisonValue((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
+                    double allPossibilities = Combinaison(tileLeftCount, tileLeftPerPlayerCount);
+                    double desiredTilesProbability = Combinaison(sharedEdgeCount, openEdgeCount);
+                    double otherTilesProbability = Combinaison((tileLeftCount - sharedEdgeCount), (tileLeftPerPlayerCount - i));
 
                     chanceToCompleteRegion += (float)((desiredTilesProbability * otherTilesProbability) / allPossibilities);
                 }
