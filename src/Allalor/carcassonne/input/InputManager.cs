@@ -525,17 +525,30 @@ namespace allalor.carcassonne.input
         }
 
         //----------------------------------------------------
+        // Finds the touch of a finger: a touch's index in Input is not its finger id
+        private static bool FindTouch(int aFingerId, out Touch aTouch)
+        {
+            for (int i = 0; i < Input.touchCount; ++i)
+            {
+                aTouch = Input.GetTouch(i);
+                if (aTouch.fingerId == aFingerId)
+                {
+                    return true;
+                }
+            }
+            aTouch = default(Touch);
+            return false;
+        }
+
+        //----------------------------------------------------
         // Checks if the touch is down
         // touchInfo: touch to check
         private bool GetIsDown(TouchInfo touchInfo)
         {
-            for (int i = 0; i < Input.touchCount; ++i)
+            Touch t;
+            if (FindTouch(touchInfo.m_TouchID, out t))
             {
-                Touch t = Input.GetTouch(i);
-                if (t.fingerId == touchInfo.m_TouchID)
-                {
-                    return (t.phase == TouchPhase.Began);
-                }
+                return (t.phase == TouchPhase.Began);
             }
             return false;
         }
@@ -545,13 +558,10 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsHeldDown(TouchInfo touchInfo)
         {
-            for (int i = 0; i < Input.touchCount; ++i)
+            Touch t;
+            if (FindTouch(touchInfo.m_TouchID, out t))
             {
-                Touch t = Input.GetTouch(i);
-                if (t.fingerId == touchInfo.m_TouchID)
-                {
-                    return ((t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved) && (touchInfo.m_TimeTouch > HeldTouchDetectionDelay) && (touchInfo.m_ScreenDistanceTraveled < 90f));
-                }
+                return ((t.phase == TouchPhase.Stationary || t.phase == TouchPhase.Moved) && (touchInfo.m_TimeTouch > HeldTouchDetectionDelay) && (touchInfo.m_ScreenDistanceTraveled < 90f));
             }
             return false;
         }
@@ -561,13 +571,10 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsUp(TouchInfo touchInfo)
         {
-            for (int i = 0; i < Input.touchCount; ++i)
+            Touch t;
+            if (FindTouch(touchInfo.m_TouchID, out t))
             {
-                Touch t = Input.GetTouch(i);
-                if (t.fingerId == touchInfo.m_TouchID)
-                {
-                    return (t.phase == TouchPhase.Ended);
-                }
+                return (t.phase == TouchPhase.Ended);
             }
             return false;
         }
@@ -577,14 +584,10 @@ namespace allalor.carcassonne.input
         // touchInfo: touch to check
         private bool GetIsMove(TouchInfo touchInfo)
         {
-            for (int i = 0; i < Input.touchCount; ++i)
+            Touch t;
+            if (FindTouch(touchInfo.m_TouchID, out t))
             {
-                Touch t = Input.GetTouch(i);
-                if (t.fingerId == touchInfo.m_TouchID)
-                {
-
-                    return (t.phase == TouchPhase.Moved && touchInfo.m_ScreenPosDelta != Vector3.zero);
-                }
+                return (t.phase == TouchPhase.Moved && touchInfo.m_ScreenPosDelta != Vector3.zero);
             }
 
             return false;
