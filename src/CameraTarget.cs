@@ -409,16 +409,7 @@ public class CameraTarget : MonoBehaviour
 
     private void OnFingerUp(allalor.carcassonne.input.TouchInfo aTouch)
     {
-        if (CameraInputIsLocked && !m_FingerTouch.ContainsKey(aTouch.m_TouchID))
-        {
-            return;
-        }
-
-        if (aTouch.m_IsOverGUI && !m_FingerTouch.ContainsKey(aTouch.m_TouchID))
-        {
-            return;
-        }
-
+        // A finger the camera follows is let go even when the input is locked or the finger ends over the GUI.
         if (!m_FingerTouch.ContainsKey(aTouch.m_TouchID))
         {
             return;
