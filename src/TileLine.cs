@@ -90,24 +90,7 @@ public class TileLine
     /// <returns></returns>
     public static bool operator !=(TileLine t1, TileLine t2)
     {
-        if (t1.m_TileLine.Length != t2.m_TileLine.Length)
-        {
-            return true;
-        }
-        for (int i = 1; i < t1.m_TileLine.Length - 1; i++)
-        {
-            if ((t1.m_TileLine[i].m_TileSectionType & t2.m_TileLine[i].m_TileSectionType) == 0)
-            {
-                if (!((MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road)) ||  // The only allowed different types
-                       (MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road)) ||  // The only allowed different types
-                        (MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Garden)) || // The only allowed different types
-                        (MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Garden) && MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road))))  // The only allowed different types
-                {
-                    return true;
-                }
-            }
-        }
-        return false;
+        return !(t1 == t2);
     }
 
     // Should always override GetHashCode and Equals if we override == 
