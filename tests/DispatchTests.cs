@@ -11,8 +11,9 @@ public class DispatchTests
     private sealed class Listener : IDispatchListener
     {
         public readonly List<string> Received;
+        public Action Then;
         public Listener(List<string> aReceived) { Received = aReceived; }
-        public void OnCommandReceived(Dispatch aCommand) { Received.Add(aCommand.DispatchType + " " + (int)aCommand.DispatchId + " " + aCommand.Parameter); }
+        public void OnCommandReceived(Dispatch aCommand) { Received.Add(aCommand.DispatchType + " " + (int)aCommand.DispatchId + " " + aCommand.Parameter); Then?.Invoke(); }
         public void OnReportReceived(Dispatch aReport) { Received.Add(aReport.DispatchType + " " + (int)aReport.DispatchId + " " + aReport.Parameter); }
     }
 
@@ -43,6 +44,13 @@ public class DispatchTests
 
         Assert.Equal(new[] { "COMMAND 3 go", "REPORT 4 ", "COMMAND 6 System.Object[]" }, kept.Received);
         Assert.Empty(lost);
+
+        // A listener that broadcasts again from its callback, past the nesting limit: that broadcast fails, the next ones run.
+        kept.Then = () => dispatcher.BroadcastCommand((EDispatchId)7);
+        Assert.Throws<InvalidOperationException>(() => dispatcher.BroadcastCommand((EDispatchId)7));
+        kept.Then = null;
+        dispatcher.BroadcastCommand((EDispatchId)8, "after");
+        Assert.Equal("COMMAND 8 after", kept.Received[kept.Received.Count - 1]);
         GC.KeepAlive(kept);
     }
 }

@@ -70,36 +70,42 @@ namespace Allalor.Firebird.Dispatch
             // A listener that broadcasts from its callback raises the depth again; with a limit of
             // 16, the outermost call is depth 1 and the 17th nested call throws.
             m_CommandsStackDepth++;
-            if (m_CommandsStackDepth > m_MaximumStackAllowed)
+            // The depth comes down again even when the limit throws or a listener does.
+            try
             {
-                throw new InvalidOperationException(
-                    string.Format("Depth of commands stack reached {0}.", m_MaximumStackAllowed));
-            }
+                if (m_CommandsStackDepth > m_MaximumStackAllowed)
+                {
+                    throw new InvalidOperationException(
+                        string.Format("Depth of commands stack reached {0}.", m_MaximumStackAllowed));
+                }
 
-            // A nested broadcast unpools a different instance, because this one is out of the pool
-            // until the loop ends.
-            var command = Dispatch.Unpool(aDispatchId, EDispatchType.COMMAND, aParameter);
-            // The count is captured once, so listeners appended during this broadcast are not
-            // called until the next one.
-            for (int i = 0, count = m_CommandsListeners.Count; i < count; i++)
+                // A nested broadcast unpools a different instance, because this one is out of the pool
+                // until the loop ends.
+                var command = Dispatch.Unpool(aDispatchId, EDispatchType.COMMAND, aParameter);
+                // The count is captured once, so listeners appended during this broadcast are not
+                // called until the next one.
+                for (int i = 0, count = m_CommandsListeners.Count; i < count; i++)
+                {
+                    var listenerWeakRef = m_CommandsListeners[i];
+                    // A null slot marks an unregistered listener, and a dead reference marks one that
+                    // was garbage collected.
+                    if (listenerWeakRef == null || !listenerWeakRef.IsAlive) 
+                        continue;
+
+                    // This is logged once per live listener, so a broadcast with no live listeners
+                    // leaves no trace.
+                    TrackDispatch(command);
+
+                    var commandTarget = (ICommandDispatchListener)listenerWeakRef.Target;
+                    TrackTarget(commandTarget, command);
+                    commandTarget.OnCommandReceived(command);
+                }
+                Dispatch.Pool(command);
+            }
+            finally
             {
-                var listenerWeakRef = m_CommandsListeners[i];
-                // A null slot marks an unregistered listener, and a dead reference marks one that
-                // was garbage collected.
-                if (listenerWeakRef == null || !listenerWeakRef.IsAlive) 
-                    continue;
-
-                // This is logged once per live listener, so a broadcast with no live listeners
-                // leaves no trace.
-                TrackDispatch(command);
-
-                var commandTarget = (ICommandDispatchListener)listenerWeakRef.Target;
-                TrackTarget(commandTarget, command);
-                commandTarget.OnCommandReceived(command);
+                m_CommandsStackDepth--;
             }
-            Dispatch.Pool(command);
-
-            m_CommandsStackDepth--;
         }
 
         public void BroadcastReport(EDispatchId aDispatchId, params object[] aParameters)
@@ -115,27 +121,32 @@ namespace Allalor.Firebird.Dispatch
             // Report depth is counted apart from command depth, so a command sent from a report
             // handler starts its own count at 1.
             m_ReportsStackDepth++;           
-            if (m_ReportsStackDepth > m_MaximumStackAllowed)
+            try
             {
-                throw new InvalidOperationException(string.Format("Number of chained reports reached {0}.", m_MaximumStackAllowed));
-            }
+                if (m_ReportsStackDepth > m_MaximumStackAllowed)
+                {
+                    throw new InvalidOperationException(string.Format("Number of chained reports reached {0}.", m_MaximumStackAllowed));
+                }
 
-            var report = Dispatch.Unpool(aDispatchId, EDispatchType.REPORT, aParameter);
-            for (int i = 0, count = m_ReportsListeners.Count; i < count; i++)
+                var report = Dispatch.Unpool(aDispatchId, EDispatchType.REPORT, aParameter);
+                for (int i = 0, count = m_ReportsListeners.Count; i < count; i++)
+                {
+                    var listenerWeakRef = m_ReportsListeners[i];
+                    if (listenerWeakRef == null || !listenerWeakRef.IsAlive)
+                        continue;
+
+                    TrackDispatch(report);
+
+                    var reportTarget = (IReportDispatchListener)listenerWeakRef.Target;
+                    TrackTarget(reportTarget, report);
+                    reportTarget.OnReportReceived(report);
+                }
+                Dispatch.Pool(report);
+            }
+            finally
             {
-                var listenerWeakRef = m_ReportsListeners[i];
-                if (listenerWeakRef == null || !listenerWeakRef.IsAlive)
-                    continue;
-
-                TrackDispatch(report);
-
-                var reportTarget = (IReportDispatchListener)listenerWeakRef.Target;
-                TrackTarget(reportTarget, report);
-                reportTarget.OnReportReceived(report);
+                m_ReportsStackDepth--;
             }
-            Dispatch.Pool(report);
-
-            m_ReportsStackDepth--;
         }
 
         /// <summary>
