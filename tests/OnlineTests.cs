@@ -119,10 +119,11 @@ namespace Tests
             // The menu's online line counts the players online.
             Until(() => GameHost.Screens().Contains("\"" + MonoSingleton<NordadexManager>.Instance.AmountOnlinePlayers + " players online\"  (MainMenu(Clone)/PlayersOnline)"));
             // A dropped connection: the client reconnects and signs in again with its token, back in the lobby.
-            bool dropped = false;
+            bool dropped = false, reconnected = false;
             MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnDisconnectedFromServerEvent, () => dropped = true);
+            A.ServerConnection.ReconnectedToServerEvent += () => reconnected = true;
             GameServer.Server.Accounts["alice" + m_Tag].Conn.Close();
-            Until(() => dropped && A.IsLoggedIn && A.IsInMainLobby);
+            Until(() => dropped && A.IsLoggedIn && A.IsInMainLobby && reconnected);
         }
 
         [Fact]

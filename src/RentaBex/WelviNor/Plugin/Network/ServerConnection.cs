@@ -520,8 +520,16 @@ namespace RentaBex.WelviNor.Plugin.Network
             if (this.IsReconnecting())
             {   // We sent a connection request, we don't have to wait the time to reconnect
                 AsmoLogger.Debug(DebugModuleName, "Reconnection : Connected to server");
-                StopTimerReconnect();
-                AuthenticateUserByToken();
+                // The reconnect timer runs on until the server confirms the sign-in (ServerConnection_AsyncConnectedEvent stops it).
+                // Signs in again as the user last did: by token, or by password when no token was given.
+                if (string.IsNullOrEmpty(_lastOAuthToken))
+                {
+                    AuthenticateUser();
+                }
+                else
+                {
+                    AuthenticateUserByToken();
+                }
             }
         }
 
