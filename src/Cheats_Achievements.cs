@@ -67,6 +67,7 @@ public class Cheats_Achievements
 		if (aValue > lData.m_Goal)
 			aValue = lData.m_Goal;
 
+		MonoSingleton<IglooSaveGameManager>.Instance.SetAchievementData(aAward, aValue);
 		MonoSingleton<IglooSaveGameManager>.Instance.SaveAchievementCloudData();
 	}
 }

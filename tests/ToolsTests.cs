@@ -41,6 +41,10 @@ namespace Tests
             List<string> sections = new List<string> { Section() };
             for (Do("click NextSectionButton"); Section() != sections[0]; Do("click NextSectionButton")) sections.Add(Section());
             Assert.Equal(new[] { "Achievements", "AI", "Benchmark", "InApp Purchase", "Meeple Viewer", "Nordadex Manager", "Profil", "QA", "Region", "SaveGame", "Unit Test" }, sections);
+            // The achievements' cheat sets the progress of the achievements given a value.
+            Do("type " + Line("    PIOUS") + "Value 1");
+            Assert.Equal("", Do("click " + Line("Set Specific Achievement") + "OkButton"));
+            Assert.Equal(1, global::MonoSingleton<IglooSaveGameManager>.Instance.DataAchievements.GetAchievementGoal(Boardgame.Achievement.AchievementList.PIOUS));
             while (Section() != "QA") Do("click PreviousSectionButton");
             string qa = GameHost.Screens();
             string[] order = { "\"Display FTUE Popup", "\"Display Tile Selector", "\"Max Tile", "\"    aMaxTile", "\"Play A Short Game", "\"Reset Cloud Data", "\"Win online game" };
