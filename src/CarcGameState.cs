@@ -1236,7 +1236,8 @@ public class CarcGameState : GameState
 					if(j > 0){
 						m_StringBuilder.Append("|");
 					}
-					m_StringBuilder.Append( event2.PlayerName[j] );
+					// escaped, so that a name holding a separator of this format reads back whole
+					m_StringBuilder.Append( Uri.EscapeDataString( event2.PlayerName[j] ) );
 				}
 				m_StringBuilder.Append("})");
             }else if( event1 is VersionEvent ){
@@ -1335,7 +1336,7 @@ public class CarcGameState : GameState
                 List< int > l_PlayerWWWList = l_EventData[5].Split('|', '{', '}').ToList().Where( x => x != string.Empty).Select( x => Convert.ToInt32( x ) ).ToList();
                 List< int > l_PlayerTypeList = l_EventData[6].Split('|', '{', '}').ToList().Where( x => x != string.Empty).Select( x => Convert.ToInt32( x ) ).ToList();
                 l_PlayerOrder = l_EventData[7].Split('|', '{', '}').ToList().Where( x => x != string.Empty).Select( x => Convert.ToInt32( x ) ).ToList();
-                List< string > l_PlayerNameList = l_EventData[8].Split('|', '{', '}').ToList().Where( x => x != string.Empty).ToList();
+                List< string > l_PlayerNameList = l_EventData[8].Split('|', '{', '}').ToList().Where( x => x != string.Empty).Select( x => Uri.UnescapeDataString( x ) ).ToList();
                 AddStartGameEvent(int.Parse(l_EventData[0]), int.Parse(l_EventData[1]), int.Parse(l_EventData[2]), l_TileList, l_PlayerLocalIdList, l_PlayerWWWList, l_PlayerTypeList, l_PlayerNameList, l_PlayerOrder);
             }else if(l_EventNameData[0] == "Version"){
                 AddVersionEvent( int.Parse(l_EventNameData[1]) );

@@ -91,11 +91,12 @@ namespace Tests
         }
 
         // The menu's local game with a second human in place of the default AI.
-        private void NewGameOfTwoHumans()
+        private void NewGameOfTwoHumans(string aSecondName = null)
         {
             Do("click MainMenu(Clone)/Local");
             Do("click " + Slots + "1");
             Do("click CreateGameTypeOfPlayer(Clone)/PlayerPanel/Players/TypeOfPlayerSlot(Clone)");
+            if (aSecondName != null) GameHost.FindByPath(Slots + "1").GetComponent<CreateGamePlayer2>().m_PlayerName.text = aSecondName;
             Do("click CreateLocalGame(Clone)/Go");
             Assert.True(RunUntil(() => Game != null && Game.GameStarted, 30f));
         }
@@ -113,7 +114,7 @@ namespace Tests
         [Fact]
         public void PauseLeaveAndResumeTheSavedGame()
         {
-            NewGameOfTwoHumans();
+            NewGameOfTwoHumans("Ann, (B|C)"); // a name that holds the save format's separators
             for (int i = 0; i < 3; i++)
             {
                 Assert.True(WaitForTileTurn(30f));
