@@ -84,6 +84,10 @@ public class CommonTests
         Assert.Null(cache.Get(1));
         Assert.Equal(new[] { b }, byName["y"]);
         Assert.Empty(byOddId[true]);
+        c.Name = "z"; // changed in place and stored again: filed under its new name only
+        cache.Upsert(c);
+        Assert.Empty(byName["x"]);
+        Assert.Equal(new[] { c }, byName["z"]);
         cache.Clear();
         Assert.Equal(0, cache.Count);
         Assert.Empty(byName["x"]);

@@ -332,6 +332,12 @@ namespace allalor.common.caching
 			this.cache.Add(primaryKey, obj);
 
 			foreach (SecondaryKeyBase key in this.secondaries) {
+				// the same instance changed in place no longer gives the key it was filed under: rebuild the key
+				if (isUpdate && removed == obj) {
+					key.Refresh();
+					continue;
+				}
+
 				if (isUpdate) {
 					key.Remove(removed);
 				}
