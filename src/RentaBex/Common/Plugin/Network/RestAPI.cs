@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using RentaBex.Common.Plugin.Domain;
 using RentaBex.Common.Plugin.Manager.Event;
 using RentaBex.Common.Plugin.Utils;
@@ -738,7 +739,7 @@ namespace RentaBex.Common.Plugin.Network
 				string errorStatus = String.Empty;
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 
-				Dictionary<string, string> dicResult = objResult as System.Collections.Generic.Dictionary<string, string>;
+				Dictionary<string, string> dicResult = (objResult as Dictionary<string, object>)?.ToDictionary(pair => pair.Key, pair => Convert.ToString(pair.Value));
 
 				if (!objSerializationSucceeded || dicResult == null)
 				{
@@ -798,7 +799,7 @@ namespace RentaBex.Common.Plugin.Network
 				string errorStatus = String.Empty;
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 
-				Dictionary<string, string> dicResult = objResult as System.Collections.Generic.Dictionary<string, string>;
+				Dictionary<string, string> dicResult = (objResult as Dictionary<string, object>)?.ToDictionary(pair => pair.Key, pair => Convert.ToString(pair.Value));
 
 				if (!objSerializationSucceeded || dicResult == null)
 				{
@@ -938,7 +939,7 @@ namespace RentaBex.Common.Plugin.Network
 
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 
-				Dictionary<string, string> dicResult = objResult as System.Collections.Generic.Dictionary<string, string>;
+				Dictionary<string, string> dicResult = (objResult as Dictionary<string, object>)?.ToDictionary(pair => pair.Key, pair => Convert.ToString(pair.Value));
 
 				if (!objSerializationSucceeded)
 				{
@@ -990,7 +991,7 @@ namespace RentaBex.Common.Plugin.Network
 
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 
-				Dictionary<string, string> dicResult = objResult as System.Collections.Generic.Dictionary<string, string>;
+				Dictionary<string, string> dicResult = (objResult as Dictionary<string, object>)?.ToDictionary(pair => pair.Key, pair => Convert.ToString(pair.Value));
 
 				if (!objSerializationSucceeded)
 				{
@@ -1032,7 +1033,7 @@ namespace RentaBex.Common.Plugin.Network
 				bool objSerializationSucceeded = false;
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 
-				Dictionary<string, string> dicResult = objResult as System.Collections.Generic.Dictionary<string, string>;
+				Dictionary<string, string> dicResult = (objResult as Dictionary<string, object>)?.ToDictionary(pair => pair.Key, pair => Convert.ToString(pair.Value));
 
 				if (!objSerializationSucceeded)
 				{
@@ -1324,7 +1325,7 @@ namespace RentaBex.Common.Plugin.Network
 				bool objSerializationSucceeded = false;
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 
-				Dictionary<string, string> dicResult = objResult as System.Collections.Generic.Dictionary<string, string>;
+				Dictionary<string, string> dicResult = (objResult as Dictionary<string, object>)?.ToDictionary(pair => pair.Key, pair => Convert.ToString(pair.Value));
 
 				if (!objSerializationSucceeded)
 				{
@@ -1405,6 +1406,23 @@ namespace RentaBex.Common.Plugin.Network
 				bool valid = false;
 				for (int index = 0; index < certs.Length && !valid; index++)
 				{
+					// The chain up to the pinned certificate must hold: each one in date and signed by the next, the first naming the server.
+					Org.BouncyCastle.X509.X509Certificate certificate = new Org.BouncyCastle.X509.X509Certificate(certs[index]);
+					if (!certificate.IsValidNow || (index == 0 && !System.Security.Cryptography.X509Certificates.X509CertificateLoader.LoadCertificate(certificate.GetEncoded()).MatchesHostname(serverUri.Host)))
+					{
+						return false;
+					}
+					if (index > 0)
+					{
+						try
+						{
+							new Org.BouncyCastle.X509.X509Certificate(certs[index - 1]).Verify(certificate.GetPublicKey());
+						}
+						catch (Exception)
+						{
+							return false;
+						}
+					}
 					string publicKey = certs[index].SubjectPublicKeyInfo.PublicKeyData.GetString();
 					foreach (string keyCheck in this._networkParameters.RestAPIPinPublicKeys)
 					{
