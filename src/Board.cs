@@ -1052,12 +1052,18 @@ public class Board : MonoBehaviour
 			BoardPosition boardPosition = aBoard.m_FreePos[i];
 			if (aSpecificPositions != null)
 			{
+				bool isSpecificPosition = false;
 				for (int j = 0; j < aSpecificPositions.Count; j++)
 				{
 					if (aSpecificPositions[j].x != boardPosition.x || aSpecificPositions[j].y != boardPosition.y)
 					{
 						continue;
 					}
+					isSpecificPosition = true;
+				}
+				if (!isSpecificPosition)
+				{
+					continue;
 				}
 			}
 			GetAdjacentSideTilesWithRegion(list, boardPosition, aBoard, aRegion);

@@ -1505,7 +1505,7 @@ public class GameInfo : System.IDisposable
 	void DecrementAllLocalIdAbove(int aIndex)
 	{
 
-		for (int i = aIndex; i < PlayersBySlotIndex.Count; i++)
+		for (int i = aIndex; i < MAX_PLAYER_COUNT; i++)
 		{
 
 			if (!PlayersBySlotIndex.ContainsKey(i))

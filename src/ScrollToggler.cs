@@ -46,20 +46,20 @@ public class ScrollToggler : MonoBehaviour
 				//need to check if we over-passed the top too
 				if (top + height >= scrollPosition)
 				{
-					//bottom and top are over: need hiding
-					dummy.gameObject.SetActive(false);
+					//bottom twix: need to show
+					dummy.gameObject.SetActive(true);
 				}
 				else
 				{
-					//bottom twix: need to show
-					dummy.gameObject.SetActive(true);
+					//bottom and top are over: need hiding
+					dummy.gameObject.SetActive(false);
 				}
 			}
 			else if (scrollPosition + viewportHeigth >= top)
 			{
 				//bottom will be visible in viewport
 				// need to show
-				dummy.gameObject.SetActive(false);
+				dummy.gameObject.SetActive(true);
 			}
 			else
 				break;
@@ -67,6 +67,6 @@ public class ScrollToggler : MonoBehaviour
 		}
 		for (; i < count; i++)
 			//need to hide them all
-			currentToggle.m_PagesData[i].gameObject.SetActive(true);
+			currentToggle.m_PagesData[i].gameObject.SetActive(false);
 	}
 }

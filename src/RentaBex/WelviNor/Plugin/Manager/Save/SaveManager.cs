@@ -74,9 +74,9 @@ namespace RentaBex.WelviNor.Plugin.Manager.Save
 
         public static string[] GetLocalFiles(string filePattern)
         {
-            string path = Path.GetDirectoryName(filePattern);
             string fileNameOrPattern = Path.GetFileName(filePattern);
-            string searchStringOnly = ComputeSaveFilePath(path);
+            // the folder that a save of this pattern goes to (on mobile, saves keep no subfolder)
+            string searchStringOnly = Path.GetDirectoryName(ComputeSaveFilePath(filePattern));
             if (Directory.Exists(searchStringOnly))
             {
                 return Directory.GetFiles(searchStringOnly, fileNameOrPattern);
