@@ -1404,25 +1404,27 @@ namespace RentaBex.Common.Plugin.Network
 			public bool IsValid(Uri serverUri, X509CertificateStructure[] certs)
 			{
 				bool valid = false;
+				Org.BouncyCastle.X509.X509Certificate previous = null;
 				for (int index = 0; index < certs.Length && !valid; index++)
 				{
 					// The chain up to the pinned certificate must hold: each one in date and signed by the next, the first naming the server.
 					Org.BouncyCastle.X509.X509Certificate certificate = new Org.BouncyCastle.X509.X509Certificate(certs[index]);
-					if (!certificate.IsValidNow || (index == 0 && !System.Security.Cryptography.X509Certificates.X509CertificateLoader.LoadCertificate(certificate.GetEncoded()).MatchesHostname(serverUri.Host)))
+					if (!certificate.IsValidNow || (previous == null && !System.Security.Cryptography.X509Certificates.X509CertificateLoader.LoadCertificate(certificate.GetEncoded()).MatchesHostname(serverUri.Host)))
 					{
 						return false;
 					}
-					if (index > 0)
+					if (previous != null)
 					{
 						try
 						{
-							new Org.BouncyCastle.X509.X509Certificate(certs[index - 1]).Verify(certificate.GetPublicKey());
+							previous.Verify(certificate.GetPublicKey());
 						}
 						catch (Exception)
 						{
 							return false;
 						}
 					}
+					previous = certificate;
 					string publicKey = certs[index].SubjectPublicKeyInfo.PublicKeyData.GetString();
 					foreach (string keyCheck in this._networkParameters.RestAPIPinPublicKeys)
 					{
