@@ -65,10 +65,6 @@ public class PlayerAvatar : MonoBehaviour
             Reset();
 
             PlayerAvatarLoader lPlayerImg = gameObject.AddComponent<PlayerAvatarLoader>();
-            if (lPlayerImg == null)
-            {
-                lPlayerImg = gameObject.AddComponent<PlayerAvatarLoader>();
-            }
             lPlayerImg.Init(aWWWId, null, SetAvatar);
              
             return;
