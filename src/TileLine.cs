@@ -73,6 +73,8 @@ public class TileLine
                 if (!(MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road)) && // The only allowed different types
                         !(MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road)) && // The only allowed different types
                         !(MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Garden)) && // The only allowed different types
+                        !(MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Castle) && MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Garden)) && // The only allowed different types
+                        !(MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Garden) && MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road)) && // The only allowed different types
                         !(MaskFlag.HasFlag(t2.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Garden) && MaskFlag.HasFlag(t1.m_TileLine[i].m_TileSectionType, (int)ETileSectionType.Road)))  // The only allowed different types
                 {
                     return false;

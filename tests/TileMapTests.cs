@@ -75,6 +75,16 @@ namespace Tests
             Assert.Equal(4, board.GetAvailableConnections(abbey, new BoardPosition(0, -1)).m_Rotation.Count);
             Assert.Equal(2, board.GetAvailableConnections(road, new BoardPosition(1, 0)).m_Rotation.Count);
             Assert.Empty(board.GetAvailableConnections(road, new BoardPosition(0, 1)).m_Rotation);
+
+            // A line of castle and one of garden match whichever stands first.
+            TileLine castle = new TileLine(), garden = new TileLine();
+            for (int i = 0; i < TileData.GRIDLENGTH; i++)
+            {
+                castle.m_TileLine[i] = new TileSection { m_TileSectionType = 1 << (int)ETileSectionType.Castle };
+                garden.m_TileLine[i] = new TileSection { m_TileSectionType = 1 << (int)ETileSectionType.Garden };
+            }
+            Assert.True(garden == castle);
+            Assert.True(castle == garden);
         }
 
         [Fact]
