@@ -637,7 +637,7 @@ public class GameFlow
 		{
 			if (MonoSingleton<NordadexManager>.Instance.GetOnlineGameOnGoing[i].game_id == MonoSingleton<NordadexManager>.Instance.VelsavikManager.Persistence.CurrentGameDetails.game_id)
 			{
-				MonoSingleton<GameManager>.Instance.GameInfo.WillBeMyTurn = MonoSingleton<NordadexManager>.Instance.GetOnlineGameOnGoing[i].active_player == MonoSingleton<GameManager>.Instance.GameInfo.GetMyOnlinePlayer().LocalPlayerID;
+				MonoSingleton<GameManager>.Instance.GameInfo.WillBeMyTurn = MonoSingleton<GameManager>.Instance.GameInfo.GetMyOnlinePlayer() != null && MonoSingleton<NordadexManager>.Instance.GetOnlineGameOnGoing[i].active_player == MonoSingleton<GameManager>.Instance.GameInfo.GetMyOnlinePlayer().LocalPlayerID;
 				if (ApplicationManager.useDebugLog)
 				{
 					Debug.Log(Time.frameCount + MonoSingleton<GameManager>.Instance.GetGameID() + " GameFlow::OnReceiveAUserGameEvent WillBeMyTurn is now " + MonoSingleton<GameManager>.Instance.GameInfo.WillBeMyTurn);

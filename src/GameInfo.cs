@@ -1087,7 +1087,7 @@ public class GameInfo : System.IDisposable
 				}
 			}
 
-			return GetMyOnlinePlayer().LocalPlayerID == GameState.GetBaseState().NextPlayers.First();
+			return GetMyOnlinePlayer() != null && GetMyOnlinePlayer().LocalPlayerID == GameState.GetBaseState().NextPlayers.First();
 		}
 		else
 		{

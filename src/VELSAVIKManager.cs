@@ -857,7 +857,7 @@ public class VELSAVIKManager : IDisposable
         pushToken = OneSignalManager.m_pushToken;
 #endif   // #if UNITY_IOS && !UNITY_EDITOR
 
-        if (!string.IsNullOrEmpty(m_TokensRestAPI.access_token))
+        if (!string.IsNullOrEmpty(m_TokensRestAPI?.access_token))
         {
             if (ApplicationManager.useDebugLog) {
                 Debug.Log(Time.frameCount + "DEBUG_ROBIN_LOGIN DEBUG_ROBIN_LOGIN VELSAVIKManager::Authenticate, Auth using token");
@@ -865,7 +865,7 @@ public class VELSAVIKManager : IDisposable
             m_ServerConnection.AuthenticateUserByToken(m_Login, m_TokensRestAPI.access_token, pushProvider, pushToken);
 
         }
-        else if (!string.IsNullOrEmpty(m_TokensRestAPI.refresh_token))
+        else if (!string.IsNullOrEmpty(m_TokensRestAPI?.refresh_token))
         {
             if (ApplicationManager.useDebugLog) {
                 Debug.Log(Time.frameCount + "DEBUG_ROBIN_LOGIN DEBUG_ROBIN_LOGIN VELSAVIKManager::Authenticate, Auth using refresh token");
