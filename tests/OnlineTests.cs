@@ -124,6 +124,20 @@ namespace Tests
             A.ServerConnection.ReconnectedToServerEvent += () => reconnected = true;
             GameServer.Server.Accounts["alice" + m_Tag].Conn.Close();
             Until(() => dropped && A.IsLoggedIn && A.IsInMainLobby && reconnected);
+
+            // A connection that the server refuses is told as a disconnection, and not taken as made.
+            var refused = UnityEngine.Object.Instantiate(A.NetworkParameters);
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            refused.HostPort = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var c = new ServerConnection(refused);
+            m_Peers.Add(c);
+            bool told = false;
+            c.DisconnectedFromServerEvent += () => told = true;
+            c.Connect();
+            Until(() => told);
+            Assert.True(c.ConnectionState < ConnectionState.Connected);
         }
 
         [Fact]

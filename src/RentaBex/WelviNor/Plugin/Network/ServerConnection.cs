@@ -95,6 +95,7 @@ namespace RentaBex.WelviNor.Plugin.Network
 
 
         private Timer _timerPing;
+        private readonly object _writeLock = new object();
 
         private Timer _timerReconnect = null;
         private Timer _timerReconnectWaitAnswer = null;
@@ -257,7 +258,6 @@ namespace RentaBex.WelviNor.Plugin.Network
                 }
 
                 // Complete the connection.
-                ConnectionState = ConnectionState.Connected;
                 var socket = (Socket)ar.AsyncState;
                 socket.EndConnect(ar);
                 _networkStream = new NetworkStream(_socket);
@@ -268,6 +268,7 @@ namespace RentaBex.WelviNor.Plugin.Network
                     this._sslStream.AuthenticateAsClient("always_wrong");
                 }
 
+                ConnectionState = ConnectionState.Connected;
                 if (ConnectedToServerEvent != null)
                 {
                     EventManager.Instance.QueueEvent(ConnectedToServerEvent);
@@ -276,7 +277,9 @@ namespace RentaBex.WelviNor.Plugin.Network
             catch (Exception e)
             {
                 AsmoLogger.LogException(e, DebugModuleName, AsmoLogger.Severity.Error);
-                UnityEngine.Debug.LogError("<color=cyan>ServerConnection::ConnectCallback::Exception call</color> <color=red>NOTHING</color>");
+                UnityEngine.Debug.LogError("<color=cyan>ServerConnection::ConnectCallback::Exception call DisconnectedFromServer()</color>");
+                ConnectionState = ConnectionState.NotConnected;
+                DisconnectedFromServer();
             }
         }
 
@@ -601,7 +604,11 @@ namespace RentaBex.WelviNor.Plugin.Network
                 Array.Copy(serializedPacketSize, 0, data, 0, 4);
                 Array.Copy(serializedPacket, 0, data, 4, serializedPacket.Length);
 
-                state.WorkStream.BeginWrite(data, 0, data.Length, new AsyncCallback(SendCallback), state);
+                // One write at a time: the ping timer sends from a pool thread, and a stream takes no write while another is pending.
+                lock (_writeLock)
+                {
+                    state.WorkStream.BeginWrite(data, 0, data.Length, new AsyncCallback(SendCallback), state).AsyncWaitHandle.WaitOne();
+                }
             }
             catch (IOException e)
             {
