@@ -351,6 +351,28 @@ namespace Tests
             Assert.Equal(2, IglooSaveGameManager.Instance.DataProfile.m_TotalRoads);
             Assert.Equal(1, IglooSaveGameManager.Instance.DataAchievements.GetAchievementGoal(AchievementList.MAKING_CONNECTIONS));
             Until(() => Value(Cloud(), "PROFILE_TOTAL_ROADS") == "2");
+
+            // A post that the server refuses, and one that gets no answer, are told.
+            string failed = null;
+            bool unanswered = false;
+            MonoSingleton<GenericEventManager>.Instance.AddListener<string>(EGlobalEvent.OnPostGameDataFail, m => failed = m);
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnRestAPINoResponse, () => unanswered = true);
+            Velsavik.PostGameData("[]");
+            Until(() => failed != null);
+            string host = Velsavik.NetworkParameters.RestAPIHostName;
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Velsavik.NetworkParameters.RestAPIHostName = "127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            try
+            {
+                Velsavik.PostGameData("{}");
+                Until(() => unanswered);
+            }
+            finally
+            {
+                Velsavik.NetworkParameters.RestAPIHostName = host;
+            }
         }
 
         // What a finished game sends: the players' scores, of which the server keeps the logged-in player's.
@@ -384,6 +406,14 @@ namespace Tests
             UntilShown("GameListScreen(Clone)/Leaderboard");
             Until(() => MonoSingleton<NordadexManager>.Instance.UserConnected);
             SendScoreAfterAGame(57);
+            // The player's own line of the leaderboard.
+            RentaBex.Common.Plugin.Network.OnlineLeaderboardData mine = null;
+            Action<RentaBex.Common.Plugin.Network.OnlineLeaderboardData> got = d => mine = d;
+            MonoSingleton<GenericEventManager>.Instance.AddListener(EGlobalEvent.OnGetScoreOnLeaderboardSuccess, got);
+            Velsavik.GetUserScoreToLeaderboard();
+            Until(() => mine != null);
+            MonoSingleton<GenericEventManager>.Instance.RemoveListener(EGlobalEvent.OnGetScoreOnLeaderboardSuccess, got);
+            Assert.Equal(57, mine.GetPlayer(Velsavik.GetMyPlayer().w_w_w_id).m_Score);
             Assert.Equal("", Do("click GameListScreen(Clone)/Leaderboard"));
             UntilShown("\"" + best + "\"");
             string screens = GameHost.Screens();

@@ -200,7 +200,9 @@ namespace WebApi
                 {
                     User user = Target(store, Bearer(store, req), id, false);
                     Period(period);
-                    return Data(new { score = ScoreEntry(store, game, board, period, user.Id) });
+                    // The user's own line, in the leaderboard's form that the game reads it in.
+                    object[] players = new[] { ScoreEntry(store, game, board, period, user.Id) }.Where(p => p != null).ToArray();
+                    return Data(new { leaderboard = new { total = players.Length, players } });
                 }
             });
 

@@ -654,6 +654,7 @@ namespace RentaBex.Common.Plugin.Network
 				if (resp == null)
 				{
 					GalterixLogger.Error("RestAPI.receiver", "No response", logParams);
+					QueueEvent(ErrorEvent, "RestAPI.receiver: No response Methode: " + logParams["method"].ToString() + " Uri: " + logParams["uri"].ToString());
 					return;
 				}
 
@@ -1073,6 +1074,8 @@ namespace RentaBex.Common.Plugin.Network
 					EventManager.Instance.QueueEvent<string>(this.OnGetScoreOnLeaderboardFailEvent, responseText);
 					return;
 				}
+
+				EventManager.Instance.QueueEvent<OnlineLeaderboardData>(this.OnGetScoreOnLeaderboardSucessEvent, new OnlineLeaderboardData(objResult as Dictionary<string, object>));
 			}, null);
 		}
 
@@ -1239,6 +1242,7 @@ namespace RentaBex.Common.Plugin.Network
 				UnityEngine.Debug.LogError(dataError.error_code);
 				UnityEngine.Debug.LogError(dataError.error_description);
 				UnityEngine.Debug.LogError(dataError.status);
+				EventManager.Instance.QueueEvent<string>(this.OnPostGameDataFailEvent, dataError.error);
 				bool objSerializationSucceeded = false;
 				object objResult = BestHTTP.JSON.Json.Decode(dataError.error, ref objSerializationSucceeded);
 				if (!objSerializationSucceeded)
