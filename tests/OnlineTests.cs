@@ -127,10 +127,7 @@ namespace Tests
 
             // A connection that the server refuses is told as a disconnection, and not taken as made.
             var refused = UnityEngine.Object.Instantiate(A.NetworkParameters);
-            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            refused.HostPort = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            refused.HostPort = WebApiServer.FreePort();
             var c = new ServerConnection(refused);
             m_Peers.Add(c);
             bool told = false;

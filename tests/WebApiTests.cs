@@ -73,7 +73,7 @@ namespace Tests
             urls.m_URLForgotPassword_EN = urls.m_URLForgotPassword_EN.Replace(":5080/", ":" + FilesPort + "/");
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -360,10 +360,7 @@ namespace Tests
             Velsavik.PostGameData("[]");
             Until(() => failed != null);
             string host = Velsavik.NetworkParameters.RestAPIHostName;
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Velsavik.NetworkParameters.RestAPIHostName = "127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            Velsavik.NetworkParameters.RestAPIHostName = "127.0.0.1:" + WebApiServer.FreePort();
             try
             {
                 Velsavik.PostGameData("{}");
